@@ -1,0 +1,14 @@
+namespace Rennetix.Base
+{
+	using System;
+
+	/// <summary>
+	/// Marker attribute with no members; it only tags things.
+	/// </summary>
+	public class ControlAppConfigCultureSafeAttribute : Attribute
+	{
+		public ControlAppConfigCultureSafeAttribute()
+		{
+		}
+	}
+}

@@ -1,0 +1,213 @@
+using System;
+using System.Linq;
+using System.Xml.Linq;
+using System.Threading;
+using Rennetix.Device;
+using Rennetix.Driver;
+using Rennetix.Protocol;
+using Rennetix.ProtocolCommand;
+using Rennetix.Services;
+using Rennetix.Manager;
+
+namespace Rennetix.CommandDevice
+{
+    /// <summary>
+    /// Reads and writes the panel-board layout: how many panel boards there are, the CT type and
+    /// the CT count on each board.
+    /// </summary>
+    public class BCMSDeviceBranchArchitecture : DeviceValue
+    {
+        protected const string XML_ATTR_Command = "Command1"; 
+        protected string m_Command = String.Empty;
+
+        public BCMSDeviceBranchArchitecture(XElement xml_node_param)
+        {
+            m_protoValue = new CommandValue();
+            m_serviceValue = new CSectionContentBranchArchitectureBCMS();
+
+            if (xml_node_param != null)
+            {	// node have attribute
+                XAttribute attr = xml_node_param.Attribute(XML_ATTR_Command);
+                if (attr != null)
+                {
+                    m_Command = attr.Value;
+                }
+                else
+                {// use default initial value
+                }
+            }
+            else
+            {   // node is null
+                // use default value
+            }
+        }
+
+        protected override void UpdateServiceValue(object cacheParam = null)
+        {
+        }
+
+        public override ICmdResult ReadServiceForced(string s_dev_name, object param)
+        {   // only one read param for all services in this device.
+            ICmdResult retResult;
+            string strResponse = string.Empty;
+            string strCommand = m_Command;
+
+            ServiceCommandCfg commandCfg = this.Cfg as ServiceCommandCfg;
+            CSectionContentBranchArchitectureBCMS sectionContent = this.m_serviceValue as CSectionContentBranchArchitectureBCMS;
+            ProtocolCommand.ProtocolCommand protocol = this.Protocol as ProtocolCommand.ProtocolCommand;
+            if (protocol != null)
+            {
+                retResult = protocol.Write(s_dev_name, commandCfg, strCommand);
+                Thread.Sleep(500);
+                if (retResult != null && retResult.Success)
+                {
+                    strResponse = protocol.ReadOperation();
+                    var strArr = strResponse.Split('\n');
+                    strArr = strArr.Where(p => p != string.Empty).ToArray<string>();
+
+                    // Only a reply containing "PB2 is 0" means a single panel board; any other
+                    // reply means two boards.
+                    if (strArr.Any(p => p.Contains("PB2 is 0")))
+                    {
+                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.NumberOfPB1;
+                        sectionContent.PBTwoCTCount = BCMSCTNumber._0_CT;
+                    }
+                    else
+                    {
+                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.NumberOfPB2;
+                    }
+
+                    // Only the text "Not Split Core" selects solid core; anything else, including
+                    // a reply without CT info, counts as split core.
+                    if (strArr.Any(p => p.Contains("Not Split Core")))
+                        sectionContent.TypeOfCT = BCMSCTType.SOLID_CORE;
+                    else
+                        sectionContent.TypeOfCT = BCMSCTType.SPLIT_CORE;
+
+
+                    var strFindSolidPB1 = strArr.FirstOrDefault(p => p.Contains("CT's on PB1"));
+                    if (strFindSolidPB1 != null)
+                    {
+                        // The PB1 count is taken as the two characters just before the first ','
+                        // in the line. For example "...CT's on PB1 is 42, ..." gives "42".
+                        int pb2Index = strFindSolidPB1.IndexOf(',');
+                        strFindSolidPB1 = strFindSolidPB1.Substring(pb2Index-2, 2);
+
+                        sectionContent.PBOneCTCount = GetSuitableSolidCoreCTFromValue(Convert.ToInt32(strFindSolidPB1.Trim()));
+                    }
+                    if (sectionContent.NumberOfPanelBoard == BCMSNoPanelBoard.NumberOfPB2)
+                    { // get PB2 solid core info
+                        var strFindSolidPB2 = strArr.FirstOrDefault(p => p.Contains("CT's on PB2"));
+                        if (strFindSolidPB2 != null)
+                        {
+                            // The offset of 15 equals the length of "CT's on PB2 is ", so this
+                            // takes the two characters right after that text.
+                            int pb2Index = strFindSolidPB2.IndexOf("CT's on PB2 is ");
+                            strFindSolidPB2 = strFindSolidPB2.Substring(pb2Index + 15, 2);
+
+                            sectionContent.PBTwoCTCount = GetSuitableSolidCoreCTFromValue(Convert.ToInt32(strFindSolidPB2.Trim()));
+                        }
+
+                    }
+                }
+
+                retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
+            }
+            else
+            {// responce with error
+                retResult = new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
+            }
+
+            return retResult;
+        }
+
+        /// <summary>
+        /// Maps a CT count read from the device to its enum value; any count not listed, such as 6
+        /// or 80, maps to _0_CT.
+        /// </summary>
+        private BCMSCTNumber GetSuitableSolidCoreCTFromValue(int val)
+        {
+            BCMSCTNumber retVal = BCMSCTNumber._0_CT;
+            switch (val)
+            {
+                case 0:
+                    retVal = BCMSCTNumber._0_CT;
+                    break;
+                case 12:
+                    retVal = BCMSCTNumber._12_CT;
+                    break;
+                case 18:
+                    retVal = BCMSCTNumber._18_CT;
+                    break;
+                case 24:
+                    retVal = BCMSCTNumber._24_CT;
+                    break;
+                case 30:
+                    retVal = BCMSCTNumber._30_CT;
+                    break;
+                case 36:
+                    retVal = BCMSCTNumber._36_CT;
+                    break;
+                case 42:
+                    retVal = BCMSCTNumber._42_CT;
+                    break;
+                case 48:
+                    retVal = BCMSCTNumber._48_CT;
+                    break;
+                case 54:
+                    retVal = BCMSCTNumber._54_CT;
+                    break;
+                case 60:
+                    retVal = BCMSCTNumber._60_CT;
+                    break;
+                case 66:
+                    retVal = BCMSCTNumber._66_CT;
+                    break;
+                case 72:
+                    retVal = BCMSCTNumber._72_CT;
+                    break;
+            }
+
+            return retVal;
+        }
+
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
+        {
+            ICmdResult result = null;
+            ProtocolCommand.ProtocolCommand protocolCmd = this.Protocol as ProtocolCommand.ProtocolCommand;
+            ServiceCommandCfg cmdCfg = this.Cfg as ServiceCommandCfg;
+
+            CSectionContentBranchArchitectureBCMS sectionContent = value as CSectionContentBranchArchitectureBCMS;
+            if (sectionContent != null)
+            {
+
+                string sendCommand;
+
+                // The write sends both CT counts as the enum's integer value, followed by 0 for
+                // solid core or 1 for split core.
+                if (sectionContent.TypeOfCT == BCMSCTType.SOLID_CORE)
+                    sendCommand = string.Format("{0} {1} {2} {3}", m_Command,
+                        Convert.ToInt32(sectionContent.PBOneCTCount).ToString(),
+                        Convert.ToInt32(sectionContent.PBTwoCTCount).ToString(),
+                        0.ToString()
+                        );
+                else
+                    sendCommand = string.Format("{0} {1} {2} {3}", m_Command,
+                        (Convert.ToInt32(sectionContent.PBOneCTCount)).ToString(),
+                        (Convert.ToInt32(sectionContent.PBTwoCTCount)).ToString(),
+                        1.ToString()
+                        );
+
+
+
+                result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
+            }
+            else
+            {
+                result = new CmdResult(s_dev_name, service.ServiceName, -2);
+            }
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Rennetix.ServerItExchange
+{
+    /// <summary>
+    /// Number of OIDs used to send an alarm's on and off states.
+    /// </summary>
+    public enum SNMPAlarmMode
+    {
+        TwoOID,
+        OneOIDForAlarmOnOff,
+    }
+}

@@ -1,0 +1,16 @@
+using Rennetix.Services.Service.Resources;
+
+namespace Rennetix.Services.Alarm
+{
+    /// <summary>
+    /// Service de données de la liste des alarmes. 
+    /// </summary>
+    [AttrIsLeaf]
+    public interface IBasicAlarmsHistory : IAlarms, IHistory
+    {
+        /// <summary>
+        /// Identifiant de l'alarme. 
+        /// </summary>
+        string AlarmID { get; set; }
+    }
+}

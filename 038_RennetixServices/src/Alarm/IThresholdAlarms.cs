@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Rennetix.Services.Service.Resources;
+
+namespace Rennetix.Services.Alarm
+{
+    /// <summary>
+    /// Service de données de la liste des alarmes. 
+    /// </summary>
+    [AttrIsLeaf]
+    public interface IThresholdAlarms : IAlarms
+    {
+        /// <summary>
+        /// Liste des alarmes. 
+        /// </summary>
+        List<IThresholdAlarm> ThresholdAlarms { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    [DataContract]
+    public class CProtectionAlarmSpecificData : CSpecificDataLogBase
+    {
+        public CProtectionAlarmSpecificData()
+        { }
+
+        /// <summary>
+        /// Neither constructor sets Threshold, so it stays 0 unless assigned. The delays are
+        /// halved, so 3 becomes 1.5.
+        /// </summary>
+        public CProtectionAlarmSpecificData(string serviceName, int serviceId, int instanceIndex, double startupDelay, double dropoutDelay)
+        {
+            ServiceName = serviceName;
+            ServiceId = serviceId;
+            InstanceIndex = instanceIndex;
+            StartupDelay = startupDelay / 2;
+            DropoutDelay = dropoutDelay / 2;
+        }
+
+        [DataMember]
+        public string ServiceName { get; set; }
+
+        [DataMember]
+        public int ServiceId { get; set; }
+
+        [DataMember]
+        public int InstanceIndex { get; set; }
+
+        [DataMember]
+        public long Threshold { get; set; }
+
+        [DataMember]
+        public double StartupDelay { get; set; }
+
+        [DataMember]
+        public double DropoutDelay { get; set; }
+    }
+}

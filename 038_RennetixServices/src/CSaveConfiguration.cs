@@ -1,0 +1,11 @@
+using Ixvetia.ppmd.Framework.Extension;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Adds nothing to CValue. It exists as a distinct type for the save-configuration value.
+    /// </summary>
+    public class CSaveConfiguration : CValue
+    {
+    }
+}

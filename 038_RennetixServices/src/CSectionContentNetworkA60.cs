@@ -1,0 +1,70 @@
+#region Using Directives
+
+using System.Runtime.Serialization;
+using Ixvetia.Validation;
+using System.Collections.Generic;
+
+#endregion
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Network settings for the A60, adding nominal voltage and hour-meter source and threshold to
+    /// the VT and neutral-CT settings it inherits.
+    /// </summary>
+    [System.Runtime.Serialization.DataContractAttribute()]
+    public class CSectionContentNetworkA60 : CSectionContentNetworkWithVT
+    {
+        protected const string HourAllocationStr = "HourAllocation_";
+
+        public CSectionContentNetworkA60()
+        {
+            // The choice list is built here so it is already filled when an instance is created
+            // through this constructor.
+            AssignAvailableHourAllocation();
+        }
+
+        public override void InitializeValidation()
+        {
+            // The base call replaces ValidationManager with a new instance, so it must run before
+            // the rules below; rules set earlier would be lost.
+            base.InitializeValidation();
+
+            // The bounds are also passed as strings so the message can show the allowed range,
+            // such as 100 to 600.
+            ValidationManager.SetRuleFor(() => NominalVoltage, new RangeValidator<int>(100, 600), "DirisDeviceNominalVoltageRangeValidation", new List<string>() { 100.ToString(), 600.ToString() });
+            ValidationManager.SetRuleFor(() => HourMeterTriggerThreshold, new RangeValidator<int>(0, 9999), "DirisDeviceHourMeterThresholdRangeValidation", new List<string>() { 0.ToString(), 9999.ToString() });
+        }
+
+        [DataMember]
+        public int NominalVoltage { get; set; }
+
+        [DataMember]
+        public HourAllocation HoursMeterAllocation { get; set; }
+
+        [DataMember]
+        public int HourMeterTriggerThreshold { get; set; }
+
+        [DataMember]
+        public IList<EnumValue> AvailableHourAllocation { get; set; }
+
+        /// <summary>
+        /// Rebuilds the list from scratch, so calling it again never duplicates entries. Each id is
+        /// the prefix plus the enum member name, for example "HourAllocation_E1", so renaming a
+        /// member changes its text id.
+        /// </summary>
+        public void AssignAvailableHourAllocation()
+        {
+            AvailableHourAllocation = new List<EnumValue>();
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.AuxiliaryPowerSupply), EnumStringId = HourAllocationStr + HourAllocation.AuxiliaryPowerSupply.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.Currents), EnumStringId = HourAllocationStr + HourAllocation.Currents.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.PhaseToPhaseVoltage), EnumStringId = HourAllocationStr + HourAllocation.PhaseToPhaseVoltage.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E1), EnumStringId = HourAllocationStr + HourAllocation.E1.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E2), EnumStringId = HourAllocationStr + HourAllocation.E2.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E3), EnumStringId = HourAllocationStr + HourAllocation.E3.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E4), EnumStringId = HourAllocationStr + HourAllocation.E4.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E5), EnumStringId = HourAllocationStr + HourAllocation.E5.ToString() });
+            AvailableHourAllocation.Add(new EnumValue { Value = (int)(HourAllocation.E6), EnumStringId = HourAllocationStr + HourAllocation.E6.ToString() });
+        }
+    }
+}

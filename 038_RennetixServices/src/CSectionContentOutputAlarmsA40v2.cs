@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Section content type for the A40v2 device. It adds nothing to the base.
+    /// </summary>
+    [DataContract]
+    public class CSectionContentOutputAlarmsA40v2 : CSectionContentOutputAlarms
+    {
+        public CSectionContentOutputAlarmsA40v2()
+        {
+        }
+    }
+}

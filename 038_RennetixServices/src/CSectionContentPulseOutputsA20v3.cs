@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// This type adds nothing to the base.
+    /// </summary>
+    [DataContract]
+    public class CSectionContentPulseOutputsA20v3 : CSectionContentPulseOutputs
+    {
+        public CSectionContentPulseOutputsA20v3()
+        {
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// This type adds nothing to the base.
+    /// </summary>
+    [DataContract]
+    public class CSectionContentPulseOutputsE53 : CSectionContentPulseOutputs
+    {
+        public CSectionContentPulseOutputsE53()
+        {
+        }
+    }
+}

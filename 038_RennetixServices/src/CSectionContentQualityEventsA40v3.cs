@@ -1,0 +1,57 @@
+using System;
+using System.Globalization;
+using System.Runtime.Serialization;
+using Ixvetia.Validation;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// CSectionContentQualityEventsA40 v3
+    /// </summary>
+    [DataContract]
+    public class CSectionContentQualityEventsA40v3 : CSectionContentQualityEvents
+    {
+        #region Constructors
+
+        public CSectionContentQualityEventsA40v3()
+        {
+        }
+
+        #endregion Constructors
+
+        #region Methods
+
+        /// <summary>
+        /// This adds no rules, so only the sag and swell rules from the base apply.
+        /// </summary>
+        public override void InitializeValidation()
+        {
+            base.InitializeValidation();
+        }
+
+        #endregion Methods
+
+        #region Properties
+
+        /// <summary>
+        /// This always returns an empty string, the same as the base.
+        /// </summary>
+        public override string Value
+        {
+            get
+            {
+                var id = string.Empty;
+                return id.ToString(CultureInfo.InvariantCulture);
+            }
+        }
+
+        public override string ToFormattedString(string format, IFormatProvider provider)
+        {
+            return Value;
+        }
+
+        public override string DefaultUnit { get { return ""; } }
+
+        #endregion Properties
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    [DataContract]
+    public class CSystemAssociationVIAlarmSpecificData : CCommonSystemAlarmSpecificData
+    {
+        /// <summary>
+        /// The base constructor halves the delays first; lineNumber is stored as given.
+        /// </summary>
+        public CSystemAssociationVIAlarmSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay, int lineNumber)
+            : base(alarmType, startupDelay, dropoutDelay)
+        {
+            LineNumber = lineNumber;
+        }
+
+        [DataMember]
+        public int LineNumber { get; set; }
+    }
+}

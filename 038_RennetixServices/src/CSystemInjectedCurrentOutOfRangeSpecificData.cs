@@ -1,0 +1,15 @@
+using System.Runtime.Serialization;
+
+namespace Rennetix.Services
+{
+    [DataContract]
+    public class CSystemInjectedCurrentOutOfRangeSpecificData : CCommonSystemAlarmSpecificData
+    {
+        /// <summary>
+        /// Adds nothing to the base, which halves the delays.
+        /// </summary>
+        public CSystemInjectedCurrentOutOfRangeSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay)
+            : base(alarmType, startupDelay, dropoutDelay)
+        {}
+    }
+}

@@ -1,0 +1,19 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Types of events recorded
+    /// </summary>
+    public enum EventType: int
+    {
+        /// <summary>
+        /// Swell is 0, so a default EventType reads as Swell, not Unknown (3).
+        /// </summary>
+        Swell = 0,
+
+        Dip = 1,
+
+        Inter = 2,
+
+        Unknown = 3
+    }
+}

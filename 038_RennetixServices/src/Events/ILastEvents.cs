@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Rennetix.Services.Service.Resources;
+
+namespace Rennetix.Services.Events
+{
+    /// <summary>
+    /// Data service containing a list of evets
+    /// </summary>
+    [AttrIsLeaf]
+    public interface ILastEvents : IValue
+    {
+        /// <summary>
+        /// List of events
+        /// </summary>
+        List<CBaseEvent> Events { get; }
+    }
+}

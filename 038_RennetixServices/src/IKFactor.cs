@@ -1,0 +1,10 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// K factor
+    /// </summary>
+    public interface IKFactor : IValue
+    {
+        double KFactor { get; set; }
+    }
+}

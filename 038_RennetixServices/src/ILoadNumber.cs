@@ -1,0 +1,10 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Number of loads
+    /// </summary>
+    public interface ILoadNumber : IValue
+    {
+        int LoadNumber { get; set; }
+    }
+}

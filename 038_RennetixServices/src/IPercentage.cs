@@ -1,0 +1,10 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Percentage
+    /// </summary>
+    public interface IPercentage : IValue
+    {
+        double Percentage { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using Rennetix.Services.Service.Resources;
+
+namespace Rennetix.Services.Ident
+{
+    /// <summary>
+    /// Data service Device ID
+    /// </summary>
+    [AttrIsLeaf]
+    public interface IDeviceId : IValue
+    {
+        /// <summary>
+        /// Device id
+        /// </summary>
+        string DeviceId { get; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Rennetix.Services.Service.Cfg;
+using Rennetix.Services.Service.Resources;
+
+namespace Rennetix.Services.Setup
+{
+    /// <summary>
+    /// Data service of the configuration Measurment points
+    /// </summary>
+    [AttrIsLeaf]
+    public interface ICfgMeasuringPoints : ICfgSection
+    {
+        /// <summary>
+        /// List of points
+        /// </summary>
+        List<Rennetix.Services.Service.Cfg.CMeasuringPoint> Points { get; set; }
+    }
+}

@@ -1,0 +1,613 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.Serialization;
+using Rennetix.Services.Alarm;
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// One alarm occurrence in a log. SpecificData holds a subclass of CSpecificDataLogBase that
+    /// depends on the alarm cause.
+    /// </summary>
+    [DataContract]
+    public class CAlarmData
+    {
+        /// <summary>
+        /// Alarm cause
+        /// </summary>
+        private AlarmLogType alarmCause;
+
+        /// <summary>
+        /// System alarm cause type
+        /// </summary>
+        private SystemAlarmType systemAlarmCauseType;
+
+        /// <summary>
+        /// Criticality of the alarm
+        /// </summary>
+        private B30Criticality criticality;
+
+        /// <summary>
+        /// Start date of an alarm state
+        /// </summary>
+        private DateTime startDate;
+
+        /// <summary>
+        /// End date of an alarm state
+        /// </summary>
+        private DateTime endDate;
+
+        /// <summary>
+        /// Duration of an alarm state
+        /// </summary>
+        private TimeSpan duration;
+
+        /// <summary>
+        /// Specific data for each alarm.
+        /// </summary>
+        private CSpecificDataLogBase specificData;
+
+        /// <summary>
+        /// Parameterless constructor kept for the serializer; every field starts at its default.
+        /// </summary>
+        public CAlarmData()
+        {
+        }
+
+        [DataMember]
+        public AlarmLogType AlarmCause
+        {
+            get { return alarmCause; }
+            set { alarmCause = value; }
+        }
+
+        [DataMember]
+        public SystemAlarmType SystemAlarmCauseType
+        {
+            get { return systemAlarmCauseType; }
+            set { systemAlarmCauseType = value; }
+        }
+
+        [DataMember]
+        public B30Criticality Criticality
+        {
+            get { return criticality; }
+            set { criticality = value; }
+        }
+
+        [DataMember]
+        public DateTime StartDate
+        {
+            get { return startDate; }
+            set { startDate = value; }
+        }
+
+        [DataMember]
+        public DateTime EndDate
+        {
+            get { return endDate; }
+            set { endDate = value; }
+        }
+
+        /// <summary>
+        /// Stored separately from StartDate and EndDate and never computed from them here, so the
+        /// sender must keep all three consistent.
+        /// </summary>
+        [DataMember]
+        public TimeSpan Duration
+        {
+            get {  return duration; }
+            set { duration = value; }
+        }
+
+        /// <summary>
+        /// Polymorphic member: each concrete CSpecificDataLogBase subclass must be a known type to
+        /// the serializer, or deserialization fails.
+        /// </summary>
+        [DataMember]
+        public CSpecificDataLogBase SpecificData
+        {
+            get { return specificData; }
+            set { specificData = value;}
+        }
+    }
+    
+    /// <summary>
+    /// Represents alarm data.
+    /// </summary>
+    [DataContract]
+    public class CAlarmLogData : CValue, IAlarmLogData
+    {    
+        #region Private fields
+        /// <summary>
+        /// Starts as an empty list so callers can add entries without a null check; the setter may
+        /// still put null in.
+        /// </summary>
+        private IList<CAlarmData> m_alarmLogsData;
+
+        public CAlarmLogData()
+        {
+            m_alarmLogsData = new List<CAlarmData>();
+        }
+        #endregion
+
+        [DataMember]
+        public IList<CAlarmData> AlarmLogsData
+        {
+            get
+            {
+                return m_alarmLogsData;
+            }
+
+            set
+            {
+                m_alarmLogsData = value;
+            }
+        }
+
+        #region Overrides
+        /// <summary>
+        /// An alarm log has no single value, so this always returns an empty string whatever the
+        /// culture or format.
+        /// </summary>
+        public override string Value
+        {
+            get
+            {
+                String value = String.Empty;
+                return value.ToString(CultureInfo.InvariantCulture);
+            }
+        }
+ 
+        public override string ToFormattedString(String format, IFormatProvider provider)
+        {
+            return Value;
+        }
+        
+
+        public override string DefaultUnit 
+        {
+            get { return String.Empty; }
+        }
+        #endregion
+    }
+
+    /// <summary>
+    /// Empty base type that lets CAlarmData.SpecificData hold any per-alarm detail class.
+    /// </summary>
+    [DataContract]
+    public abstract class CSpecificDataLogBase
+    {
+    }
+
+    [DataContract]
+    public class CAnalogAlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private String serviceName;
+        private int instanceIndex;
+        private int instanceType;
+        private long threshold;
+        private double hysteresis;
+        private double startupDelay;
+        private double dropoutDelay;
+        private long minMax;
+        #endregion
+
+        public CAnalogAlarmSpecificData()
+        {
+        }
+
+        /// <summary>
+        /// Parameters run delays, then hysteresis, then threshold and minMax, which differs from
+        /// the field order; callers must keep positions straight.
+        /// </summary>
+        public CAnalogAlarmSpecificData(string serviceName,
+                                        int instanceIndex,
+                                        int instanceType,
+                                        double startupDelay,
+                                        double dropoutDelay,
+                                        double hysteresis,
+                                        long threshold,
+                                        long minMax)
+        {
+            this.ServiceName = serviceName;
+            this.InstanceIndex = instanceIndex;
+            this.InstanceType = instanceType;
+            this.StartupDelay = startupDelay;
+            this.DropoutDelay = dropoutDelay;
+            this.Hysteresis = hysteresis;
+            this.Threshold = threshold;
+            this.MinMax = minMax;
+        }
+
+        [DataMember]
+        public String ServiceName
+        {
+            get { return serviceName; }
+            set { serviceName = value; }
+        }
+
+        [DataMember]
+        public int InstanceIndex
+        {
+            get { return instanceIndex; }
+            set { instanceIndex = value; }
+        }
+
+        [DataMember]
+        public int InstanceType
+        {
+            get { return instanceType; }
+            set { instanceType = value; }
+        }
+
+        [DataMember]
+        public long Threshold
+        {
+            get { return threshold; }
+            set { threshold = value; }
+        }
+
+        [DataMember]
+        public double Hysteresis
+        {
+            get { return hysteresis; }
+            set { hysteresis = value; }
+        }
+
+        [DataMember]
+        public double StartupDelay
+        {
+            get { return startupDelay; }
+            set { startupDelay = value; }
+        }
+
+        [DataMember]
+        public double DropoutDelay
+        {
+            get { return dropoutDelay; }
+            set { dropoutDelay = value; }
+        }
+
+        [DataMember]
+        public long MinMax
+        {
+            get { return minMax; }
+            set { minMax = value; }
+        }
+    }
+
+    [DataContract]
+    public class CCombinationAlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private int alarm1Index;
+        private int alarm2Index;
+        private CombinationAlarmSource alarmSource;
+        #endregion
+
+        /// <summary>
+        /// No parameterless constructor here or in the later detail classes; the data contract
+        /// serializer does not need one.
+        /// </summary>
+        public CCombinationAlarmSpecificData(int alarm1Index,
+                                             int alarm2Index,
+                                             CombinationAlarmSource alarmSource)
+        {
+            this.Alarm1Index = alarm1Index;
+            this.Alarm2Index = alarm2Index;
+            this.AlarmSource = alarmSource;
+        }
+
+        [DataMember]
+        public int Alarm1Index
+        {
+            get { return alarm1Index; }
+            set { alarm1Index = value; }
+        }
+
+        [DataMember]
+        public int Alarm2Index
+        {
+            get { return alarm2Index; }
+            set { alarm2Index = value; }
+        }
+
+        [DataMember]
+        public CombinationAlarmSource AlarmSource
+        {
+            get { return alarmSource; }
+            set { alarmSource = value; }
+        }
+    }
+
+    [DataContract]
+    public class CCommonSystemAlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private SystemAlarmType alarmType;
+        private double startupDelay;
+        private double dropoutDelay;
+        #endregion
+
+        public CCommonSystemAlarmSpecificData(SystemAlarmType alarmType,
+                                              double startupDelay,
+                                              double dropoutDelay)
+        {
+            this.AlarmType = alarmType;
+            this.StartupDelay = startupDelay;
+            this.DropoutDelay = dropoutDelay;
+        }
+
+        [DataMember]
+        public SystemAlarmType AlarmType
+        {
+            get { return alarmType; }
+            set { alarmType = value; }
+        }
+
+        [DataMember]
+        public double StartupDelay
+        {
+            get { return startupDelay; }
+            set { startupDelay = value; }
+        }
+
+        [DataMember]
+        public double DropoutDelay
+        {
+            get { return dropoutDelay; }
+            set { dropoutDelay = value; }
+        }
+    }
+
+    [DataContract]
+    public class CEN50160AlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private EventType eventType;
+        private double startupDelay;
+        private double dropoutDelay;
+        #endregion
+
+        public CEN50160AlarmSpecificData(EventType eventType,
+                                         double startupDelay,
+                                         double dropoutDelay)
+        {
+            this.EventType = eventType;
+            this.StartupDelay = startupDelay;
+            this.DropoutDelay = dropoutDelay;
+        }
+
+        [DataMember]
+        public EventType EventType
+        {
+            get { return eventType; }
+            set { eventType = value; }
+        }
+
+        [DataMember]
+        public double StartupDelay
+        {
+            get { return startupDelay; }
+            set { startupDelay = value; }
+        }
+
+        [DataMember]
+        public double DropoutDelay
+        {
+            get { return dropoutDelay; }
+            set { dropoutDelay = value; }
+        }
+    }
+
+    [DataContract]
+    public class CInrushAlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private LoadNumber load;
+        private double startupDelay;
+        private double dropoutDelay;
+        #endregion
+
+        public CInrushAlarmSpecificData(LoadNumber load,
+                                        double startupDelay,
+                                        double dropoutDelay)
+        {
+            Load = load;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
+        }
+
+        [DataMember]
+        public LoadNumber Load
+        {
+            get { return load; }
+            set { load = value; }
+        }
+
+        [DataMember]
+        public double StartupDelay
+        {
+            get { return startupDelay; }
+            set { startupDelay = value; }
+        }
+
+        [DataMember]
+        public double DropoutDelay
+        { 
+            get { return dropoutDelay; }
+            set { dropoutDelay = value; }
+        }
+    }
+
+    [DataContract]
+    public class CLogicalAlarmSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private Inputs logicalInput;
+        private double startupDelay;
+        private double dropoutDelay;
+        #endregion
+
+        public CLogicalAlarmSpecificData(Inputs logicalInput,
+                                         double startupDelay,
+                                         double dropoutDelay)
+        {
+            // Assignment order does not matter; each setter only stores its field.
+            this.StartupDelay = startupDelay;
+            this.DropoutDelay = dropoutDelay;
+            this.LogicalInput = logicalInput;
+        }
+
+        [DataMember]
+        public Inputs LogicalInput
+        {
+            get { return logicalInput; }
+            set { logicalInput = value; }
+        }
+
+        [DataMember]
+        public double StartupDelay
+        {
+            get { return startupDelay; }
+            set { startupDelay = value; }
+        }
+
+        [DataMember]
+        public double DropoutDelay
+        {
+            get { return dropoutDelay; }
+            set { dropoutDelay = value; }
+        }
+    }
+
+    /// <summary>
+    /// Adds the line number to the common system alarm fields.
+    /// </summary>
+    [DataContract]
+    public class CSystemAssociationVIAlarmSpecificData : CCommonSystemAlarmSpecificData
+    {
+        #region Private fields
+        private int lineNumber;
+        #endregion
+
+        public CSystemAssociationVIAlarmSpecificData(SystemAlarmType alarmType,
+                                                     double startupDelay,
+                                                     double dropoutDelay,
+                                                     int lineNumber)
+            : base(alarmType, startupDelay, dropoutDelay)
+        {
+            this.LineNumber = lineNumber;
+        }
+
+        [DataMember]
+        public int LineNumber
+        {
+            get { return lineNumber; }
+            set { lineNumber = value; }
+        }
+    }
+
+    [DataContract]
+    public class CSystemConflictDetectedSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private int numberOfConflict;
+        #endregion
+
+        public CSystemConflictDetectedSpecificData(int numberOfConflict)
+        {
+            this.NumberOfConflict = numberOfConflict;
+        }
+
+        [DataMember]
+        public int NumberOfConflict
+        {
+            get { return numberOfConflict; }
+            set { numberOfConflict = value; }
+        }
+    }
+
+    /// <summary>
+    /// Same layout as the association alarm: the common system fields plus a line number.
+    /// </summary>
+    [DataContract]
+    public class CSystemCTDiconnectedAlarmSpecificData : CCommonSystemAlarmSpecificData
+    {
+        #region Private fields
+        private int lineNumber;
+        #endregion
+
+        public CSystemCTDiconnectedAlarmSpecificData(SystemAlarmType alarmType,
+                                                     double startupDelay,
+                                                     double dropoutDelay,
+                                                     int lineNumber)
+            : base(alarmType, startupDelay, dropoutDelay)
+        {
+            this.LineNumber = lineNumber;
+        }
+
+        [DataMember]
+        public int LineNumber
+        {
+            get { return lineNumber; }
+            set { lineNumber = value; }
+        }
+    }
+
+    [DataContract]
+    public class CSystemErrorOnEmailSendingSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private EmailStateOrErrorType emailSendingError;
+        #endregion
+
+        public CSystemErrorOnEmailSendingSpecificData(EmailStateOrErrorType emailSendingError)
+        {
+            this.EmailSendingError = emailSendingError;
+        }
+
+        [DataMember]
+        public EmailStateOrErrorType EmailSendingError
+        {
+            get { return emailSendingError; }
+            set { emailSendingError = value; }
+        }
+    }
+
+    [DataContract]
+    public class CSystemFTPSpecificData : CSpecificDataLogBase
+    {
+        #region Private fields
+        private bool isFtpOpenFailure;
+        private bool isFtpSendFailure;
+        #endregion
+
+        /// <summary>
+        /// Both flags are independent, so open and send failures can be reported together.
+        /// </summary>
+        public CSystemFTPSpecificData(bool isFtpOpenFailure,
+                                      bool isFtpSendFailure)
+        {
+            this.IsFtpOpenFailure = isFtpOpenFailure;
+            this.IsFtpSendFailure = isFtpSendFailure;
+        }                          
+
+        [DataMember]
+        public bool IsFtpOpenFailure
+        {
+            get { return isFtpOpenFailure; }
+            set { isFtpOpenFailure = value; }
+        }
+
+        [DataMember]
+        public bool IsFtpSendFailure
+        {
+            get { return isFtpSendFailure; }
+            set { isFtpSendFailure = value; }
+        }
+    }
+}

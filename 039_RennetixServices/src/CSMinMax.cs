@@ -1,0 +1,26 @@
+#region Using Statements
+using System;
+using System.Runtime.Serialization;
+#endregion
+
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Apparent power plus the time the minimum or maximum was reached; null means no time is
+    /// known.
+    /// </summary>
+    [DataContract]
+    public class CSMinMax : CS, IDateTime
+    {
+        public CSMinMax()
+        { }
+
+        DateTime? m_DateTimeValue = null;
+        [DataMember]
+        public DateTime? DateTimeValue
+        {
+            get { return m_DateTimeValue; }
+            set { m_DateTimeValue = value; }
+        }
+    }
+}

@@ -1,0 +1,707 @@
+using System;
+using System.Linq;
+
+namespace Rennetix.Services
+{   
+    /// <summary>
+    /// Members carry no explicit values, so each name's number is its position counting from None
+    /// as 0; inserting or reordering members shifts every later number.
+    /// </summary>
+    public enum SwitchOutputFunction
+    {
+        None,
+
+        /// <summary>
+        /// S1:Available (Source1 Available)
+        /// </summary>
+        S1A,
+
+        /// <summary>
+        /// S2:Available (Source2 Available)
+        /// </summary>
+        S2A,
+
+        /// <summary>
+        /// The both sources are available
+        /// </summary>
+        SCA,
+
+        /// <summary>
+        /// CB 1 is closed
+        /// </summary>
+        CA1, 
+
+        /// <summary>
+        /// CB 2 is closed
+        /// </summary>
+        CA2,
+
+        /// <summary>
+        /// No one of the both CB is closed
+        /// </summary>
+        CA0,
+
+        /// <summary>
+        /// Load Status Output 1
+        /// </summary>
+        LO1,
+
+        /// <summary>
+        /// Load Status Output 2
+        /// </summary>
+        LO2,
+
+        /// <summary>
+        /// Load Status Output 0 (both LSO are OFF)
+        /// </summary>
+        LSC,
+        
+        /// <summary>
+        /// Fault (problem)
+        /// </summary>
+        FLT,
+
+        /// <summary>
+        /// Network on good phase rotation
+        /// </summary>
+        POP, // Positive Phase Rotation
+
+        /// <summary>
+        /// Auxiliary command by digital input
+        /// </summary>
+        C01,
+
+        /// <summary>
+        /// Auxiliary command by RTC 1
+        /// </summary>
+        C02,
+
+        /// <summary>
+        /// Auxiliary command by RTC 2
+        /// </summary>
+        C03,
+
+        /// <summary>
+        /// Auxiliary command by RTC 3
+        /// </summary>
+        C04,
+
+        /// <summary>
+        /// Auxiliary command by RTC 4
+        /// </summary>
+        C05,
+
+        /// <summary>
+        /// Auxiliary command by Comm
+        /// </summary>
+        C06,
+
+        /// <summary>
+        /// Last CB toogle position for OTS
+        /// </summary>
+        C07,
+
+        /// <summary>
+        /// Local Command Source1
+        /// </summary>
+        C08,
+
+        /// <summary>
+        /// Local Command Source2
+        /// </summary>
+        C09,
+
+        /// <summary>
+        /// Local Command Position 0
+        /// </summary>
+        C10,
+
+        /// <summary>
+        /// Local Command Exchange request
+        /// </summary>
+        C11,
+
+        /// <summary>
+        /// Local Command RazAlm
+        /// </summary>
+        C12,
+
+        /// <summary>
+        /// Local Command Global Reset
+        /// </summary>
+        C13,
+
+        /// <summary>
+        /// Local Command Test On Load
+        /// </summary>
+        C14,
+
+        /// <summary>
+        /// Block All Changes
+        /// </summary>
+        LCK,
+
+        /// <summary>
+        /// Periodic test switch activated
+        /// </summary>
+        PTS,
+
+        /// <summary>
+        /// Exercised emergency supply activated
+        /// </summary>
+        EES,
+
+        /// <summary>
+        /// Communication Alarm
+        /// </summary>
+        COM,
+
+        /// <summary>
+        /// Command by hardware inputs
+        /// </summary>
+        CP1,
+
+        /// <summary>
+        /// Command by Date
+        /// </summary>
+        CP2,
+
+        /// <summary>
+        /// Command by Modbus(originaly it was called MDB, but in SCM Silverlight 5.0.8 this message is not in the dictionary...)
+        /// </summary>
+        CP3,
+
+        /// <summary>
+        /// Test On Source 1
+        /// </summary>
+        TOS,
+
+        /// <summary>
+        /// Test on Source 2
+        /// </summary>
+        EOS,
+
+        /// <summary>
+        /// Rotation of the priority source change
+        /// </summary>
+        ROS,
+
+        /// <summary>
+        /// Priority Open CB on priority source loss
+        /// </summary>
+        COP,
+
+        /// <summary>
+        /// Forced manual operation
+        /// </summary>
+        MAN,
+
+        /// <summary>
+        /// Alarm LSC0
+        /// </summary>
+        LSC0
+    }
+
+    /// <summary>
+    /// No explicit values, so the members count up from 0 in declaration order.
+    /// </summary>
+    public enum SwitchPhaseRotation
+    {
+        VerifyCompatible ,
+        VerifyABC ,
+        VerifyACB
+    }
+
+    /// <summary>
+    /// None is 0, so a default-initialised field reads as no position rather than as the zero
+    /// position.
+    /// </summary>
+    public enum SwitchPosition
+    {
+        None = 0,
+        PositionInZero = 1,
+        PositionIn1 = 2,
+        PositionIn2 = 3
+    }
+
+    /// <summary>
+    /// Network is 0 and therefore the default value of a field of this type.
+    /// </summary>
+    public enum SwitchPriority
+    {
+        Network = 0,
+        Source1 = 1,
+        Source2 = 2
+    }
+
+    /// <summary>
+    /// None (0) is kept apart from NotAvailable (1), so an unset value is never read as a reported
+    /// state.
+    /// </summary>
+    public enum SwitchProductAvailability
+    {
+        None   = 0x00,
+        NotAvailable = 0x01,
+        Available = 0x02
+    }
+
+    public enum SwitchSourceApplication
+    {
+        Main_Main = 0,
+        Main_Gen = 1,
+    }
+
+    /// <summary>
+    /// Unavailable, OnStandBy and Availabale share the indeterminate-motor-position state and each
+    /// adds to the one before; values 4 to 6 apply to a generator only.
+    /// </summary>
+    public enum SwitchSourceRealTimeState
+    {
+        None  = 0x00,
+        Unavailable =  0x01,           // Realtime State with motor position indeterminate
+        OnStandBy = 0x02,              // Idem + Selected in Standby Mode (Generator only) 
+        Availabale = 0x03,             // Idem + Available 
+        Cranking = 0x04,               // Cranking (Generator only)
+        ExercisingTestOnLoad = 0x05,   // ExercisingTest OnLoad (Generator only)
+        ExercisingTestOffLoad = 0x06,  // ExercisingTest OffLoad (Generator only)
+    }
+
+    /// <summary>
+    /// Values rise from 0 to 3, and Available is the highest state.
+    /// </summary>
+    public enum SwitchSourceState
+    {
+        None           = 0x00,
+        UnderThresholdBusBar      = 0x01, 
+        Present        = 0x02,
+        Available      = 0x03
+    }
+
+    /// <summary>
+    /// Implicit values from 0; None must stay first so that the default means no test is running.
+    /// </summary>
+    public enum SwitchTestInProgress
+    {
+        None,   // No Test In Progress
+        TOF,    // Test OFf Load in progress
+        EOF,    // Exercise OFf load in progress
+        TOL,    // Test On Load in progress
+        EOL     // Exercise On Load in progress
+    }
+
+    public enum SwitchTestOnLoadPriority
+    {
+        No = 0, 
+        Yes = 1
+    }
+
+    public enum SwitchTimerLimit
+    {
+        Unlimited = 0,
+        Limited = 1
+    }
+
+    #region Added on 29-04-2015
+
+    /// <summary>
+    /// Disabled is 0, so an unset value means no synchronization.
+    /// </summary>
+    public enum SynchroSource
+    {
+        Disabled   = 0x00,        // No Synchronization
+        RTC   = 0x01,             // Real Time Clock
+        Input    = 0x02,          // input
+        Comm    = 0x03            // Comm
+    }
+
+    /// <summary>
+    /// An enumeration of alarm types of the POWER SWITCH product.
+    /// </summary>
+    public enum SystemAlarmType
+    {
+        None                                = 0x00,
+        NetRotation                         = 0x01,
+        VIAssociation                       = 0x02,
+        CTDisconnected                      = 0x03,
+        BadCTPrim                           = 0x04,
+        MailSending                         = 0x05,
+        SNTPSynchro                         = 0x06,
+        ModbusSlaveTimeout                  = 0x07,
+        ModbusAddressConflict               = 0x08,
+        IndusAreaInvalid                    = 0x09,
+        RTCBackupBatteryVoltageTooLow		= 0x0A,
+        FTP                                 = 0x0B
+    }
+
+    #endregion
+
+    #region Added on 05-05-2015
+    
+    public enum THDMethod
+    {
+        Total = 0,  
+        Spectrum = 1  
+    }
+
+    public enum THDType
+    {
+        Fundamental = 0,
+        RMS = 1
+    }
+
+    /// <summary>
+    /// Values count on implicitly from the last explicit one; THDI1 is pinned at 15, which leaves
+    /// 13 and 14 unused, and every later member numbers from there, so inserting a member before
+    /// the end shifts all the ones after it.
+    /// </summary>
+    public enum THRESHOLD_ALARMID
+    {
+        No_Alarm = 0,  /* (for not possible event from measurement, but INTELLIGENT_ALARMID can contain this value when there is no intelligent alarm on queue at this time)*/
+        I1,
+        I2,
+        I3,
+        IN,
+        U12,
+        U23,
+        U31,
+        PPos,
+        QPos,
+        S,
+        F,
+        PowerFactorL,
+        /// <summary>
+        /// Pinned to 15, so PowerFactorL (12) and THDI1 have no members between them.
+        /// </summary>
+        THDI1 = 15,
+        THDI2,
+        THDI3,
+        THDU12,
+        THDU23,
+        THDU31,
+        Hour,     /* Chrono */
+        V1,
+        V2,
+        V3,
+        THDIN,
+        THDV1,
+        THDV2,
+        THDV3,
+        PNeg,
+        QNeg,
+        PowerFactorC,
+        TDegC1,  /* Temperature channel 1 */
+        TDegC2,  /* Temperature channel 2 */
+        TDegC3,  /* Temperature channel 3 */
+        TDegCinternal, /* internal temperature of the metering board */
+        PPredicted,   /* (reserved for not use at this time) power predicted */
+        QPredicted,  /* (reserved for not use at this time) Reactive power predicted */
+        SPredicted,  /* (reserved for not use at this time) Apparent Power predicted */
+        TanPhi,
+        ISys,
+        Iunb,
+        I1Avg,  /* average value computed calling the metering server */
+        I2Avg,  /* average value computed calling the metering server */
+        I3Avg,  /* average value computed calling the metering server */
+        InAvg,  /* average value computed calling the metering server */
+        ISysAvg,  /* average value computed calling the metering server */
+        IunbAvg,  /* average value computed calling the metering server */
+        I1H1CosPhi,
+        I2H1CosPhi,
+        I3H1CosPhi,
+        EaPPartial,
+        EaNPartial,
+        ErPPartial,
+        ErNPartial,
+        EsPartial,
+        FrequencyNetwork,  /* After synchronization calculation */
+        FrequencyAvgNetwork,  /* average value After synchronization */
+        AnalogInputAbsVal,
+        Temperature,
+        AnalogInputAbsValAvg,
+        TemperatureAvg,
+        PartialMeter,
+        PF1,
+        PF2,
+        PF3,
+        PFSum,
+        PF1Type,
+        PF2Type,
+        PF3Type,
+        PFTypeSum,
+        PF1Avg,
+        PF2Avg,
+        PF3Avg,
+        PFSumAvg,
+        PF1TypeAvg,
+        PF2TypeAvg,
+        PF3TypeAvg,
+        PFSumTypeAvg,
+        P1,
+        P2,
+        P3,
+        PSum,
+        Q1,
+        Q2,
+        Q3,
+        QSum,
+        S1,
+        S2,
+        S3,
+        SSum,
+        P1Avg,
+        P2Avg,
+        P3Avg,
+        PSumAvg,
+        Q1Avg,
+        Q2Avg,
+        Q3Avg,
+        QSumAvg,
+        S1Avg,
+        S2Avg,
+        S3Avg,
+        SSumAvg,
+        PNegativePredicted,
+        QNegativePredicted,
+        VN,
+        VSys,
+        USys,
+        VunbNetwork,
+        UunbNetwork,
+        V1Network,
+        V2Network,
+        V3Network,
+        VnNetwork,
+        VSysNetwork,
+        U12Network,
+        U23Network,
+        U31Network,
+        USysNetwork,
+        V1Avg,   /* average value computed calling the metering server */
+        V2Avg,   /* average value computed calling the metering server */
+        V3Avg,   /* average value computed calling the metering server */
+        VnAvg,   /* average value computed calling the metering server */
+        VSysAvg,   /* average value computed calling the metering server */
+        U12Avg,   /* average value computed calling the metering server */
+        U23Avg,   /* average value computed calling the metering server */
+        U31Avg,   /* average value computed calling the metering server */
+        USysAvg,   /* average value computed calling the metering server */
+        VunbAvgNetwork,   /* average value computed calling the metering server */
+        UunbAvgNetwork,   /* average value computed calling the metering server */
+        V1AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        V2AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        V3AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        VnAvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        VSysAvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        U12AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        U23AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        U31AvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        USysAvgNetwork,   /* After synchronization, average value computed calling the metering server */
+    }
+
+    /// <summary>
+    /// Cause_Unknown (2) is neither an upper nor a lower threshold and is kept apart from both.
+    /// </summary>
+    public enum THRESHOLD_TYPE
+    {
+        Upper_Threshold = 0,
+        Lower_Threshold = 1,
+        Cause_Unknown = 2, /* (for not possible event from measurement, but INTELLIGENT_ALARMID can contain this value when there is no intelligent alarm on queue at this time) */
+    }
+
+    #endregion
+
+    #region Added on 07-05-2015
+
+    /// <summary>
+    /// NotUsed is 0, so an unset tariff source reads as unused.
+    /// </summary>
+    public enum TariffSource
+    {
+        NotUsed = 0, // Unsed",
+        COM     = 1, // COM",
+        Inputs  = 2, // "Inputs",
+        TimeSlot = 3, // TimeSlot
+    }
+
+    #endregion
+
+    #region Added on 11-05-2015
+
+    /// <summary>
+    /// Each prefixed unit directly follows its base unit, for example kw (2) after w (1); m3 and
+    /// Nm3 have no k variant.
+    /// </summary>
+    public enum UNIT_TYPE
+    {
+        /*
+        * unit without unit
+        */
+        none    = 0,   // none": = 0"
+        /*
+        * active power
+        */
+        w       = 1,   // "w": = 10001"
+        kw  = 2,       // "kW",
+
+        /*
+        * reactive power
+        */
+        var     = 3,   // "var"
+        kvar    = 4,   // "kvar"
+
+        /*
+        * apparent power
+        */
+        VA      = 5,   // "VA"
+        kVA     = 6,   // "kVA"
+
+        /*
+        * active energy
+        */
+        wh      = 7,   // "wh"
+        kwh     = 8,   // "kwh"
+        /*
+        * reactive energy
+        */
+        varh    = 9,   // "varh"
+        kvarh   = 10,  // "kvarh"
+
+        /*
+        * apparent energy
+        */
+        VAh     = 11,  // "VAh"
+        kVAh    = 12,  // "kVAh"
+
+        /*
+        * volume in m3
+        */
+        m3      = 13,  // "m3"  
+
+        /*
+        * volume in normalized m3
+        */
+        Nm3     = 14,  // "Nm3"
+        
+        /*
+        * heat consumption in Joule
+        */
+        J       = 15,  // "J"
+        kJ      = 16,  // "kJ"
+
+        /*
+        * pulse unit
+        */
+        Pulse   = 17,  // "Pulse"
+        kPulse  = 18,  // "kPulse"
+    }
+
+    /// <summary>
+    /// This numbering differs from UNIT_TYPE, so converting by cast gives the wrong unit; for
+    /// example w is 0 here but 1 there. Values 0x00 to 0x09 are base units and 0x14 upward are
+    /// k-prefixed.
+    /// </summary>
+    public enum UNIT_TYPE_DEVICE_SIDE
+    {
+        /// <summary>
+        /// w and w_bis are two values that name the same unit, as are var and var_bis.
+        /// </summary>
+        w       = 0x00,     // "w": = 10001"
+        w_bis   = 0x01,     // "w": = 10001"
+        var     = 0x02,     // "var"
+        var_bis = 0x03,     // "var"
+        VA      = 0x04,     // "VA"
+        none    = 0x05,     // none": = 0"
+        J       = 0x06,     // "J"
+        Pulse   = 0x07,     // "Pulse"
+        m3      = 0x08,     // "m3"  
+        Nm3     = 0x09,     // "Nm3"
+
+        /// <summary>
+        /// The gaps between the k values (0x15, 0x17, 0x19) have no member.
+        /// </summary>
+        kw      = 0x14,     // "kW",
+        kvar    = 0x16,     // "kvar"
+        kVA     = 0x18,     // "kVA"
+        kJ      = 0x1A,     // "kJ"
+        kPulse  = 0x1B     // "kPulse"
+    }
+
+    /// <summary>
+    /// No explicit values: Blank is 0, k is 1, M is 2.
+    /// </summary>
+    public enum UnitThreshold
+    {
+        Blank,
+        k,
+        M,
+    }
+
+    #endregion
+
+    #region VTPresent
+    public enum VTPresent	//! Dans le port à 5 Contact, présence des TP dans l’installation
+    {
+        No  = 0,  // "Non",
+        Yes = 1 // "Oui",
+    }
+
+    #endregion
+
+    #region VTSecondary
+    /// <summary>
+    /// Each member's value is the secondary voltage in volts, for example V110 = 110, so a cast
+    /// gives the volts directly; 0 is not a defined value.
+    /// </summary>
+    public enum VTSecondary	//! tension secondaire maximale du transformateur de tension utiliser.
+    {
+        V60 = 60,
+        V100 = 100,
+        V110 = 110,
+        V115 = 115,
+        V120 = 120,
+        V173 = 173,
+        V190 = 190
+    }
+    #endregion
+
+    #region VariableDataAccess
+
+    /// <summary>
+    /// Single is 0 and so is the default.
+    /// </summary>
+    public enum VariableDataAccess
+	{
+        Single = 0,
+        And    = 1,
+        Or     = 2
+    }
+    #endregion
+
+    #region VoltageAssociation
+    /// <summary>
+    /// Types of voltage associations to be used for Auto configure current inputs
+    /// </summary>
+    public enum VoltageAssociation	//! Paire à associer dans la procédure d’association AutoI / AutoU
+    {
+        LineV1 = 0,       // "V1",   // Line voltage 1  
+        LineV2 = 1,       // "V2",   // Line voltage 2  
+        LineV3 = 2,       // "V3",   // Line voltage 3  
+        LineVn = 3,       // "Vn"    // Line voltage n  
+        /// <summary>
+        /// Set to 4, just past LineVn (3).
+        /// </summary>
+        LineVUndefined = 0x04 // only for TWinD V2 & V3 devices
+    }
+    #endregion
+
+    #region YesNoStatus
+    /// <summary>
+    /// No explicit values, so Yes is 0 and the default of a field is Yes, not No.
+    /// </summary>
+    public enum YesNoStatus
+	{
+        Yes,
+        No
+	}
+    #endregion    
+}

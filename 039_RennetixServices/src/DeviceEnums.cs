@@ -1,0 +1,156 @@
+namespace Rennetix.Services
+{
+    public enum IHeadSpecificSetting
+    {
+        NotSpecific = 0,
+        Specific = 1,
+    }
+
+    /// <summary>
+    /// Not in duration order: ThreeMinutes to TwelveMinutes are 11..14, after SixtyMinutes 10.
+    /// Numeric comparison does not compare durations.
+    /// </summary>
+    public enum IntegrationPeriod
+    {
+        TwoSeconds = 0,
+        TenSeconds = 1,
+        OneMinute = 2,
+        TwoMinutes = 3,
+        FiveMinutes = 4,
+        EightMinutes = 5,
+        TenMinutes = 6,
+        FifteenMinutes = 7,
+        TwentyMinutes = 8,
+        ThirtyMinutes = 9,
+        SixtyMinutes = 10,
+        ThreeMinutes = 11,
+        FourMinutes = 12,
+        SixMinutes = 13,
+        TwelveMinutes = 14,
+    }
+
+    public enum IntegrationTop
+    {
+        Internal = 0,
+        External = 1,
+    }
+
+    public enum LoadType
+    {
+        Undefined = 0,
+        OneBL1CT = 1,
+        TwoBL1CT = 2,
+        TwoNBL2CT = 3,
+        ThreeBL1CT = 4,
+        ThreeNBL2CT = 5,
+        ThreeNBL3CT = 6,
+        FourBL1CT = 7,
+        FourNBL3CT = 8,
+        FourNBL4CT = 9,
+    }
+
+    public enum ModbusParity
+    {
+        None = 0,
+        Odd = 1,
+        Even = 2,
+    }
+
+    /// <summary>
+    /// A different numbering from NetworkType, so the two do not convert by value.
+    /// </summary>
+    public enum NetworkB30Type
+    {
+        NotDefined = 0,
+        OnePN = 1,
+        TwoP = 2,
+        TwoPN = 3,
+        ThreeP = 4,
+        ThreePN = 5,
+    }
+
+    public enum NetworkType
+    {
+        OneBL = 0,
+        TwoBL = 1,
+        ThreeBL = 2,
+        ThreeNBL = 3,
+        FourBL = 4,
+        FourNBL = 5,
+        TwoNBL = 6,
+        FourOneNBL = 7,
+        FourTwoNBL = 8,
+    }
+
+    public enum NominalB30Frequency
+    {
+        Freq50 = 0,
+        Freq60 = 1,
+    }
+
+    /// <summary>
+    /// None is 4, so default(OptionModuleType) is ComOption.
+    /// </summary>
+    public enum OptionModuleType
+    {
+        ComOption = 0,
+        DigitalOptionIO = 1,
+        AnalogOptionIO = 2,
+        TempOption = 3,
+        None = 4,
+    }
+
+    public enum PhaseRotation
+    {
+        V1V2V3 = 0,
+        V1V3V2 = 1,
+    }
+
+    public enum RFMode
+    {
+        Slave = 0,
+        Master = 1,
+    }
+
+    public enum ReferenceVoltage
+    {
+        Fixed = 0,
+        Sliding = 1,
+    }
+
+    /// <summary>
+    /// Same values as CurrentGrabber; each value is the amperage in its name.
+    /// </summary>
+    public enum RetrofitCTPrimary
+    {
+        CT100 = 100,
+        CT250 = 250,
+        CT400 = 400,
+        CT600 = 600,
+    }
+
+    public enum Sensitivity
+    {
+        One = 0,
+        Two = 1,
+        Three = 2,
+    }
+
+    public enum SpecificSettingsTI
+    {
+        NotSpecific = 0,
+        Specific = 1,
+    }
+
+    public enum StatusBreakerState
+    {
+        Opened = 0,
+        Closed = 1,
+    }
+
+    public enum StatusTripState
+    {
+        Notrip = 0,
+        Trip = 1,
+    }
+}

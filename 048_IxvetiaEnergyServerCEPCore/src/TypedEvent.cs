@@ -1,0 +1,16 @@
+namespace Ixvetia.EnergyServer.CEP.Core
+{
+    public abstract class TypedEvent<TPAYLOAD> : Event
+    {
+        /// <summary>
+        /// Derived types choose the kind here; it cannot be changed from outside.
+        /// </summary>
+        protected TypedEvent(EventKind eventKind)
+        {
+            this.EventKind = eventKind;
+        }
+
+        public EventKind EventKind { get; protected set; }
+        public TPAYLOAD Payload { get; set; }
+    }
+}

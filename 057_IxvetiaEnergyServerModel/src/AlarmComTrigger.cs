@@ -1,0 +1,24 @@
+using System.Runtime.Serialization;
+
+namespace Ixvetia.EnergyServer.Model
+{
+  [DataContract]
+  public class AlarmComTrigger : AlarmConfigurationTrigger
+  {
+    /// <summary>
+    /// Carries no settings, so a new instance is enough as a copy.
+    /// </summary>
+    public override object Copy()
+    {
+      return new AlarmComTrigger();
+    }
+
+    /// <summary>
+    /// Returns true for any argument, including null and objects of other types.
+    /// </summary>
+    public override bool Equals(object obj)
+    {
+      return true;
+    }
+  }
+}

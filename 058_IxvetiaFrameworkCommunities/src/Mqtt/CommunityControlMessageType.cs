@@ -1,0 +1,10 @@
+namespace Ixvetia.Framework.Communities.Mqtt
+{
+    public enum CommunityControlMessageType
+    {
+        Discover,
+        Introduce,
+        Join,
+        Heartbeat
+    }
+}

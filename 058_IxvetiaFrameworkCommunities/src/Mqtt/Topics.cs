@@ -1,0 +1,22 @@
+namespace Ixvetia.Framework.Communities.Mqtt
+{
+    public static class Topics
+    {
+        private static string INTERNAL_TOPIC_BROADCAST = "internal/broadcast";
+
+        public static string INTERNAL_BROADCAST_COMMUNITY = $"{INTERNAL_TOPIC_BROADCAST}/communities/#[community]";
+
+        public static string INTERNAL_BROADCAST_COMMUNITY_CONTROL = $"{INTERNAL_BROADCAST_COMMUNITY}/control";
+        public static string INTERNAL_BROADCAST_COMMUNITY_CONTROL_ALL = $"{INTERNAL_BROADCAST_COMMUNITY_CONTROL}/all";
+        public static string INTERNAL_BROADCAST_COMMUNITY_CONTROL_UUID = $"{INTERNAL_BROADCAST_COMMUNITY_CONTROL}/#[uuid]";
+
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS = $"{INTERNAL_BROADCAST_COMMUNITY}/actors";
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS}/all";
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS}/#[uuid]";
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_ASK = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL}/ask";
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_ASK = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID}/ask";
+
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_REPLY = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL}/reply/#[session]";
+        public static string INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_REPLY = $"{INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID}/reply/#[session]";
+    }
+}

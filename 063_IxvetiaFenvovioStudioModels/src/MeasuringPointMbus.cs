@@ -1,0 +1,65 @@
+using DotNet.Extensions;
+using Ixvetia.Common.Models.Base;
+using Ixvetia.Common.ViewModel;
+using System.Runtime.Serialization;
+
+namespace Ixvetia.FenvovioStudio.Models
+{
+	[DataContract]
+	public class MeasuringPointMbus : MeasuringPoint
+	{
+
+		#region Constructor
+        /// <summary>
+        /// A starts at 1 and B at 0. A payload deserialized without these members skips this
+        /// constructor and leaves A at 0.
+        /// </summary>
+        public MeasuringPointMbus() :
+            base()
+        {
+            CorrectionOfCoefficientA = 1;
+        }
+
+        /// <summary>
+        /// point must not be null; it is dereferenced right after the base copy.
+        /// </summary>
+        public MeasuringPointMbus(MeasuringPointMbus point) :
+            base(point)
+        {
+            IdDevice = point.IdDevice;
+            IdService = point.IdService;
+            DeadBand = point.DeadBand;
+            CorrectionOfCoefficientA = point.CorrectionOfCoefficientA;
+            CorrectionOfCoefficientB = point.CorrectionOfCoefficientB;
+        }
+
+        #endregion
+
+        #region Public properties
+        [DataMember]
+        public double DeadBand { get; set; }
+
+		[DataMember]
+        public double CorrectionOfCoefficientA { get; set; }
+
+		[DataMember]
+        public double CorrectionOfCoefficientB { get; set; }
+        #endregion
+
+        #region Public Methods
+        public override object Copy()
+        {
+            return new MeasuringPointMbus(this);
+        }
+
+        /// <summary>
+        /// Each point type calls its own visitor member, here the MBus one.
+        /// </summary>
+        public override object Accept(IValueProviderVisitor visitor, object parameters = null)
+        {
+            return visitor.VisitMeasuringPointMBus(this, parameters);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace BackupRestore
+{
+    public partial class App : Application
+    {
+    }
+}
