@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Linq;
 using System.Data.Common;
 using System.Data;
@@ -108,10 +108,9 @@ namespace Rennetix.DataBase
                                 IDbCommand cmdUpdt = cn.CreateCommand();
 
                                 // The file name is built from the current DB version, for example
-                                // prefix "EchanteSac" at version 1.0 gives "EchanteSac1.0.xml".
-                                // Only this name is passed to GetDBScript, so it is looked up
-                                // relative to the process working directory.
-                                string dbUpgradeFileName = this.UpgradeFileNamePrefix + this.CurrentVersionNb.MajorVersionNumber + "." + this.CurrentVersionNb.MinorVersionNumber + ".xml";
+                                // prefix "EchanteSac" at version 1.0 gives "EchanteSac1.0.xml",
+                                // looked up in UpgradeFilePath.
+                                string dbUpgradeFileName = Path.Combine(this.UpgradeFilePath ?? string.Empty, this.UpgradeFileNamePrefix + this.CurrentVersionNb.MajorVersionNumber + "." + this.CurrentVersionNb.MinorVersionNumber + ".xml");
                                 // GetDBScript returns null when the file is missing or unreadable.
                                 // The next line then throws, which rolls back and stops the whole
                                 // upgrade.
