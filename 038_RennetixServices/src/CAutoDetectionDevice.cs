@@ -7,7 +7,7 @@ namespace Rennetix.Services
     /// This device is Diris Modbus device (has an assigned IP)
     /// </summary>
     [DataContract]
-    public class CAutoDetectionDevice 
+    public partial class CAutoDetectionDevice 
     {
         /// <summary>
         /// Holds the identity fields shared by detected and conflicted devices. DeviceAddress and

@@ -1,10 +1,8 @@
-using Ixvetia.ConfigServices;
 using Ixvetia.Framework.Extension;
 using Ixvetia.Validation;
 using System.Runtime.Serialization;
 using System;
 using System.Collections.Generic;
-using Rennetix.Services.Upgrade;
 
 namespace Rennetix.Services
 {

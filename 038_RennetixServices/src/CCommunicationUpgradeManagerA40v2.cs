@@ -1,4 +1,3 @@
-using Ixvetia.ConfigServices;
 using Ixvetia.Framework.Extension;
 using Ixvetia.Validation;
 using System.Runtime.Serialization;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Dynamic;
 using System.Globalization;
-using Ixvetia.ConfigServices;
-using Ixvetia.ppmd.Framework.Extension;
-using Ixvetia.HW.Interfaces.Validation;
 using Ixvetia.Validation;
 using Rennetix.Services.Setup;
 

@@ -152,12 +152,6 @@ namespace Rennetix.Services
         GMTPlus13Nukualofa = 97,
     }
 
-    public enum Contrast
-    {
-        Dark = 0, 
-        Medium, 
-        Light,
-    }
 
     public enum CountisE43CTPrimary
 
@@ -198,20 +192,7 @@ namespace Rennetix.Services
         CT6000 = 6000,
     }
 
-    public enum DHCP
-    {
-        /// <summary>
-        /// Yes is 0, so a default DHCP value means DHCP is on.
-        /// </summary>
-        Yes = 0, 
-        No
-    }
 
-    public enum DataBit
-    {
-        Eight = 0,
-        Nine,
-    }
 
     public enum B30EnergyLED
     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Rennetix.Services.States;
-using Rennetix.Services.Battery;
 
 namespace Rennetix.Services
 {

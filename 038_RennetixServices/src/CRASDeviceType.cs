@@ -1,7 +1,6 @@
 namespace Rennetix.Services
 {
     using Rennetix.Services.Ident;
-    using Ixvetia.Configuration;
     using Ixvetia.Validation;
     using System;
     using System.Linq.Expressions;

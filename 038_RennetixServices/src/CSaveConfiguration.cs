@@ -1,4 +1,3 @@
-using Ixvetia.ppmd.Framework.Extension;
 
 namespace Rennetix.Services
 {

@@ -1,4 +1,3 @@
-using Rennetix.Services.Common;
 using Rennetix.Services.Setup;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using Rennetix.Services.Setup;
-using Rennetix.Services.Common;
 using System.Runtime.Serialization;
 namespace Rennetix.Services
 {

@@ -1,18 +1,11 @@
 namespace Rennetix.Services
 {
-    using Rennetix.Services.Components;
-    using Rennetix.Services.Scale;
     using Rennetix.Services.Setup;
-    using Ixvetia.Configuration.Access;
-    using Ixvetia.Configuration.DisplayDescription;
-    using Ixvetia.Configuration.MCAdjustment;
     using Ixvetia.Validation;
-    using Ixvetia.Validation.Exceptions;
     using System;
     using System.Collections.Generic;
     using System.Globalization;
     using System.Runtime.Serialization;
-    using Ixvetia.Configuration;
     using System.Linq.Expressions;
 
     /// <summary>

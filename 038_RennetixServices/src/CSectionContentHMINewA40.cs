@@ -1,17 +1,10 @@
 namespace Rennetix.Services
 {
-    using Rennetix.Services.Components;
-    using Rennetix.Services.Scale;
-    using Ixvetia.Configuration.Access;
-    using Ixvetia.Configuration.DisplayDescription;
-    using Ixvetia.Configuration.MCAdjustment;
     using Ixvetia.Validation;
-    using Ixvetia.Validation.Exceptions;
     using System.Collections.Generic;
     using System.Runtime.Serialization;
     using System.Linq.Expressions;
     using Setup;
-    using Ixvetia.Configuration;
     
     /// <summary>
     /// Content section of ECI HMI

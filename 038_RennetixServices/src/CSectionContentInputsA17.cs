@@ -1,11 +1,7 @@
 namespace Rennetix.Services
 {
-    using Rennetix.Services.Configuration.ETC;
-    using Rennetix.Services.Configuration.Flexible;
     using Rennetix.Services.Setup;
-    using Ixvetia.Configuration;
     using Ixvetia.Validation;
-    using Ixvetia.Validation.Exceptions;
     using System;
     using System.Collections.Generic;
     using System.Globalization;

@@ -7,10 +7,7 @@ namespace Rennetix.Services
     using Ixvetia.Validation;
     using System.Globalization;
     using Setup;
-    using Ixvetia.Configuration.Configuration;
     using System.Collections.Generic;
-    using Rennetix.Services.Formatter;
-    using Percentage = Ixvetia.Configuration.Configuration.Percentage;
 
     /// <summary>
     /// Represents the LED configuration class for countis_alone, countis_add_on and digiware

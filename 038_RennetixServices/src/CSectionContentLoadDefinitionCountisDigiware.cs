@@ -1,8 +1,5 @@
 namespace Rennetix.Services
 {
-    using Rennetix.Services.Formatter;
-    using Ixvetia.Configuration;
-    using Ixvetia.Configuration.Configuration;
     using Ixvetia.Validation;
     using System;
     using System.Collections.Generic;

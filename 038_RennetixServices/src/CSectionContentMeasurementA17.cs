@@ -1,7 +1,6 @@
 using System.Linq.Expressions;
 using Ixvetia.Framework.Extension;
 using Ixvetia.Validation;
-using Rennetix.Services.Common;
 using Rennetix.Services.Setup;
 using System.Runtime.Serialization;
 

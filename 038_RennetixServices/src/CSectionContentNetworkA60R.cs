@@ -1,4 +1,3 @@
-using Ixvetia.Services;
 using Ixvetia.Validation;
 using Rennetix.Services.Setup;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Ixvetia.Services;
 using Rennetix.Services.Setup;
 using System;
 using System.Collections.Generic;

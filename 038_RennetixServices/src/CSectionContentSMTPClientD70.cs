@@ -2,13 +2,9 @@ namespace Rennetix.Services
 {
     using System;
     using System.Runtime.Serialization;
-    using Rennetix.Services.Components;
-    using Ixvetia.Configuration.InformationMessage;
     using Ixvetia.Validation;
     using System.Collections.Generic;
     using Setup;
-    using Rennetix.Services.Scale;
-    using Ixvetia.Validation.Exceptions;
 
     /// <summary>
     /// Content section of common SMTP

@@ -2,12 +2,7 @@ namespace Rennetix.Services
 {
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using Rennetix.Services.DTCCore.Contracts;
-    using Rennetix.Services.I4SMService.Contracts;
     using Rennetix.Services.Setup;
-    using Ixvetia.Configuration.Access;
-    using Ixvetia.Configuration.InformationMessage;
-    using Ixvetia.Services.Shared.DTOs;
     using Ixvetia.Validation;
     using System;
 

@@ -1,5 +1,4 @@
 using Ixvetia.Validation;
-using Rennetix.Services.Common;
 using Rennetix.Services.Setup;
 using System;
 using System.Collections.Generic;

@@ -1,9 +1,7 @@
 namespace Rennetix.Services
 {
-    using Rennetix.Services.Scale;
     using Rennetix.Services.Setup;
     using Ixvetia.Validation;
-    using Ixvetia.Validation.Exceptions;
     using System;
     using System.Collections.Generic;
     using System.Runtime.Serialization;

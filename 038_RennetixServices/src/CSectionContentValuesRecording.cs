@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Runtime.Serialization;
 using Ixvetia.Framework.Extension;
-using Rennetix.Services.Common;
 using Rennetix.Services.Setup;
 using System.Collections.Generic;
 

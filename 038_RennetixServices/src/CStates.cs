@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Rennetix.Services.Battery;
 
 namespace Rennetix.Services
 {

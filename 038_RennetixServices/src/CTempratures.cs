@@ -1,4 +1,3 @@
-using Rennetix.Services.Temperatures;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

@@ -1,4 +1,3 @@
-using Rennetix.Services.Test;
 using System;
 using System.Globalization;
 using System.Runtime.Serialization;

@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using Rennetix.Services.Common;
 using Rennetix.Services.Setup;
 using System.Runtime.Serialization;
 

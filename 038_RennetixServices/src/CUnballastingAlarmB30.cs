@@ -1,4 +1,3 @@
-using Rennetix.Services.Misc;
 using Ixvetia.Framework.Extension;
 using Ixvetia.Validation;
 using System.Collections.Generic;

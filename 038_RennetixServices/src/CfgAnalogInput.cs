@@ -8,14 +8,6 @@ namespace Rennetix.Services
 {
     #region enum
 
-    /// <summary>
-    /// Numbering starts at 1, so a default-valued field (0) matches neither mode.
-    /// </summary>
-    public enum AnalogicalMode
-    {
-        mA0_20 = 1,
-        mA4_20 = 2
-    };
 
     /// <summary>
     /// The integer values are what travel in EnumValue.Value, so renumbering members changes the

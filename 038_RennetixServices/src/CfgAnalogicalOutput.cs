@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
-using Ixvetia.Framework.Module.Extension;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Ixvetia.Framework.Module.Extension;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

@@ -8,17 +8,6 @@ namespace Rennetix.Services
 {
 
     #region enum
-    /// <summary>
-    /// The values are not in declaration order: PulseMeter is 6, while the others are 0 to 2. The
-    /// number is what gets stored, not the position.
-    /// </summary>
-    public enum LogicalIOMode
-    {
-        BinStateAndPulseMeter = 0,
-        PulseMeter = 6,
-        TopSynchro = 1,
-        TripBreaker = 2
-    };
 
     #endregion
 

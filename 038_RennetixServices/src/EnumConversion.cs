@@ -368,7 +368,7 @@ namespace Rennetix.Services
         /// string encodings count as String even though the underlying values are numeric, so they
         /// are shown as text. Any type not listed falls back to Number.
         /// </summary>
-        public static ServiceValueType GetTypeOfServiceValue (Ixvetia.Framework.Extension.ValType type)
+        public static ServiceValueType GetTypeOfServiceValue (ValType type)
         {
             ServiceValueType res = ServiceValueType.Number;
             switch (type)

@@ -1,5 +1,4 @@
 using Ixvetia.Framework.Extension;
-using Ixvetia.Common;
 
 namespace Rennetix.Services
 {

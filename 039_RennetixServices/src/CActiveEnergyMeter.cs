@@ -1,4 +1,4 @@
-using IXVETIA.Common.MISC.EXTENSIONS;
+using Ixvetia.Common.Misc.Extensions;
 
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Rennetix.Services.Energy;
 
-using IXVETIA.Common.MISC.EXTENSIONS;
+using Ixvetia.Common.Misc.Extensions;
 
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;

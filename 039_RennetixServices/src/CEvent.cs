@@ -1,7 +1,5 @@
 using System;
-#if SILVERLIGHT
 using System.Runtime.Serialization;
-#endif
 
 namespace Rennetix.Services
 {

@@ -1,7 +1,7 @@
 using System;
 
 
-using IXVETIA.Common.MISC.EXTENSIONS;
+using Ixvetia.Common.Misc.Extensions;
 using System.Globalization;
 using System.Runtime.Serialization;
 

@@ -1,6 +1,6 @@
 using System;
 
-using IXVETIA.Common.MISC.EXTENSIONS;
+using Ixvetia.Common.Misc.Extensions;
 using System.Globalization;
 using System.Runtime.Serialization;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Runtime.Serialization;
-using Ixvetia.Common.Misc.Extensions.Silverlight;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

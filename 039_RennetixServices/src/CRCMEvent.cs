@@ -50,11 +50,4 @@ namespace Rennetix.Services
 
         #endregion
     }
-    /// <summary>
-    /// An alarm form of the event, adding no members.
-    /// </summary>
-    [DataContractAttribute()]
-    public class CRCMEventAlarm : CRCMEvent
-    {
-    }
 }

@@ -1,4 +1,3 @@
-using Rennetix.Enum.Extensions;
 using Ixvetia.Validation;
 using System;
 using System.Collections.Generic;

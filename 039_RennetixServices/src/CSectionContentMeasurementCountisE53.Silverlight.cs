@@ -1,4 +1,3 @@
-using Rennetix.Enum.Extensions;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -2,7 +2,6 @@ using Ixvetia.Validation;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Rennetix.Enum.Extensions;
 
 
 namespace Rennetix.Services

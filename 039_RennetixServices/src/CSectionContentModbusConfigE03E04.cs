@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.Serialization;
-using Ixvetia.Common.Extensions;
 using Ixvetia.Common.Misc.Extensions;
 using Ixvetia.Validation;
 using Rennetix.Services.Setup;

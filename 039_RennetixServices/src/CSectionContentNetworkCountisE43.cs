@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ixvetia.Common.Misc.Extensions;
 using System.Globalization;
-using Ixvetia.Common.Misc.Collections;
-using Ixvetia.Common.Misc.Services;
 
 #endregion
 

@@ -9,9 +9,7 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
 using Rennetix.Services.Setup;
-using Ixvetia.Common.Misc.Code;
 using Ixvetia.Common.Misc.Extensions;
-using Ixvetia.System;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Globalization;
 
 using Rennetix.Services.Setup;
-using Ixvetia.Common.Misc.Extensions.Silverlight;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

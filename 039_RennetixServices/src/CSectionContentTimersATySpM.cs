@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Rennetix.Services.Setup;
-using Ixvetia.Common.Misc.Extensions.Silverlight;
 using Ixvetia.Validation;
 
 namespace Rennetix.Services

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 
-using IXVETIA.Common.MISC.EXTENSIONS;
+using Ixvetia.Common.Misc.Extensions;
 
 using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;

@@ -3,8 +3,6 @@ namespace Rennetix.Services
     using System.Collections.Generic;
     using System.Runtime.Serialization;
     using Ixvetia.Validation;
-    using Ixvetia.ValidationClient;
-    using Resources.LanguageDictionaries;
     using Ixvetia.Common.Misc.Extensions;
 
 

@@ -4,8 +4,6 @@ namespace Rennetix.Services
 
     using System.Runtime.Serialization;
     using Ixvetia.Validation;
-    using Ixvetia.ValidationClient;
-    using Resources.LanguageDictionaries;
     using Ixvetia.Common.Misc.Extensions;
 
     /// <summary>

@@ -2,9 +2,7 @@ namespace Rennetix.Services
 {
     using System.Collections.Generic;
     using System.Runtime.Serialization;
-    using Resources.LanguageDictionaries;
     using Ixvetia.Validation;
-    using Ixvetia.ValidationClient;
     using Ixvetia.Common.Misc.Extensions;
 
     /// <summary>

@@ -1,10 +1,5 @@
 namespace Rennetix.Services
 {
-    public enum IHeadSpecificSetting
-    {
-        NotSpecific = 0,
-        Specific = 1,
-    }
 
     /// <summary>
     /// Not in duration order: ThreeMinutes to TwelveMinutes are 11..14, after SixtyMinutes 10.
@@ -29,25 +24,7 @@ namespace Rennetix.Services
         TwelveMinutes = 14,
     }
 
-    public enum IntegrationTop
-    {
-        Internal = 0,
-        External = 1,
-    }
 
-    public enum LoadType
-    {
-        Undefined = 0,
-        OneBL1CT = 1,
-        TwoBL1CT = 2,
-        TwoNBL2CT = 3,
-        ThreeBL1CT = 4,
-        ThreeNBL2CT = 5,
-        ThreeNBL3CT = 6,
-        FourBL1CT = 7,
-        FourNBL3CT = 8,
-        FourNBL4CT = 9,
-    }
 
     public enum ModbusParity
     {
@@ -56,18 +33,6 @@ namespace Rennetix.Services
         Even = 2,
     }
 
-    /// <summary>
-    /// A different numbering from NetworkType, so the two do not convert by value.
-    /// </summary>
-    public enum NetworkB30Type
-    {
-        NotDefined = 0,
-        OnePN = 1,
-        TwoP = 2,
-        TwoPN = 3,
-        ThreeP = 4,
-        ThreePN = 5,
-    }
 
     public enum NetworkType
     {
@@ -118,16 +83,6 @@ namespace Rennetix.Services
         Sliding = 1,
     }
 
-    /// <summary>
-    /// Same values as CurrentGrabber; each value is the amperage in its name.
-    /// </summary>
-    public enum RetrofitCTPrimary
-    {
-        CT100 = 100,
-        CT250 = 250,
-        CT400 = 400,
-        CT600 = 600,
-    }
 
     public enum Sensitivity
     {
@@ -142,15 +97,5 @@ namespace Rennetix.Services
         Specific = 1,
     }
 
-    public enum StatusBreakerState
-    {
-        Opened = 0,
-        Closed = 1,
-    }
 
-    public enum StatusTripState
-    {
-        Notrip = 0,
-        Trip = 1,
-    }
 }

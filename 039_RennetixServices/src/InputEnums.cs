@@ -61,41 +61,6 @@ namespace Rennetix.Services
         Saturday = 6,
     }
 
-    /// <summary>
-    /// The prefix is encoded in tens: base units 0..6, then +10 for k, +20 for M and +30 for G. For
-    /// example, kWh 10 is Wh 0 + 10. Values 7 and 8 are unused, and None is 9.
-    /// </summary>
-    public enum InputExtendedUnit
-    {
-        Wh = 0,
-        varh = 1,
-        VAh = 2,
-        m3 = 3,
-        Nm3 = 4,
-        J = 5,
-        Imp = 6,
-        None = 9,
-        kWh = 10,
-        kvarh = 11,
-        kVAh = 12,
-        km3 = 13,
-        kNm3 = 14,
-        kJ = 15,
-        kImp = 16,
-        MWh = 20,
-        Mvarh = 21,
-        MVAh = 22,
-        Mm3 = 23,
-        MNm3 = 24,
-        MJ = 25,
-        MImp = 26,
-        GWh = 30,
-        Gvarh = 31,
-        GVAh = 32,
-        Gm3 = 33,
-        GNm3 = 34,
-        GJ = 35,
-    }
 
     public enum InputLabel
     {
@@ -122,14 +87,6 @@ namespace Rennetix.Services
         external = 1,
     }
 
-    /// <summary>
-    /// NO is 0 and is therefore the default.
-    /// </summary>
-    public enum InputType
-    {
-        NO = 0,
-        NC = 1,
-    }
 
     /// <summary>
     /// Numbering differs from InputExtendedUnit and PulseUnit: kWh is 8 here, 10 there and 9 in

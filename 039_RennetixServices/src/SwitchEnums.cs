@@ -10,22 +10,6 @@ namespace Rennetix.Services
         Int = 2,
     }
 
-    public enum SwitchCommandAlarm
-    {
-        SetRTE = 0,
-        ClearTOF = 1,
-        SetTOF = 2,
-        SetTOL = 3,
-        SetEOF = 4,
-        SetEOL = 5,
-        ClearEOF = 6,
-        ClearEOL = 7,
-        ClearAlarmsFaults = 8,
-        SetExternalFault1 = 9,
-        SetExternalFault2 = 10,
-        SetExternalAlarm1 = 11,
-        SetExternalAlarm2 = 12,
-    }
 
     /// <summary>
     /// BiWeekly at 2 shifts Monthly to 3, unlike InputCustomMeterFrequency.
@@ -60,11 +44,6 @@ namespace Rennetix.Services
         Yes = 1,
     }
 
-    public enum SwitchFNom
-    {
-        Hz50 = 0,
-        Hz60 = 1,
-    }
 
     /// <summary>
     /// Values rise with seriousness, from None 0 through Alarm 1 to Fault 2.
@@ -127,16 +106,4 @@ namespace Rennetix.Services
         Auto = 2,
     }
 
-    /// <summary>
-    /// None is 0 and is the default; the usable modes run from 1 to 5.
-    /// </summary>
-    public enum SwitchOperatingMode
-    {
-        None = 0,
-        Auto = 1,
-        Inhibit = 2,
-        RemoteControl = 3,
-        Manual = 4,
-        Locked = 5,
-    }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Rennetix.Services.Service.Resources;
 
 namespace Rennetix.Services.Alarm
 {

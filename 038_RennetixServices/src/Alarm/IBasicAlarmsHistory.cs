@@ -1,4 +1,3 @@
-using Rennetix.Services.Service.Resources;
 
 namespace Rennetix.Services.Alarm
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Rennetix.Services.Diagnostic;
 using Rennetix.Services.Service;
-using Rennetix.Services.Service.Dl;
 using System;
 using System.Runtime.Serialization;
 

@@ -1,5 +1,4 @@
 using Rennetix.Services.Diagnostic;
-using Rennetix.Services.Service.Dl;
 
 namespace Rennetix.Services.Diagnostic
 {

@@ -1,5 +1,4 @@
 using Rennetix.Services.Service.Cfg;
-using Rennetix.Services.Service.Resources;
 
 namespace Rennetix.Services.Quality
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Rennetix.Services.Service.Cfg;
-using Rennetix.Services.Service.Resources;
 
 namespace Rennetix.Services.Setup
 {

@@ -1,7 +1,5 @@
-using Rennetix.Validation;
 using System;
 using System.Collections.Generic;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Diagnostic
 {

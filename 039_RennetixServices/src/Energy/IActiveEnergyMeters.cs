@@ -1,6 +1,4 @@
-using Rennetix.Validation;
 using System.Collections.Generic;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Energy
 {

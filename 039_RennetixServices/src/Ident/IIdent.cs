@@ -1,17 +1,7 @@
-using Rennetix.Validation;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Ident
 {
     #region IDeviceId
-    /// <summary>
-    /// Leaf node holding the device identifier string.
-    /// </summary>
-    [AttrIsLeaf]
-    public interface IDeviceId : IValue
-    {
-        string DeviceId { get; }
-    }
     #endregion
 
     #region IProductInfo
@@ -39,13 +29,5 @@ namespace Rennetix.Services.Ident
     #endregion	
 
     #region IRASDeviceType
-    /// <summary>
-    /// Settable device type kept as text.
-    /// </summary>
-    [AttrIsLeaf]
-    public interface IRASDeviceType : IValue
-    {
-        string RASDeviceType { get; set; }
-    }
     #endregion
 }

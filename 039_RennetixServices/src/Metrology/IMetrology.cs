@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Rennetix.Validation;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Metrology
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Rennetix.Validation;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Quality
 {

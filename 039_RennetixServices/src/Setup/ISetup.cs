@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Rennetix.Validation;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Setup
 {
@@ -55,63 +53,18 @@ namespace Rennetix.Services.Setup
     #endregion
 
     #region IFreqNominal
-    /// <summary>
-    /// Frequency of the network
-    /// </summary>
-    [AttrIsLeaf]
-    public interface IFreqNominal : IValue
-    {
-        /// <summary>
-        /// Read-only nominal network frequency.
-        /// </summary>
-        NominalB30Frequency NominalFrequency { get; }
-    }
     #endregion
 
     #region ILoadType
-    /// <summary>
-    /// Type de charge
-    /// </summary>
-    [AttrIsLeaf]
-    public interface ILoadType : IValue
-    {
-        LoadType LoadType { get; }
-    }
     #endregion
 
     #region INetworkType
-    /// <summary>
-    /// Type of the network
-    /// </summary>
-    [AttrIsLeaf]
-    public interface INetworkType : IValue
-    {
-        NetworkB30Type NetworkType { get; }
-    }
     #endregion
 
     #region IPhaseRotation
-    /// <summary>
-    /// Rotation de phase
-    /// </summary>
-    [AttrIsLeaf]
-    public interface IPhaseRotation : IValue
-    {
-        PhaseRotation PhaseRotation { get; }
-    }
     #endregion
 
     #region ResetServices
-    /// <summary>
-    /// AvailableValues is read-only; SelectedValues holds the services chosen from it.
-    /// </summary>
-    [AttrIsLeaf]
-    public interface IResetServices : ICfg, IValue
-    {
-        List<IResetService> AvailableValues { get; }
-
-        List<IResetService> SelectedValues { get; set; }
-    } 
     #endregion	
 
     #region ISwitchCommand
@@ -247,35 +200,8 @@ namespace Rennetix.Services.Setup
     #endregion
 
     #region ITariffInProgress
-    /// <summary>
-    /// Active Energy Meter
-    /// </summary>
-    [AttrIsLeaf]
-    public interface ITariffInProgress : ICfg, IValue
-    {
-        /// <summary>
-        /// Read-only number of tariffs.
-        /// </summary>
-        int TariffCount { get; }
-
-        /// <summary>
-        /// Settable active tariff number.
-        /// </summary>
-        int CurrentTariffNumber { get; set; }
-    }
     #endregion
 
     #region ITrendsConfig
-    /// <summary>
-    /// List Of Trend Configuration
-    /// </summary>    
-    [AttrIsLeaf]
-    public interface ITrendsConfig : IValue
-    {
-        /// <summary>
-        /// Read-only list of trend configurations.
-        /// </summary>
-        List<ITrendConfig> TrendsConfig { get; }
-    }
     #endregion
 }

@@ -1,5 +1,3 @@
-using Rennetix.Validation;
-using Rennetix.System.Silverlight;
 
 namespace Rennetix.Services.Statistic
 {

@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Alarm
+{
+    public interface IThresholdAlarm
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Diagnostic
+{
+    public interface IDiagnostic
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Generic
+{
+    public interface IReadProtocol
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Ident
+{
+    public interface IProductIdentification
+    {
+    }
+}

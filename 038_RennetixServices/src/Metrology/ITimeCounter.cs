@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Metrology
+{
+    public interface ITimeCounter
+    {
+    }
+}

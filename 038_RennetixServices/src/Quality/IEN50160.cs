@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Quality
+{
+    public interface IEN50160
+    {
+    }
+}

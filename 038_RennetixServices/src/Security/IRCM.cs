@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Security
+{
+    public interface IRCM
+    {
+    }
+}

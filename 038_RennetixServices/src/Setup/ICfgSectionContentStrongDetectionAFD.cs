@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Setup
+{
+    public interface ICfgSectionContentStrongDetectionAFD
+    {
+    }
+}
