@@ -214,7 +214,7 @@ namespace Ixvetia.Framework.Communities
 
             foreach (var uuid in uuids)
             {
-                var dto = new CommunityActorsMessageDto(Uuid, payload);
+                var dto = new CommunityActorsMessageDto(Uuid, payload) { Session = session };
                 _mqttClient.Publish(
                     this.GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_ASK, uuid),
                     dto
@@ -296,7 +296,7 @@ namespace Ixvetia.Framework.Communities
             {
                 switch (brokerEvent)
                 {
-                    case BrokerConnectionEvent.SUCCESS:
+                    case BrokerConnectionEvent.Initialize:
 
                         _mqttClient.OnMessage
                                .Where(args =>
@@ -338,7 +338,7 @@ namespace Ixvetia.Framework.Communities
 
                         break;
 
-                    case BrokerConnectionEvent.CONNECTED:
+                    case BrokerConnectionEvent.Connect:
                         StartPeriodicHeartbeats();
 
                         NotifyCommunityEvent(TCommunityEventType.ACTOR_START);
@@ -347,9 +347,9 @@ namespace Ixvetia.Framework.Communities
 
                         break;
 
-                    case BrokerConnectionEvent.CONNECTION_LOST:
-                    case BrokerConnectionEvent.CONNECTION_INDETERMINE:
-                    case BrokerConnectionEvent.CONNECTION_FAILURE:
+                    case BrokerConnectionEvent.Close:
+                    case BrokerConnectionEvent.Reconnect:
+                    case BrokerConnectionEvent.Error:
 
                         StopPeriodicHeartbeats();
 
@@ -363,17 +363,17 @@ namespace Ixvetia.Framework.Communities
 
         private void SubscribeToTopics()
         {
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_CONTROL_ALL), QoSLevel.ExactyOnce);
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_CONTROL_UUID, Uuid), QoSLevel.ExactyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_CONTROL_ALL), QoSLevel.ExactlyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_CONTROL_UUID, Uuid), QoSLevel.ExactlyOnce);
 
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL), QoSLevel.ExactyOnce);
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID, Uuid), QoSLevel.ExactyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL), QoSLevel.ExactlyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID, Uuid), QoSLevel.ExactlyOnce);
 
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_ASK), QoSLevel.ExactyOnce);
-            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_ASK, Uuid), QoSLevel.ExactyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_ASK), QoSLevel.ExactlyOnce);
+            _mqttClient.Subscribe(GetCommunityTopic(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_ASK, Uuid), QoSLevel.ExactlyOnce);
 
-            _mqttClient.Subscribe(GetCommunityTopicWithSession(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_REPLY, "+"), QoSLevel.ExactyOnce);
-            _mqttClient.Subscribe(GetCommunityTopicWithSession(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_REPLY, "+", Uuid), QoSLevel.ExactyOnce);
+            _mqttClient.Subscribe(GetCommunityTopicWithSession(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_ALL_REPLY, "+"), QoSLevel.ExactlyOnce);
+            _mqttClient.Subscribe(GetCommunityTopicWithSession(Topics.INTERNAL_BROADCAST_COMMUNITY_ACTORS_UUID_REPLY, "+", Uuid), QoSLevel.ExactlyOnce);
         }
 
         private void InitHeartbeats()

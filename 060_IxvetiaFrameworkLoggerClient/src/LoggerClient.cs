@@ -48,9 +48,9 @@ namespace Ixvetia.Framework.Logger.Client
             {
                 switch (brokerEvent)
                 {
-                    case BrokerConnectionEvent.Connected:
-                        // These handlers are added on every Connected event, so each further
-                        // Connected event adds another pair of handlers.
+                    case BrokerConnectionEvent.Initialize:
+                        // Initialize comes once per client, before its first connection; the
+                        // topics subscribed here are subscribed again on every connection.
                         _mqttClient.OnMessage.Where(args => args.Topic.StartsWith(Topics.LogAnnounceRotated)).Subscribe(
                             onNext: (args) =>
                             {
@@ -76,10 +76,10 @@ namespace Ixvetia.Framework.Logger.Client
                         SubscribeToTopics();
                         break;
 
-                    // Topic handlers are left as they are here; only the current level is
-                    // requested again, since the service may have changed it while the client was
-                    // away.
-                    case BrokerConnectionEvent.Reconnected:
+                    // Topic handlers are left as they are here; on every connection the current
+                    // level is requested, since the service may have changed it while the client
+                    // was away.
+                    case BrokerConnectionEvent.Connect:
                         AskForCurrentMaxLogLevel();
                         break;
                 }

@@ -1,0 +1,6 @@
+namespace Ixvetia.Framework.Communities
+{
+    public interface ICommunityMember
+    {
+    }
+}
