@@ -29,7 +29,6 @@ namespace uPLibrary.Networking.M2Mqtt
         private TcpClient _tcp;
         private Stream _stream;
         private Timer _pingTimer;
-        private BlockingCollection<MqttMsgPublishEventArgs> _inbox;
         private int _lastId;
 
         public event EventHandler<MqttMsgPublishEventArgs> MqttMsgPublishReceived;
@@ -87,7 +86,6 @@ namespace uPLibrary.Networking.M2Mqtt
                 IsConnected = true;
             }
             var inbox = new BlockingCollection<MqttMsgPublishEventArgs>();
-            _inbox = inbox;
             new Thread(() => Dispatch(inbox)) { IsBackground = true, Name = "MQTT dispatch " + clientId }.Start();
             new Thread(() => Receive(tcp, stream, inbox)) { IsBackground = true, Name = "MQTT receive " + clientId }.Start();
             _pingTimer = new Timer(_ => Send(new byte[] { 0xC0, 0x00 }), null, KeepAliveSeconds * 500, KeepAliveSeconds * 500);

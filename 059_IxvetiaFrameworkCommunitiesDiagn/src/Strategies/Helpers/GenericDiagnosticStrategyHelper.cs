@@ -274,7 +274,7 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
                 WmiDiskDiagnostic wmiInfo       = GenericDiagnosticStrategyHelperUtils.GetWmiDiskDiagnostic();
                 DriveInfo[]       drives        = DriveInfo.GetDrives();
                 // Created with 0; the disk array is assigned in full after the loop.
-                Reports.Disk.DiagnosticDiskReport        disk          = new Reports.Disk.DiagnosticDiskReport(0);
+                Reports.Disk.DiagnosticDiskReport        disk          = new Reports.Disk.DiagnosticDiskReport(0) { Available = true };
                 List<DiagnosticDiskReportDiskDetails> diskDetails   = new List<DiagnosticDiskReportDiskDetails>();
 
                 // Compute informations from Fs
