@@ -1,10 +1,11 @@
 using System;
 using System.Runtime.Serialization;
 using System.Globalization;
-using Ixvetia.Common.Misc.Extensions;
 
 namespace Rennetix.Services
 {
+    using Ixvetia.Common.Misc.Extensions;
+
     /// <summary>
     /// Implements the container for MeterValue
     /// </summary>

@@ -536,7 +536,7 @@ namespace Rennetix.Services
             // The bounds are passed as strings, presumably to fill the message identified by the
             // resource key. The key and the bounds must stay in step with the RangeValidator
             // arguments.
-            ValidationManager.SetRuleFor<int>(() => CTRatioPrimary, new RangeValidator<int>(1, 4000), "DirisDeviceCTPrimaryRangeValidation", new[] { 1.ToString(), 4000.ToString() });
+            ValidationManager.SetRuleFor<int>(() => CTRatioPrimary, new RangeValidator<int>(1, 4000), "DirisDeviceCTPrimaryRangeValidation", new List<string> { 1.ToString(), 4000.ToString() });
         }
         #endregion
     }

@@ -294,7 +294,7 @@ namespace Rennetix.Services
     [DataContract]
     public class CCustomAlarms : CValue, Rennetix.Services.Alarm.ICustomAlarms
     {
-        private System.Collections.Generic.List<Rennetix.Services.Alarm.ICustomAlarm> m_CustomAlarms;
+        private System.Collections.Generic.List<ICustomAlarm> m_CustomAlarms;
 
         public CCustomAlarms()
         {
@@ -303,7 +303,7 @@ namespace Rennetix.Services
         #region ICustomAlarms Members
 
         [DataMember]
-        public System.Collections.Generic.List<Rennetix.Services.Alarm.ICustomAlarm> CustomAlarms
+        public System.Collections.Generic.List<ICustomAlarm> CustomAlarms
         {
             get
             {
@@ -340,7 +340,7 @@ namespace Rennetix.Services
     [DataContract]
     public class CThresholdAlarms : CValue, Rennetix.Services.Alarm.IThresholdAlarms
     {
-        private System.Collections.Generic.List<Rennetix.Services.Alarm.IThresholdAlarm> m_thresholdAlarms;
+        private System.Collections.Generic.List<IThresholdAlarm> m_thresholdAlarms;
 
         public CThresholdAlarms()
         {
@@ -349,7 +349,7 @@ namespace Rennetix.Services
         #region IThresholdAlarms Members
         
         [DataMember]
-        public System.Collections.Generic.List<Rennetix.Services.Alarm.IThresholdAlarm> ThresholdAlarms
+        public System.Collections.Generic.List<IThresholdAlarm> ThresholdAlarms
         {
             get { return m_thresholdAlarms; }
             set { m_thresholdAlarms = value; }

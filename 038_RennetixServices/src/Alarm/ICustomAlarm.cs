@@ -1,6 +1,0 @@
-namespace Rennetix.Services.Alarm
-{
-    public interface ICustomAlarm
-    {
-    }
-}
