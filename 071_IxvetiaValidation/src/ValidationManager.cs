@@ -411,8 +411,6 @@ namespace Ixvetia.Validation
                 throw new ArgumentNullException("validator");
             }
 
-            // The text check is made, but this overload passes the message id and parameters to
-            // the rule instead of a text.
             if (string.IsNullOrEmpty(validator.DefaultMessage) && string.IsNullOrEmpty(messageId))
             {
                 throw new ArgumentException("The error message should not be null");

@@ -38,8 +38,8 @@ namespace Ixvetia.Validation
 
         
         /// <summary>
-        /// Set only by the first constructor. The other constructors use MessageId and
-        /// MessageParameters instead, leaving this null.
+        /// The given text, or for the constructors taking a message identifier the validator's
+        /// default text (the identifier when it has none).
         /// </summary>
         private string _errorMessage;
         /// <summary>
@@ -114,6 +114,7 @@ namespace Ixvetia.Validation
         {
             PropertyExpression = property;
             Validator = validator;
+            ErrorMessage = string.IsNullOrEmpty(validator.DefaultMessage) ? messageId : validator.DefaultMessage;
             MessageId = messageId;
             MessageParameters = messageParameters;
             Level = level;

@@ -1,0 +1,61 @@
+using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization;
+using Rennetix.Services;
+using Xunit;
+
+namespace Rennetix.Tests.Services
+{
+    public class ServiceValueTests
+    {
+        [Fact]
+        public void PowerValueIsInvariantWhileFormattedTextFollowsTheProvider()
+        {
+            var power = new CP(1500.5);
+            Assert.Equal("1500.5", power.Value);
+            Assert.Equal("1500,5", power.ToFormattedString("F1", new CultureInfo("fr-FR")));
+            Assert.Equal(1.5005, power.kWatts, 6);
+        }
+
+        [Fact]
+        public void SectionTravelsAsDataContractXmlWithItsSettings()
+        {
+            var section = new CSectionContentSMTPClientG50 { SMTPServerIPAddress = "127.0.0.1", Port = 25, SourceEmailAddress = "ras@example.org" };
+            var serializer = new DataContractSerializer(typeof(CSectionContentSMTPClientG50));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, section);
+            stream.Position = 0;
+            var read = (CSectionContentSMTPClientG50)serializer.ReadObject(stream);
+            Assert.Equal("127.0.0.1", read.SMTPServerIPAddress);
+            Assert.Equal(25, read.Port);
+            Assert.Equal("ras@example.org", read.SourceEmailAddress);
+        }
+
+        [Fact]
+        public void SmtpSectionRequiresAValidSenderAndLetsOptionalRecipientsStayEmpty()
+        {
+            var section = new CSectionContentSMTPClientG50
+            {
+                SourceEmailAddress = "not-an-address",
+                DestinationEmailAddress1 = "ops@example.org",
+                DestinationEmailAddress2 = ""
+            };
+            section.InitializeValidation();
+            foreach (var name in new[] { "SourceEmailAddress", "DestinationEmailAddress1", "DestinationEmailAddress2" })
+                section.ValidationManager.ValidateRules(name);
+            Assert.NotNull(section.ValidationManager.GetError("SourceEmailAddress"));
+            Assert.Null(section.ValidationManager.GetError("DestinationEmailAddress1"));
+            Assert.Null(section.ValidationManager.GetError("DestinationEmailAddress2"));
+        }
+
+        [Fact]
+        public void VoltageThresholdRuleKeepsTheOverVoltageLimitWithinItsRange()
+        {
+            var threshold = new CfgVoltageThreshold { OverVoltageThreshold = 131, UnderVoltageThreshold = 98 };
+            threshold.InitializeValidation();
+            threshold.ValidationManager.ValidateAllRules();
+            Assert.NotNull(threshold.ValidationManager.GetError("OverVoltageThreshold"));
+            Assert.Null(threshold.ValidationManager.GetError("UnderVoltageThreshold"));
+        }
+    }
+}
