@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Counters
+{
+    /// <summary>
+    /// Service type EngineRunTimeOnLoad (type marker)
+    /// </summary>
+    public interface IEngineRunTimeOnLoad
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Counters
+{
+    /// <summary>
+    /// Service type PartialHourFractionCounter (type marker)
+    /// </summary>
+    public interface IPartialHourFractionCounter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Counters
+{
+    /// <summary>
+    /// Service type PulseByTariff (type marker)
+    /// </summary>
+    public interface IPulseByTariff
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Counters
+{
+    /// <summary>
+    /// Service type TotalOperatingHoursCounter (type marker)
+    /// </summary>
+    public interface ITotalOperatingHoursCounter
+    {
+    }
+}

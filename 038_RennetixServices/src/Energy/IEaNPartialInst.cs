@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type EaNPartialInst (type marker)
+    /// </summary>
+    public interface IEaNPartialInst
+    {
+    }
+}

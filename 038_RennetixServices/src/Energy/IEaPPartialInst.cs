@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type EaPPartialInst (type marker)
+    /// </summary>
+    public interface IEaPPartialInst
+    {
+    }
+}

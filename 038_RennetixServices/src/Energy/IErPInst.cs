@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type ErPInst (type marker)
+    /// </summary>
+    public interface IErPInst
+    {
+    }
+}

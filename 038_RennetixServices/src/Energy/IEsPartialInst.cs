@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type EsPartialInst (type marker)
+    /// </summary>
+    public interface IEsPartialInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type PPositiveHistoryLine1 (type marker)
+    /// </summary>
+    public interface IPPositiveHistoryLine1
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type QAvgMaxNegativ (type marker)
+    /// </summary>
+    public interface IQAvgMaxNegativ
+    {
+    }
+}

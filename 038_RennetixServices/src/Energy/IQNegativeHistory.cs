@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type QNegativeHistory (type marker)
+    /// </summary>
+    public interface IQNegativeHistory
+    {
+    }
+}

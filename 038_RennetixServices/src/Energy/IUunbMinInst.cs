@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type UunbMinInst (type marker)
+    /// </summary>
+    public interface IUunbMinInst
+    {
+    }
+}

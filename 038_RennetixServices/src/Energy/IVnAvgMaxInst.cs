@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type VnAvgMaxInst (type marker)
+    /// </summary>
+    public interface IVnAvgMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Energy
+{
+    /// <summary>
+    /// Service type VnMinInst (type marker)
+    /// </summary>
+    public interface IVnMinInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionAnalogicalInputs (type marker)
+    /// </summary>
+    public interface ICfgSectionAnalogicalInputs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionCommands (type marker)
+    /// </summary>
+    public interface ICfgSectionCommands
+    {
+    }
+}

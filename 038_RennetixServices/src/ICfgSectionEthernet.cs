@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionEthernet (type marker)
+    /// </summary>
+    public interface ICfgSectionEthernet
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionIO (type marker)
+    /// </summary>
+    public interface ICfgSectionIO
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionInputs (type marker)
+    /// </summary>
+    public interface ICfgSectionInputs
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionLoadPowerMonitoring (type marker)
+    /// </summary>
+    public interface ICfgSectionLoadPowerMonitoring
+    {
+    }
+}

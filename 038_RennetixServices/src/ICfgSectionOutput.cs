@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionOutput (type marker)
+    /// </summary>
+    public interface ICfgSectionOutput
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CfgSectionQualityEvent (type marker)
+    /// </summary>
+    public interface ICfgSectionQualityEvent
+    {
+    }
+}

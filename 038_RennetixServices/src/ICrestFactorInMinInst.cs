@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type CrestFactorInMinInst (type marker)
+    /// </summary>
+    public interface ICrestFactorInMinInst
+    {
+    }
+}

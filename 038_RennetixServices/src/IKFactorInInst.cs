@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type KFactorInInst (type marker)
+    /// </summary>
+    public interface IKFactorInInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type TDDI3MaxInst (type marker)
+    /// </summary>
+    public interface ITDDI3MaxInst
+    {
+    }
+}

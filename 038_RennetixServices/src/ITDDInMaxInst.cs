@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type TDDInMaxInst (type marker)
+    /// </summary>
+    public interface ITDDInMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type HarmonicsTHDI1Inst (type marker)
+    /// </summary>
+    public interface IHarmonicsTHDI1Inst
+    {
+    }
+}

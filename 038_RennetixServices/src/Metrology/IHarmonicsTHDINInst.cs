@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type HarmonicsTHDINInst (type marker)
+    /// </summary>
+    public interface IHarmonicsTHDINInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type InAvgInst (type marker)
+    /// </summary>
+    public interface IInAvgInst
+    {
+    }
+}

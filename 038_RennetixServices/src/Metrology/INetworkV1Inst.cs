@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type NetworkV1Inst (type marker)
+    /// </summary>
+    public interface INetworkV1Inst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type NetworkVnInst (type marker)
+    /// </summary>
+    public interface INetworkVnInst
+    {
+    }
+}

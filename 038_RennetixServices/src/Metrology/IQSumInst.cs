@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type QSumInst (type marker)
+    /// </summary>
+    public interface IQSumInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type SSumInst (type marker)
+    /// </summary>
+    public interface ISSumInst
+    {
+    }
+}

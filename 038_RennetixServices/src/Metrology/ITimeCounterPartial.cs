@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type TimeCounterPartial (type marker)
+    /// </summary>
+    public interface ITimeCounterPartial
+    {
+    }
+}

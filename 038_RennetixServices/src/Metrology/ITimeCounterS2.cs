@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type TimeCounterS2 (type marker)
+    /// </summary>
+    public interface ITimeCounterS2
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Quality
+{
+    /// <summary>
+    /// Service type V1AvgMaxInst (type marker)
+    /// </summary>
+    public interface IV1AvgMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type I1AvgMaxInst (type marker)
+    /// </summary>
+    public interface II1AvgMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type PAvgMaxNegativInst (type marker)
+    /// </summary>
+    public interface IPAvgMaxNegativInst
+    {
+    }
+}

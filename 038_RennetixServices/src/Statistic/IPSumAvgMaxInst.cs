@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type PSumAvgMaxInst (type marker)
+    /// </summary>
+    public interface IPSumAvgMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type PSumAvgMinInst (type marker)
+    /// </summary>
+    public interface IPSumAvgMinInst
+    {
+    }
+}

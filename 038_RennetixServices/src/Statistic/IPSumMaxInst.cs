@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type PSumMaxInst (type marker)
+    /// </summary>
+    public interface IPSumMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type QSumAvgInst (type marker)
+    /// </summary>
+    public interface IQSumAvgInst
+    {
+    }
+}

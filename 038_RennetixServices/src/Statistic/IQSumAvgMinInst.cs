@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type QSumAvgMinInst (type marker)
+    /// </summary>
+    public interface IQSumAvgMinInst
+    {
+    }
+}

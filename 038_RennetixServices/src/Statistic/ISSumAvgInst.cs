@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type SSumAvgInst (type marker)
+    /// </summary>
+    public interface ISSumAvgInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type SSumMaxInst (type marker)
+    /// </summary>
+    public interface ISSumMaxInst
+    {
+    }
+}

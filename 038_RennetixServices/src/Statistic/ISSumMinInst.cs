@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type SSumMinInst (type marker)
+    /// </summary>
+    public interface ISSumMinInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type THDI1MinInst (type marker)
+    /// </summary>
+    public interface ITHDI1MinInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type THDInMinInst (type marker)
+    /// </summary>
+    public interface ITHDInMinInst
+    {
+    }
+}
