@@ -13,6 +13,7 @@ namespace Ixvetia.WebView.Backup
 
         private static void Main(string[] args)
         {
+            XmlConfigurator.Configure();
             if (args != null && args.Length >= 1)
             {
                 string restoreFolder = CheckBackupFolder(args);
