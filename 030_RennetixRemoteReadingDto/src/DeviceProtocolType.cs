@@ -10,6 +10,7 @@ namespace Rennetix.RemoteReading.Dto
         ModBusRTUSerial,
         ModBusTCP_RTU,
         ModBusTCP,
-        EtherLib
+        EtherLib,
+        Other
     }
 }
