@@ -1,0 +1,9 @@
+namespace Rennetix.RemoteReading.Message
+{
+	/// <summary>
+	/// Marks the visitors of request messages.
+	/// </summary>
+	public interface IMessageRequestVisitor
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.RemoteReading.Message
+{
+	/// <summary>
+	/// Marks the visitors of result messages.
+	/// </summary>
+	public interface IMessageResultVisitor
+	{
+	}
+}
