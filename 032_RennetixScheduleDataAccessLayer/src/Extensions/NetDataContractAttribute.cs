@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
@@ -9,9 +10,12 @@ using System.Xml;
 namespace Extensions
 {
     /// <summary>
-    /// Operation behaviour that carries the operation's messages with NetDataContractSerializer,
-    /// which writes the CLR type of each object, so derived types (triggers, action configs, tasks)
-    /// cross the wire without being declared as known types. Both sides must use it.
+    /// Operation behaviour that carries the operation's parameters and result with
+    /// NetDataContractSerializer, which writes the CLR type of each object, so derived types
+    /// (triggers, action configs, tasks) cross the wire without being declared as known types.
+    /// Both sides must use it. The formatter is set directly rather than through
+    /// DataContractSerializerOperationBehavior, which Mono neither adds by default nor lets a
+    /// behaviour swap while the behaviours are being applied.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
     public class NetDataContractAttribute : Attribute, IOperationBehavior
@@ -22,43 +26,107 @@ namespace Extensions
 
         public void ApplyClientBehavior(OperationDescription description, ClientOperation proxy)
         {
-            ReplaceDataContractSerializerOperationBehavior(description);
+            proxy.Formatter = new NetDataContractFormatter(description);
         }
 
         public void ApplyDispatchBehavior(OperationDescription description, DispatchOperation dispatch)
         {
-            ReplaceDataContractSerializerOperationBehavior(description);
+            dispatch.Formatter = new NetDataContractFormatter(description);
         }
 
         public void Validate(OperationDescription description)
         {
         }
 
-        private static void ReplaceDataContractSerializerOperationBehavior(OperationDescription description)
+        /// <summary>
+        /// Writes the body as the operation's wrapper element holding one element per value, in the
+        /// order of the message description's parts (the return value first in a reply).
+        /// </summary>
+        private class NetDataContractFormatter : IClientMessageFormatter, IDispatchMessageFormatter
         {
-            var dcsOperationBehavior = description.Behaviors.Find<DataContractSerializerOperationBehavior>();
-            if (dcsOperationBehavior != null && !(dcsOperationBehavior is NetDataContractSerializerOperationBehavior))
-            {
-                description.Behaviors.Remove(dcsOperationBehavior);
-                description.Behaviors.Add(new NetDataContractSerializerOperationBehavior(description));
-            }
-        }
+            private readonly MessageDescription m_request;
+            private readonly MessageDescription m_reply;
 
-        private class NetDataContractSerializerOperationBehavior : DataContractSerializerOperationBehavior
-        {
-            public NetDataContractSerializerOperationBehavior(OperationDescription operationDescription)
-                : base(operationDescription)
+            public NetDataContractFormatter(OperationDescription description)
             {
+                m_request = description.Messages.First(m => m.Direction == MessageDirection.Input);
+                m_reply = description.Messages.FirstOrDefault(m => m.Direction == MessageDirection.Output);
             }
 
-            public override XmlObjectSerializer CreateSerializer(Type type, string name, string ns, IList<Type> knownTypes)
+            public Message SerializeRequest(MessageVersion messageVersion, object[] parameters)
             {
-                return new NetDataContractSerializer(name, ns);
+                return Message.CreateMessage(messageVersion, m_request.Action, new PartsWriter(m_request, Parts(m_request), parameters));
             }
 
-            public override XmlObjectSerializer CreateSerializer(Type type, XmlDictionaryString name, XmlDictionaryString ns, IList<Type> knownTypes)
+            public object DeserializeReply(Message message, object[] parameters)
             {
-                return new NetDataContractSerializer(name, ns);
+                var values = ReadParts(message, m_reply, Parts(m_reply));
+                return values.Length > 0 ? values[0] : null;
+            }
+
+            public void DeserializeRequest(Message message, object[] parameters)
+            {
+                ReadParts(message, m_request, Parts(m_request)).CopyTo(parameters, 0);
+            }
+
+            public Message SerializeReply(MessageVersion messageVersion, object[] parameters, object result)
+            {
+                return Message.CreateMessage(messageVersion, m_reply.Action, new PartsWriter(m_reply, Parts(m_reply), new[] { result }));
+            }
+
+            private static List<MessagePartDescription> Parts(MessageDescription message)
+            {
+                var parts = new List<MessagePartDescription>();
+                var returnValue = message.Body.ReturnValue;
+                if (returnValue != null && returnValue.Type != typeof(void))
+                {
+                    parts.Add(returnValue);
+                }
+                parts.AddRange(message.Body.Parts);
+                return parts;
+            }
+
+            private static object[] ReadParts(Message message, MessageDescription description, List<MessagePartDescription> parts)
+            {
+                var values = new object[parts.Count];
+                if (message.IsEmpty)
+                {
+                    return values;
+                }
+                using (XmlDictionaryReader reader = message.GetReaderAtBodyContents())
+                {
+                    reader.ReadStartElement(description.Body.WrapperName, description.Body.WrapperNamespace);
+                    for (int i = 0; i < parts.Count; i++)
+                    {
+                        values[i] = new NetDataContractSerializer(parts[i].Name, parts[i].Namespace).ReadObject(reader);
+                    }
+                }
+                return values;
+            }
+
+            private class PartsWriter : BodyWriter
+            {
+                private readonly MessageDescription m_description;
+                private readonly List<MessagePartDescription> m_parts;
+                private readonly object[] m_values;
+
+                public PartsWriter(MessageDescription description, List<MessagePartDescription> parts, object[] values)
+                    : base(true)
+                {
+                    m_description = description;
+                    m_parts = parts;
+                    m_values = values;
+                }
+
+                protected override void OnWriteBodyContents(XmlDictionaryWriter writer)
+                {
+                    writer.WriteStartElement(m_description.Body.WrapperName, m_description.Body.WrapperNamespace);
+                    for (int i = 0; i < m_parts.Count; i++)
+                    {
+                        new NetDataContractSerializer(m_parts[i].Name, m_parts[i].Namespace).WriteObject(writer, m_values[i]);
+                    }
+                    writer.WriteEndElement();
+                }
             }
         }
     }
