@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ixvetia.EnergyServer.Model;
-using Ixvetia.Framework.Extension;
+using Ixvetia.Common.Misc.Extensions;
 
 
 namespace Ixvetia.EnergyServer.Model

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Ixvetia.Framework.Extension;
+using Ixvetia.Common.Misc.Extensions;
 
 namespace Ixvetia.EnergyServer.Model
 {

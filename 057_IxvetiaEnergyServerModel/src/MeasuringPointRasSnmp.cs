@@ -1,4 +1,3 @@
-using Ixvetia.Framework.Extension;
 using System.Runtime.Serialization;
 
 namespace Ixvetia.EnergyServer.Model

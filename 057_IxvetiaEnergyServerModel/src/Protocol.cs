@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Ixvetia.Framework.Extension;
+using Ixvetia.Common.Misc.Extensions;
 
 
 namespace Ixvetia.EnergyServer.Model

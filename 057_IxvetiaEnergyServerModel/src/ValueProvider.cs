@@ -1,4 +1,4 @@
-using Ixvetia.Framework.Extension;
+using Ixvetia.Common.Misc.Extensions;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
