@@ -1,7 +1,6 @@
 namespace Ixvetia.FenvovioStudio.Models
 {
     using System.Runtime.Serialization;
-    using Ixvetia.Framework;
 
     /// <summary>
     ///     Model of a equipment command property.

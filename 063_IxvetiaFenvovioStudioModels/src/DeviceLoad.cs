@@ -3,7 +3,7 @@ namespace Ixvetia.FenvovioStudio.Models
     /// <summary>
     ///     Model of a equipment load control.
     /// </summary>
-    public class DeviceLoad : Ixvetia.Framework.BaseModel
+    public class DeviceLoad : BaseModel
     {
         /// <summary>
         ///     Load number of equipment.

@@ -1,4 +1,3 @@
-using DotNet.Extensions;
 using System;
 using System.ComponentModel;
 using System.Diagnostics.Contracts;

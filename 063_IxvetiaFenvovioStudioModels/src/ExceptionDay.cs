@@ -2,7 +2,6 @@ namespace Ixvetia.FenvovioStudio.Models
 {
     using System;
     using System.Runtime.Serialization;
-    using Framework;
 
     [DataContract]
     public class ExceptionDay : BaseModel

@@ -7,7 +7,7 @@ namespace Ixvetia.FenvovioStudio.Models
     /// Holds a list of ExceptionDay entries.
     /// </summary>
     [DataContract]
-    public class ExceptionGroup : Ixvetia.Framework.BaseModel
+    public class ExceptionGroup : BaseModel
     {
         /// <summary>
         /// Exception days list

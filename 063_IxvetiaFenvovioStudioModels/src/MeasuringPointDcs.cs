@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using DotNet.Extensions;
-using Ixvetia.Common.Models.Base;
-using Ixvetia.Common.ViewModel;
 
 namespace Ixvetia.FenvovioStudio.Models
 {

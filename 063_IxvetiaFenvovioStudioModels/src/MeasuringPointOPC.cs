@@ -1,6 +1,3 @@
-using DotNet.Extensions;
-using Ixvetia.Common.Models.Base;
-using Ixvetia.Common.ViewModel;
 using System.Runtime.Serialization;
 
 namespace Ixvetia.FenvovioStudio.Models

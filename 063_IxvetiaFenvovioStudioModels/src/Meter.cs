@@ -1,7 +1,5 @@
 using System.Runtime.Serialization;
 using Ixvetia.Common.Misc.Extensions;
-using Ixvetia.Common.Models.Base;
-using Ixvetia.Common.ViewModel;
 
 namespace Ixvetia.FenvovioStudio.Models
 {

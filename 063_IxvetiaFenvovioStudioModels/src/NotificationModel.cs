@@ -45,6 +45,17 @@ namespace Ixvetia.FenvovioStudio.Models
         }
 
         /// <summary>
+        /// Stores the value in the field and raises the notification when it differs.
+        /// </summary>
+        protected void SetProperty<T>(ref T field, T value, Expression<Func<T>> propertyExpression)
+        {
+            if (System.Collections.Generic.EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            RaisePropertyChanged(propertyExpression);
+        }
+
+        /// <summary>
         /// Accepts only a lambda whose body reads an instance property, for example () =&gt; Name;
         /// a field, a method call or a static property throws.
         /// </summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ixvetia.Common.Misc.Extensions;
 using Ixvetia.Model.Browsing;
-using Ixvetia.FenvovioStudio.Models.Communications;
 
 namespace Ixvetia.FenvovioStudio.Models
 {

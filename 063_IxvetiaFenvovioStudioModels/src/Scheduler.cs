@@ -3,7 +3,6 @@ namespace Ixvetia.FenvovioStudio.Models
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.Serialization;
-    using Ixvetia.Framework;
 
     /// <summary>
     ///     Represents a scheduler action.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Ixvetia.Common.Misc.Extensions;
-using Ixvetia.Common.ViewModel;
 
 namespace Ixvetia.FenvovioStudio.Models
 {

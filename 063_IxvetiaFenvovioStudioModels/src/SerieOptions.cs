@@ -1,5 +1,4 @@
 using Ixvetia.Common.Misc.Extensions;
-using Ixvetia.Common.ViewModel;
 using System;
 using System.Runtime.Serialization;
 using System.Xml;

@@ -1,7 +1,6 @@
 namespace Ixvetia.FenvovioStudio.Models
 {
     using System.Runtime.Serialization;
-    using Ixvetia.Framework;
 
     /// <summary>
     /// Base trigger holding only the active flag; a copy keeps the same runtime type because each

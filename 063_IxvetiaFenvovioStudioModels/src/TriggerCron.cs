@@ -1,7 +1,6 @@
 namespace Ixvetia.FenvovioStudio.Models
 {
     using System.Runtime.Serialization;
-    using Ixvetia.Framework;
 
     /// <summary>
     /// Trigger whose schedule is given by a cron expression string; the string is stored exactly as

@@ -1,4 +1,3 @@
-using Ixvetia.Common.Models.Base;
 using System.Runtime.Serialization;
 
 namespace Ixvetia.FenvovioStudio.Models
