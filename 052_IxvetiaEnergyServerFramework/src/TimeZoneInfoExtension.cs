@@ -15,6 +15,11 @@ namespace Ixvetia.EnergyServer.Framework
 
             TzdbDateTimeZoneSource src = TzdbDateTimeZoneSource.Default;
             src.WindowsMapping.PrimaryMapping.TryGetValue(timezoneId, out string result);
+            // Under Mono the zone id is already an IANA one.
+            if (result == null && src.CanonicalIdMap.ContainsKey(timezoneId))
+            {
+                result = timezoneId;
+            }
             if (result != null)
             {
                 result = src.CanonicalIdMap[result];
