@@ -1,4 +1,4 @@
-using Ixvetia.Framework.Extension;
+using Ixvetia.Common.Misc.Extensions;
 
 namespace Ixvetia.EnergyServer.Infrastructure
 {
