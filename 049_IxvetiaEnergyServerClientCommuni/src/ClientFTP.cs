@@ -10,7 +10,6 @@ namespace Ixvetia.EnergyServer.ClientCommunication
     using log4net;
     using Ixvetia.EnergyServer.Infrastructure;
     using Ixvetia.Framework.Extension;
-    using Ixvetia.Framework.Logger;
 
     /// <summary>
     /// Class permits access in FTP and upload/delete file on destination FTP

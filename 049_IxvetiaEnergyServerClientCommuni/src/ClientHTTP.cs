@@ -99,6 +99,26 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             return result;
         }
 
+        /// <summary>
+        /// A GET of the folder that the server answers means the folder exists.
+        /// </summary>
+        public bool DirectoryExists(string directoryPath)
+        {
+            using(ExtendedWebClient client = this.CreateRequest(this.CreateRemotePath(directoryPath)))
+            {
+                try
+                {
+                    client.DownloadData(new Uri(client.BaseAddress));
+                    return true;
+                }
+                catch(WebException wex)
+                {
+                    _logger.DebugFormat("Folder '{0}' not found on the HTTP server '{1}'. {2}", client.BaseAddress, this._host, wex.Message);
+                    return false;
+                }
+            }
+        }
+
         public string GetFile(string remoteFile, string localPath)
         {
             Stopwatch watch = Stopwatch.StartNew();

@@ -110,7 +110,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                         EnergyServerLogger.Instance.Error(LogSubjects.HttpFileGet, "Unable to download the files, the server is not connected.", _logger);
                         // A failed login is also reported as an event, naming only the file part
                         // of the requested path.
-                        client.SendMessage(true, RemoteServerType.Hypertext, _server, EventReason.GetFileError, string.Format(Resource.Strings.ErrorRemoteServerLogin, _server, _userName), RemoteServerCommand.Transfert, Path.GetFileName(remoteFile));
+                        client.SendMessage(true, RemoteServerType.Hypertext, _server, EventReason.GetFileError, string.Format(Infrastructure.Resource.Strings.ErrorRemoteServerLogin, _server, _userName), RemoteServerCommand.Transfert, Path.GetFileName(remoteFile));
                     }
                 }
             }

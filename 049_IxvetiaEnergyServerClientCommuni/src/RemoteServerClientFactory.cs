@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using log4net;
 using Ixvetia.EnergyServer.Model;
@@ -37,12 +38,12 @@ namespace Ixvetia.EnergyServer.ClientCommunication
 
             switch (remoteServer.ServerType)
             {
-                case RemoteServerType.Hypertext:
+                case RemoteServerType.HTTP:
                     FTPRemoteServerClient.Instance.Stop();
                     HTTPRemoteServerClient.Instance.Initialize(incomingDirectory, outgoingDirectory, remoteDirectory, remoteServer.EndPoint.Address, remoteServer.EndPoint.Port, networkCredential.UserName, password, networkCredential.AuthentificationPolicy.ToString(), remoteServer.SecureCommunication);
                     remoteServerClient = HTTPRemoteServerClient.Instance;
                     break;
-                case RemoteServerType.FileTransfertProtocol:
+                case RemoteServerType.FTP:
                     HTTPRemoteServerClient.Instance.Stop();
                     FTPRemoteServerClient.Instance.Initialize(incomingDirectory, outgoingDirectory, remoteDirectory, remoteServer.EndPoint.Address, remoteServer.EndPoint.Port, networkCredential.UserName, password, remoteServer.SecureCommunication, remoteServer.UsePassive);
                     remoteServerClient = FTPRemoteServerClient.Instance;

@@ -1,13 +1,11 @@
 using Ixvetia.EnergyServer.Infrastructure;
 using Ixvetia.EnergyServer.Infrastructure.Trigger;
-using Ixvetia.EnergyServer.Infrastructure.DA.Configuration;
 using Ixvetia.EnergyServer.Model;
 using log4net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using Ixvetia.EnergyServer.Infrastructure.Trigger.Timer;
 
 namespace Ixvetia.EnergyServer.ClientCommunication
 {
@@ -59,6 +57,29 @@ namespace Ixvetia.EnergyServer.ClientCommunication
         #endregion
 
         #region public methods
+
+        /// <summary>
+        /// Takes the active remote server (none stops both clients) and the folder clean-up
+        /// schedule, whose trigger replaces the running one.
+        /// </summary>
+        public void Configure(RemoteServer remoteServer, Scheduler cleanUpScheduler)
+        {
+            if (remoteServer != null)
+            {
+                _currentRemoteServer = RemoteServerClientFactory.Create(_incomingDirectory, _outgoingDirectory, remoteServer);
+            }
+            else
+            {
+                FTPRemoteServerClient.Instance.Stop();
+                HTTPRemoteServerClient.Instance.Stop();
+                _currentRemoteServer = null;
+            }
+
+            _cleanUpJobs = ((Jobs)cleanUpScheduler.Job).Children.OfType<JobFolderCleanUp>().ToList();
+            StopTrigger(_cleanUpTrigger);
+            _cleanUpTrigger = TriggerFactory.CreateTrigger(cleanUpScheduler.Trigger);
+            StartTrigger(_cleanUpTrigger);
+        }
 
         public void PutFiles(IList<string> files, string remoteFolder)
         {

@@ -7,6 +7,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
     {
         Information = 0,
         Warning = 1,
-        Error = 2
+        Error = 2,
+        Event = 3,
+        CLEAR = 4
     }
 }

@@ -7,6 +7,10 @@ namespace Ixvetia.EnergyServer.Infrastructure
     {
         Equipment = 0,
         Data = 1,
-        Server = 2
+        Server = 2,
+        Device = Equipment,
+        Variable = Data,
+        DataQuality = Data,
+        RemoteServer = Server
     }
 }

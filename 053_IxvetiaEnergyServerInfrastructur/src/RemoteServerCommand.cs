@@ -9,5 +9,13 @@ namespace Ixvetia.EnergyServer.Infrastructure
         GET = 1,
         PUT = 2,
         MKD = 3,
+        CONNECT = LOGIN,
+        Login = LOGIN,
+        Get = GET,
+        Transfert = GET,
+        Put = PUT,
+        TransfertError = PUT,
+        MAKE_DIRECTORY = MKD,
+        Delete = 4,
     }
 }

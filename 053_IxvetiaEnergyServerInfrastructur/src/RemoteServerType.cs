@@ -7,6 +7,9 @@ namespace Ixvetia.EnergyServer.Infrastructure
     {
         None = 0,
         HTTP = 1,
-        FTP = 2
+        FTP = 2,
+        Http = HTTP,
+        Hypertext = HTTP,
+        Ftp = FTP
     }
 }
