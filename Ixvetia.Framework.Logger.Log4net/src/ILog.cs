@@ -1,17 +1,26 @@
+using System;
+
 namespace Ixvetia.Framework.Logger
 {
-    using System;
-
     /// <summary>
-    /// Logger whose messages are format strings; with no arguments the message is written as is.
+    /// A named logger; the format overloads take string.Format patterns.
     /// </summary>
     public interface ILog
     {
         void Debug(string format, params object[] args);
-        void Info(string format, params object[] args);
+
+        void Info(string message);
+
+        void Error(string message);
+
         void Error(string format, params object[] args);
+
         void ErrorException(string message, Exception exception);
+
+        void Fatal(string message);
+
         void Fatal(string format, params object[] args);
+
         void FatalException(string message, Exception exception);
     }
 }
