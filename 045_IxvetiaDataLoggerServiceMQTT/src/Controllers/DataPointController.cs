@@ -10,6 +10,7 @@ using Ixvetia.DataLogger.ServiceMQTT.Model;
 using Ixvetia.DataLogger.ServiceMQTT.RAS;
 using Ixvetia.EnergyServer.Infrastructure;
 using Ixvetia.RemoteReading.MQTT.Message;
+using DataPointType = Ixvetia.RemoteReading.MQTT.Message.DataPointType;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -320,10 +321,10 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
       var payload = new PayloadScheduleDataPoint
       {
         DataPointId = variable.Id,
-        DataPointType = variable.Type == VariableType.Input.ToString() ? DataPointType.Input
-                        : variable.Type == VariableType.Output.ToString() ? DataPointType.Output
-                          : variable.Type == VariableType.Binary.ToString() ? DataPointType.Counter
-                            : variable.Type == VariableType.Text.ToString() ? DataPointType.Warn
+        DataPointType = variable.Type == VariableType.MET.ToString() ? DataPointType.Index
+                        : variable.Type == VariableType.DIG.ToString() ? DataPointType.State
+                          : variable.Type == VariableType.ALM.ToString() ? DataPointType.Alarm
+                            : variable.Type == VariableType.LC.ToString() ? DataPointType.LoadCurve
                               : DataPointType.Measure,
         DataPointName = variable.ValueProvider.Service,
         DeviceId = variable.ValueProvider.IdDevice,        

@@ -117,7 +117,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
           Key = dataPointValue.DataPointId,
           Quality = (byte)dataPointValue.Quality.Value,
           Reason = dataPointValue.Reason,
-          TimeStamp = dataPointValue.At.FromUnixTimestamp(),
+          TimeStamp = dataPointValue.At.Value.FromUnixTimestamp(),
           Value = Convert.ToDouble(dataPointValue.Value, CultureInfo.InvariantCulture)
         };
 
@@ -128,7 +128,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
       if (energyDataCollection.Any())
       {
         var eventEnergyDataCollection = new EventEnergyDataCollection(energyDataCollection);
-        this.Events.Source.AsObserver()?.OnNext(eventEnergyDataCollection);
+        this.Events.Source.AsObserver<EventEnergyDataCollection>()?.OnNext(eventEnergyDataCollection);
       }
 
       return result;

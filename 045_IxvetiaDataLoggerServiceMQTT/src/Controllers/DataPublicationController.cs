@@ -1,7 +1,6 @@
 using log4net;
 using Ixvetia.DataLogger.ServiceMQTT.Mapping;
 using Ixvetia.DataLogger.ServiceMQTT.Model;
-using Ixvetia.EnergyServer.Framework.Database;
 using Ixvetia.EnergyServer.Infrastructure.Repository;
 using Ixvetia.EnergyServer.Model;
 using Ixvetia.Framework.MQTT;

@@ -130,7 +130,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
                                                                                                        ? target.ValueProvider.PoolingHistoricalTime
                                                                                                        : TimeSpan.FromSeconds(0);
 
-            result.TreatBehavior = TreatBehavior.TreatedAsAbsolute;
+            result.TreatBehavior = TreatBehavior.Historical;
 
             result.UnitMultiplier = source.UnitScale;
             // An index found on the service name wins over the configured measuring-point index.
@@ -142,13 +142,13 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
             var isIndexedService = result.Index != 0 || _propertyMapper["services"]["indexed"].Split(',').Any(serviceName => source.DataPointName.StartsWith(serviceName));
             if (isIndexedService)
             {
-                result.Attributes |= MeasuringPointRas.MeasuringPointsAttributes.Mandatory;
+                result.Attributes |= MeasuringPointRas.MeasuringPointsAttributes.IsIndexed;
             }
 
             // Non-indexed points get Important, except INetwork ones.
             if (source.DataPointName.StartsWith("INetwork") == false && isIndexedService == false)
             {
-                result.Attributes |= MeasuringPointRas.MeasuringPointsAttributes.Important;
+                result.Attributes |= MeasuringPointRas.MeasuringPointsAttributes.IsLoadSpecific;
             }
 
             // Only a Modbus generic provider carries function, type and address.
@@ -167,17 +167,17 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
         {
             string result = target.Type;
 
-            if (target.Type == VariableType.Variable.ToString())
+            if (target.Type == VariableType.ANA.ToString())
             {
                 // Contains here is a substring test on the configured string, so a name that is
                 // part of a longer listed name also matches.
                 if (_propertyMapper["services"]["temperatur"].Contains(source.DataPointName))
                 {
-                    result = VariableType.Temperature.ToString();
+                    result = VariableType.TEMP.ToString();
                 }
                 else if (IsLoadCurveDataPointName(source.DataPointName))
                 {
-                    result = VariableType.LoadCurve.ToString();
+                    result = VariableType.LC.ToString();
                 }
             }
 

@@ -36,9 +36,8 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
             target.Credentials = source.Credentials;
             target.SecureCommunication = source.SecureCommunication;
             target.Host = source.EndPoint.Name;
-            // Only port 25 maps to the standard SMTP value; any other number, such as 587, becomes
-            // Other and the number itself is not kept.
-            target.Port = source.EndPoint.Port == 25 ? Model.SMTPPort.SMTP : Model.SMTPPort.Other;
+            // The port values are the port numbers themselves.
+            target.Port = (Model.SMTPPort)source.EndPoint.Port;
             target.MailSender = source.EmailAddress;
         }
         #endregion

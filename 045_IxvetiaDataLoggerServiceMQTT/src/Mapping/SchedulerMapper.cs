@@ -63,7 +63,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
             Model.Job target = new Model.JobRemoteServerPublicationDataType
             {
                 Id = IdentifierOf(job),
-                DataAggregation = job.DataAggregation == DataAggregationType.Raw ? Model.DataAggregationType.Raw : Model.DataAggregationType.Curve,
+                DataAggregation = job.DataAggregation == DataAggregationType.OneFile ? Model.DataAggregationType.OneFile : Model.DataAggregationType.OneFilePerEquipement,
                 DataPublication = Map(job.DataPublication)
             };
             return target;
@@ -82,12 +82,12 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
 
         private Model.DataPublicationType Map(DataPublicationType source)
         {
-            // Any publication kind not listed here, including ones added later, maps to LastValue.
+            // Any publication kind not listed here, including ones added later, maps to Measure.
             var target = source == DataPublicationType.Alarm ? Model.DataPublicationType.Alarm
                        : source == DataPublicationType.Index ? Model.DataPublicationType.Index
                        : source == DataPublicationType.LoadCurve ? Model.DataPublicationType.LoadCurve
                        : source == DataPublicationType.State ? Model.DataPublicationType.State
-                       : Model.DataPublicationType.LastValue;
+                       : Model.DataPublicationType.Measure;
             return target;
         }
     }

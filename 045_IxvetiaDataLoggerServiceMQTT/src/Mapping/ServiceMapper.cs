@@ -1,3 +1,4 @@
+using System;
 using Ixvetia.EnergyServer.Framework;
 using Ixvetia.Framework.Extension;
 using System.Collections.Generic;

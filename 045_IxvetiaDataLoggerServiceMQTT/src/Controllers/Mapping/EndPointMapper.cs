@@ -1,10 +1,10 @@
 using System;
 using Ixvetia.EnergyServer.Framework;
+using Ixvetia.Framework.Extension;
 using Ixvetia.RemoteReading.Dto;
 using Ixvetia.RemoteReading.MQTT.Message;
 
 using Ixvetia.EnergyServer.Model;
-using Ixvetia.EnergyServer.Framework.Database;
 
 namespace Ixvetia.DataLogger.ServiceMQTT.Controllers.Mapping
 {
