@@ -6,6 +6,7 @@ using System.Linq;
 using log4net;
 using Ixvetia.EnergyServer.Framework;
 using Ixvetia.EnergyServer.Infrastructure;
+using Ixvetia.EnergyServer.Model;
 using Ixvetia.Framework.Extension;
 
 namespace Ixvetia.EnergyServer.DataLogger
@@ -46,8 +47,8 @@ namespace Ixvetia.EnergyServer.DataLogger
             var timeStamp = RetrieveFileTimeStamp();
 
             _logger.DebugFormat("Generate::DataLoggerReader=[{0}]", reader);
-            // Any aggregation other than All falls through to one file per device.
-            if (reader.DataAggregation == DataAggregationType.All)
+            // Any aggregation other than OneFile falls through to one file per device.
+            if (reader.DataAggregation == DataAggregationType.OneFile)
             {
                 //Create a file unique for all the Equipements
                 files = GenerateOneFileForAllEquipments(reader, timeStamp);
@@ -99,7 +100,7 @@ namespace Ixvetia.EnergyServer.DataLogger
 
             // Keyed by DeviceId; each entry holds the open writer and the file path for that
             // device.
-            Dictionary<string, Tuple<StreamWriter, string>> devicePerStream = new Dictionary<string, Tuple<StreamWriter, string>>();
+            Dictionary<string, System.Tuple<StreamWriter, string>> devicePerStream = new Dictionary<string, System.Tuple<StreamWriter, string>>();
             var items = CreateTheFilesWithTheHeader(reader, timeStamp, devicePerStream);
             // Values are written only after all files exist, because one pass over the values can
             // go to any device.
@@ -185,9 +186,9 @@ namespace Ixvetia.EnergyServer.DataLogger
             writer.WriteLine("\"Index Key\",\"Date\",\"Value\",\"Quality\"");
         }
 
-        private List<Tuple<EnergyData, int>> CreateHeader(StreamWriter writer, IDataLoggerReader dataLoggerReader, IEnumerable<EnergyData> items, bool oneFilePerEquipment)
+        private List<System.Tuple<EnergyData, int>> CreateHeader(StreamWriter writer, IDataLoggerReader dataLoggerReader, IEnumerable<EnergyData> items, bool oneFilePerEquipment)
         {
-            var index2Items = new List<Tuple<EnergyData, int>>();
+            var index2Items = new List<System.Tuple<EnergyData, int>>();
 
             writer.WriteLine("\"Data Type\",\"TimeZone\",\"Datation\",\"Transfert Cycle (sec)\",\"Polling Time\",\"Version\",\"Site Id\",\"Gateway Id\"");
             writer.WriteLine("\"{0}\",\"{1}\",\"UTC\",\"{2}\",\"N/A\",\"{3}\",\"{4}\",\"{5}\"",
@@ -208,7 +209,7 @@ namespace Ixvetia.EnergyServer.DataLogger
                      * The index saved in the Tuple is the ORIGNAL trendIndex of the EnergyData when One File For Equipment is checked
                      * This NEW_INDEX will be used when we are creating/updating the file. Therefore the Index Key constant for an equipment in all the files.  
                      */
-                    index2Items.Add(new Tuple<EnergyData, int>(item, index));
+                    index2Items.Add(new System.Tuple<EnergyData, int>(item, index));
 
                     // With one file per device the index restarts at 0 for each file, so the value
                     // rows must use the new index, not item.Index.
@@ -237,9 +238,9 @@ namespace Ixvetia.EnergyServer.DataLogger
             return index2Items;
         }
 
-        private List<Tuple<EnergyData, int>> CreateTheFilesWithTheHeader(IDataLoggerReader reader, string timeStamp, Dictionary<string, Tuple<StreamWriter, string>> devicePerStream)
+        private List<System.Tuple<EnergyData, int>> CreateTheFilesWithTheHeader(IDataLoggerReader reader, string timeStamp, Dictionary<string, System.Tuple<StreamWriter, string>> devicePerStream)
         {
-            var items = new List<Tuple<EnergyData, int>>();
+            var items = new List<System.Tuple<EnergyData, int>>();
             var data = reader.ReadEnergyData();
             if (data != null)
             {
@@ -266,7 +267,7 @@ namespace Ixvetia.EnergyServer.DataLogger
 
                         // Throws on a duplicate key, but grouping by DeviceId makes each key
                         // unique.
-                        devicePerStream.Add(@group.Key, new Tuple<StreamWriter, string>(writer, fileName));
+                        devicePerStream.Add(@group.Key, new System.Tuple<StreamWriter, string>(writer, fileName));
                     }
                     catch (Exception e)
                     {
@@ -282,7 +283,7 @@ namespace Ixvetia.EnergyServer.DataLogger
             return items;
         }
 
-        private static List<string> AddDataToFiles(IDataLoggerReader reader, Dictionary<string, Tuple<StreamWriter, string>> devicePerStream, List<Tuple<EnergyData, int>> items)
+        private static List<string> AddDataToFiles(IDataLoggerReader reader, Dictionary<string, System.Tuple<StreamWriter, string>> devicePerStream, List<System.Tuple<EnergyData, int>> items)
         {
             var files = new List<string>();
 

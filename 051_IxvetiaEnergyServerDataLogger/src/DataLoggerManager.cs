@@ -17,6 +17,7 @@ using Ixvetia.EnergyServer.Infrastructure.Trigger;
 
 namespace Ixvetia.EnergyServer.DataLogger
 {
+    using Scheduler = Ixvetia.EnergyServer.Model.Scheduler;
     public class DataLoggerManager
     {
         /// <summary>
@@ -282,12 +283,12 @@ namespace Ixvetia.EnergyServer.DataLogger
 
         public void OnDataEvent(EventEnergyDataCollection dataCollection)
         {
-            List<Tuple<IEnergyDataLogger, List<EnergyData>>> values;
+            List<System.Tuple<IEnergyDataLogger, List<Infrastructure.Event.EnergyData>>> values;
             lock (_tuplesDataLoggerFileTrigger)
             {
                 // Each logger receives only the payload items whose variable it contains; loggers
                 // with no match are dropped, so an event can feed several loggers or none.
-                values = _tuplesDataLoggerFileTrigger.Select(file => new Tuple<IEnergyDataLogger, List<EnergyData>>(file.DataLogger, dataCollection.Payload.Where(item => file.DataLogger.Contains(item.Variable)).ToList()))
+                values = _tuplesDataLoggerFileTrigger.Select(file => new System.Tuple<IEnergyDataLogger, List<Infrastructure.Event.EnergyData>>(file.DataLogger, dataCollection.Payload.Where(item => file.DataLogger.Contains(item.Variable)).ToList()))
                     .Where(value => value.Item2.Count != 0).ToList();
             } 
 
@@ -356,8 +357,8 @@ namespace Ixvetia.EnergyServer.DataLogger
             if (source is JobRemoteServerPublicationDataType jobRemoteServer)
             {
                 stringBuilder = stringBuilder.Append(jobRemoteServer.DataPublication);
-                // Any aggregation other than ALL is reported as one file per equipment.
-                if (jobRemoteServer.DataAggregation == DataAggregationType.ALL)
+                // Any aggregation other than OneFile is reported as one file per equipment.
+                if (jobRemoteServer.DataAggregation == DataAggregationType.OneFile)
                 {
                     stringBuilder.AppendFormat(". Logging in one file for all equipments.");
                 }

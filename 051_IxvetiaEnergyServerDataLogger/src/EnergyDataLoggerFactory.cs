@@ -32,21 +32,21 @@ namespace Ixvetia.EnergyServer.DataLogger
             var cycle = cronExpression.ToTimeSpan();
             switch (job.DataPublication)
             {
-                case DataPublicationType.QualityMeasure:
-                    // Quality measures and ordinary measures are split on the Type string, so each
+                case DataPublicationType.LoadCurve:
+                    // Load-curve measures and ordinary measures are split on the Type string, so each
                     // measure variable lands in exactly one of these two loggers.
-                    dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableMeasure && variable.Type == VariableType.Quality.ToString());
+                    dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableMeasure && variable.Type == VariableType.LC.ToString());
                     break;
                 case DataPublicationType.Measure:
-                    dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableMeasure && variable.Type != VariableType.Quality.ToString());
+                    dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableMeasure && variable.Type != VariableType.LC.ToString());
                     break;
-                case DataPublicationType.Meter:
+                case DataPublicationType.Index:
                     dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableMeter);
                     break;
                 case DataPublicationType.Alarm:
                     dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableAlarm);
                     break;
-                case DataPublicationType.Digital:
+                case DataPublicationType.State:
                     dataLogger = new FileEnergyDataLogger(job, cycle, variable => variable is VariableDigital);
                     break;
                 default:

@@ -172,6 +172,84 @@ namespace Ixvetia.EnergyServer.DataLogger
         {
             return _filter.Invoke(variable);
         }
+
+        public void Initialize(LocalServer server)
+        {
+            _localServer = server;
+        }
+
+        /// <summary>
+        /// Files left by an earlier run are backed up first; then the files of this run are
+        /// created, if any variable belongs to the job.
+        /// </summary>
+        public void Start()
+        {
+            _headerFile = new HeaderFileRepository(Path, _job.DataPublication);
+            _dataFile = new DataFileRepository(Path, _job.DataPublication);
+            MoveFiles(false);
+            _started = CreateFiles(_localServer.SiteName, _localServer.Name);
+        }
+
+        public void Stop()
+        {
+            lock (this)
+            {
+                _dataFile.Dispose();
+                _headerFile.Dispose();
+                _started = false;
+            }
+        }
+
+        public void Write(EventEnergyDataCollection eventEnergyDataCollection)
+        {
+            lock (this)
+            {
+                if (!_started)
+                {
+                    _started = CreateFiles(_localServer.SiteName, _localServer.Name);
+                }
+                if (_started)
+                {
+                    BackupEnergyData(eventEnergyDataCollection);
+                    BackupLastSamplesTimestamp(eventEnergyDataCollection.Payload.ToList());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hands the files written so far on (OnBackupFile) and starts new ones under the current
+        /// local server.
+        /// </summary>
+        public void Backup()
+        {
+            MoveFiles(true);
+            lock (this)
+            {
+                _started = CreateFiles(_localServer.SiteName, _localServer.Name);
+            }
+        }
+
+        /// <summary>
+        /// Adds the new variables of the job to the header; without files yet, creates them.
+        /// </summary>
+        public void Update(IList<Variable> list)
+        {
+            lock (this)
+            {
+                if (!_started)
+                {
+                    _started = CreateFiles(_localServer.SiteName, _localServer.Name);
+                }
+                else
+                {
+                    _headerFile.Update(list.Where(Contains)
+                        .Where(item => !item.Disabled)
+                        .Select(item => CreateEneryData(_localServer.SiteName, _localServer.Name, item))
+                        .Where(item => item != null)
+                        .ToList());
+                }
+            }
+        }
         #endregion
 
         #region private method
@@ -484,7 +562,7 @@ namespace Ixvetia.EnergyServer.DataLogger
                 .Select(item => item.Last())
                 .ToDictionary(item => item.Key , item => item.TimeStamp);
 
-            if (_job.DataPublication == DataPublicationType.Immediate)
+            if (_job.DataPublication == DataPublicationType.LoadCurve)
                 TimestampRepository.Instance.Update(pairs);
         }
 
