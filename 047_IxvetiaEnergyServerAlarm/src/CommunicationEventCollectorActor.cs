@@ -154,7 +154,7 @@ namespace Ixvetia.EnergyServer.Alarm
 
         private void InitializeIssuesInProgress()
         {
-            List<Tuple<string, EventReason>> issuesInProgress = new List<Tuple<string, EventReason>>(); 
+            List<System.Tuple<string, EventReason>> issuesInProgress = new List<System.Tuple<string, EventReason>>(); 
 
             // Blocks until storage answers; a null result leaves the map empty.
             Task<EventsCollectionResult> response = AlarmActorSystem.Instance.EventStorageActor.Ask<EventsCollectionResult>(EventStorageActor.ActionCommand.ReadInProgress);
@@ -162,9 +162,9 @@ namespace Ixvetia.EnergyServer.Alarm
             if (response.Result != null)
             {
                 issuesInProgress = response.Result.Events.Where((EventsDefault item) => item.Source == EventSource.RemoteServer).
-                                                      Select((EventsDefault item) => new Tuple<string, EventReason>(item.IdSource, item.Reason)).ToList();
+                                                      Select((EventsDefault item) => new System.Tuple<string, EventReason>(item.IdSource, item.Reason)).ToList();
 
-                issuesInProgress.ForEach((Tuple<string, EventReason> RSEvent) =>
+                issuesInProgress.ForEach((System.Tuple<string, EventReason> RSEvent) =>
                 {
                     if (!_failureInProgress.ContainsKey(RSEvent.Item2))
                         _failureInProgress.Add(RSEvent.Item2, new List<string> { RSEvent.Item1 });
@@ -193,7 +193,7 @@ namespace Ixvetia.EnergyServer.Alarm
                     foreach (string primaryKey in issuesInProgress)
                     {
                         EventRecordMessage eventMessage = new EventRecordMessage(false, Guid.NewGuid().ToString(), DateTime.Now,
-                            primaryKey, EventSource.RemoteServer, EventReason.TransfertFileExternalToLocal, EventGravity.CLEAR);
+                            primaryKey, EventSource.RemoteServer, EventReason.TransfertFileExternalToLocal, EventGravity.CLEAR, true, new Dictionary<string, string>());
 
                         AlarmActorSystem.Instance.EventStorageActor.Tell(eventMessage);
                     }

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using Ixvetia.Framework.Extension;
 using Ixvetia.EnergyServer.Infrastructure;
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

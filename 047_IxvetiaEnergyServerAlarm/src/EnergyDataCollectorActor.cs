@@ -27,7 +27,7 @@ namespace Ixvetia.EnergyServer.Alarm
         /// Keyed by measurement key and reason: one key may hold several open issues at once, one
         /// per distinct reason.
         /// </summary>
-        List<System.Tuple<string, EventReason>> _dataQualityIssues = new List<Tuple<string, EventReason>>();
+        List<System.Tuple<string, EventReason>> _dataQualityIssues = new List<System.Tuple<string, EventReason>>();
 
 
         public EnergyDataCollectorActor()
@@ -92,7 +92,7 @@ namespace Ixvetia.EnergyServer.Alarm
                         string.Format("Bad data quality for '{0}'. Reason '{1}'.", energyData.Variable.Maybe(item => item.Name),
                         energyData.Reason), _logger);
 
-                    _dataQualityIssues.Add(new Tuple<string, EventReason>(energyData.Key, badQualityReason));
+                    _dataQualityIssues.Add(new System.Tuple<string, EventReason>(energyData.Key, badQualityReason));
                     // Send a message to the storage actor.
                     EventRecordMessage eventMessage = eventRecordMessageFactory.Create(true, true, energyData, energyData.Key, EventSource.DataQuality, badQualityReason);
                     AlarmActorSystem.Instance.EventStorageActor.Tell(eventMessage);
@@ -104,7 +104,7 @@ namespace Ixvetia.EnergyServer.Alarm
                     // A bad reading that no longer reports a communication failure closes only
                     // that open issue; other bad-quality reasons stay open until a good reading
                     // arrives.
-                    Tuple<string, EventReason> evtItem = _dataQualityIssues.FirstOrDefault(evt => evt.Item1 == energyData.Key && evt.Item2 == EventReason.CommunicationFailure);
+                    System.Tuple<string, EventReason> evtItem = _dataQualityIssues.FirstOrDefault(evt => evt.Item1 == energyData.Key && evt.Item2 == EventReason.CommunicationFailure);
                     if (evtItem != null)
                     {
                         _dataQualityIssues.Remove(evtItem);

@@ -2,7 +2,6 @@ using Akka.Actor;
 using log4net;
 using Ixvetia.EnergyServer.Infrastructure;
 using Ixvetia.EnergyServer.Infrastructure.Repository;
-using Ixvetia.EnergyServer.Infrastructure.Serialization;
 using Ixvetia.EnergyServer.Infrastructure.Trigger;
 using Ixvetia.EnergyServer.Model;
 using System;
@@ -11,6 +10,8 @@ using System.Threading.Tasks;
 
 namespace Ixvetia.EnergyServer.Alarm
 {
+    using Scheduler = Ixvetia.EnergyServer.Model.Scheduler;
+
     internal class EventReportActor : ReceiveActor
     {
         private enum Command
