@@ -8,6 +8,7 @@ using Ixvetia.EnergyServer.Infrastructure;
 using Ixvetia.EnergyServer.Model;
 using Ixvetia.EnergyServer.Framework;
 using Ixvetia.FenvovioStudio.Models;
+using Trigger = Ixvetia.EnergyServer.Model.Trigger;
 using Ixvetia.Framework.Extension;
 
 namespace Ixvetia.EnergyServer.ConsoleApplication

@@ -82,6 +82,8 @@ namespace Ixvetia.EnergyServer.ConsoleApplication
 
                 // Start the remote configuration.
                 RemoteConfigurationManager.Instance.Start();
+                // The remote configuration is fetched on the trigger the loaded configuration names.
+                DataLoggerRepository.Instance.RepositoryChanged += (sender, e) => RemoteConfigurationManager.Instance.Initialize(DataLoggerRepository.Instance.Options?.RemoteConfigurationFileTrigger);
 
                 // Add handler on event new file.
                 EnergyServerLogger.Instance.OnNew += (object sender, EventArgs<string> fileName) =>
