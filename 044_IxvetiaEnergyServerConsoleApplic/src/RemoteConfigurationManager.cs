@@ -141,7 +141,7 @@ namespace Ixvetia.EnergyServer.ConsoleApplication
             {
                 try
                 {
-                    string fileName = RemoteServerManager.Instance.GetFile(string.Format("{0}\\{1}", "CONF", "Configuration.xml"));
+                    string fileName = RemoteServerManager.Instance.GetFile(Path.Combine("CONF", "Configuration.xml"));
                     if (!fileName.IsNullOrEmpty())
                     {
                         DateTime tmToget = RepositoryLastSave(fileName);

@@ -184,7 +184,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                 {
                     if(ftp.Login())                                       
                     {
-                        IEnumerable<IGrouping<string, string>> filesByDir = files.GroupBy(file => Path.GetDirectoryName(file).Split('\\').LastOrDefault());
+                        IEnumerable<IGrouping<string, string>> filesByDir = files.GroupBy(file => Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault());
 
                         foreach(IGrouping<string, string> folderFiles in filesByDir)
                         {
@@ -236,7 +236,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
 
             foreach(string file in files)
             {
-                string destinationFolder = Path.GetDirectoryName(file).Split('\\').LastOrDefault();
+                string destinationFolder = Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault();
 
                 if(!filesBydestinationFolder.ContainsKey(destinationFolder))
                 {

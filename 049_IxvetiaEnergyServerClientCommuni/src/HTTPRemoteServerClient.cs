@@ -189,7 +189,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                     {
                         // Groups files by the name of their immediate parent folder, so
                         // "Outgoing\DATA\x.csv" goes to remote folder "DATA".
-                        var filesByDirectory = filesToTransfer.GroupBy(file => Path.GetDirectoryName(file).Split('\\').LastOrDefault());
+                        var filesByDirectory = filesToTransfer.GroupBy(file => Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault());
                         foreach (var folderFiles in filesByDirectory)
                         {
                             // Groups with no matching remote folder are skipped and their files

@@ -139,7 +139,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
 
             foreach (var file in files)
             {
-                var destFile = directory + Path.GetFileName(file);
+                var destFile = directory + file.Split('\\', '/').Last();
                 try
                 {
                     File.Move(file, destFile);

@@ -487,7 +487,7 @@ namespace Ixvetia.EnergyServer.DataLogger
             string date = string.Format("{0:0000}{1:00}{2:00}{3:00}{4:00}{5:00}",timestamp.Year, timestamp.Month, timestamp.Day, timestamp.Hour, timestamp.Minute, timestamp.Second);
             // Uses a backslash separator, so DestinationPath is expected to be a Windows folder
             // without a trailing separator.
-            string result = string.Format("{0}\\{1}_{2}",DestinationPath, System.IO.Path.GetFileName(sourceFileName), date);
+            string result = string.Format("{0}\\{1}_{2}",DestinationPath, sourceFileName.Split('\\', '/').Last(), date);
 
             _logger.DebugFormat("Move file::Source={0}::Destination={1}" , sourceFileName , result);
             try

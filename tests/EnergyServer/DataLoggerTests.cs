@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Ixvetia.DataLogger.ServiceMQTT;
+using Ixvetia.EnergyServer.Model;
+using Ixvetia.Framework.MQTT;
+using Ixvetia.RemoteReading.MQTT.Message;
+using Ixvetia.Scheduler.MQTT.Message;
+using Newtonsoft.Json.Linq;
+using Stubs;
+using Xunit;
+using Dl = Ixvetia.DataLogger.ServiceMQTT.Model;
+
+namespace Rennetix.Tests.EnergyServer
+{
+    using Device = Ixvetia.EnergyServer.Model.Device;
+
+    /// <summary>
+    /// Jobs of the data logger (044), each against the started exe over the broker on 127.0.0.1:1883,
+    /// with the RAS, the remote file server and the SMTP server stood in for by the test.
+    /// </summary>
+    public class DataLoggerTests
+    {
+        private static readonly TimeSpan TriggerWait = TimeSpan.FromSeconds(140);
+
+        private static Dl.Device Meter(string name) => new Dl.Device
+        {
+            DeviceId = "device-1",
+            Name = name,
+            DeviceType = "1",
+            EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = 502 },
+            Protocol = new ProtocolModbus { SlaveAddress = 5 }
+        };
+
+        private static Dl.DataPointConfiguration Voltage(int polling) => new Dl.DataPointConfiguration
+        {
+            DataPointId = "point-1",
+            DataPointName = "IVoltage",
+            DataPointType = Dl.DataPointType.Measure,
+            DeviceId = "device-1",
+            Description = "Voltage L1",
+            Unit = "V",
+            UnitScale = 1,
+            Recipiants = new List<Dl.RecipiantConfiguration> { new Dl.RecipiantConfiguration { Recipiant = Dl.RecipiantsFlags.DataLogger, Polling = polling } }
+        };
+
+        private static JObject Server(Dl.RemoteServer server) => JObject.FromObject(server);
+
+        /// <summary>A device and its data point, scheduled on the RAS stand-in.</summary>
+        private static void AddMeterAndVoltage(DataLoggerProcess logger)
+        {
+            logger.AnswerAsRas(true);
+            Assert.True(logger.Ask(Topics.DeviceAdd, Meter("meter-1")).Result.Success);
+            Assert.True(logger.Ask(Topics.DataAdd, Voltage(60)).Result.Success);
+        }
+
+        private static Dl.Scheduler Schedule(Dl.Job job) => new Dl.Scheduler
+        {
+            Job = job,
+            Trigger = new Dl.CronTrigger { Expression = "* * * * *", IsActive = true }
+        };
+
+        [Fact]
+        public void ResetEmptiesTheSavedConfiguration()
+        {
+            var saved = new DataLoggerRepositoryModel { Devices = new List<Device> { new Device { Id = "device-1", Name = "meter-1" } } };
+            using (var logger = new DataLoggerProcess(saved))
+            {
+                var reply = logger.Ask(Topics.ConfigurationReset, null);
+
+                Assert.True(reply.Result.Success);
+                Assert.NotNull(logger.WaitForSaved(m => m.Devices != null && m.Devices.Count == 0));
+            }
+        }
+
+        [Fact]
+        public void ADeviceIsAddedUpdatedAndDeleted()
+        {
+            using (var logger = new DataLoggerProcess())
+            {
+                Assert.True(logger.Ask(Topics.DeviceAdd, Meter("meter-1")).Result.Success);
+                Assert.True(logger.Ask(Topics.DeviceUpdate, Meter("meter-2")).Result.Success);
+
+                var saved = logger.WaitForSaved(m => m.Devices?.Count == 1);
+                Assert.NotNull(saved);
+                Assert.Equal("meter-2", saved.Devices[0].Name);
+                Assert.Equal("METER", saved.Devices[0].DeviceType);
+                Assert.Equal(5, Assert.IsType<ProtocolModbus>(saved.Devices[0].Protocol).SlaveAddress);
+
+                Assert.True(logger.Ask(Topics.DeviceDelete, new Dl.DeviceIdentifier { DeviceId = "device-1" }).Result.Success);
+                Assert.NotNull(logger.WaitForSaved(m => m.Devices?.Count == 0));
+            }
+        }
+
+        [Fact]
+        public void ADataPointIsScheduledOnTheRasWhenAddedUpdatedAndDeleted()
+        {
+            using (var logger = new DataLoggerProcess())
+            {
+                AddMeterAndVoltage(logger);
+                PublishEventArgs added;
+                Assert.True(logger.RasRequests.TryTake(out added, DataLoggerProcess.Wait));
+                Assert.StartsWith(Topics.ScheduleDataAdd + "/", added.Topic);
+                var point = Assert.IsType<PayloadScheduleDataPoint>(added.MessageAs<RequestMessageMQTT>().Payload);
+                Assert.Equal("point-1", point.DataPointId);
+                Assert.Equal("device-1", point.DeviceId);
+                Assert.Equal("IVoltage", point.DataPointName);
+                Assert.Equal(60, point.Interval);
+
+                Assert.True(logger.Ask(Topics.DataUpdate, Voltage(300)).Result.Success);
+                PublishEventArgs updated;
+                Assert.True(logger.RasRequests.TryTake(out updated, DataLoggerProcess.Wait));
+                Assert.StartsWith(Topics.ScheduleDataUpdate + "/", updated.Topic);
+                Assert.Equal(300, Assert.IsType<PayloadScheduleDataPoint>(updated.MessageAs<RequestMessageMQTT>().Payload).Interval);
+
+                Assert.True(logger.Ask(Topics.DataDelete, new Dl.DataPointIdentifier { DataPointId = "point-1" }).Result.Success);
+                PublishEventArgs removed;
+                Assert.True(logger.RasRequests.TryTake(out removed, DataLoggerProcess.Wait));
+                Assert.StartsWith(Topics.ScheduleDataRemove + "/", removed.Topic);
+                Assert.NotNull(logger.WaitForSaved(m => m.Variables?.Count == 0 && m.Devices?.Count == 1));
+            }
+        }
+
+        [Fact]
+        public void ADataPointRequestWithoutADataPointIsAnsweredWithAParameterError()
+        {
+            using (var logger = new DataLoggerProcess())
+            {
+                var reply = logger.Ask(Topics.DataAdd, new Dl.DeviceIdentifier { DeviceId = "device-1" });
+
+                Assert.False(reply.Result.Success);
+                Assert.Equal("EPARAM", reply.Result.ErrorCode);
+            }
+        }
+
+        [Fact]
+        public void PublicationFileServerSmtpServerAndLocalServerAreConfigured()
+        {
+            using (var logger = new DataLoggerProcess())
+            {
+                Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = 8080 }, Folder = "energy" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteSmtpServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.SMTP, EndPoint = new IPEndPoint { Name = "127.0.0.1", Port = 2525 }, EmailAddress = "data-logger@site-1.test" })).Result.Success);
+                Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
+
+                var saved = logger.WaitForSaved(m => m.Server?.Name == "gw-1" && m.RemoteServers?.Count == 1 && m.Schedulers?.Count == 2);
+                Assert.NotNull(saved);
+                Assert.Equal("site-1", saved.Server.SiteName);
+                var fileServer = saved.RemoteServers[0];
+                Assert.Equal(RemoteServerType.HTTP, fileServer.ServerType);
+                Assert.Equal(8080, fileServer.EndPoint.Port);
+                Assert.Equal("energy", fileServer.Folders[0].Name);
+                Assert.Equal("127.0.0.1", saved.SMTPServer.Host);
+                Assert.Equal(2525, (int)saved.SMTPServer.Port);
+                Assert.Equal("data-logger@site-1.test", saved.SMTPServer.MailSender);
+                var publication = saved.Schedulers.Select(s => s.Job).OfType<JobRemoteServerPublicationDataType>().Single();
+                Assert.Equal(DataPublicationType.Measure, publication.DataPublication);
+            }
+        }
+
+        [Fact]
+        public void PublishedValuesAreWrittenToACsvFileUploadedOnTheTrigger()
+        {
+            int port = DataLoggerProcess.FreePort();
+            using (var files = new HttpFileServer(port, Path.Combine(Path.GetTempPath(), "file-server-" + Guid.NewGuid().ToString("N"))).Start())
+            using (var logger = new DataLoggerProcess())
+            {
+                Directory.CreateDirectory(Path.Combine(files.Root, "energy", "DATA"));
+                AddMeterAndVoltage(logger);
+                Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "energy" })).Result.Success);
+                Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
+                Assert.NotNull(logger.WaitForSaved(m => m.Schedulers?.Count == 2));
+
+                var value = new ScheduleDataPointValue("point-1", DateTime.UtcNow) { DeviceId = "device-1", Value = "231.5" };
+                Assert.True(logger.Ask(Topics.ScheduleDataPublish + "ixvetia-data-logger", new DataPointValuePayload { DataPoints = { value } }).Result.Success);
+
+                string csv = DataLoggerProcess.WaitForFile(Path.Combine(files.Root, "energy", "DATA"), "site-1_gw-1_Measure_*.csv", "231.5", TriggerWait);
+                Assert.NotNull(csv);
+                Assert.Contains("\"point-1\",\"ANA\",\"Voltage L1\"", File.ReadAllText(csv));
+            }
+        }
+
+        [Fact]
+        public void ABadQualityValueRaisesAnEventThatIsMailedInTheActivityReport()
+        {
+            using (var mails = new SmtpReceiver(0, Path.Combine(Path.GetTempPath(), "mails-" + Guid.NewGuid().ToString("N"))).Start())
+            using (var logger = new DataLoggerProcess())
+            {
+                AddMeterAndVoltage(logger);
+                Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteSmtpServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.SMTP, EndPoint = new IPEndPoint { Name = "127.0.0.1", Port = mails.Port }, EmailAddress = "data-logger@site-1.test" })).Result.Success);
+
+                var value = new ScheduleDataPointValue("point-1", DateTime.UtcNow) { DeviceId = "device-1", Value = "0", Quality = 0, Reason = "005 No answer from the device" };
+                Assert.True(logger.Ask(Topics.ScheduleDataPublish + "ixvetia-data-logger", new DataPointValuePayload { DataPoints = { value } }).Result.Success);
+                Assert.NotNull(DataLoggerProcess.WaitForFile(logger.Folder, "EventInProgress.json", "\"idSource\":\"device-1\"", DataLoggerProcess.Wait));
+
+                Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.AlarmReportJob { Recipients = { "operator@site-1.test" } })).Result.Success);
+
+                string mail;
+                Assert.True(mails.Mails.TryTake(out mail, TriggerWait), "no report mailed");
+                Assert.Contains("operator@site-1.test", mail);
+                Assert.Contains("meter-1", DecodedBody(mail));
+            }
+        }
+
+        /// <summary>The mail body, decoded when the client sent it in base64.</summary>
+        private static string DecodedBody(string mail)
+        {
+            string body = mail.Substring(mail.IndexOf("\n\n", StringComparison.Ordinal) + 2);
+            if (!mail.Contains("Content-Transfer-Encoding: base64")) return body;
+            return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(body.Replace("\n", string.Empty)));
+        }
+    }
+}
