@@ -46,14 +46,14 @@ namespace Rennetix.Protocol
 					AbsoluteValue = Convert.ToDouble(firstValue.AnaLogicInputs[0].AbsoluteValue),
 					Enable = true,
 					LastUpdateDate = AIAbsVal.LastUpdateDate,
-					Unit = firstValue.AnaLogicInputs[0].Unit
+					Unit = (AnalogicalIOUnit)Enum.Parse(typeof(AnalogicalIOUnit), firstValue.AnaLogicInputs[0].Unit.ToString())
 				});
 				value.Meters.Add(new CAnalogicMeter()
 				{
 					AbsoluteValue = Convert.ToDouble(firstValue.AnaLogicInputs[1].AbsoluteValue),
 					Enable = true,
 					LastUpdateDate = AIAbsVal.LastUpdateDate,
-					Unit = firstValue.AnaLogicInputs[1].Unit
+					Unit = (AnalogicalIOUnit)Enum.Parse(typeof(AnalogicalIOUnit), firstValue.AnaLogicInputs[1].Unit.ToString())
 				});
 				value.AnaLogicInputs = firstValue.AnaLogicInputs;
 				// Stamped with the local time now instead of a source date.

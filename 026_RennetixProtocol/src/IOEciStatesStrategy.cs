@@ -63,9 +63,9 @@ namespace Rennetix.Protocol
                     var activity = (IOStateActivity)(myStatus & 0x1);
                     stateValue.States.Add(new CState
                     {
-                        Available = input.Mode == InputMode.DryContact,
-                        CurrentState = ((input.Type == InputType.Opened) && (activity == IOStateActivity.Activated))
-                                       || ((input.Type == InputType.Closed) && (activity == IOStateActivity.NotActivated))
+                        Available = input.Mode == InputMode.LogicalInput,
+                        CurrentState = ((input.Type == InputType.NO) && (activity == IOStateActivity.ACTIVATED))
+                                       || ((input.Type == InputType.NC) && (activity == IOStateActivity.INACTIVATED))
                                            ? (int) StateValues.State0
                                            : (int) StateValues.State1,
                         StateID = (IOs.Inputs.IndexOf(input) + 1).ToString(),

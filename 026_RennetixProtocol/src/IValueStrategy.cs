@@ -1,7 +1,6 @@
 using Rennetix.Modules;
 using Rennetix.Services;
 using System.Collections.Generic;
-using static Rennetix.Services.ValueCollector;
 
 namespace Rennetix.Protocol
 {

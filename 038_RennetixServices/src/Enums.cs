@@ -71,6 +71,7 @@ namespace Rennetix.Services
 		TwoNBL = 7,
 		TwoBL = 8,
 		FourTwoBL = 9,
+		NotAvailable = -1,
     }
     
 	public enum Acknowledgment

@@ -79,6 +79,13 @@ namespace Rennetix.Services
         LogInForceOff,
         LogInTokenDgw,
         LogInTokenEth,
+        BreakerCommand,
+        CircuitBreakerStatus,
+        TripCircuitSupervision,
+        ErrorCircuitBreaker,
+        MaintenanceRequired,
+        FireAlarm,
+        CloseCommand,
         /// <summary>
         /// Count marks the end of the dense range and is not a function. New functions go before
         /// it, and that moves Count up.
@@ -90,7 +97,8 @@ namespace Rennetix.Services
         Multiple = 255,
         Multifluid = 256,
         Unbalasting = 257,
-        Trip = 258
+        Trip = 258,
+        InvalidValue = 259
     }
     
 
@@ -245,7 +253,8 @@ namespace Rennetix.Services
         NONE = 0,
         LOAD,
         MULTI_FLUID,
-        FEEDER
+        FEEDER,
+        Fluid
     }
 
 
@@ -423,7 +432,8 @@ namespace Rennetix.Services
         Number = 0,
         String,
         Date,
-        Bool
+        Bool,
+        DownloadType
     }
 
 
