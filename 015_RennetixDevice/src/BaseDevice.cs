@@ -650,7 +650,7 @@ namespace Rennetix.Device
 
         private DeviceConfig[] m_DeviceConfigs;
 
-        private Rennetix.DCSDataAccessLayer.Model.DeviceParameters _parameters;
+        private DeviceParameters _parameters;
 
         private Rennetix.DCSDataAccessLayer.Model.DeviceAlarmsAvailable m_AlarmsAvailable;
 

@@ -6,6 +6,7 @@ using log4net;
 
 using Rennetix.Modules;
 using Rennetix.Services;
+using Rennetix.Protocol;
 
 namespace Rennetix.Device
 {
