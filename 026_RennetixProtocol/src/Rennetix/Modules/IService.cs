@@ -17,7 +17,7 @@ namespace Rennetix.Modules
         bool IsProductCompatible { get; set; }
         TimeSpan Frequency { get; set; }
         TimeSpan ConfigFrequency { get; set; }
-        TimeSpan OnErrorFrequency { get; set; }
+        TimeSpan OnErrorFrequency { get; }
 
         ICmdResult ReadServiceForced(string s_dev_name, object param, bool forceReadService);
         ICmdResult WriteServiceForced(string s_dev_name, CValue value, object param);

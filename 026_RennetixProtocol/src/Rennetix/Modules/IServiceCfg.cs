@@ -9,14 +9,14 @@ namespace Rennetix.Modules
     /// </summary>
     public interface IServiceCfg
     {
-        string ServiceName { get; set; }
+        string ServiceName { get; }
         string FinalServiceName { get; set; }
-        string FrameName { get; set; }
-        string Assembly { get; set; }
-        string Class { get; set; }
-        int Access { get; set; }
-        int Compatibility { get; set; }
-        bool Force { get; set; }
+        string FrameName { get; }
+        string Assembly { get; }
+        string Class { get; }
+        int Access { get; }
+        int Compatibility { get; }
+        bool Force { get; }
         XElement Param { get; }
         TimeSpan Frequency { get; }
         List<string> ServiceList { get; }
