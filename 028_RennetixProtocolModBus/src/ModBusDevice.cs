@@ -8,16 +8,12 @@ using Rennetix.DCSDataAccessLayer.Model;
 using Rennetix.Device;
 using Rennetix.Driver;
 using Rennetix.Modules;
-using Rennetix.Origins;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.Services.Alarm;
-using Rennetix.Services.CommunicationAdapter;
 using Rennetix.Services.Input;
 using Rennetix.Services.Setup;
 using Rennetix.Services.States;
-using Rennetix.Types;
-using Rennetix.Types.Command;
 using System.Resources;
 using Ixvetia.Framework.Extension;
 

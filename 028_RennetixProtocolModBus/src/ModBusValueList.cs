@@ -10,7 +10,7 @@ namespace Rennetix.ProtocolModBus
     /// Holds several register blocks as one value.
     /// </summary>
     [DataContract]
-    public class ModBusValueList : IProtoValue
+    public class ModBusValueList : ProtocolModBusValue
     {
         private List<ushort[]> m_aiTabValues;
 

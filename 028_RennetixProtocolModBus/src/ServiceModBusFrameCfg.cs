@@ -1,4 +1,3 @@
-using Rennetix.DriverEthernet;
 using Rennetix.Services;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using Rennetix.Protocol;
 using System.Runtime.Serialization;
 using Rennetix.Services;
-using Rennetix.DataAccessService;
 using System.Xml.Linq;
 
 namespace Rennetix.ProtocolModBus

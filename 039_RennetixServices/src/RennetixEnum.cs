@@ -110,7 +110,27 @@ namespace Rennetix.Services
         Single = 14,
         BitArray = 15,
         Bool = 16,
-        BoolArray =17
+        BoolArray =17,
+
+        // data types of Modbus custom services
+        ENUM,
+        BOOL,
+        SIGNED,
+        UNSIGNED,
+        SINT8,
+        SINT16,
+        SINT,
+        UINT8,
+        UINT16,
+        UINT,
+        INT8,
+        INT16,
+        INT,
+        FLOAT,
+        DOUBLE,
+        STR,
+        BIT,
+        UNKNOWN,
     }
 
 

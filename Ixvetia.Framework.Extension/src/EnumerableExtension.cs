@@ -17,5 +17,10 @@ namespace Ixvetia.Framework.Extension
         {
             return source.DefaultIfEmpty(defaultValue).Min();
         }
+
+        public static TResult MinOrDefault<T, TResult>(this IEnumerable<T> source, System.Func<T, TResult> selector)
+        {
+            return source.Select(selector).DefaultIfEmpty().Min();
+        }
     }
 }

@@ -1,0 +1,11 @@
+using Rennetix.Services;
+
+namespace Rennetix.ProtocolModBus
+{
+    /// <summary>
+    /// A protocol value carried by Modbus registers.
+    /// </summary>
+    public interface ProtocolModBusValue : IProtoValue
+    {
+    }
+}

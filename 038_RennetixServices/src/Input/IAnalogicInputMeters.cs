@@ -1,0 +1,6 @@
+namespace Rennetix.Services.Input
+{
+    public interface IAnalogicInputMeters
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rennetix.Services.States
+{
+    public interface IInputStates
+    {
+    }
+}
