@@ -9,6 +9,7 @@ using Dart.Snmp;
 using Rennetix.Modules.Cache;
 using System.Collections.Generic;
 using Rennetix.ProtocolSNMP.Service;
+using Rennetix.Manager;
 
 namespace Rennetix.ProtocolSNMP
 {
@@ -24,6 +25,20 @@ namespace Rennetix.ProtocolSNMP
         private ICache m_Cache;
 
         #endregion fields
+
+        #region constructor
+        /// <summary>
+        /// Reads through the given driver with the given settings, and hands what it reads to the
+        /// cache of the service manager.
+        /// </summary>
+        public ProtocolSNMP(DriverSNMP driver, ProtocolSNMPCfg config)
+            : base(driver)
+        {
+            _log = LogManager.GetLogger(typeof(ProtocolSNMP));
+            m_Cache = SingManager.Instance.CacheMgr;
+            Config = config;
+        }
+        #endregion constructor
 
         #region public method
 
@@ -305,7 +320,7 @@ namespace Rennetix.ProtocolSNMP
                 if (m_Cache != null)
                 {
                     m_Cache.UpdateService(s_dev_name, service_config.FinalServiceName, response);
-                    CValue value = m_Cache.ReadService(s_dev_name, service_config.ServiceName);
+                    CValue value = m_Cache.ReadService(s_dev_name, service_config.FinalServiceName, null);
                     if (value != null)
                     {
                         command_result = new CmdResultOK(s_dev_name, service_config.ServiceName, value);

@@ -5,7 +5,6 @@ using System.Runtime.Serialization;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using Dart.Snmp;
-using Rennetix.Components;
 using System.Runtime.Serialization.Json;
 using System.Security.Cryptography;
 using System.Xml.Serialization;

@@ -21,7 +21,7 @@ namespace Rennetix.ProtocolSNMP {
         /// Subscribes to Error before Start so that errors raised while starting are logged rather
         /// than lost.
         /// </summary>
-        public SNMPTrapManager(Manager manager) {
+        public SNMPTrapManager(Dart.Snmp.Manager manager) {
             _deviceValueToNotify = new Dictionary<SNMPTrapDeviceValue, List<string>>();
             manager.Error += OnError;
             manager.Start(MessageReceived, null);
@@ -72,7 +72,7 @@ namespace Rennetix.ProtocolSNMP {
             }
         }
 
-        public void MessageReceived(Manager manager, MessageBase receivedMessage, Object state) {
+        public void MessageReceived(Dart.Snmp.Manager manager, MessageBase receivedMessage, Object state) {
             // Got trap or inform from a device
             string trapOid = null;
             // Messages from addresses that belong to no driver are dropped without logging.

@@ -1,6 +1,5 @@
 using Rennetix.Device;
 using Rennetix.Driver;
-using Rennetix.Value;
 
 namespace Rennetix.ProtocolSNMP.Device {
     /// <summary>

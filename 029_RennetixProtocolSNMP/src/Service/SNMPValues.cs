@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Dart.Snmp;
+using SimpleType = Dart.Snmp.SimpleType;
 using log4net;
-using Rennetix.InfoComm;
 using Rennetix.Services;
-using Rennetix.Value;
 
 namespace Rennetix.ProtocolSNMP.Service {
     public class SNMPValues : ISNMPValue {
