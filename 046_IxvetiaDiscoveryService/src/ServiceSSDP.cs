@@ -28,7 +28,7 @@ namespace Ixvetia.DiscoveryService
 
 	public class AutoDiscoveryServer
 	{
-		private static ILog _log = LogManager.GetLogger(typeof(Program));
+		private static log4net.ILog _log = LogManager.GetLogger(typeof(Program));
 
 		private DiagnosticCommunityMember _diagnostic =
 			new DiagnosticCommunityMember(
@@ -85,7 +85,7 @@ namespace Ixvetia.DiscoveryService
 		private void StartWcfService()
 		{
 			// Endpoints for this host are expected to come from the application configuration.
-			_autoDiscoverySvcHost = new ServiceHost(typeof(AutoDiscoveryServer));
+			_autoDiscoverySvcHost = new ServiceHost(typeof(AutoDiscoveryService));
 			_autoDiscoverySvcHost.Open();
 
 			_log.Debug("AutoDiscovery webservice hosted.");
@@ -107,6 +107,7 @@ namespace Ixvetia.DiscoveryService
 	{
 		public static void Main()
 		{
+			log4net.Config.XmlConfigurator.Configure();
 			HostFactory.Run(x =>
 			{
 				x.Service<AutoDiscoveryServer>(s =>

@@ -18,5 +18,10 @@ namespace Ixvetia.Framework.Extension
         {
             return Epoch.AddMilliseconds(timestamp);
         }
+
+        public static DateTime? FromUnixTimestamp(this long? timestamp)
+        {
+            return timestamp?.FromUnixTimestamp();
+        }
     }
 }
