@@ -41,6 +41,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
                                  | NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.Size | NotifyFilters.CreationTime | NotifyFilters.Security;
 
             _watcher.Changed += new FileSystemEventHandler(LogFileChanged);
+            // Under Mono a file renamed by the roll is raised as Created, not Changed.
+            _watcher.Created += new FileSystemEventHandler(LogFileChanged);
 
             _watcher.EnableRaisingEvents = true;
         }
