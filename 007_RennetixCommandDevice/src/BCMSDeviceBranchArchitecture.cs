@@ -69,20 +69,20 @@ namespace Rennetix.CommandDevice
                     // reply means two boards.
                     if (strArr.Any(p => p.Contains("PB2 is 0")))
                     {
-                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.NumberOfPB1;
-                        sectionContent.PBTwoCTCount = BCMSCTNumber._0_CT;
+                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.One;
+                        sectionContent.PBTwoCTCount = BCMSCTNumber.CTNone;
                     }
                     else
                     {
-                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.NumberOfPB2;
+                        sectionContent.NumberOfPanelBoard = BCMSNoPanelBoard.Two;
                     }
 
                     // Only the text "Not Split Core" selects solid core; anything else, including
                     // a reply without CT info, counts as split core.
                     if (strArr.Any(p => p.Contains("Not Split Core")))
-                        sectionContent.TypeOfCT = BCMSCTType.SOLID_CORE;
+                        sectionContent.TypeOfCT = BCMSCTType.SolidCoreCT;
                     else
-                        sectionContent.TypeOfCT = BCMSCTType.SPLIT_CORE;
+                        sectionContent.TypeOfCT = BCMSCTType.SplitCoreCT;
 
 
                     var strFindSolidPB1 = strArr.FirstOrDefault(p => p.Contains("CT's on PB1"));
@@ -95,7 +95,7 @@ namespace Rennetix.CommandDevice
 
                         sectionContent.PBOneCTCount = GetSuitableSolidCoreCTFromValue(Convert.ToInt32(strFindSolidPB1.Trim()));
                     }
-                    if (sectionContent.NumberOfPanelBoard == BCMSNoPanelBoard.NumberOfPB2)
+                    if (sectionContent.NumberOfPanelBoard == BCMSNoPanelBoard.Two)
                     { // get PB2 solid core info
                         var strFindSolidPB2 = strArr.FirstOrDefault(p => p.Contains("CT's on PB2"));
                         if (strFindSolidPB2 != null)
@@ -123,48 +123,48 @@ namespace Rennetix.CommandDevice
 
         /// <summary>
         /// Maps a CT count read from the device to its enum value; any count not listed, such as 6
-        /// or 80, maps to _0_CT.
+        /// or 80, maps to CTNone.
         /// </summary>
         private BCMSCTNumber GetSuitableSolidCoreCTFromValue(int val)
         {
-            BCMSCTNumber retVal = BCMSCTNumber._0_CT;
+            BCMSCTNumber retVal = BCMSCTNumber.CTNone;
             switch (val)
             {
                 case 0:
-                    retVal = BCMSCTNumber._0_CT;
+                    retVal = BCMSCTNumber.CTNone;
                     break;
                 case 12:
-                    retVal = BCMSCTNumber._12_CT;
+                    retVal = BCMSCTNumber.CT12;
                     break;
                 case 18:
-                    retVal = BCMSCTNumber._18_CT;
+                    retVal = BCMSCTNumber.CT18;
                     break;
                 case 24:
-                    retVal = BCMSCTNumber._24_CT;
+                    retVal = BCMSCTNumber.CT24;
                     break;
                 case 30:
-                    retVal = BCMSCTNumber._30_CT;
+                    retVal = BCMSCTNumber.CT30;
                     break;
                 case 36:
-                    retVal = BCMSCTNumber._36_CT;
+                    retVal = BCMSCTNumber.CT36;
                     break;
                 case 42:
-                    retVal = BCMSCTNumber._42_CT;
+                    retVal = BCMSCTNumber.CT42;
                     break;
                 case 48:
-                    retVal = BCMSCTNumber._48_CT;
+                    retVal = BCMSCTNumber.CT48;
                     break;
                 case 54:
-                    retVal = BCMSCTNumber._54_CT;
+                    retVal = BCMSCTNumber.CT54;
                     break;
                 case 60:
-                    retVal = BCMSCTNumber._60_CT;
+                    retVal = BCMSCTNumber.CT60;
                     break;
                 case 66:
-                    retVal = BCMSCTNumber._66_CT;
+                    retVal = BCMSCTNumber.CT66;
                     break;
                 case 72:
-                    retVal = BCMSCTNumber._72_CT;
+                    retVal = BCMSCTNumber.CT72;
                     break;
             }
 
@@ -185,7 +185,7 @@ namespace Rennetix.CommandDevice
 
                 // The write sends both CT counts as the enum's integer value, followed by 0 for
                 // solid core or 1 for split core.
-                if (sectionContent.TypeOfCT == BCMSCTType.SOLID_CORE)
+                if (sectionContent.TypeOfCT == BCMSCTType.SolidCoreCT)
                     sendCommand = string.Format("{0} {1} {2} {3}", m_Command,
                         Convert.ToInt32(sectionContent.PBOneCTCount).ToString(),
                         Convert.ToInt32(sectionContent.PBTwoCTCount).ToString(),

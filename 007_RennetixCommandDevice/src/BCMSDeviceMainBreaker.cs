@@ -82,18 +82,18 @@ namespace Rennetix.CommandDevice
                             int rIndex = singleStr.IndexOf(')');
                             int value = Convert.ToInt32(singleStr.Substring(lIndex + 1, rIndex - lIndex - 1).Trim());
 
-                            // Any value & 0 equals 0, so this always sets Summation_Cloned first;
+                            // Any value & 0 equals 0, so this always sets NoSetMainOption first;
                             // the two checks below then override it when bit 0x0800 or 0x1000 is
                             // set.
                             if ((value & 0x0000) == 0x0000)
-                                sectionContent.MainCTOption = BCMSCTOption.Summation_Cloned;
+                                sectionContent.MainCTOption = BCMSCTOption.NoSetMainOption;
                             if ((value & 0x0800) == 0x0800)
-                                sectionContent.MainCTOption = BCMSCTOption.IndependentB;
+                                sectionContent.MainCTOption = BCMSCTOption.OneSetMainOption;
 
-                            // Checked after 0x0800, so when both bits are set IndependentA wins.
-                            // For example 0x3800 gives IndependentA with neutral required.
+                            // Checked after 0x0800, so when both bits are set TwoSetMainOption wins.
+                            // For example 0x3800 gives TwoSetMainOption with neutral required.
                             if ((value & 0x1000) == 0x1000)
-                                sectionContent.MainCTOption = BCMSCTOption.IndependentA;
+                                sectionContent.MainCTOption = BCMSCTOption.TwoSetMainOption;
 
                             // Each flag bit is reassigned on every parse, so a cleared bit resets
                             // the flag to false.
@@ -173,12 +173,12 @@ namespace Rennetix.CommandDevice
 
             CSectionContentMainBreakerBCMS sectionContent = value as CSectionContentMainBreakerBCMS;
             // The option and flag bits are packed the same way the read unpacks them. For example,
-            // IndependentB with ground required gives 0x0800 | 0x4000 = 18432, sent as the decimal
+            // OneSetMainOption with ground required gives 0x0800 | 0x4000 = 18432, sent as the decimal
             // "18432".
             int arg1 = 0; // update write argument using section content.
-            if (sectionContent.MainCTOption == BCMSCTOption.Summation_Cloned) arg1 |= 0x0000;
-            if (sectionContent.MainCTOption == BCMSCTOption.IndependentB) arg1 |= 0x0800;
-            if (sectionContent.MainCTOption == BCMSCTOption.IndependentA) arg1 |= 0x1000;
+            if (sectionContent.MainCTOption == BCMSCTOption.NoSetMainOption) arg1 |= 0x0000;
+            if (sectionContent.MainCTOption == BCMSCTOption.OneSetMainOption) arg1 |= 0x0800;
+            if (sectionContent.MainCTOption == BCMSCTOption.TwoSetMainOption) arg1 |= 0x1000;
             if (sectionContent.IsNeutralRequired) arg1 |= 0x2000;
             if (sectionContent.IsGroundRequired) arg1 |= 0x4000;
             if (sectionContent.IsCheckCurrentLoss) arg1 |= 0x8000;

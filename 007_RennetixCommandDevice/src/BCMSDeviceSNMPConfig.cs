@@ -63,7 +63,7 @@ namespace Rennetix.CommandDevice
 
             ServiceCommandCfg tmp_config = Cfg as ServiceCommandCfg;
             CSectionContentSNMPBCMS tmp_value = m_serviceValue as CSectionContentSNMPBCMS;
-            ProtocolCommand tmp_proto = Protocol as ProtocolCommand;
+            ProtocolCommand.ProtocolCommand tmp_proto = Protocol as ProtocolCommand.ProtocolCommand;
             if (tmp_proto != null)
             {
                 res = tmp_proto.Write(s_dev_name, tmp_config, str_Command);
@@ -173,7 +173,7 @@ namespace Rennetix.CommandDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, global::Rennetix.Protocol.Protocol protocol)
         {
             ICmdResult res = null;
-            ProtocolCommand commandProto = Protocol as ProtocolCommand;
+            ProtocolCommand.ProtocolCommand commandProto = Protocol as ProtocolCommand.ProtocolCommand;
             ServiceCommandCfg commandCfg = Cfg as ServiceCommandCfg;
             CSectionContentSNMPBCMS tmp_value = value as CSectionContentSNMPBCMS;
 

@@ -50,7 +50,7 @@ namespace Rennetix.CommandDevice
             ServiceCommandCfg tmp_config = Cfg as ServiceCommandCfg;
             // This local value is never returned; the result carries m_serviceValue.
             CVersion tmp_value = new CVersion();
-            ProtocolCommand tmp_proto = Protocol as ProtocolCommand;
+            ProtocolCommand.ProtocolCommand tmp_proto = Protocol as ProtocolCommand.ProtocolCommand;
             if (tmp_proto != null)
             {
                 // No command is sent here; the version returned is whatever m_serviceValue already

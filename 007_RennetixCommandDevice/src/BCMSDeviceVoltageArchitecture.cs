@@ -60,7 +60,7 @@ namespace Rennetix.CommandDevice
 
             ServiceCommandCfg tmp_config = Cfg as ServiceCommandCfg;
             CSectionContentVoltageArchitectureBCMS tmp_value = m_serviceValue as CSectionContentVoltageArchitectureBCMS;
-            ProtocolCommand tmp_proto = Protocol as ProtocolCommand;
+            ProtocolCommand.ProtocolCommand tmp_proto = Protocol as ProtocolCommand.ProtocolCommand;
             if (tmp_proto != null)
             {
                 res = tmp_proto.Write(s_dev_name, tmp_config, str_Command);
@@ -79,11 +79,11 @@ namespace Rennetix.CommandDevice
                     //Parser Number of Panel Board
                     if (arr_lines.Any(p => p.Contains("PB2 is 0")))
                     {
-                        tmp_value.NumberOfPanelBoard = BCMSNoPanelBoard.OnePanelBoard;
+                        tmp_value.NumberOfPanelBoard = BCMSNoPanelBoard.One;
                     }
                     else
                     {
-                        tmp_value.NumberOfPanelBoard = BCMSNoPanelBoard.TwoPanelBoard;
+                        tmp_value.NumberOfPanelBoard = BCMSNoPanelBoard.Two;
                     }
 
                     #endregion
@@ -115,18 +115,19 @@ namespace Rennetix.CommandDevice
                         // 32+8+1.
                         int byteValue = Convert.ToInt32(str_bit3_value.Substring(pos_open_branket + 1, pos_close_branket - pos_open_branket - 1).Trim());
 
+                        // Bits 1, 2, 4, 8 (120, 220, 140, 240 V) map by order onto the service enum values 0 to 3.
                         // These checks do not exclude each other, so if several voltage bits are
-                        // set the highest one wins; e.g. 41 gives TwoFourtyVolt and Fifty Hz.
-                        if (((byteValue) & 1) == 1) tmp_value.VoltageOption = BCMSVoltageOption.OneTwentyVolt;
+                        // set the highest one wins; e.g. 41 gives TwoSwitchedVoltageForEachPanel (240 V) and Freq50.
+                        if (((byteValue) & 1) == 1) tmp_value.VoltageOption = BCMSVoltageOption.Basic;
                         // If no voltage bit is set, VoltageOption keeps its previous value.
-                        if (((byteValue) & 2) == 2) tmp_value.VoltageOption = BCMSVoltageOption.TwoTwentyVolt;
-                        if ((byteValue & 4) == 4) tmp_value.VoltageOption = BCMSVoltageOption.OneFourtyVolt;
-                        if ((byteValue & 8) == 8) tmp_value.VoltageOption = BCMSVoltageOption.TwoFourtyVolt;
+                        if (((byteValue) & 2) == 2) tmp_value.VoltageOption = BCMSVoltageOption.OneVoltageToBothPanels;
+                        if ((byteValue & 4) == 4) tmp_value.VoltageOption = BCMSVoltageOption.TwoVoltageForEachPanel;
+                        if ((byteValue & 8) == 8) tmp_value.VoltageOption = BCMSVoltageOption.TwoSwitchedVoltageForEachPanel;
 
                         if ((byteValue & 32) == 32)
-                            tmp_value.IsSetFiftyHz = BCMSFrequencyOption.Fifty;
+                            tmp_value.IsSetFiftyHz = BCMSFrequencyOption.Freq50;
                         else
-                            tmp_value.IsSetFiftyHz = BCMSFrequencyOption.Sixty;
+                            tmp_value.IsSetFiftyHz = BCMSFrequencyOption.Freq60;
 
                         if ((byteValue & 64) == 64)
                             tmp_value.IsKWinHundredth = true;
@@ -152,7 +153,7 @@ namespace Rennetix.CommandDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, global::Rennetix.Protocol.Protocol protocol)
         {
             ICmdResult res = null;
-            ProtocolCommand commandProto = Protocol as ProtocolCommand;
+            ProtocolCommand.ProtocolCommand commandProto = Protocol as ProtocolCommand.ProtocolCommand;
             ServiceCommandCfg commandCfg = Cfg as ServiceCommandCfg;
             CSectionContentVoltageArchitectureBCMS tmp_value = value as CSectionContentVoltageArchitectureBCMS;
 
@@ -161,19 +162,19 @@ namespace Rennetix.CommandDevice
                 // Builds the same layout the read decodes; bit 4 (value 16) is never set. E.g. 220
                 // V, 50 Hz and a high-voltage board give 2+32+128 = 162.
                 int byteValue = 0;
-                if (tmp_value.VoltageOption == BCMSVoltageOption.OneTwentyVolt)
+                if (tmp_value.VoltageOption == BCMSVoltageOption.Basic)
                     byteValue |= (1 << 0); //bit1
 
-                if (tmp_value.VoltageOption == BCMSVoltageOption.TwoTwentyVolt)
+                if (tmp_value.VoltageOption == BCMSVoltageOption.OneVoltageToBothPanels)
                     byteValue |= (1 << 1); // bit2
 
-                if (tmp_value.VoltageOption == BCMSVoltageOption.OneFourtyVolt)
+                if (tmp_value.VoltageOption == BCMSVoltageOption.TwoVoltageForEachPanel)
                     byteValue |= (1 << 2); //bit3
 
-                if (tmp_value.VoltageOption == BCMSVoltageOption.TwoFourtyVolt)
+                if (tmp_value.VoltageOption == BCMSVoltageOption.TwoSwitchedVoltageForEachPanel)
                     byteValue |= (1 << 3); //bit4
 
-                if (tmp_value.IsSetFiftyHz == BCMSFrequencyOption.Fifty)
+                if (tmp_value.IsSetFiftyHz == BCMSFrequencyOption.Freq50)
                     byteValue |= (1 << 5); //bit6
 
                 if (tmp_value.IsKWinHundredth == true)

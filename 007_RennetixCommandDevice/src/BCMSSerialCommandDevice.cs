@@ -9,7 +9,7 @@ namespace Rennetix.CommandDevice
     /// Takes its serial driver from the shared DriverSerialMgr, using the driver part of the device
     /// config.
     /// </summary>
-    public abstract class BCMSDevice : CommandDevice
+    public abstract class BCMSDevice : ProtocolCommand.CommandDevice
     {
         public BCMSDevice(DeviceConfig deviceCfg)
             : base(DriverSerialMgr.Instance.GetDriver(deviceCfg.DriverConfig, typeof(CommandSerialDriver)), deviceCfg.ProtoConfig) { }

@@ -23,6 +23,7 @@ namespace Rennetix.Protocol
 		public const int ERROR_ACCESS = -5;
 		public const int ERROR_RESERVED = -6;
 		public const int ERROR_UNKNOWN = -7;
+		public const int ERROR_IMPLEMENT = -8;
 
 		CValue m_oResult = null;
 		int m_iErrorCode = 0;

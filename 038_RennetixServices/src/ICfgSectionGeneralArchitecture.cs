@@ -1,0 +1,6 @@
+namespace Rennetix.Services
+{
+    public interface ICfgSectionGeneralArchitecture
+    {
+    }
+}
