@@ -5,7 +5,6 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System;
 using System.Xml.Linq;
-using static Rennetix.Device.Core.DeviceDll;
 
 namespace Rennetix.UPSDevice
 {

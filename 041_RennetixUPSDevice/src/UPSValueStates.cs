@@ -6,7 +6,6 @@ using Rennetix.Services;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using static Rennetix.Device.Core.DeviceDll;
 
 namespace Rennetix.UPSDevice
 {
