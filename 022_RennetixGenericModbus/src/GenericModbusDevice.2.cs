@@ -55,7 +55,7 @@ namespace Rennetix.GenericModbus
                 {
                     // Only a placeholder for the out argument; TryParse overwrites it, and on
                     // failure CfgParams.DataType is left unchanged.
-                    DataType datatype = DataType.BIT;
+                    DataType datatype = DataType.Bit;
                     if (Enum.TryParse(unit.Value, out datatype))
                     {
                         CfgParams.DataType = datatype;
@@ -108,7 +108,7 @@ namespace Rennetix.GenericModbus
 
             switch (dataType)
             {
-                case DataType.SIGNED_BYTE:
+                case DataType.SignedByte:
                     cObject = new CSByte();
                     if (len == 1)
                     {
@@ -132,7 +132,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Signed Byte' is 1 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.UNSIGNED_BYTE:
+                case DataType.UnsignedByte:
                     cObject = new CByte();
                     if (len == 1)
                     {
@@ -152,7 +152,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Unsigned Byte' is 1 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.SIGNED_SHORT:
+                case DataType.SignedShort:
                     if (len == 1)
                     {
                         cObject = new CShort();
@@ -164,7 +164,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Signed Short' is 1 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.UNSIGNED_SHORT:
+                case DataType.UnsignedShort:
                     if (len == 1)
                     {
                         cObject = new CUShort();
@@ -176,7 +176,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Unsigned Short' is 1 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.SHORT_ARRAY:
+                case DataType.ShortArray:
                     cObject = new CShortArray();
                     (cObject as CShortArray).TypedValue = new short[len];
                     for (int i = 0; i < len; i++)
@@ -185,7 +185,7 @@ namespace Rennetix.GenericModbus
                         (cObject as CShortArray).TypedValue[i] = value1.IntValue;
                     }
                     break;
-                case DataType.SIGNED_INT:
+                case DataType.SignedInt:
                     if (len == 2)
                     {
                         cObject = new CInt();
@@ -198,7 +198,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Signed Int' is 2 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.UNSIGNED_INT:
+                case DataType.UnsignedInt:
                     if (len == 2)
                     {
                         cObject = new CUInt();
@@ -210,7 +210,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Unsigned Int' is 2 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.INT_ARRAY:
+                case DataType.IntArray:
                     cObject = new CIntArray();
                     (cObject as CIntArray).TypedValue = new int[len / 2];
                     for (int i = 0; i < len / 2; i++)
@@ -219,7 +219,7 @@ namespace Rennetix.GenericModbus
                         (cObject as CIntArray).TypedValue[i] = _result.IntValue;
                     }
                     break;
-                case DataType.SIGNED_LONG:
+                case DataType.SignedLong:
                     if (len == 4)
                     {
                         cObject = new CLong();
@@ -231,7 +231,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Signed Long' is 4 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.UNSIGNED_LONG:
+                case DataType.UnsignedLong:
                     if (len == 4)
                     {
                         cObject = new CULong();
@@ -243,7 +243,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Unsigned Long' is 4 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.LONG_ARRAY:
+                case DataType.LongArray:
                     cObject = new CLongArray();
                     (cObject as CLongArray).TypedValue = new long[len / 4];
                     for (int i = 0; i < len / 4; i = i + 1)
@@ -255,7 +255,7 @@ namespace Rennetix.GenericModbus
                     break;
                 // The width of the source value follows the configured length: 1, 2 or 4
                 // registers, each decoded by the matching word-count helper.
-                case DataType.DOUBLE:
+                case DataType.Double:
                     cObject = new CDouble();
                     if (len == 1)
                     {
@@ -277,7 +277,7 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Double' is 1,2 or 4 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.SINGLE:
+                case DataType.Single:
                     cObject = new CSingle();
                     if (len == 1)
                     {
@@ -294,11 +294,11 @@ namespace Rennetix.GenericModbus
                         throw new ParametersException(string.Format("Expected length for 'Single' is 1 or 2 and configured length is {0}.", len));
                     }
                     break;
-                case DataType.BIT_ARRAY:
+                case DataType.BitArray:
                     cObject = new CBitArray();
                     (cObject as CBitArray).TypedValue = GetBitsArray(value, len);
                     break;
-                // Any type not listed, including BIT, BOOL and BOOL_ARRAY when read from
+                // Any type not listed, including Bit, Bool and BoolArray when read from
                 // registers, falls back to a raw byte array.
                 default:
                     cObject = new CByteArray();
@@ -309,27 +309,27 @@ namespace Rennetix.GenericModbus
         }
 
         /// <summary>
-        /// Coil decoding. BIT and BOOL use only the first coil, so value must not be empty;
-        /// BOOL_ARRAY and unknown types return the whole array as read, not cut to len.
+        /// Coil decoding. Bit and Bool use only the first coil, so value must not be empty;
+        /// BoolArray and unknown types return the whole array as read, not cut to len.
         /// </summary>
         private CObject ConvertTo(DataType dataType, bool[] value, ushort len)
         {
             CObject bitCObject = null;
             switch (dataType)
             {
-                case DataType.BIT:
+                case DataType.Bit:
                     bitCObject = new CBit();
                     (bitCObject as CBit).TypedValue = value[0];
                     break;
-                case DataType.BIT_ARRAY:
+                case DataType.BitArray:
                     bitCObject = new CBitArray();
                     (bitCObject as CBitArray).TypedValue = GetBitsArray(value, len);
                     break;
-                case DataType.BOOL:
+                case DataType.Bool:
                     bitCObject = new CBool();
                     (bitCObject as CBool).TypedValue = value[0];
                     break;
-                case DataType.BOOL_ARRAY:
+                case DataType.BoolArray:
                 default:
                     bitCObject = new CBoolArray();
                     (bitCObject as CBoolArray).TypedValue = value;
@@ -417,6 +417,11 @@ namespace Rennetix.GenericModbus
     /// </summary>
     public class GenericModBusTcpDevice : GenericModbusDevice
     {
+        public GenericModBusTcpDevice(DeviceConfig deviceCfg)
+            : base(DriverEther.DriverTcpMgr.Instance.GetDriver(deviceCfg.DriverConfig as DriverEther.DriverEtherCfg, typeof(ModBusTcpDriver)), deviceCfg.ProtoConfig)
+        {
+        }
+
         /// <summary>
         /// create an empty device configuration for this device
         /// </summary>
@@ -433,6 +438,11 @@ namespace Rennetix.GenericModbus
     /// </summary>
     public class GenericModBusRTUTcpDevice : GenericModbusDevice
     {
+        public GenericModBusRTUTcpDevice(DeviceConfig deviceCfg)
+            : base(DriverEther.DriverTcpMgr.Instance.GetDriver(deviceCfg.DriverConfig as DriverEther.DriverEtherCfg, typeof(ModBusRTUTcpDriver)), deviceCfg.ProtoConfig)
+        {
+        }
+
         /// <summary>
         /// create an empty device configuration for this device
         /// </summary>

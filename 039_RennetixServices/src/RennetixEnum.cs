@@ -131,6 +131,23 @@ namespace Rennetix.Services
         STR,
         BIT,
         UNKNOWN,
+
+        // data types that the generic Modbus service check names
+        Boolean,
+        BitSet,
+        Byte,
+        ShortInt,
+        Char,
+        LongWord,
+        Int,
+        Word,
+        Long,
+        UnsignedLongInt,
+        Float,
+        DoubleInt,
+        UnsignedShortInt,
+        String,
+        DateTime,
     }
 
 
