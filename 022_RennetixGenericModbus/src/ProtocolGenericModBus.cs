@@ -671,16 +671,15 @@ namespace Rennetix.GenericModbus
                 if (m_Cache != null)
                 {
 
-                    // Frame services are not written to the cache here. They are only read back
-                    // through ReadService with the raw result.
+                    // Frame services are not written to the cache here.
                     if ((cfgServModbus as ServiceModBusFrameCfg) == null)
                     {
                         m_Cache.UpdateService(s_dev_name, cfgServModbus.FinalServiceName, result, null);
                         log.DebugFormat("Update Cache for device {0} {1}", s_dev_name, cfgServModbus.FinalServiceName);
                     }
 
-                    // Read value from the device mask
-                    cachedValue = m_Cache.ReadService(s_dev_name, cfgServModbus.FinalServiceName, result);
+                    // Read back the value just stored (under no cache parameter, as updated above)
+                    cachedValue = m_Cache.ReadService(s_dev_name, cfgServModbus.FinalServiceName, null);
 
                 }
                 // Wrap the result in an object
