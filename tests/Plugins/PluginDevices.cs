@@ -54,16 +54,19 @@ namespace Rennetix.Tests.Plugins
 
     internal static class PluginDevices
     {
-        static PluginDevices()
+        /// <summary>
+        /// SingManager fills its cache only from the concentrator's assembly (IocCreate), and each
+        /// protocol takes the cache when it is built: so this runs before a device is built.
+        /// </summary>
+        public static void InstallCache()
         {
-            // SingManager fills its cache only from the concentrator's assembly (IocCreate), and
-            // each protocol takes the cache when it is built, so this runs before any device.
             typeof(SingManager).GetField("m_cache", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingManager.Instance, DeviceCache.Instance);
         }
 
         /// <summary>A Modbus TCP device configuration pointing at a slave on 127.0.0.1.</summary>
         public static DeviceConfig ModbusTcp(string name, int port)
         {
+            InstallCache();
             var cfg = ModBusTcpDevice.GetEmptyDeviceConfig();
             cfg.Name = name;
             cfg.TypeName = name + "_V1";
