@@ -47,7 +47,7 @@ namespace Rennetix.Tests.Plugins
         [Fact]
         public void AnExceptionReplyGivesTheReadError()
         {
-            var logger = (Logger)log4net.LogManager.GetLogger(typeof(ProtocolGenericModBus)).Logger;
+            var logger = (log4net.Repository.Hierarchy.Logger)log4net.LogManager.GetLogger(typeof(ProtocolGenericModBus)).Logger;
             var log = new MemoryAppender();
             logger.AddAppender(log);
             logger.Repository.Configured = true;
