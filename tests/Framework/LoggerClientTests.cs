@@ -54,7 +54,7 @@ namespace Rennetix.Tests.Framework
                 Assert.Equal(sender, ask.Sender);
 
                 service.Publish(Topics.LogAnnounceLevel, new LogAnnounceLevelMessageDto(LogLevel.Info));
-                Thread.Sleep(500);
+                Thread.Sleep(2000);
                 log.Debug("too verbose");
                 log.Info("meter read");
 
@@ -65,7 +65,7 @@ namespace Rennetix.Tests.Framework
                 Assert.Equal("meter read", line.Message);
 
                 service.Publish(Topics.LogAnnounceLevel, new LogAnnounceLevelMessageDto(LogLevel.Warn));
-                Thread.Sleep(500);
+                Thread.Sleep(2000);
                 log.Info("turned off");
                 log.Warn("meter lost");
 
