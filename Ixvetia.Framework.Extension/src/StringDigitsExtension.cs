@@ -5,7 +5,7 @@ namespace Ixvetia.Framework.Extension
     /// <summary>
     /// Digit suffixes and prefixes of names such as "Meter3" or "COM1".
     /// </summary>
-    public static class StringExtension
+    public static class StringDigitsExtension
     {
         /// <summary>
         /// The text after the first occurrence of value, empty when value is not there.
