@@ -69,7 +69,10 @@ namespace Ixvetia.EnergyServer.Alarm
                 string detail;
                 item.Details.TryGetValue(EventRecordMessageFactory.Name, out name);
                 item.Details.TryGetValue(EventRecordMessageFactory.Reason, out detail);
-                var reason = string.Format(Strings.ResourceManager.GetString("EventReason_" + item.Reason) ?? item.Reason + " {0}", detail);
+                // A reason known under several names is shown with the text of the one that has one.
+                var text = Enum.GetNames(typeof(EventReason)).Where(key => Enum.Parse(typeof(EventReason), key).Equals(item.Reason))
+                    .Select(key => Strings.ResourceManager.GetString("EventReason_" + key)).FirstOrDefault(value => value != null);
+                var reason = string.Format(text ?? item.Reason + " {0}", detail);
                 var end = item.Occurences.Last().EndDate;
                 body.AppendFormat("<tr><td>{0}</td><td>{1}</td><td>{2:yyyy-MM-dd HH:mm:ss}</td><td>{3:yyyy-MM-dd HH:mm:ss}</td><td>{4}</td><td>{5}</td></tr>",
                     Html(name ?? item.IdSource), Html(reason), item.Occurences.First().StartDate, end,

@@ -49,7 +49,7 @@ namespace Rennetix.Tests.EnergyServer
             };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             _process = Process.Start(start);
-            _process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("Start the data logger completed.")) started.Set(); if (e.Data != null) File.AppendAllText("/tmp/dlout-" + Path.GetFileName(Folder) + ".log", e.Data + "\n"); };
+            _process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("Start the data logger completed.")) started.Set(); };
             _process.BeginOutputReadLine();
             Assert.True(started.Wait(TimeSpan.FromSeconds(60)), "the data logger did not start");
             Assert.True(_client.Connect("test-energy-server-" + Guid.NewGuid().ToString("N")));

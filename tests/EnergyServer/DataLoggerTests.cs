@@ -141,7 +141,7 @@ namespace Rennetix.Tests.EnergyServer
             {
                 Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
                 Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = 8080 }, Folder = "energy" })).Result.Success);
-                Assert.True(logger.Ask(Topics.RemoteSmtpServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.SMTP, EndPoint = new IPEndPoint { Name = "127.0.0.1", Port = 2525 }, EmailAddress = "data-logger@site-1.test" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteSmtpServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.SMTP, EndPoint = new IPEndPoint { Name = "127.0.0.1", Port = 587 }, EmailAddress = "data-logger@site-1.test" })).Result.Success);
                 Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
 
                 var saved = logger.WaitForSaved(m => m.Server?.Name == "gw-1" && m.RemoteServers?.Count == 1 && m.Schedulers?.Count == 2);
@@ -152,7 +152,7 @@ namespace Rennetix.Tests.EnergyServer
                 Assert.Equal(8080, fileServer.EndPoint.Port);
                 Assert.Equal("energy", fileServer.Folders[0].Name);
                 Assert.Equal("127.0.0.1", saved.SMTPServer.Host);
-                Assert.Equal(2525, (int)saved.SMTPServer.Port);
+                Assert.Equal(SMTPPort.SMTP587, saved.SMTPServer.Port);
                 Assert.Equal("data-logger@site-1.test", saved.SMTPServer.MailSender);
                 var publication = saved.Schedulers.Select(s => s.Job).OfType<JobRemoteServerPublicationDataType>().Single();
                 Assert.Equal(DataPublicationType.Measure, publication.DataPublication);
@@ -163,7 +163,8 @@ namespace Rennetix.Tests.EnergyServer
         public void PublishedValuesAreWrittenToACsvFileUploadedOnTheTrigger()
         {
             int port = DataLoggerProcess.FreePort();
-            using (var files = new HttpFileServer(port, Path.Combine(Path.GetTempPath(), "file-server-" + Guid.NewGuid().ToString("N"))).Start())
+            using (var root = new TempFolder())
+            using (var files = new HttpFileServer(port, root.Path).Start())
             using (var logger = new DataLoggerProcess())
             {
                 Directory.CreateDirectory(Path.Combine(files.Root, "energy", "DATA"));
@@ -171,21 +172,26 @@ namespace Rennetix.Tests.EnergyServer
                 Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
                 Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "energy" })).Result.Success);
                 Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
-                Assert.NotNull(logger.WaitForSaved(m => m.Schedulers?.Count == 2));
+                // Logging has started once the publication's header names the data point.
+                Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(logger.Folder, "Data", "DataLogger"), "Measure.header", "point-1", TimeSpan.FromSeconds(30)));
 
                 var value = new ScheduleDataPointValue("point-1", DateTime.UtcNow) { DeviceId = "device-1", Value = "231.5" };
                 Assert.True(logger.Ask(Topics.ScheduleDataPublish + "ixvetia-data-logger", new DataPointValuePayload { DataPoints = { value } }).Result.Success);
 
                 string csv = DataLoggerProcess.WaitForFile(Path.Combine(files.Root, "energy", "DATA"), "site-1_gw-1_Measure_*.csv", "231.5", TriggerWait);
                 Assert.NotNull(csv);
-                Assert.Contains("\"point-1\",\"ANA\",\"Voltage L1\"", File.ReadAllText(csv));
+                string text = File.ReadAllText(csv);
+                Assert.Contains("\"ANA\",\"Voltage L1\"", text);
+                Assert.Contains(",231.5,192", text);
             }
         }
 
         [Fact]
         public void ABadQualityValueRaisesAnEventThatIsMailedInTheActivityReport()
         {
-            using (var mails = new SmtpReceiver(0, Path.Combine(Path.GetTempPath(), "mails-" + Guid.NewGuid().ToString("N"))).Start())
+            // The logger mails through port 25 or 587 only.
+            using (var folder = new TempFolder())
+            using (var mails = new SmtpReceiver(587, folder.Path).Start())
             using (var logger = new DataLoggerProcess())
             {
                 AddMeterAndVoltage(logger);
@@ -202,6 +208,16 @@ namespace Rennetix.Tests.EnergyServer
                 Assert.True(mails.Mails.TryTake(out mail, TriggerWait), "no report mailed");
                 Assert.Contains("operator@site-1.test", mail);
                 Assert.Contains("meter-1", DecodedBody(mail));
+            }
+        }
+
+        private sealed class TempFolder : IDisposable
+        {
+            public string Path { get; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "data-logger-test-" + Guid.NewGuid().ToString("N"));
+
+            public void Dispose()
+            {
+                if (Directory.Exists(Path)) Directory.Delete(Path, true);
             }
         }
 

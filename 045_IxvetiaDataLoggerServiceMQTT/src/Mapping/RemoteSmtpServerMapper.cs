@@ -36,8 +36,9 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
             target.Credentials = source.Credentials;
             target.SecureCommunication = source.SecureCommunication;
             target.Host = source.EndPoint.Name;
-            // The port values are the port numbers themselves.
-            target.Port = (Model.SMTPPort)source.EndPoint.Port;
+            // Only port 25 maps to the standard SMTP value; any other number becomes the
+            // submission port 587 and the number itself is not kept.
+            target.Port = source.EndPoint.Port == 25 ? Model.SMTPPort.SMTP25 : Model.SMTPPort.SMTP587;
             target.MailSender = source.EmailAddress;
         }
         #endregion
