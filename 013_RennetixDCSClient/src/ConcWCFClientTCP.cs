@@ -82,6 +82,7 @@ namespace Rennetix.DCSClient
                             timeout = GetInitialTimeout();
                         }
                         var sw=Stopwatch.StartNew();    
+                        KnownTypesBehaviorAttribute.Apply(m_channelFactory.Endpoint);
                         m_client = (m_channelFactory as DuplexChannelFactory<ConcentratorWCFSvc.IConcWCFServiceEx1>).CreateChannel();
 
                         (m_client as System.ServiceModel.Channels.IChannel).Open(TimeSpan.FromSeconds(timeout));

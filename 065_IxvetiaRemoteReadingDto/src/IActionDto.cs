@@ -1,0 +1,9 @@
+namespace Ixvetia.RemoteReading.Dto
+{
+    /// <summary>
+    /// Marks the action contracts.
+    /// </summary>
+    public interface IActionDto
+    {
+    }
+}
