@@ -2,8 +2,10 @@
 // It serves one root folder: GET of a folder answers 200 with its entry names (how the client
 // logs in and checks a folder), GET of a file answers its bytes, PUT stores the body (chunked or
 // not) into an existing folder (409 when the folder is missing); anything else is 404 or 405.
+// Each request is kept as "METHOD /path" in Requests.
 // Run: mono HttpFileServer.exe <port> <root folder>
 using System;
+using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -25,6 +27,7 @@ namespace Stubs
 
         public int Port { get; }
         public string Root { get; }
+        public BlockingCollection<string> Requests { get; } = new BlockingCollection<string>();
 
         public HttpFileServer Start()
         {
@@ -75,6 +78,7 @@ namespace Stubs
             string relative = Uri.UnescapeDataString(context.Request.Url.AbsolutePath).Trim('/');
             string path = Path.Combine(Root, relative.Replace('/', Path.DirectorySeparatorChar));
             var response = context.Response;
+            Requests.Add(context.Request.HttpMethod + " /" + relative);
             switch (context.Request.HttpMethod)
             {
                 case "GET":

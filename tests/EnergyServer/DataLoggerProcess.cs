@@ -73,6 +73,12 @@ namespace Rennetix.Tests.EnergyServer
             return answer.Result;
         }
 
+        /// <summary>Publishes as another part of the energy server would.</summary>
+        public void Publish(string topic, object message)
+        {
+            _client.Publish(topic, message);
+        }
+
         /// <summary>Stands for the RAS: every ras/schedule/data/&lt;action&gt; request is kept and answered.</summary>
         public void AnswerAsRas(bool success)
         {

@@ -187,6 +187,31 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
+        public void ARotatedLogFileIsUploadedToTheRemoteFileServer()
+        {
+            int port = DataLoggerProcess.FreePort();
+            using (var root = new TempFolder())
+            using (var files = new HttpFileServer(port, root.Path).Start())
+            using (var logger = new DataLoggerProcess())
+            {
+                Directory.CreateDirectory(Path.Combine(files.Root, "energy", "LOG"));
+                Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "energy", TransfertLogFile = true })).Result.Success);
+                // The logger logs in to the file server once the saved configuration names it.
+                string request;
+                do Assert.True(files.Requests.TryTake(out request, TimeSpan.FromSeconds(30)), "the file server was not configured");
+                while (request != "GET /energy");
+                // A file announced before the client is in place waits for its upload timer (1 min).
+                System.Threading.Thread.Sleep(1000);
+
+                string rotated = Path.Combine(root.Path, "EventLog.log.1");
+                File.WriteAllText(rotated, "WARN meter 4 not answering");
+                logger.Publish(Ixvetia.Framework.Logger.Client.Mqtt.Topics.LogAnnounceRotated, new Ixvetia.Framework.Logger.Client.Mqtt.LogAnnounceRotationMessageDto(rotated));
+
+                Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(files.Root, "energy", "LOG"), "EventLog.log.1", "meter 4 not answering", TimeSpan.FromSeconds(90)));
+            }
+        }
+
+        [Fact]
         public void ABadQualityValueRaisesAnEventThatIsMailedInTheActivityReport()
         {
             // The logger mails through port 25 or 587 only.
