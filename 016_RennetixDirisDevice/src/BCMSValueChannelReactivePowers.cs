@@ -89,7 +89,7 @@ namespace Rennetix.DirisDevice
         /// The service is available only when bit 1 of register 425 is clear. If that read fails,
         /// it is reported as unavailable.
         /// </summary>
-        public override bool CheckTheAvailablityOfThisService(ServiceCfg serviceCfg, Rennetix.Protocol.Protocol protocol)
+        public override bool CheckTheAvailablityOfThisService(Rennetix.Protocol.ServiceCfg serviceCfg, Rennetix.Protocol.Protocol protocol)
         {
             ushort[] registerValues = null;
             bool Result = false;

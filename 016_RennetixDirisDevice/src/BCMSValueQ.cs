@@ -24,7 +24,7 @@ namespace Rennetix.DirisDevice
             (this.GetOrCreateServiceValue(cacheParam, typeof(CQ)) as CQ).var = (double)(((this.m_protoValue as OneWordModBusValue).SingleValue) * 100F);
         }
 
-        public override bool CheckTheAvailablityOfThisService(ServiceCfg serviceCfg, Rennetix.Protocol.Protocol protocol)
+        public override bool CheckTheAvailablityOfThisService(Rennetix.Protocol.ServiceCfg serviceCfg, Rennetix.Protocol.Protocol protocol)
         {
             ushort[] registerValues = null;
             bool Result = false;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Rennetix.Services;
 using Rennetix.Protocol;
-using Rennetix.SettingsCommon;
 using System.Xml.Linq;
-using Rennetix.DeviceHandler;
 using Rennetix.ProtocolModBus;
 
 namespace Rennetix.DirisDevice

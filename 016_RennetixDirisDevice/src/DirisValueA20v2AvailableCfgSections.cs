@@ -1,13 +1,10 @@
 using log4net;
 using log4net.Config;
 using Ixvetia.Framework.Extension;
-using Rennetix.Device.Interface;
 using Rennetix.Manager;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Rennetix.Services.Identification;
-using Rennetix.Services.Status;
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;

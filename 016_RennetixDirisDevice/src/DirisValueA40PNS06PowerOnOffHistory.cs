@@ -1,6 +1,5 @@
 using log4net;
 using Rennetix.Device;
-using Rennetix.Device.Discoverer;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System;

@@ -7,7 +7,6 @@ using System.Resources;
 using Rennetix.Device;
 using Rennetix.Protocol;
 using Rennetix.Services;
-using Rennetix.IModules;
 using Rennetix.ProtocolModBus;
 using Rennetix.DCSDataAccessLayer;
 

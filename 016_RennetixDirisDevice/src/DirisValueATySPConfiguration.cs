@@ -3,7 +3,6 @@ using System;
 namespace Rennetix.DirisDevice
 {
     using Rennetix.Device;
-    using Rennetix.IModules;
     using Rennetix.ProtocolModBus;
     using Rennetix.Protocol;
     using Rennetix.Services;

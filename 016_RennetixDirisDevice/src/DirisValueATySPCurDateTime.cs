@@ -18,7 +18,7 @@ namespace Rennetix.DirisDevice
             ICmdResult mCmdResult = null;
 
             ServiceModBusCfg m_service_cfg = service as ServiceModBusCfg;
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             
             // This sends only a single word, whereas UnlockRegister sends the same code followed
             // by a zero.

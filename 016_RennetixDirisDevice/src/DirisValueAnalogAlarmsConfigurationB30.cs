@@ -1,7 +1,6 @@
 using Rennetix.DCSDataAccessLayer;
 using Rennetix.Device;
 using Rennetix.Driver;
-using Rennetix.IModules;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
@@ -111,7 +110,7 @@ namespace Rennetix.DirisDevice
             ICmdResult cmd_result;
             ushort[] data;
             bool isError = false;
-            ProtocolModBus protocol = base.Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocol = base.Protocol as ProtocolModBus.ProtocolModBus;
             var alarmSection = m_serviceValue as CSectionContentAlarmsB30;
             double jbusVersion = 0.0;
 
@@ -292,12 +291,12 @@ namespace Rennetix.DirisDevice
         /// alarm. The result returned is the last alarm's, so an earlier failure can be hidden by a
         /// later success.
         /// </summary>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmd_result = null;
             ushort[] data, temp;
 
-            ProtocolModBus protocolMB = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolMB = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg srv = service as ServiceModBusCfg;
 
             CSectionContentAlarmsB30 cvalue = value as CSectionContentAlarmsB30;

@@ -85,7 +85,7 @@ namespace Rennetix.DirisDevice
             // Initialization of read function
             UInt16[] uiData;
             bool bHasErrorRead = false;
-            ProtocolModBus protocol = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocol = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentAlarmsB30 cfg = m_serviceValue as CSectionContentAlarmsB30;
 
             // JbusVersion is never read from the device here, so every alarm gets 0.
@@ -229,7 +229,7 @@ namespace Rennetix.DirisDevice
         {
             ICmdResult iCmdRes = null;
 
-            ProtocolModBus pMB = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus pMB = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg tmpCfg = service as ServiceModBusCfg;
 
             // Writing process by block for DirisA10/A20

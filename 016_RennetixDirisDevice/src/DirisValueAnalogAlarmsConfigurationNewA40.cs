@@ -80,7 +80,7 @@ namespace Rennetix.DirisDevice
             ICmdResult result;
             ushort[] wordArray;
             bool breakOut = false;
-            ProtocolModBus protocolModBus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentAlarmsB30 sectionContentAlarms = m_serviceValue as CSectionContentAlarmsB30;
             double jbusVersion = 0;
             sectionContentAlarms.Alarms = new List<CAlarmB30>();
@@ -206,12 +206,12 @@ namespace Rennetix.DirisDevice
         /// m_OccurencesOffset, then save. The result returned is the one from the last alarm
         /// handled. With an empty list, it is null.
         /// </summary>
-        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
             ushort[] valuesToWrite;
 
-            ProtocolModBus protocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg modbusService = service as ServiceModBusCfg;
             CSectionContentAlarmsB30 alarmsSection = value as CSectionContentAlarmsB30;
             if (alarmsSection != null)

@@ -32,7 +32,7 @@ namespace Rennetix.DirisDevice
             // Init inputs on reading
             UInt16[] uiData;
             bool bHasErrorRead = false;
-            ProtocolModBus protocol = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocol = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentIOIO10 cfg = m_serviceValue as CSectionContentIOIO10;
 
             // Calculation of the addresses to read Inputs
@@ -133,7 +133,7 @@ namespace Rennetix.DirisDevice
         {
             ICmdResult iCmdRes = null;
 
-            ProtocolModBus pMB = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus pMB = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg tmpCfg = service as ServiceModBusCfg;
 
             // Writing process by block for DirisA10/A20

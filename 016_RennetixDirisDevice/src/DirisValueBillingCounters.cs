@@ -19,5 +19,9 @@ namespace Rennetix.DirisDevice
             m_protoValue = new ModBusValue();
             m_serviceValue = new CBillingCountersMgr();
         }
+
+        protected override void UpdateServiceValue(object cacheParam)
+        {
+        }
     }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Xml.Linq;
 using Rennetix.Driver;
 using Rennetix.Protocol;
-using Rennetix.Protocol.Device;
 using Rennetix.Services;
-using Rennetix.IModules;
 
 
 namespace Rennetix.DirisDevice

@@ -132,12 +132,12 @@ namespace Rennetix.DirisDevice
         /// <param name="value">value to write</param>
         /// <param name="protocol">working protocol ModBus</param>
         /// <returns></returns>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
             ushort[] regsValue;
 
-            ProtocolModBus protocolDevice = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceCfgDevice = service as ServiceModBusCfg;
 
             CCalibrateCTValues calibrateValue = value as CCalibrateCTValues;
@@ -188,10 +188,10 @@ namespace Rennetix.DirisDevice
         /// Unlock the register in writing process
         /// </summary>
         /// <returns></returns>
-        private ICmdResult UnlockRegister(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        private ICmdResult UnlockRegister(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
-            ProtocolModBus protocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModBus = service as ServiceModBusCfg;
 
             // The unlock is a two-register write: the key followed by 0.
@@ -215,7 +215,7 @@ namespace Rennetix.DirisDevice
             ushort[] regResult;
             ICmdResult cmdResult;
 
-            ProtocolModBus protocolDevice = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = Protocol as ProtocolModBus.ProtocolModBus;
 
             // The two registers at 0x383 hold the last calibration time, which is decoded by
             // GetDateTime.

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using Rennetix.Driver;
 using Rennetix.Protocol;
-using Rennetix.Protocol.Device;
 using Rennetix.Services;
-using Rennetix.IModules;
 using Rennetix.ProtocolModBus;
 
 namespace Rennetix.DirisDevice

@@ -32,7 +32,7 @@ namespace Rennetix.DirisDevice
         /// Return the available inputs for acknowlegement
         /// </summary>
         /// <returns>countis enum list</returns>
-        protected override IList<EnumValue> GetAvailableInputsForAcknowlegement(ServiceCfg Cfg, Protocol.Protocol protocol)
+        protected override IList<EnumValue> GetAvailableInputsForAcknowlegement(ServiceCfg Cfg, Protocol protocol)
         {
             // Acknowledgement inputs come from the EE100 list, not from the device configuration
             // or protocol.
@@ -42,7 +42,7 @@ namespace Rennetix.DirisDevice
         /// Return the available report output options
         /// </summary>
         /// <returns>countis enum list</returns>
-        protected override IList<EnumValue> GetAvailableOutputForReport(ServiceCfg Cfg, Protocol.Protocol protocol)
+        protected override IList<EnumValue> GetAvailableOutputForReport(ServiceCfg Cfg, Protocol protocol)
         {
             // The report outputs also come from the EE100 list, whatever the configuration.
             return GetAvailableOutputForReportEE100();

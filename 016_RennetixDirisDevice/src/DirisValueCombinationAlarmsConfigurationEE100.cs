@@ -3,7 +3,6 @@ using Rennetix.Protocol;
 using Rennetix.Services;
 using System.Collections.Generic;
 using Rennetix.ProtocolModBus;
-using Rennetix.DataAccessBase;
 
 using Rennetix.Device;
 using Rennetix.Manager;

@@ -71,7 +71,7 @@ namespace Rennetix.DirisDevice
             return rtCmdResult;
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult rtCmdResult = null;
             var protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
@@ -135,7 +135,7 @@ namespace Rennetix.DirisDevice
             return rtCmdResult;
         }
 
-        public override bool CheckTheAvailablityOfThisService(ServiceCfg Cfg, Protocol protocol)
+        public override bool CheckTheAvailablityOfThisService(ServiceCfg Cfg, Protocol.Protocol protocol)
         {
             ushort[] regValue = null;
             bool result = false;

@@ -324,7 +324,7 @@ namespace Rennetix.DirisDevice
             ushort[] mRegValues = null;
             OptionModuleType[] mModule = new OptionModuleType[mRegLength];
 
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             mRegValues = mProtocolModBus.ReadOperation(mRegAddress, mRegLength, null);
 
 
@@ -377,7 +377,7 @@ namespace Rennetix.DirisDevice
             // come before any configuration write, and SaveRegister must come after it. The value
             // parameter is not used.
             ICmdResult mCmdResult = null;
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
 
             ServiceModBusCfg m_service_cfg = service as ServiceModBusCfg;
             const int CONSTANT_UNLOCK_REGISTER = 6825;
@@ -401,7 +401,7 @@ namespace Rennetix.DirisDevice
             // Writes SAVE_VALUE to the save register to store the changes already written. The
             // value parameter is not used.
             ICmdResult mCmdResult = null;
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
 
             ServiceModBusCfg m_service_cfg = service as ServiceModBusCfg;
             
@@ -637,7 +637,7 @@ namespace Rennetix.DirisDevice
             ushort[] mRegValues = null;
             double mSoftwareVersion = 0;
 
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             mRegValues = mProtocolModBus.ReadOperation(mRegAddress, mRegLength, null);
 
             if (mRegValues != null)
@@ -675,7 +675,7 @@ namespace Rennetix.DirisDevice
             ushort[] mRegValues = null;
             int mJbusVersion = 0;
 
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             mRegValues = mProtocolModBus.ReadOperation(mRegAddress, mRegLength, null);
 
             if (mRegValues != null)
@@ -700,7 +700,7 @@ namespace Rennetix.DirisDevice
             // scaled units as the raw value. A failed read counts as not available.
             ushort[] tResultArray = null;
             bool tResult = false;
-            ProtocolModBus tModBusProtocol = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus tModBusProtocol = protocol as ProtocolModBus.ProtocolModBus;
             tResultArray = tModBusProtocol.ReadOperation(JBUS_VERSION_ADDRESS, 1, null);
         
             if (tResultArray != null)

@@ -1,4 +1,3 @@
-using Rennetix.IModules;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;

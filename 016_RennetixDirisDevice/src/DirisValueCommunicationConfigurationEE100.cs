@@ -4,7 +4,6 @@ using Rennetix.Device;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Rennetix.DataAccessBase;
 
 namespace Rennetix.DirisDevice
 {

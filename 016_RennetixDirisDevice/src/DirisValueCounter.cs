@@ -1,6 +1,5 @@
 using Rennetix.ProtocolModBus;
 using Rennetix.Device;
-using Rennetix.IModules;
 using Rennetix.Services;
 
 namespace Rennetix.DirisDevice

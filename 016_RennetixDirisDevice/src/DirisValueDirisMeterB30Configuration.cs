@@ -2,7 +2,6 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using Rennetix.Protocol;
 using Rennetix.Device;
-using Rennetix.IModules;
 using System.Xml.Linq;
 
 namespace Rennetix.DirisDevice

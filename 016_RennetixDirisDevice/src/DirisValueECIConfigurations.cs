@@ -1,7 +1,6 @@
 using Rennetix.Services;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
-using Rennetix.DCSDKSignalServices;
 using Rennetix.Driver;
 
 using System;

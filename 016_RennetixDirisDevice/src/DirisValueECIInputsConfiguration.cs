@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Rennetix.Protocol.JBUS;
 
 namespace Rennetix.DirisDevice
 {

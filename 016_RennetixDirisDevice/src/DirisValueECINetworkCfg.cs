@@ -3,7 +3,6 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.Services.Service;
-using Rennetix.Protocol.JBUS;
 using log4net;
 
 namespace Rennetix.DirisDevice

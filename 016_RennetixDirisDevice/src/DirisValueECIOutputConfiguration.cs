@@ -1,4 +1,3 @@
-using Rennetix.JBUS;
 using Rennetix.Device;
 using Rennetix.ProtocolModBus;
 using Rennetix.Protocol;
@@ -6,7 +5,6 @@ using Rennetix.Services;
 using System;
 using System.Linq;
 using System.Xml.Linq;
-using Rennetix.Protocol.JBUS;
 
 namespace Rennetix.DirisDevice
 {

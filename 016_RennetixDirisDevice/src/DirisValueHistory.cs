@@ -1,8 +1,5 @@
 using log4net;
 using Rennetix.Device;
-using Rennetix.Device.Discoverer;
-using Rennetix.Device.Reader;
-using Rennetix.Device.Service;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;

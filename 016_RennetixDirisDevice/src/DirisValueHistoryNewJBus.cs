@@ -6,9 +6,6 @@ using System.Diagnostics;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Rennetix.Device.Discoverer;
-using Rennetix.Device.Service;
-using Rennetix.Device.Reader;
 using log4net;
 
 namespace Rennetix.DirisDevice

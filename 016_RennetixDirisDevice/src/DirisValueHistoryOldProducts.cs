@@ -190,7 +190,7 @@ namespace Rennetix.DirisDevice
             {
                 GetHistoryParameters(param);
 
-                ProtocolModBus protocolModBus = (ProtocolModBus)Protocol;
+                ProtocolModBus.ProtocolModBus protocolModBus = (ProtocolModBus.ProtocolModBus)Protocol;
                 ((CHistory)m_serviceValue).History = new List<IHistoryItem>();
                 networkInfo = protocolModBus.ReadOperation(NETWORK_INFO_PTR, NETWORK_INFO_LEN);
                 if (networkInfo != null)
@@ -291,7 +291,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         /// <param name="protocolModBus">input protocol mod bus to read the buffer</param>
         /// <returns>Whether the buffer size has been identified successfully or not.</returns>
-        protected virtual bool InitializeHistoryBufferSizeAndStartAddress(ProtocolModBus protocolModBus)
+        protected virtual bool InitializeHistoryBufferSizeAndStartAddress(ProtocolModBus.ProtocolModBus protocolModBus)
         {
             return true;
         }
@@ -316,7 +316,7 @@ namespace Rennetix.DirisDevice
         }
 
         protected ushort[] ReadRecords(ref ushort noOfWordsToRead, ref ushort addrToRead, out bool isLastReading,
-            ushort currAddr, ushort finalAddress, ProtocolModBus protocolModBus)
+            ushort currAddr, ushort finalAddress, ProtocolModBus.ProtocolModBus protocolModBus)
         {
             ushort[] unInterpretedBuffer = null;
             isLastReading = false;

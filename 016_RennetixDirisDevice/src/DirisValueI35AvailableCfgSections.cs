@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using System.Collections.Generic;
-using Rennetix.DataAccessBase;
 
 namespace Rennetix.DirisDevice
 {

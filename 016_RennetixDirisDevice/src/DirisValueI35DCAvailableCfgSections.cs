@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
-using Rennetix.DriverEthernet;
 using Rennetix.DriverSerial;
 using Rennetix.Device;
 using Rennetix.Services;

@@ -7,8 +7,6 @@ using Rennetix.Services;
 using System.Xml.Schema;
 using System.Configuration;
 using Rennetix.Driver;
-using Rennetix.IModules;
-using Rennetix.Protocol.FieldValue;
 using Rennetix.Device;
 
 namespace Rennetix.DirisDevice

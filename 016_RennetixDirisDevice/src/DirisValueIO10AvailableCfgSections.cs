@@ -1,7 +1,5 @@
 using Rennetix.DirisDevice;
 using Rennetix.Protocol;
-using Rennetix.Protocol.Direct;
-using Rennetix.Protocol.Transaction;
 using Rennetix.Services;
 using Ixvetia.Framework.Extension;
 using System;

@@ -1,15 +1,9 @@
 using Rennetix.Services;
 using Rennetix.ProtocolModBus;
-using Rennetix.Services.EntityRecords;
-using Rennetix.Services.Reflection;
-using Rennetix.Services.Cfg;
 using System;
 using System.Collections.Generic;
-using Rennetix.Services.Cache;
-using Rennetix.Services.Attribute;
 using System.Xml.Linq;
 using System.Linq;
-using Rennetix.ProtocolModBus.Extension;
 namespace Rennetix.DirisDevice
 {
     ///<summary>

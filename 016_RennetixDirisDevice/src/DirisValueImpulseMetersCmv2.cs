@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Linq;
 using Rennetix.Device;
 using Rennetix.Protocol;
-using Rennetix.IModules;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 

@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Rennetix.Device;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
-using Rennetix.IModules;
 using Rennetix.Services;
 
 namespace Rennetix.DirisDevice

@@ -3,7 +3,6 @@ namespace Rennetix.DirisDevice
     using Rennetix.Driver;
     using Rennetix.ProtocolModBus;
     using Rennetix.Services;
-    using Rennetix.Utility;
     using System.Linq;
     using System.Xml.Linq;
 

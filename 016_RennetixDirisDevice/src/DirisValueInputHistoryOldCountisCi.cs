@@ -242,7 +242,7 @@ namespace Rennetix.DirisDevice
                     m_Address = m_addressArray[(InputNumber - 1)];
 
 
-                    ProtocolModBus protocolModBus = (ProtocolModBus)Protocol;
+                    ProtocolModBus.ProtocolModBus protocolModBus = (ProtocolModBus.ProtocolModBus)Protocol;
 
 
                     ((CHistory)m_serviceValue).History = new List<IHistoryItem>();
@@ -405,7 +405,7 @@ namespace Rennetix.DirisDevice
         }
 
 
-        private void GetHistoryDataLen(ProtocolModBus protocolModBus)
+        private void GetHistoryDataLen(ProtocolModBus.ProtocolModBus protocolModBus)
         {
             ushort[] noOfwords = null;
 
@@ -447,7 +447,7 @@ namespace Rennetix.DirisDevice
         /// NoWordsToLeave words above currAddr, signalling the end with a zero-length read.
         /// </summary>
         private ushort[] ReadRecords(ref ushort noOfWordsToRead, ref ushort addrToRead, out bool isLastReading,
-            ushort currAddr, ushort finalAddress, ProtocolModBus protocolModBus)
+            ushort currAddr, ushort finalAddress, ProtocolModBus.ProtocolModBus protocolModBus)
         {
             ushort[] unInterpretedBuffer = null;
             isLastReading = false;
@@ -707,7 +707,7 @@ namespace Rennetix.DirisDevice
         public override bool CheckTheAvailablityOfThisService(ServiceCfg Cfg, Protocol.Protocol protocol)
         {
             bool flag = false;
-            ProtocolModBus modbusProto = (ProtocolModBus)protocol;
+            ProtocolModBus.ProtocolModBus modbusProto = (ProtocolModBus.ProtocolModBus)protocol;
             ushort[] statusBuff = null;
 
 

@@ -2,7 +2,6 @@ using System.Xml.Linq;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using System.Collections.Generic;
-using Rennetix.DataAccessBase;
 using Rennetix.Device;
 namespace Rennetix.DirisDevice
 {

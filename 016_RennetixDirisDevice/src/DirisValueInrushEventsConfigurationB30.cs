@@ -1,5 +1,4 @@
 using Rennetix.DCSDataAccessLayer;
-using Rennetix.IModules;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;

@@ -5,7 +5,6 @@ using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Collections.Generic;
-using Rennetix.DataAccessBase;
 
 namespace Rennetix.DirisDevice
 {

@@ -1,7 +1,5 @@
 using Ixvetia.Framework.Extension;
 using Rennetix.Device;
-using Rennetix.DCSDataAccessLayer.Common;
-using Rennetix.DCSDataAccessLayer.SSL;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
@@ -117,7 +115,7 @@ namespace Rennetix.DirisDevice
             ushort[] oFeederData;
             ushort[] oCtaData;
             ushort[] oComputedCt;
-            ProtocolModBus oModbus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentLoadDefinitionB30 paramValue = m_serviceValue as CSectionContentLoadDefinitionB30;
             // Register 4096 gives the network type that is stamped on every CT and load, so the
             // whole read fails if it cannot be read.
@@ -330,11 +328,11 @@ namespace Rennetix.DirisDevice
             return result;
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
 
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
             CSectionContentLoadDefinitionB30 valueToWrite = value as CSectionContentLoadDefinitionB30;
 

@@ -176,7 +176,7 @@ namespace Rennetix.DirisDevice
         {
             ICmdResult mResultOut = null;
             ushort[] mRegValues = null;
-            ProtocolModBus mProtocolModBus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentLoadDefinitionB30 mSectionContent = m_serviceValue as CSectionContentLoadDefinitionB30;
 
             // Reads one word for the network type and keeps its low byte. That type is then
@@ -274,7 +274,7 @@ namespace Rennetix.DirisDevice
             // and must be at least 18 for SetFeederValue.
             ushort[] tData = new ushort[_feederDefLength];
 
-            ProtocolModBus mProtocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus mProtocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg m_service_cfg = service as ServiceModBusCfg;
 
             CSectionContentLoadDefinitionB30 feederSectionValue = value as CSectionContentLoadDefinitionB30;

@@ -1,6 +1,4 @@
 using Rennetix.Protocol;
-using Rennetix.Protocol.Direct;
-using Rennetix.Protocol.Transaction;
 using Rennetix.Services;
 using Ixvetia.Framework.Extension;
 using System;

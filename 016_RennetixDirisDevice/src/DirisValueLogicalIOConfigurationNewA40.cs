@@ -99,7 +99,7 @@ namespace Rennetix.DirisDevice
 
             double jbusVersion = 0.0;
             bool b_read_error = false;
-            ProtocolModBus protocolMB = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolMB = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentIOIO10 tempInput = m_serviceValue as CSectionContentIOIO10;
 
             
@@ -398,7 +398,7 @@ namespace Rennetix.DirisDevice
         /// output's block with the shared energy and synchro blocks. Registers are unlocked before
         /// a write and saved after a successful one.
         /// </summary>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
             ushort[] arrOutputWriteAll;
@@ -408,7 +408,7 @@ namespace Rennetix.DirisDevice
 
             ushort wLength = m_Length;
             ushort wIndex = 0;
-            ProtocolModBus protocolMB = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolMB = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceMB = service as ServiceModBusCfg;
             CSectionContentIOIO10 tempInput = value as CSectionContentIOIO10;
 

@@ -1,12 +1,9 @@
 using log4net;
 using log4net.Config;
 using Ixvetia.Framework.Extension;
-using Rennetix.Device.Interface;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Rennetix.Services.Identification;
-using Rennetix.Services.Status;
 using System.Xml.Linq;
 
 namespace Rennetix.DirisDevice

@@ -1,5 +1,3 @@
-using Rennetix.FrameworkExtension;
-using Rennetix.Logging;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;

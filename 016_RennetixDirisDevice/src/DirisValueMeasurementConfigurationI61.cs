@@ -4,8 +4,6 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Xml.Schema;
 using Rennetix.Driver;
-using Rennetix.IModules;
-using Rennetix.Protocol.FieldValue;
 using Rennetix.Device;
 using Rennetix.DCSDataAccessLayer;
 

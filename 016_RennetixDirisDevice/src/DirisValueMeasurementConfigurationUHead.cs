@@ -113,7 +113,7 @@ namespace Rennetix.DirisDevice
             // holds a real device value.
             bool isPowerFactorAvilable = false;
            double jbusVersionRaw = 0;
-           ProtocolModBus protoColModBus = this.Protocol as ProtocolModBus;
+           ProtocolModBus.ProtocolModBus protoColModBus = this.Protocol as ProtocolModBus.ProtocolModBus;
            CSectionContentMeasurementB30 serviceValue = m_serviceValue as CSectionContentMeasurementB30;
             // The device version is read before the main block so that the power factor gate below
             // can compare against it.
@@ -182,7 +182,7 @@ namespace Rennetix.DirisDevice
             ushort[] sendArr;
             // Matches the seven registers read from m_Address in ReadServiceForced.
             int lengthSendArr = 7;
-            ProtocolModBus protoColModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protoColModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModBus = service as ServiceModBusCfg;
             CSectionContentMeasurementB30 serviceValue = value as CSectionContentMeasurementB30;
 

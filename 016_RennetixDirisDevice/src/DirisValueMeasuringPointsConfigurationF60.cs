@@ -1,6 +1,4 @@
 using log4net;
-using Rennetix.FrameworkExtension;
-using Rennetix.Logging;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;

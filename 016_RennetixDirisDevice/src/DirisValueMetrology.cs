@@ -83,7 +83,7 @@ namespace Rennetix.DirisDevice
         public override bool CheckTheAvailablityOfThisService(ServiceCfg Cfg, Rennetix.Protocol.Protocol protocol)
         {
             bool flag = false;
-            ProtocolModBus protocolModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModbus = protocol as ProtocolModBus.ProtocolModBus;
             Type serviceCfgType = Cfg.FinalServiceType;
 
             // Address 0 means no network type check is configured, so the service is treated as

@@ -4,7 +4,6 @@ namespace Rennetix.DirisDevice
     using Rennetix.Protocol;
     using Rennetix.ProtocolModBus;
     using Rennetix.Services;
-    using Rennetix.Utility;
     using System;
     using System.Collections.Generic;
     using System.Linq;

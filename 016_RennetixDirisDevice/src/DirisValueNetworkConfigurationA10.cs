@@ -83,7 +83,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, Object param)
         {
             ICmdResult result;
-            ProtocolModBus proto = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentNetworkA10 servValue = m_serviceValue as CSectionContentNetworkA10;
             // The first block is indexed up to [2], so m_Length must be at least 3 words.
             ushort[] intValues = proto.ReadOperation(m_Address, m_Length);
@@ -167,10 +167,10 @@ namespace Rennetix.DirisDevice
         /// <param name="service">ServiceModBusCfg</param>
         /// <param name="value">CValue</param>
         /// <param name="protocol">Protocol</param>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg s_cfg = service as ServiceModBusCfg;
             ushort[] intValues;
 

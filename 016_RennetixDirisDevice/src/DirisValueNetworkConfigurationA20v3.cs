@@ -95,7 +95,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, Object param)
         {
             ICmdResult result = null;
-            ProtocolModBus proto = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentNetworkA20v3 servValue = m_serviceValue as CSectionContentNetworkA20v3;
 
             #region Read Values
@@ -246,10 +246,10 @@ namespace Rennetix.DirisDevice
         /// <param name="service">Service to write</param>
         /// <param name="value">Value of the service</param>
         /// <param name="protocol">Protocol to use</param>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg s_cfg = service as ServiceModBusCfg;
             ushort[] intValues;
 

@@ -77,7 +77,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, Object param)
         {
             ICmdResult result = null;
-            ProtocolModBus proto = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentNetworkA40v3 servValue = m_serviceValue as CSectionContentNetworkA40v3;
             ushort[] intValues = proto.ReadOperation(m_Address, m_Length);
 
@@ -117,10 +117,10 @@ namespace Rennetix.DirisDevice
         /// <param name="service">ServiceModBusCfg</param>
         /// <param name="value">CValue</param>
         /// <param name="protocol">Protocol</param>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg s_cfg = service as ServiceModBusCfg;
             ushort[] intValues;
 

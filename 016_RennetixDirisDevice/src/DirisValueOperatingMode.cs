@@ -1,7 +1,6 @@
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Xml.Linq;
-using Rennetix.IModules;
 using Rennetix.Protocol;
 using Rennetix.DirisDevice.Helpers;
 

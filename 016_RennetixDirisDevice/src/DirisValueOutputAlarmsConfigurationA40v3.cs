@@ -5,7 +5,6 @@ using Rennetix.Protocol;
 using Rennetix.Services;
 using System.Xml.Linq;
 using Rennetix.ProtocolModBus;
-using Rennetix.IModules;
 using Ixvetia.Framework.Extension;
 
 namespace Rennetix.DirisDevice

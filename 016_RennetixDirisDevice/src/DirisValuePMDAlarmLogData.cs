@@ -96,7 +96,7 @@ namespace Rennetix.DirisDevice
                 FIRST_DATA_VALUE
             };
 
-            ProtocolModBus protocolModBus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
 
             ServiceModBusCfg serviceModBusCfg = Cfg as ServiceModBusCfg;
 
@@ -218,7 +218,7 @@ namespace Rennetix.DirisDevice
             return regsData != null && recordIndex >= 0 && recordIndex + count <= regsData.Length;
         }
 
-        private SystemAlarmType ReadSystemData(ushort regsData, AlarmLogType alarmCause, ProtocolModBus protocolModBus)
+        private SystemAlarmType ReadSystemData(ushort regsData, AlarmLogType alarmCause, ProtocolModBus.ProtocolModBus protocolModBus)
         {
             // For non-System alarms, and when the read fails, the result stays 0.
             SystemAlarmType systemAlarmType = 0;

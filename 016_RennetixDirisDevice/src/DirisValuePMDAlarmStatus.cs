@@ -79,7 +79,7 @@ namespace Rennetix.DirisDevice
             ushort start_addr = (Cfg as ServiceModBusCfg).StartAddress;
             ushort len = (Cfg as ServiceModBusCfg).Len;
             ushort[] regs_values;
-            ProtocolModBus prot = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus prot = Protocol as ProtocolModBus.ProtocolModBus;
 
             (m_serviceValue as CAlarmsStatus).AlarmsStatus = new System.Collections.Generic.List<IAlarmStatus>();
 

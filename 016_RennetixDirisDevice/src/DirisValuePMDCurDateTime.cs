@@ -17,11 +17,11 @@ namespace Rennetix.DirisDevice
         private const ushort UNLOCK_CODE = 1000;
         protected const ushort SAVE_VALUE = 161;
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
             ModBusValue unlockValue = new ModBusValue(UNLOCK_CODE);
             ModBusValue saveValue = new ModBusValue(SAVE_VALUE);
             oResult = oModbus.Write(s_dev_name, oServiceModbus, UNLOCK_ADDRESS, unlockValue.ValueAsRegisters);

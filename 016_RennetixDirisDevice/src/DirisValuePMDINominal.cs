@@ -3,7 +3,6 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Device;
 using Rennetix.Services;
 using Rennetix.Protocol;
-using Rennetix.Framework;
 
 
 namespace Rennetix.DirisDevice

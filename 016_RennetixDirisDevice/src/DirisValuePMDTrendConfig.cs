@@ -114,7 +114,7 @@ namespace Rennetix.DirisDevice
             ICmdResult res = null;
             ushort position = 2;
             ((CTrendsConfig)m_serviceValue).TrendsConfig = new List<ITrendConfig>();
-            ProtocolModBus protocol = (ProtocolModBus)Protocol;
+            ProtocolModBus.ProtocolModBus protocol = (ProtocolModBus.ProtocolModBus)Protocol;
             // Each entry needs registers up to m_Offset * (m_OccurenceCount - 1) + 2, so the
             // configured Len must cover that or indexing throws.
             ushort[] buf = protocol.ReadOperation(((ServiceModBusCfg)Cfg).StartAddress, ((ServiceModBusCfg)Cfg).Len);

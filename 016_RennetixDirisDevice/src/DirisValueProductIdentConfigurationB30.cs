@@ -46,7 +46,7 @@ namespace Rennetix.DirisDevice
         {
             ICmdResult res = null;
             ushort[] buf;
-            ProtocolModBus protocol = (ProtocolModBus)Protocol;
+            ProtocolModBus.ProtocolModBus protocol = (ProtocolModBus.ProtocolModBus)Protocol;
             CSectionContentProductIdentB30 productIdent = (CSectionContentProductIdentB30)ServiceValue;
 
             // The word indexes used below assume the block read from m_Address is long enough;

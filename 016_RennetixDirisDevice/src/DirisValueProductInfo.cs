@@ -1,6 +1,5 @@
 using Services = Rennetix.Services;
 using Device = Rennetix.Device;
-using DeviceBase = Rennetix.Device.DeviceBase;
 
 namespace Rennetix.DirisDevice
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Rennetix.Services;
 using Rennetix.Protocol;
-using Rennetix.SettingsCommon;
 using System.Xml.Linq;
-using Rennetix.DeviceHandler;
 using Rennetix.ProtocolModBus;
 
 namespace Rennetix.DirisDevice

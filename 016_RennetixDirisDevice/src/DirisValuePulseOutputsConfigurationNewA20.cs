@@ -67,7 +67,7 @@ namespace Rennetix.DirisDevice
         {
             ICmdResult result;
             ushort[] wordArray;
-            ProtocolModBus protocolModBus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentPulseOutputsA20v3 sectionCotentPulse = m_serviceValue as CSectionContentPulseOutputsA20v3;            
             sectionCotentPulse.PulseOutputs = new List<CfgPulseOutput>();
             // Checks for the module before reading the output registers, so a meter without the
@@ -107,7 +107,7 @@ namespace Rennetix.DirisDevice
 
         }
 
-        public override bool CheckTheAvailablityOfThisService(ServiceCfg serviceCfg, Protocol protocol)
+        public override bool CheckTheAvailablityOfThisService(ServiceCfg serviceCfg, Protocol.Protocol protocol)
         {
             return CheckPulseModuleExists(serviceCfg, protocol);
         }
@@ -116,11 +116,11 @@ namespace Rennetix.DirisDevice
         /// Any one of the four option slots holding a matching code is enough. A failed read
         /// returns false, the same as no module fitted.
         /// </summary>
-        private bool CheckPulseModuleExists(ServiceCfg Cfg, Protocol protocol)
+        private bool CheckPulseModuleExists(ServiceCfg Cfg, Protocol.Protocol protocol)
         {
             ushort[] readArray = null;
             bool result = false;
-            ProtocolModBus protocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             //0x102 is start address for option modules
             readArray = protocolModBus.ReadOperation((ushort)OPTIONS_START_ADDRESS, (ushort)OPTIONS_REGISTERS_LENGTH);
             if (readArray != null)
@@ -144,11 +144,11 @@ namespace Rennetix.DirisDevice
         /// m_Address_AlarmType only if that first write succeeds; otherwise INVALID_PARAMETER is
         /// returned.
         /// </summary>
-        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
             ushort[] valuesToWrite = new ushort[3];
-            ProtocolModBus protocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg  modbusService = service as ServiceModBusCfg;
             CSectionContentPulseOutputsA20v3 pulseSection = value as CSectionContentPulseOutputsA20v3;
             if (pulseSection != null)

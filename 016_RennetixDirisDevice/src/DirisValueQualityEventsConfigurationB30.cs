@@ -48,7 +48,7 @@ namespace Rennetix.DirisDevice
             ICmdResult res;
             ushort[] buf;
 
-            ProtocolModBus protocol = (ProtocolModBus)Protocol;
+            ProtocolModBus.ProtocolModBus protocol = (ProtocolModBus.ProtocolModBus)Protocol;
             CSectionContentQualityEventsB30 qualityEvents = (CSectionContentQualityEventsB30)ServiceValue;
             
             buf = protocol.ReadOperation(m_Address, m_Length);
@@ -89,7 +89,7 @@ namespace Rennetix.DirisDevice
             ICmdResult res = null;
             ushort[] buf;
 
-            ProtocolModBus protocol_c = (ProtocolModBus)protocol;
+            ProtocolModBus.ProtocolModBus protocol_c = (ProtocolModBus.ProtocolModBus)protocol;
             ServiceModBusCfg service_c = (ServiceModBusCfg)service;
             CSectionContentQualityEventsB30 svalue = (CSectionContentQualityEventsB30)value;
             

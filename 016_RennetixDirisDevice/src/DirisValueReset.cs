@@ -1,5 +1,4 @@
 using Rennetix.Device;
-using Rennetix.Device.Configuration;
 using Rennetix.ProtocolModBus;
 using Rennetix.Protocol;
 using Rennetix.Services;
@@ -23,11 +22,11 @@ namespace Rennetix.DirisDevice
             return combinationRegister;
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
 
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
             CResetServices valueToWrite = value as CResetServices;
 
@@ -62,7 +61,7 @@ namespace Rennetix.DirisDevice
             return oResult;
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol, Object param)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol, Object param)
         {
             return WriteServiceForced(s_dev_name, service, value, protocol);
         }

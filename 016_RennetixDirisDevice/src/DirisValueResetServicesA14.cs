@@ -5,16 +5,9 @@ using Rennetix.Protocol;
 using Rennetix.Driver;
 using Rennetix.ProtocolModBus;
 
-using Rennetix.Services.Network;
-using Rennetix.Services.Instrumentation;
-using Rennetix.Services.Asr;
-using Rennetix.Services.Classe;
 using Rennetix.Services.Diagnostic;
-using Rennetix.Services.Monitoring;
 using Rennetix.Services.Setup;
-using Rennetix.Services.Export;
 using Rennetix.Services.Metrology;
-using Rennetix.Services.Power;
 using Rennetix.Services.Statistic;
 using Rennetix.Services.Energy;
 using Ixvetia.Framework.Extension;

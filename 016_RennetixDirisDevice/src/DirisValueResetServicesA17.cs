@@ -124,7 +124,7 @@ namespace Rennetix.DirisDevice
             // receives a one-register zero value.
             ICmdResult cmdResult;
             ushort[] results = new ushort[1];
-            ProtocolModBus protocolDevice = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = Protocol as ProtocolModBus.ProtocolModBus;
 
             // The cache is keyed by the final service name, so this replaces any earlier value for
             // that service.
@@ -142,10 +142,10 @@ namespace Rennetix.DirisDevice
         /// <param name="value">value to write</param>
         /// <param name="protocol">working protocol ModBus</param>
         /// <returns>result command</returns>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
-            ProtocolModBus protocolDevice = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusFrameCfg serviceCfgDevice = service as ServiceModBusFrameCfg;
             CResetServices serviceReset = value as CResetServices;
 

@@ -234,7 +234,7 @@ namespace Rennetix.DirisDevice
             // reset flags are write-only in this design.
             ICmdResult cmdResult;
             ushort[] results = new ushort[1];
-            ProtocolModBus protocolDevice = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = Protocol as ProtocolModBus.ProtocolModBus;
 
             SingManager.Instance.CacheMgr.UpdateService(s_dev_name, Cfg.FinalServiceName, results);
             cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
@@ -250,10 +250,10 @@ namespace Rennetix.DirisDevice
         /// <param name="value">value to write</param>
         /// <param name="protocol">working protocol ModBus</param>
         /// <returns>result command</returns>
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
-            ProtocolModBus protocolDevice = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolDevice = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceCfgDevice = service as ServiceModBusCfg;
             CResetServices serviceReset = value as CResetServices;
 

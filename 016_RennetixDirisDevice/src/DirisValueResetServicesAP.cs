@@ -105,7 +105,7 @@ namespace Rennetix.DirisDevice
            
             ushort[] regslong = new ushort[1];
             //Vérification de l'état du moteur de lecture
-            ProtocolModBus protocolModbus = (Protocol as ProtocolModBus);
+            ProtocolModBus.ProtocolModBus protocolModbus = (Protocol as ProtocolModBus.ProtocolModBus);
 
             //Lecture du service depuis le device            
             SingManager.Instance.CacheMgr.UpdateService(s_dev_name, this.Cfg.FinalServiceName, regslong,null);

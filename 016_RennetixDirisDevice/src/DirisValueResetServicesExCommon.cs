@@ -65,7 +65,7 @@ namespace Rennetix.DirisDevice
            
             ushort[] regslong = new ushort[1];
             //Vérification de l'état du moteur de lecture
-            ProtocolModBus protocolModbus = (Protocol as ProtocolModBus);
+            ProtocolModBus.ProtocolModBus protocolModbus = (Protocol as ProtocolModBus.ProtocolModBus);
 
             //Lecture du service depuis le device            
             SingManager.Instance.CacheMgr.UpdateService(s_dev_name, this.Cfg.FinalServiceName, regslong,null);
@@ -119,7 +119,7 @@ namespace Rennetix.DirisDevice
             ICmdResult ret_code = null;
 
             //1.Preparer la valeur a écrire
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg cfg = service as ServiceModBusCfg;
 
             if (value is CResetServices)

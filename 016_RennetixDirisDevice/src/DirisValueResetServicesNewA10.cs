@@ -6,7 +6,6 @@ using Rennetix.ProtocolModBus;
 
 using Rennetix.Services.Metrology;          // Partial counters(Time resset & partial time counters)
 using Rennetix.Services.Energy;             // Partial energy counter
-using Rennetix.Services.Instrumentation;    // Meter values
 using Rennetix.Services.Statistic;          // Partial min/max
 
 

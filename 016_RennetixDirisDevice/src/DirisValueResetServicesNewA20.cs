@@ -7,10 +7,8 @@ using Rennetix.ProtocolModBus;
 // Services
 using Rennetix.Services.Energy;             // Partial energy counter
 using Rennetix.Services.Statistic;          // Partial min/max
-using Rennetix.Services.Instrumentation;    // Meter values
 using Rennetix.Services.Metrology;          // Partial counters(Time resset & partial time counters)
 using Rennetix.Services.Generic;            // N/A
-using Rennetix.Services.Export;
 using Rennetix.Services.Diagnostic;         // Event record reset / statistic record reset
 
 

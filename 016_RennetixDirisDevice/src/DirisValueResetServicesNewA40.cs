@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Rennetix.Driver;
 using Rennetix.Protocol;
 using Rennetix.Services.Metrology;
-using Rennetix.Services.Instrumentation;
 using Rennetix.Services;
 using Rennetix.ProtocolModBus;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Rennetix.Services;
 using Rennetix.Protocol;
 using Rennetix.Services.Counters;
-using Rennetix.Services.Tools;
 using Rennetix.Services.Quality;
 using Rennetix.Services.Statistic;
 using Rennetix.ProtocolModBus;

@@ -144,7 +144,7 @@ namespace Rennetix.DirisDevice
             return writeValuesRegs;
         }
 
-        protected override ICmdResult WritePasswordTable(string deviceName,CSectionContentSMTPClientG50 valueG50, ServiceModBusCfg serviceModbusCfg, ProtocolModBus protocolModBus)
+        protected override ICmdResult WritePasswordTable(string deviceName,CSectionContentSMTPClientG50 valueG50, ServiceModBusCfg serviceModbusCfg, ProtocolModBus.ProtocolModBus protocolModBus)
         {
             ICmdResult cmdResult = null;
             // The buffer is sized from the XML length, but exactly 10 words are copied into it. If

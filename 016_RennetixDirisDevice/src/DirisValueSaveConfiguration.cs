@@ -62,11 +62,11 @@ namespace Rennetix.DirisDevice
         {
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
 
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
             CSaveConfiguration valueToWrite = value as CSaveConfiguration;            
 
@@ -133,11 +133,11 @@ namespace Rennetix.DirisDevice
         {
         }
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
 
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
             CSaveConfiguration valueToWrite = value as CSaveConfiguration;
 

@@ -31,7 +31,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             ICmdResult cmdResult;
-            ProtocolModBus proto = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentSlaveBacnet sectioncontent = m_serviceValue as CSectionContentSlaveBacnet;
             ushort[] regs = proto.ReadOperation(m_Address, m_Length);
             if (regs != null)
@@ -64,7 +64,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Rennetix.Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModbusCfg = service as ServiceModBusCfg;
             CSectionContentSlaveBacnet sectioncontent = value as CSectionContentSlaveBacnet;
             if (sectioncontent != null)

@@ -77,7 +77,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             ICmdResult cmdResult;
-            ProtocolModBus proto = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentSlaveSNMP sectioncontent = m_serviceValue as CSectionContentSlaveSNMP;
             ushort[] regs = proto.ReadOperation(m_Address,m_Length);
 
@@ -134,7 +134,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Rennetix.Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
-            ProtocolModBus proto = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModbusCfg = service as ServiceModBusCfg;
             CSectionContentSlaveSNMP sectioncontent = value as CSectionContentSlaveSNMP;
             if (sectioncontent != null)

@@ -1,8 +1,6 @@
-using Rennetix.DriverEthernet;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Rennetix.Services.IModuleAccess;
 using System.Xml.Linq;
 
 namespace Rennetix.DirisDevice

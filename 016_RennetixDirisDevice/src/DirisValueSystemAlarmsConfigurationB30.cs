@@ -89,7 +89,7 @@ namespace Rennetix.DirisDevice
             ushort[] buf;
             bool read_error = false;
 
-            ProtocolModBus protocol = (ProtocolModBus)Protocol;
+            ProtocolModBus.ProtocolModBus protocol = (ProtocolModBus.ProtocolModBus)Protocol;
             
             CSectionContentAlarmsB30 alarm = (CSectionContentAlarmsB30)ServiceValue;
             // The list is replaced on every read, so a failed read leaves only the alarms decoded
@@ -200,7 +200,7 @@ namespace Rennetix.DirisDevice
             ICmdResult res = null;
             ushort[] buf;
 
-            ProtocolModBus protocol_c = (ProtocolModBus)protocol;
+            ProtocolModBus.ProtocolModBus protocol_c = (ProtocolModBus.ProtocolModBus)protocol;
             ServiceModBusCfg service_c = (ServiceModBusCfg)service;
             CSectionContentAlarmsB30 cvalue = (CSectionContentAlarmsB30)value;
 

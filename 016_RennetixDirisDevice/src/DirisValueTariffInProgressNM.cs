@@ -93,7 +93,7 @@ namespace Rennetix.DirisDevice
             ICmdResult res = null;
             ushort[] buf = new ushort[1];
 
-            ProtocolModBus protocol_c = (ProtocolModBus)protocol;
+            ProtocolModBus.ProtocolModBus protocol_c = (ProtocolModBus.ProtocolModBus)protocol;
             ServiceModBusCfg service_c = (ServiceModBusCfg)service;
             CTariffInProgress cvalue = (CTariffInProgress)value;
 

@@ -1,7 +1,6 @@
 namespace Rennetix.DirisDevice
 {
     using Rennetix.Device;
-    using Rennetix.IModules;
     using Rennetix.ProtocolModBus;
     using Rennetix.Protocol;
     using Rennetix.Services;    using System;

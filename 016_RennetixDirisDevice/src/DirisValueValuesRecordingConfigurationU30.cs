@@ -88,7 +88,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             ICmdResult cmdResult;
-            ProtocolModBus protoColModBus = this.Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protoColModBus = this.Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentValuesRecording serviceValue = m_serviceValue as CSectionContentValuesRecording;
 
             serviceValue.MaxPoints = m_MaxPoints;
@@ -182,7 +182,7 @@ namespace Rennetix.DirisDevice
             ICmdResult cmdResult = null;
             ushort[] sendArr;
 
-            ProtocolModBus protoColModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protoColModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModBus = service as ServiceModBusCfg;
             CSectionContentValuesRecording serviceValue = value as CSectionContentValuesRecording;
 

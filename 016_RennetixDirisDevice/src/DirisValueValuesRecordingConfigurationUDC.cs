@@ -1,5 +1,4 @@
 using Rennetix.DCSDataAccessLayer;
-using Rennetix.IModules;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Collections.Generic;

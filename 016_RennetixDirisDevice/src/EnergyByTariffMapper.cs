@@ -2,7 +2,6 @@ namespace Rennetix.DirisDevice
 {
     using Rennetix.ProtocolModBus;
     using Rennetix.Services;
-    using Rennetix.Utility;
     using System;
     using System.Collections.Generic;
     using System.Xml.Linq;

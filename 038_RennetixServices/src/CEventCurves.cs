@@ -27,6 +27,14 @@ namespace Rennetix.Services
             VN,
             IDN,
             IPE,
+            CREUX,
+            CREUX_T,
+            ECR,
+            INT,
+            SURTENSION_T,
+            TENSION_T,
+            TYPE_SURTENSION,
+            TYPE_TENSION,
         }
 
         /// <summary>

@@ -16,6 +16,12 @@ namespace Rennetix.Services
         Spanish = 5,
         Turkish = 6,
         Flemish = 7,
-        Chinese = 8
+        Chinese = 8,
+        Brazilian,
+        Czech,
+        Francais,
+        Italiano,
+        Peninsular_Espanola,
+        Russian,
     }
 }

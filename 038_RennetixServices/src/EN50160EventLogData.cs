@@ -12,5 +12,11 @@ namespace Rennetix.Services
         Interruption = 0x03,    //0000 0011
         InrushCurrent = 0x04,   //0000 0100
         Trip = 0x05,            //0000 0101
+        NoEvent,
+        ShortInterruption,
+        Transient,
+        UnlockingKeypad,
+        Voltagesdip,
+        Voltageswell,
     }
 }

@@ -13,6 +13,14 @@ namespace Rennetix.Services
         ConnectionError = 0x0005,
         MessageError = 0x0006,
         SendError = 0x0007,
-        DisconnectionError = 0x0008
+        DisconnectionError = 0x0008,
+        CAN_T_OUTPUT_MAIL,
+        INVALID_DESTINATION_ADDRESS,
+        MAIL_SENDING_FAILED,
+        PWD_OR_USER_ERROR,
+        RECIPIENT_ERROR,
+        SENDER_REJECTED,
+        SERVER_DNS_INACCESSIBLE,
+        SMTP_SERVER_DOES_NOT_RESPOND,
     }
 }

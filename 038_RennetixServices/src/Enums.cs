@@ -11,6 +11,9 @@ namespace Rennetix.Services
         PositionInput = 0,
         TripInput = 1,
         DrawerInput = 2,
+        Close,
+        None,
+        Open,
     }
 
     public enum AnalogicalMode
@@ -18,13 +21,24 @@ namespace Rennetix.Services
         Disabled = 0,
         mA0_20 = 1,
         mA4_20 = 2,
+        ContAvg,
+        INPUT_0_20,
+        INPUT_4_20,
+        InstantValue,
     }
 
     public enum AnalogicalOutputType
     {
         Zero20mA = 0,
         Four20mA = 1,
-        PowerSupply = 2
+        PowerSupply = 2,
+        AnalogicalOutputTypeInconsistant,
+        CurrentOutput,
+        Intensity,
+        NC,
+        Pulse,
+        Variable,
+        Voltage,
     }
 
     public enum AnalogicalSynchroType
@@ -55,7 +69,10 @@ namespace Rennetix.Services
     {
         NoInterpolation = 0,
         LinearRegression = 1,
-        QuadraticRegression = 2
+        QuadraticRegression = 2,
+        aXh2,
+        aXh2_bXh_c,
+        bXh_c,
     }
 
     /* ATS Property*/
@@ -78,7 +95,31 @@ namespace Rennetix.Services
     {
         None = 0,
         ModbusOnly = 1,
-        LogicalInput = 2
+        LogicalInput = 2,
+        ACKNOWLEDGE,
+        Automatic,
+        AutomaticDisappearCondition,
+        ByDigitalInput,
+        ByNonLatching,
+        CLOSE_AND_ACKNOWDEMENT,
+        DIO,
+        EVENT,
+        HAND,
+        Latch,
+        MANUAL,
+        Manual,
+        NONE,
+        NoInput,
+        NonModifiable,
+        OPEN_AND_ACKNOWDEMENT,
+        RESET,
+        TypeKHW_KVarh,
+        TypeMWh,
+        WithInput,
+        WriteCommand,
+        automatic,
+        by_input,
+        manual,
     }
     
 	public enum State
@@ -94,7 +135,11 @@ namespace Rennetix.Services
         Open = 0,
         Close = 1,
         RisingEdge = 2,
-        FailingEdge = 3
+        FailingEdge = 3,
+        CloseContact,
+        HighPulse,
+        LowPulse,
+        OpenContact,
     }
 	
 	public enum AlarmType
@@ -105,6 +150,45 @@ namespace Rennetix.Services
         EN50160 = 3,
         Inrush = 4,
         Boolean = 5,
+        AlarmRecorder,
+        AlarmType_ALS,
+        AlarmType_ANC,
+        AlarmType_Undefined,
+        CalculatedAlarm,
+        Delayed_Latching,
+        Delayed_Recovery,
+        Extended,
+        ExtendedAlarm,
+        ExtendedData,
+        ExtendedFundamental,
+        High,
+        IN,
+        LOGICOR,
+        Latching,
+        Low,
+        MOrLess,
+        MOrMore,
+        Max,
+        Min,
+        Modbus,
+        NONE,
+        None,
+        Off_on,
+        On,
+        On_off,
+        Outer,
+        PRESET,
+        ProcessAlarm,
+        SET_RESET_All_Thresholds,
+        Sequence,
+        Setpoint,
+        SingleAlarm,
+        Standard,
+        Status,
+        TRMS,
+        Unused,
+        Virtual,
+        Wiring,
     }
 
 	public enum AlarmStatus
@@ -112,13 +196,29 @@ namespace Rennetix.Services
         Inactive = 0,
         Active = 1,
         Finished = 2,
-        FinishedAndAck = 3
+        FinishedAndAck = 3,
+        Acknowledge,
+        Gone,
+        NotAcknowledge,
+        NotAcknowledgeInactive,
     }
 
 	public enum CTDirection
     {
         CTWayPositive = 0,
-        CTWayNegative = 1
+        CTWayNegative = 1,
+        DIRECT,
+        INDIRECT,
+        Input,
+        Inverted,
+        Northbound,
+        NotInverted,
+        Output,
+        Southbound,
+        charge_bus,
+        receive,
+        send,
+        source_bus,
     }
     
 	public enum CTSecondary
@@ -127,7 +227,16 @@ namespace Rennetix.Services
         /// The values are the secondary current in amperes, so casting to int gives 1 or 5.
         /// </summary>
         OneA = 1,
-        FiveA = 5
+        FiveA = 5,
+        CT_1A,
+        CT_5A,
+        FIve,
+        One,
+        OneAmpere,
+        VT5,
+        Value_5_A,
+        _1A,
+        _5A,
     }
 
     /// <summary>
@@ -144,7 +253,24 @@ namespace Rennetix.Services
         /// Values match the line number, so LineI3 casts to 3; 0 means no line chosen.
         /// </summary>
         LineI5 = 5,
-        LineI6 = 6
+        LineI6 = 6,
+        CT1,
+        CT11,
+        CT110,
+        CT12,
+        CT12k25,
+        CT13,
+        CT14,
+        CT16,
+        CT2,
+        CT3,
+        NONE,
+        NOT_USED,
+        NotUsed,
+        ct1,
+        ct2,
+        ct3,
+        none,
     }
     
     /// <summary>
@@ -153,14 +279,25 @@ namespace Rennetix.Services
 	public enum CTUsedComputed
     {
         NotUsed = 0,
-        Used = 1
+        Used = 1,
+        CalculatedLineReturn,
+        CalculatedNeutral,
+        ENABLED,
+        NOT_ENABLED,
+        NOT_USED,
+        USED,
+        disabled,
+        enabled,
     }
     
 	public enum CombinationAlarmSource
     {
         SourceAnd = 0,
         SourceAlarm1 = 1,
-        SourceAlarm2 = 2
+        SourceAlarm2 = 2,
+        ALARM,
+        PRE_ALARM,
+        Rest,
     }
     
 	public enum AlarmLogType
@@ -184,6 +321,25 @@ namespace Rennetix.Services
         ProtectionNonEquality = 16,
         RCMIdnActive = 17,
         RCMIpeActive = 18,
+        Active,
+        CompletionLogicActive,
+        CompletionLogicInactive,
+        Custom,
+        EN50160,
+        HighCurrent,
+        HighFrequency,
+        HighVoltage,
+        Inrush,
+        Insulation,
+        Logic,
+        LowCurrent,
+        LowFrequency,
+        LowVoltage,
+        Pulse,
+        RemanentActive,
+        System,
+        Threshold,
+        Unknown,
 
     }
     
@@ -197,6 +353,8 @@ namespace Rennetix.Services
         SwitchingDeviceOpen = 90007,
         BreakerTrip = 90008,
         SwitchingDeviceOnFault  = 136012,
+        OnChanges,
+        ThreePhaseUnbalance,
     }
 
 

@@ -131,7 +131,11 @@ namespace Rennetix.Services
         /// <summary>
         /// All conditions are true
         /// </summary>
-        AND = 0x0001
+        AND = 0x0001,
+        And,
+        EventCombinationMode_AND,
+        EventCombinationMode_OR,
+        Or,
     }
 
     /// <summary>
@@ -188,7 +192,8 @@ namespace Rennetix.Services
         /// <summary>
         /// 1 Becomes 2
         /// </summary>
-        Next = 0x0001
+        Next = 0x0001,
+        FirstEvent,
     }
 
 }

@@ -14,6 +14,12 @@ namespace Rennetix.Services
 
         Inter = 2,
 
-        Unknown = 3
+        Unknown = 3,
+        ALARM_ON_PARTICIPATION_ABNORMAL,
+        ALARM_ON_PARTICIPATION_NORMAL,
+        ALARM_ON_SS_DURATION,
+        Interrupt,
+        NONE,
+        Voltage,
     }
 }

@@ -13,6 +13,10 @@ namespace Rennetix.Services
         /// <summary>
         /// Load
         /// </summary>
-        Load = 1
+        Load = 1,
+        FEEDER,
+        LOAD,
+        ModeISOM,
+        Source,
     }
 }

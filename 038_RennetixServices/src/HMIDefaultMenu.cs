@@ -9,6 +9,12 @@ namespace Rennetix.Services
         LogicalState = 1,
         AnalogValues = 2,
         Alarms = 3,
-        System = 4
+        System = 4,
+        DefaultMenu_Backlight,
+        Energy,
+        Fundamental,
+        PQSummary,
+        Power,
+        ssMyscreens,
     }
 }

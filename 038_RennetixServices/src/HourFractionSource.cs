@@ -7,6 +7,7 @@ namespace Rennetix.Services
         /// </summary>
         RTC = 0,
         Input = 1,
-        COM = 2
+        COM = 2,
+        BipState,
     }
 }

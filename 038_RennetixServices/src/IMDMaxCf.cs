@@ -8,6 +8,10 @@ namespace Rennetix.Services
         µF10 = 0,
         µF150 = 1,
         µF300 = 2,
-        µF1000 = 3
+        µF1000 = 3,
+        VALUE_1000_NF,
+        VALUE_10_NF,
+        VALUE_150_NF,
+        VALUE_300_NF,
     }
 }

@@ -23,5 +23,8 @@ namespace Rennetix.Services
         /// External divider adapter from 120 - 1500 VDC
         /// </summary>
         ExtAdp1500 = 3,
+        VDC_600,
+        VDC_75,
+        VDC_800,
     }
 }

@@ -37,5 +37,27 @@ namespace Rennetix.Services
         /// Indicates that the voltage is not associated to an electrical system
         /// </summary>
         LineVUndefined = 7,
+        NONE,
+        NOT_PRESENT,
+        U12,
+        U13,
+        U1N,
+        U23,
+        Unknown,
+        V12,
+        V1N,
+        V23,
+        V2N,
+        V31,
+        V3N,
+        VALUE_NONE,
+        VALUE_V1,
+        VALUE_V1_V12,
+        VALUE_V2,
+        VALUE_V2_V23,
+        VALUE_V3,
+        VALUE_V3_V31,
+        VALUE_V4,
+        VND,
     }
 }

@@ -13,5 +13,13 @@ namespace Rennetix.Services
         /// No value. 
         /// </summary>
         No,
+        NO,
+        YES,
+        YesNoStatus_NO,
+        YesNoStatus_YES,
+        no,
+        yes,
+        yesNo0,
+        yesNo1,
     }
 }

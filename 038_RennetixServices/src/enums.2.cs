@@ -98,7 +98,9 @@ namespace Rennetix.Services
         Multifluid = 256,
         Unbalasting = 257,
         Trip = 258,
-        InvalidValue = 259
+        InvalidValue = 259,
+        GENERAL_PURPOSE,
+        NOTUSED,
     }
     
 
@@ -108,7 +110,8 @@ namespace Rennetix.Services
         None = 0,
         RfAlarm1,
         RfAlarm2,
-        RfOrCurrentLeakageAlarm
+        RfOrCurrentLeakageAlarm,
+        NONE,
     }
     public enum InsulationMode
     {
@@ -128,7 +131,15 @@ namespace Rennetix.Services
     public enum IntegrationTop
     {
         Internal = 0,
-        External = 1
+        External = 1,
+        EXT,
+        I2xIn,
+        Imax,
+        NA,
+        NotSupported,
+        Rising,
+        TOP_EXTERNAL,
+        TOP_INTERNAL,
     }
    
     public enum IsomSystemErrorType
@@ -149,7 +160,8 @@ namespace Rennetix.Services
         SystemIsomAlarmCauseLCIDeviceBlindedCfTooHigh,
         SystemIsomAlarmCauseLCICurrentLimitTooHigh,
         SystemIsomAlarmCauseLCINetConnNotPresent,
-        SystemIsomAlarmCauseLCIEarthConnNotPresent
+        SystemIsomAlarmCauseLCIEarthConnNotPresent,
+        NO_ERROR,
     }
 
     public enum LCICartographyActivation
@@ -185,7 +197,9 @@ namespace Rennetix.Services
     public enum LedConfiguration
     {
         VoltageDetection = 0,
-        Metrological
+        Metrological,
+        LIGHTSOFF,
+        LIGHTSON,
     }
 
     public enum LoadNumber 
@@ -194,7 +208,13 @@ namespace Rennetix.Services
         Load2,
         Load3,
         Load4,
-        Unknown
+        Unknown,
+        Max,
+        No_1,
+        No_2,
+        No_3,
+        No_4,
+        None,
     }
 
     public enum LoadType
@@ -213,7 +233,83 @@ namespace Rennetix.Services
         DC,
         current1CT,
         current3CT, 
-        RCM
+        RCM,
+        AIR_COND,
+        BREAKER,
+        Bi2ph,
+        Bi3ph,
+        Bi4ph,
+        CARBON_NEUTRAL,
+        COGENERATION,
+        COMMODITY_IMPORT,
+        COOLING_TOWER,
+        DOUBLE_PHASE,
+        DOUBLE_PHASE_N,
+        DUAL_PHASE_N,
+        EFFICIENT_POWER,
+        ELEVATOR,
+        FANS,
+        FORWARD,
+        FOUR_PHASE,
+        HEATING,
+        LIGHTNING,
+        LOAD_1P2W,
+        LOAD_1P3W,
+        LOAD_1P3W_IN,
+        LOAD_2P3W,
+        LOAD_3P2W,
+        LOAD_3P3W_B,
+        LOAD_3P3W_NB,
+        LOAD_3P3W_NB_2CT,
+        LOAD_3P4W_B,
+        LOAD_3P4W_NB,
+        LT_Balanced,
+        LT_Balanced_LineLine,
+        LT_Balanced_LineNeutral,
+        LT_PartiallyBalanced_LineLine,
+        LT_PartiallyBalanced_LineNeutral,
+        LT_Single,
+        LT_Single_LineLine,
+        LT_Single_LineNeutral,
+        LT_Unbalanced,
+        LT_Undefined,
+        MCCB,
+        MICRO_RELAY,
+        MONO,
+        MOTOR,
+        OTHER,
+        OTHER_GENERATION,
+        OTHER_IMPORT,
+        PACKAGED_UNIT,
+        PUMP,
+        PURCHASED_POWER,
+        Quad,
+        REVERSE,
+        SINGLE_DUAL_PHASE,
+        SINGLE_PHASE,
+        SINGLE_PHASE_SPLIT,
+        SOLAR,
+        Single1ph,
+        Single2ph,
+        T1P,
+        T1P1N,
+        T1P1N2P,
+        T2P,
+        T3P,
+        T3P1N,
+        T3P2N,
+        T3P3N,
+        T4P,
+        THREE_PHASE,
+        THREE_PHASE_N,
+        TRIPHASED_3WIRES,
+        TRIPHASED_4WIRES_G,
+        TRIPHASED_4WIRES_N,
+        Tri3ph,
+        Tri4ph,
+        UNKNOW,
+        UNKNOWN,
+        WIND_POWER,
     }
 
     /// <summary>
@@ -230,7 +326,19 @@ namespace Rennetix.Services
         Breaker		=9,	
         ExternalTop	=10,	
         InputTariff	=11,	
-        Multiple = 255
+        Multiple = 255,
+        BreakerStatus,
+        COUNTER,
+        Disable,
+        HourFraction,
+        MF_Select,
+        Manual,
+        Meter,
+        MeterControl,
+        NoFunction,
+        Pulse,
+        SliddingWindow,
+        TariffSynchro,
     };
 
 
@@ -239,7 +347,11 @@ namespace Rennetix.Services
         State = 0,
         Pulse,
         TopSynchroReport,
-        EnergyPulse
+        EnergyPulse,
+        Energy,
+        Level,
+        Normal,
+        TopSync,
     }
 
     public enum ManualTestRelayState
@@ -254,7 +366,15 @@ namespace Rennetix.Services
         LOAD,
         MULTI_FLUID,
         FEEDER,
-        Fluid
+        Fluid,
+        ALARM,
+        DIGITAL_INPUT,
+        Feeder,
+        INPUT,
+        Impulse,
+        Input,
+        Load,
+        SOURCE,
     }
 
 
@@ -266,7 +386,15 @@ namespace Rennetix.Services
         TwoPN,
         ThreeP,
         ThreePN,
-        DC
+        DC,
+        DOUBLE_PHASE_3W,
+        NET_3LV,
+        SINGLE_PHASE_2W,
+        SINGLE_PHASE_3W,
+        THREE_PHASE_3W,
+        THREE_PHASE_4W,
+        THREE_PHASE_4W_2CT,
+        THREE_PHASE_4W_3CT,
     }
 
 
@@ -295,7 +423,15 @@ namespace Rennetix.Services
         LOAD,
         INPUT,
         OUTPUT,
-        FEEDER
+        FEEDER,
+        Feeder,
+        Input,
+        LOADS_TYPES,
+        Load,
+        LoadsIndex,
+        LogicalInput,
+        LogicalOutput,
+        MEASURINGPOINT_INPUT_KWH,
     }
 
 
@@ -372,7 +508,11 @@ namespace Rennetix.Services
         CT100 = 100,
         CT250 = 250,
         CT400 = 400,
-        CT600 = 600
+        CT600 = 600,
+        CT_100A,
+        CT_250A,
+        CT_400A,
+        CT_600A,
     }
 
     public enum SNMPActivation
@@ -383,14 +523,18 @@ namespace Rennetix.Services
         /// pattern means disabled.
         /// </summary>
         SNMPV1AndV2 = 3,
-        SNMPV1AndV2AndV3 = 7
+        SNMPV1AndV2AndV3 = 7,
+        SNMPV12,
+        SNMPV1_SNMPV2C_SNMPV3,
+        SNMPV3_Only,
     }
 
     public enum SNMPAuthenticationProtocol
     {
         None,
         MD5,
-        SHA1
+        SHA1,
+        SHA,
     }
 
     public enum SNMPPrivacyProtocol
@@ -404,7 +548,10 @@ namespace Rennetix.Services
     {
         AlarmsDisabled,
         AlarmsBroadCast,
-        AlarmsHosts
+        AlarmsHosts,
+        None,
+        V1,
+        V2C,
     }
 
 
@@ -433,7 +580,9 @@ namespace Rennetix.Services
         String,
         Date,
         Bool,
-        DownloadType
+        DownloadType,
+        List,
+        TEXT,
     }
 
 
@@ -441,12 +590,15 @@ namespace Rennetix.Services
     {
         Opened = 0,
         Closed = 1,
+        Open,
     }
 
     public enum StatusTripState
     {
         Notrip = 0,
-        Trip = 1
+        Trip = 1,
+        Triggered,
+        Untriggered,
     }
 
     public enum SwitchCommandAlarm
@@ -467,7 +619,20 @@ namespace Rennetix.Services
         SetExternalFault1 = 9,  /* External Fault1: external cause that may cause the go back to priority source or an open of switch */
         SetExternalFault2 = 10, /* External Fault2: external cause that may cause the go back to priority source or an open of switch*/  
         SetExternalAlarm1 = 11, /* External Alarm1: external cause that may cause an alarm to be displayed*/
-        SetExternalAlarm2 = 12  /* External Alarm2: external cause that may cause an alarm to be displayed*/
+        SetExternalAlarm2 = 12,  /* External Alarm2: external cause that may cause an alarm to be displayed*/
+        CommandAutoMode,
+        CommandBlockingAlarmReset,
+        CommandClearAlarm,
+        CommandConnect0,
+        CommandConnect1,
+        CommandConnect2,
+        CommandInitiateTestWithFailSafeBypass,
+        CommandManualMode,
+        CommandReset,
+        CommandRestartDelayTimersAndInitiateTest,
+        CommandSetNextReadyPosition,
+        CommandStopTest,
+        CommandTELECOMMAND,
     }
 
 
@@ -476,6 +641,10 @@ namespace Rennetix.Services
     {
         Hz50 = 0,
         Hz60 = 1,
+        F50_Hz,
+        F60_Hz,
+        F_50Hz,
+        F_60Hz,
     }
 
 
@@ -490,7 +659,12 @@ namespace Rennetix.Services
         Inhibit = 2,      /* Inhibition mode */
         RemoteControl = 3,      /* Remote control mode */
         Manual = 4,      /* on Manual Operational Mode */
-        Locked = 5       /* on Lock Operational mode*/
+        Locked = 5,       /* on Lock Operational mode*/
+        Load,
+        OFF,
+        TestThreePhasesNoLoad,
+        TestThreePhasesOnLoad1,
+        TestThreePhasesOnLoad2,
     }
 
     /* For DX to upper layers */
@@ -544,7 +718,58 @@ namespace Rennetix.Services
         ROS, /* - ROS :  Remote Emergency ongoing*/
         COP, /* - COP :  Pop up available*/
         MAN,  // Manual Backlight Control
-        LSC0 /* - LSC0 : Load Shedding Triggered (Trigger only) */
+        LSC0, /* - LSC0 : Load Shedding Triggered (Trigger only) */
+        ALM1,
+        ALM2,
+        ALM3,
+        ALM4,
+        ALM5,
+        ALWAYS_OFF,
+        AlwaysActive,
+        AlwaysInactive,
+        BREAK,
+        DIRECT_IMPROPRE,
+        FAULT,
+        FREQ_VIOLATION,
+        History,
+        INVERSE_CURRENTS,
+        INVERSE_CURRENT_A,
+        INVERSE_CURRENT_B,
+        INVERSE_CURRENT_C,
+        INVERSE_IMPROPRE,
+        INVERSE_PHASES,
+        INVERSE_PHASE_A,
+        INVERSE_PHASE_B,
+        INVERSE_PHASE_C,
+        INVERSE_POWER_FACTOR_VIOLATION,
+        MOBILE,
+        NO_VOLTAGE,
+        N_EARTH,
+        N_OVERLOAD,
+        OVERLOAD,
+        PHASES_MISSING,
+        PHASE_A_MISSING,
+        PHASE_B_MISSING,
+        PHASE_C_MISSING,
+        PulseSet,
+        RETC,
+        RETF,
+        Reactive_Q1,
+        Reactive_Q2,
+        RemoteControl,
+        RouterChannel,
+        SetPoint2Setup,
+        SetPoint3Setup,
+        SetPoint4Setup,
+        SetPoint5Setup,
+        SetPointSetup,
+        TEST_1,
+        TEST_2,
+        TEST_ON_LOAD,
+        THDI_VIOLATION,
+        THDU_VIOLATION,
+        TnetGroup,
+        VOLTAGE_VIOLATION,
     }
 
     /// <summary>
@@ -568,7 +793,10 @@ namespace Rennetix.Services
         /// <summary>
         /// The switch only verifies ACB phase rotation.
         /// </summary>
-        VerifyACB = 2
+        VerifyACB = 2,
+        L123,
+        L132,
+        L321,
     }
 
 
@@ -584,7 +812,11 @@ namespace Rennetix.Services
         TOF, /* Test Off-Load in progress. */
         EOF, /* External Emergency Off-Load in progress. */
         TOL, /* Test On-Load in progress. */
-        EOL /* External Emergency On-Load in progress. */
+        EOL, /* External Emergency On-Load in progress. */
+        Extended,
+        LSBT,
+        OffLoad,
+        OnLoad,
     }
 
 
@@ -598,7 +830,12 @@ namespace Rennetix.Services
         /// </summary>
         Switch = 3, 
         SwitchFuse, 
-        Fuse
+        Fuse,
+        Buffered,
+        Direct,
+        FootPedal,
+        HeavyLoad,
+        PalmPlate,
     }
 
 
@@ -629,7 +866,60 @@ namespace Rennetix.Services
         /// <summary>
         /// SysNb is the count of alarm types and must stay last.
         /// </summary>
-        SysNb
+        SysNb,
+        AssociationVIAlarm,
+        AutoDetectA,
+        CTInversionAlarm,
+        CUMULATED_AMPHOUR_OUTRANGE,
+        CUMULATED_KVAHOUR_OUTRANGE,
+        CUMULATED_KVARHOUR_OUTRANGE,
+        CUMULATED_KWHOUR_OUTRANGE,
+        CURRENT_FAULT,
+        CURRENT_IMAX_OUTRANGE,
+        ConflictDetected,
+        CutOff,
+        DEVICE_FAILURE,
+        Dip,
+        Disable,
+        ErrorOnEmailSending,
+        FREQUENCY_FAULT,
+        FTPServerLog,
+        IM5WSATROutOfRange,
+        ISOMSystemAlarm,
+        InjectedIMOutOfRange,
+        KWHOUR_COUNTER_OUTRANGE,
+        LowVoltage,
+        MACAddressNotSet,
+        NONE,
+        NetRotationAlarm,
+        OUTPUT_GENERIC_ALARM,
+        OUTPUT_TH_EMPIRIC,
+        OUTPUT_TH_REAL,
+        OverVoltage,
+        PHASE_ROTATION_SEQUENCE_FAULT,
+        POWER_FAULT,
+        PrimarySettingsAlarm,
+        ProductTemperatureOutOfRange,
+        RTCBackupBatteryFailureAlarm,
+        Reset,
+        SlaveNotResponding,
+        Swell,
+        THD_FAULT,
+        THD_I_MAX_OUTRANGE,
+        UDCSaturationAlarm,
+        VNetOutOfRange,
+        VOLTAGE_FAULT,
+        VOLTAGE_UNBALANCE,
+        inputStatusTransition,
+        noSystemAlarm,
+        phaseFailure,
+        phaseInversion,
+        phaseOverloadL1,
+        phaseOverloadL2,
+        phaseOverloadL3,
+        reversePowerFlow,
+        thermalCapacityExceeded,
+        unbalancedVoltage,
     }
 
 
@@ -641,7 +931,25 @@ namespace Rennetix.Services
         NotUsed = 0,
         COM = 1,
         Inputs = 2,
-        TimeSlot = 3
+        TimeSlot = 3,
+        CalendarAndDigitalInput,
+        Clock,
+        Comm,
+        Communication,
+        DIO2,
+        DIRIS_CLOCK,
+        DRY_CONTACT,
+        DynamicProfile,
+        InternalClock,
+        MANUAL,
+        None,
+        Signal1,
+        Signal2,
+        Signal3,
+        TariffInput,
+        Timeout,
+        Timer,
+        _Auto,
     }
 
 
@@ -650,7 +958,10 @@ namespace Rennetix.Services
     {
         Blank = 0,
         k = 1,
-        M = 2
+        M = 2,
+        Ko,
+        Mo,
+        None,
     }
 
 
@@ -665,7 +976,14 @@ namespace Rennetix.Services
         V115 = 115,
         V120 = 120,
         V173 = 173,
-        V190 = 190
+        V190 = 190,
+        VTSecondary_100,
+        VTSecondary_110,
+        VTSecondary_115,
+        VTSecondary_120,
+        VTSecondary_173,
+        VTSecondary_190,
+        VTSecondary_60,
     }
 }
 #pragma warning restore 1591

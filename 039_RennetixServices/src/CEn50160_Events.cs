@@ -315,7 +315,8 @@ namespace Rennetix.Services {
             Swell = 1,
             Sag = 2,
             CutOff = 3,
-            OverLoadCurrent = 4
+            OverLoadCurrent = 4,
+            EVENT_TYPE_PERSISTENT_DEVIATION,
         }
 
         public enum ENETWORK_TYPE : int
@@ -343,7 +344,18 @@ namespace Rennetix.Services {
             U31 = 9,
             IN = 10,
             VN = 11,
-            CutOff = 12
+            CutOff = 12,
+            ESOURCE_IL1,
+            ESOURCE_IL2,
+            ESOURCE_IL3,
+            ESOURCE_IN,
+            ESOURCE_NONE,
+            ESOURCE_UL1,
+            ESOURCE_UL2,
+            ESOURCE_VL1,
+            ESOURCE_VL2,
+            ESOURCE_VP1,
+            ESOURCE_VP2,
         }
 
         #endregion

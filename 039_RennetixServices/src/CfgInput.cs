@@ -17,6 +17,16 @@ namespace Rennetix.Services
 	{
 		NO = 0,
 		NC = 1,
+		CONTACT_INPUT,
+		Closed,
+		INPUT_WITH_CONTACT_NC,
+		INPUT_WITH_CONTACT_NO,
+		NormallyClosed,
+		NormallyOpen,
+		Open,
+		PULSE_INPUT,
+		Potential_Free,
+		Voltage,
 	}
 	
 	/// <summary>

@@ -14,7 +14,11 @@ namespace Rennetix.Services
         None = 0,
         PositionInZero = 1,
         PositionIn1 = 2,
-        PositionIn2 = 3
+        PositionIn2 = 3,
+        Auto,
+        BlockA,
+        BlockAB,
+        BlockB,
     }
 
     /// <summary>
@@ -24,7 +28,13 @@ namespace Rennetix.Services
     {
         Network = 0,
         Source1 = 1,
-        Source2 = 2
+        Source2 = 2,
+        ATSMode0,
+        ATSMode1,
+        ATSMode2,
+        SOURCE_ALTERNANCE,
+        SOURCE_AUTO,
+        SOURCE_N_PRIORITY,
     }
 
     /// <summary>
@@ -35,13 +45,19 @@ namespace Rennetix.Services
     {
         None   = 0x00,
         NotAvailable = 0x01,
-        Available = 0x02
+        Available = 0x02,
+        AVAILABLE,
+        Asynchronized,
+        NOT_AVAILABLE,
+        Synchronized,
     }
 
     public enum SwitchSourceApplication
     {
         Main_Main = 0,
         Main_Gen = 1,
+        MAINS_OPERATION,
+        MAN_OPERATION,
     }
 
     /// <summary>
@@ -57,6 +73,14 @@ namespace Rennetix.Services
         Cranking = 0x04,               // Cranking (Generator only)
         ExercisingTestOnLoad = 0x05,   // ExercisingTest OnLoad (Generator only)
         ExercisingTestOffLoad = 0x06,  // ExercisingTest OffLoad (Generator only)
+        ABSENT,
+        CLOSING_1_SEC,
+        INHIBITED,
+        PRESENT,
+        TESTING,
+        TEST_NEUTRAL,
+        connected,
+        twopositionopenpriority,
     }
 
     /// <summary>
@@ -67,20 +91,31 @@ namespace Rennetix.Services
         None           = 0x00,
         UnderThresholdBusBar      = 0x01, 
         Present        = 0x02,
-        Available      = 0x03
+        Available      = 0x03,
+        ABSENT,
+        INHIBITED,
+        PRESENT,
+        UNKNOWN,
+        connected,
+        disconnected,
+        switchTiming,
     }
 
 
     public enum SwitchTestOnLoadPriority
     {
         No = 0, 
-        Yes = 1
+        Yes = 1,
+        NO_PRIORITY,
+        PRIORITY,
     }
 
     public enum SwitchTimerLimit
     {
         Unlimited = 0,
-        Limited = 1
+        Limited = 1,
+        Timer,
+        Timer_Voltage_Reduction_by_80percent,
     }
 
     #region Added on 29-04-2015
@@ -93,7 +128,23 @@ namespace Rennetix.Services
         Disabled   = 0x00,        // No Synchronization
         RTC   = 0x01,             // Real Time Clock
         Input    = 0x02,          // input
-        Comm    = 0x03            // Comm
+        Comm    = 0x03,            // Comm
+        BUS,
+        CLOCK,
+        Communication,
+        External_Clock,
+        GATEWAY,
+        IN1,
+        INPUT_I1,
+        INPUT_I2,
+        INTERNAL,
+        IRIG_B00X,
+        Internal_Clock,
+        MO,
+        NONE,
+        NTP,
+        SNTP,
+        USE_LOCAL_RTC,
     }
 
 
@@ -110,7 +161,9 @@ namespace Rennetix.Services
     public enum THDType
     {
         Fundamental = 0,
-        RMS = 1
+        RMS = 1,
+        THDF,
+        THDU,
     }
 
     /// <summary>
@@ -260,6 +313,164 @@ namespace Rennetix.Services
         U23AvgNetwork,   /* After synchronization, average value computed calling the metering server */
         U31AvgNetwork,   /* After synchronization, average value computed calling the metering server */
         USysAvgNetwork,   /* After synchronization, average value computed calling the metering server */
+        ACTIVE_POWER_PER_PHASE_1,
+        ACTIVE_POWER_PER_PHASE_2,
+        ACTIVE_POWER_PER_PHASE_3,
+        ACTIVE_POWER_PER_PHASE_SYSTEM,
+        ALARMTIMER,
+        AOUT1,
+        AOUT2,
+        AOUT3,
+        AOUT4,
+        APPARENT_POWER_PER_PHASE_1,
+        APPARENT_POWER_PER_PHASE_2,
+        APPARENT_POWER_PER_PHASE_3,
+        BUS_INTERNAL_ERROR,
+        CARD_FAULT_RELAY_INT,
+        CONSUMED_ACTIVE_POWER,
+        CONSUMED_REACTIVE_POWER,
+        CURRENT_1PH_0A,
+        CURRENT_2PH_0A,
+        CURRENT_ND_0A,
+        CURRENT_NEUTRAL_0A,
+        CURRENT_REF_0A,
+        Celsius,
+        CosPhi1,
+        CosPhi2,
+        CosPhi2_LDLG,
+        CosPhi3,
+        CosPhi3_LDLG,
+        Current_Crest_Factor_Reference,
+        DI1,
+        DI2,
+        DI3,
+        DI4,
+        DI5,
+        DI6,
+        DI7,
+        DI8,
+        DO1,
+        DO2,
+        DO3,
+        DO4,
+        DP1,
+        DP2,
+        DP3,
+        DQ1,
+        DQ2,
+        DVA_PPart,
+        DVA_Pd,
+        DVA_QPart,
+        DVA_Qd,
+        DVA_SPart,
+        DWatt_PPart,
+        DWatt_Pd,
+        DWatt_QPart,
+        EARTH_FAULT_CURRENT,
+        ENR_ACTIVE_POWER_KWh,
+        ENR_REACTIVE_POWER_KvarH,
+        Ea_PPart,
+        Ea_Pd,
+        Ea_QPart,
+        Ea_Qd,
+        Ea_SPart,
+        Ea_Sd,
+        FIRST_WARNING_BATTERY,
+        FIRST_WARNING_REAL_TIME_CLOCK,
+        FREQUENCY_BAND,
+        FREQUENCY_EME,
+        Farenheit,
+        GENERATED_ACTIVE_POWER,
+        GENERATED_REACTIVE_POWER,
+        HPF_I_COORD_CALCULATION_ERROR,
+        HPF_V_COORD_CALCULATION_ERROR,
+        INV_VAR_OUI,
+        ITI1,
+        ITI3,
+        ITU1,
+        ITU1P,
+        ITU3,
+        ITU3P,
+        MF,
+        MFA,
+        MFD,
+        MI,
+        MIADM,
+        MIMX,
+        MINN,
+        MP,
+        MPA,
+        MPD,
+        MQ,
+        MQA,
+        MQD,
+        MS,
+        MSD,
+        MU,
+        MUMN,
+        MUMX,
+        MUT,
+        MUT_H,
+        MUT_L,
+        NEG_AKTIV_POWER_ARITHMETIC_ERROR,
+        N_I1,
+        N_PHASE_LOW,
+        N_V1,
+        N_V2,
+        N_V3,
+        N_V4,
+        N_V5,
+        N_V6,
+        OUT_OF_SERVICE,
+        OVER_CURRENT,
+        OVER_PHASE_VOLTAGE,
+        OVER_VOLTAGE,
+        PERCENT_I_UNBALACE_OVER,
+        PERCENT_I_UNBALACE_UNDER,
+        POWER_APPARENT,
+        POWER_DISPACEMENT,
+        POWER_DISTORTION,
+        PPart,
+        QPart,
+        RATE_SWITCH_ERROR,
+        REACTIVE_POWER_PER_PHASE_1,
+        REACTIVE_POWER_PER_PHASE_2,
+        REACTIVE_POWER_PER_PHASE_3,
+        REACTIVE_POWER_PER_PHASE_SYSTEM,
+        RI,
+        RS,
+        SECOND_V_OS,
+        SECOND_WARNING_BATTERY,
+        SECOND_WARNING_REAL_TIME_CLOCK,
+        SECONFD_A_OS,
+        SIGNED_ACTIVE_POWER,
+        SIGNED_REACTIVE_POWER,
+        SPart,
+        Sd,
+        T1,
+        T2,
+        T3,
+        TARIF_EXTENSION_CARD_DEFECTIVE,
+        TDDI,
+        THDI1_1,
+        TIP,
+        TanPhi1_System,
+        TanPhi2_LDLG,
+        TanPhi3_LDLG,
+        UNDER_CURRENT,
+        UNDER_PHASE_VOLTAGE,
+        UNDER_VOLTAGE,
+        VOLT_1PH_0V,
+        VOLT_2PH_0V,
+        VOLT_NEUTRAL_0V,
+        VOLT_REF_0V,
+        VTI1,
+        VTI3,
+        VTI3P,
+        VTU1,
+        VTU1P,
+        VTU3,
+        Volt_ND_0V,
     }
 
 
@@ -338,6 +549,8 @@ namespace Rennetix.Services
         */
         Pulse   = 17,  // "Pulse"
         kPulse  = 18,  // "kPulse"
+        ENERGIE_WH,
+        NONE,
     }
 
     /// <summary>
@@ -378,7 +591,10 @@ namespace Rennetix.Services
     public enum VTPresent	//! Dans le port à 5 Contact, présence des TP dans l’installation
     {
         No  = 0,  // "Non",
-        Yes = 1 // "Oui",
+        Yes = 1, // "Oui",
+        NO,
+        Off,
+        YES,
     }
 
     #endregion
@@ -395,7 +611,25 @@ namespace Rennetix.Services
 	{
         Single = 0,
         And    = 1,
-        Or     = 2
+        Or     = 2,
+        AVARAGE_VALUE,
+        Avg,
+        EQU,
+        GEQ,
+        INSTANTENNOUS_VALUE,
+        Instantaneous,
+        LEQ,
+        MAXIMUM_VALUE,
+        Max,
+        MeasureAverage,
+        Min,
+        None,
+        Overload,
+        SetPointLower,
+        SetPointUpper,
+        averageValue,
+        maximumValue,
+        minimumValue,
     }
     #endregion
 

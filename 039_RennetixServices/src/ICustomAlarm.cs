@@ -11,6 +11,8 @@ namespace Rennetix.Services
         InProgress,
         Passed,
         NotVerified,
+        OFF,
+        ON,
     }
 
 

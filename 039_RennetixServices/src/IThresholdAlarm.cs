@@ -22,6 +22,11 @@ namespace Rennetix.Services
         THDU = 13,
         THDV = 14,
         THDI = 0xB,
+        LowerUp = 15,
+        NONE,
+        THRESHOLD_HIGH,
+        THRESHOLD_LOW,
+        UpperDown,
     }
 
 }

@@ -6,6 +6,9 @@ namespace Rennetix.Services
         Pulse = 1,
         Info = 2,
         Alarm = 3,
+        ConfigAlert,
+        SyncherGeneration,
+        TimeOfUse,
     }
 
     /// <summary>
@@ -59,6 +62,13 @@ namespace Rennetix.Services
         Thursday = 4,
         Friday = 5,
         Saturday = 6,
+        FRIDAY,
+        MONDAY,
+        SATURDAY,
+        SUNDAY,
+        THURSDAY,
+        TUESDAY,
+        WEDNESDAY,
     }
 
 
@@ -71,6 +81,13 @@ namespace Rennetix.Services
         BreakerTrip = 4,
         MoltenFuse = 5,
         GenericAlarm = 6,
+        Alarm_1,
+        Alarm_2,
+        Alarm_3,
+        Alarm_4,
+        Alarm_5,
+        Alarm_6,
+        VOID,
     }
 
     public enum InputMode
@@ -79,6 +96,8 @@ namespace Rennetix.Services
         PulseMeter = 1,
         LogicalInput = 2,
         SynchroInput = 3,
+        TIMEDIRECTDELEGATION,
+        WATTMETER_ONOFF,
     }
 
     public enum InputSynchronizationType
@@ -111,6 +130,23 @@ namespace Rennetix.Services
         kImp = 14,
         L = 15,
         CustomUnit = 16,
+        JOULE,
+        KILOJOULE,
+        KILOMETER_CUBIC,
+        KILOMETER_CUBIC_CORRECTED,
+        KILOVOLTAMPEREHOUR,
+        KILOVOLTAMPEREHOUR_REACTIVE,
+        KILOWATTHOUR,
+        KTOE,
+        MEGAJOULE,
+        METER_CUBIC,
+        METER_CUBIC_CORRECTED,
+        NOT_DEFINED,
+        RESERVED,
+        VOLTAMPERE,
+        VOLTAMPERE_REACTIVE,
+        VOLTAMPERE_REACTIVE_THD,
+        WATT,
     }
 
     /// <summary>
@@ -129,5 +165,27 @@ namespace Rennetix.Services
         Input9 = 8,
         Input10 = 9,
         NotUsed = 10,
+        ALL,
+        I1,
+        I2,
+        I3,
+        I4,
+        I7,
+        I8,
+        IN1,
+        IN2,
+        IN3,
+        Input0,
+        Input24,
+        Inputs_I1,
+        Inputs_I2,
+        Inputs_I3,
+        Inputs_I4,
+        Inputs_NOT_ASSIGNED,
+        Internal,
+        NOT_REPORTED,
+        Network_Fault,
+        None,
+        NotAvailable,
     }
 }

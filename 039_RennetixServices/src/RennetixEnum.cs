@@ -19,6 +19,12 @@ namespace Rennetix.Services
         None = 2,
         Finished = 3,
         FinishedAndAck = 4,
+        ALARM_ENABLED,
+        Disabled,
+        DispActiveNotSavedInEvents,
+        NONE,
+        OFF,
+        ON,
     }
 
     public enum ALARM_TYPE
@@ -68,7 +74,10 @@ namespace Rennetix.Services
     {
         Dark = 0,
         Medium = 1,
-        Light = 2
+        Light = 2,
+        High,
+        Low,
+        Normal,
     }
 
 
@@ -80,6 +89,19 @@ namespace Rennetix.Services
     {
         Yes = 0,
         No = 1,
+        Active,
+        Automatic,
+        Checked,
+        Disable,
+        Disabled,
+        Enable,
+        Enabled,
+        Inactive,
+        Manual,
+        OFF,
+        ON,
+        UnChecked,
+        Unchecked,
     }
 
     /// <summary>
@@ -166,12 +188,16 @@ namespace Rennetix.Services
     {
         Unactive = 0,
         Active = 1,
+        NotOccured,
+        Occured,
     }
 
     public enum EN50160InrushStatus
     {
         Unactive = 0,
         Active = 1,
+        Detected,
+        NotDetected,
     }
 
 

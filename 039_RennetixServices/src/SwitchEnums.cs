@@ -8,6 +8,12 @@ namespace Rennetix.Services
         On = 0,
         Off = 1,
         Int = 2,
+        AUTO,
+        ExtinctionBacklight,
+        FluoGreen,
+        FluoRed,
+        OFF,
+        ON,
     }
 
 
@@ -42,6 +48,8 @@ namespace Rennetix.Services
     {
         No = 0,
         Yes = 1,
+        NO_PRIORITY,
+        PRIORITY,
     }
 
 
@@ -53,6 +61,9 @@ namespace Rennetix.Services
         None = 0,
         Alarm = 1,
         Fault = 2,
+        DETECTED_DEFECT,
+        INTERNAL_FAULT,
+        NO_DEFECT,
     }
 
     public enum SwitchInputFunction
@@ -85,18 +96,70 @@ namespace Rennetix.Services
         PS0 = 25,
         CHP = 26,
         FT0 = 27,
+        ATSSwitchingCmd,
+        AlarmDisplay,
+        AlarmReset,
+        AlarmVAux,
+        AlrmAN4,
+        AlrmAuxBat,
+        AlrmByGenSet,
+        AlrmBySubstation,
+        AlrmDG1DG2,
+        AlrmRN4,
+        ChangeTariffs,
+        CommandOnS1,
+        CommandOnS2,
+        ContactorAvailable,
+        ContactorNotAvailable,
+        CtrlMint,
+        EnergyIntegratingPeriodSynchronization,
+        ExtRes,
+        ExtSyncCmd,
+        GenRst,
+        GenSetInMint,
+        GenSetOut,
+        HourCounterReset,
+        Inverter,
+        MainSourceOn1,
+        MainSourceOn2,
+        MaximeterDemandPeriodSynchronization,
+        NoPrio,
+        NorBlockedIgnoreLoad1OnRemote,
+        NorBlockedIgnoreLoad2OnRemote,
+        NorBlockedIgnoreON,
+        NorBlockedIgnoreOnLoad1,
+        NorBlockedIgnoreOnLoad2,
+        NorNotBlocked,
+        NotAssinged,
+        NotBlocked,
+        NotUsed,
+        PartialEnergyReset,
+        PeakDemandReset,
+        PeakPowerReset,
+        Priority1,
+        Priority2,
+        Priority3,
+        Priority4,
+        ServiceInput,
+        TestBattery,
+        TimeSetting,
+        WithPulse,
     }
 
     public enum SwitchInvertSource
     {
         NotInverted = 0,
         Inverted = 1,
+        DIRECT,
+        INVERTED,
     }
 
     public enum SwitchManualRetransfer
     {
         No = 0,
         Yes = 1,
+        AUTO,
+        MANUAL,
     }
 
     public enum SwitchNeutral
@@ -104,6 +167,12 @@ namespace Rennetix.Services
         Left = 0,
         Right = 1,
         Auto = 2,
+        ABSENT,
+        NEUTRAL_LEFT,
+        NEUTRAL_RIGHT,
+        nonStandard,
+        outOfMeasure,
+        standard,
     }
 
 }

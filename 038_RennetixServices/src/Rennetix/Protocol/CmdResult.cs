@@ -24,6 +24,55 @@ namespace Rennetix.Protocol
 		public const int ERROR_RESERVED = -6;
 		public const int ERROR_UNKNOWN = -7;
 
+		// The device plug-ins name these codes by other names; each is one of the codes above.
+		public const int RESULT_OK = OK;
+		public const int RES_OK = OK;
+		public const int ERROR_INVALID_PARAMETER = ERROR_CONFIG;
+		public const int RES_KO_PARAM_OUT_RANGE = ERROR_CONFIG;
+		public const int RES_KO_INVALID_PROTOCOL = ERROR_CONFIG;
+		public const int RESULT_ERR_EXCEPTION = ERROR_EXCEPTION;
+		public const int RESULT_ERR_ACCESS = ERROR_ACCESS;
+		public const int ERROR_DEVICE_FAILED = ERROR_COMMUNICATION;
+		public const int MODBUS_READ_ERROR = ERROR_COMMUNICATION;
+		public const int MODBUS_WRITE_ERROR = ERROR_COMMUNICATION;
+		public const int WRITE_FAIL = ERROR_COMMUNICATION;
+		public const int S_FAIL_PROTOCOL = ERROR_COMMUNICATION;
+		public const int RES_KO_COMMUNICATION_PROBLEM = ERROR_COMMUNICATION;
+		public const int RES_ERROR_SND_RCV_CMD = ERROR_COMMUNICATION;
+		public const int RES_ERROR_RECEIVED_UNEXPECTED_PDU = ERROR_COMMUNICATION;
+		public const int DEVICE_NOT_READY = ERROR_RESERVED;
+
+		public static class Status {
+			public const int PROTOCOL_ERROR = ERROR_COMMUNICATION;
+		}
+
+		public static class ECmdResult {
+			public const int CMD_PROTOCOL_ERROR = ERROR_COMMUNICATION;
+			public const int CMD_PROTOCOL_READING_ERROR = ERROR_COMMUNICATION;
+		}
+
+		public static class ECmdError {
+			public const int EXCEPTION = ERROR_EXCEPTION;
+			public const int INVALID_PARAMETER = ERROR_CONFIG;
+			public const int UNABLE_READ_DEVICE = ERROR_COMMUNICATION;
+		}
+
+		public static class ECommandResult {
+			public const int CR_COMMAND_INCOMPATIBLE = ERROR_FORBIDDEN;
+			public const int CR_COMMAND_UNAVAILABLE = ERROR_FORBIDDEN;
+			public const int CR_EXEC_FAILED = ERROR_COMMUNICATION;
+		}
+
+		public static class ErrorCodes {
+			public const int ERROR_COMM_GENERAL = ERROR_COMMUNICATION;
+			public const int ERROR_COMM_VALUE_OUT_OF_RANGE = ERROR_CONFIG;
+		}
+
+		public static class ResultCode {
+			public const int ErrorAccess = ERROR_ACCESS;
+			public const int InvalidParameter = ERROR_CONFIG;
+		}
+
 		CValue m_oResult = null;
 		int m_iErrorCode = 0;
 		string m_sErrorInfo = string.Empty;
