@@ -114,7 +114,7 @@ namespace Rennetix.DirisDevice
             ushort[] initialReadBuffer = new ushort[1] { 0 };
             ProtocolModBus.ProtocolModBus mProtocol = this.Protocol as ProtocolModBus.ProtocolModBus;
 
-            Services.Manager.SingManager.Instance.CacheMgr.UpdateService(s_dev_name, this.Cfg.FinalServiceName, initialReadBuffer, null);
+            Manager.SingManager.Instance.CacheMgr.UpdateService(s_dev_name, this.Cfg.FinalServiceName, initialReadBuffer, null);
 
             res = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
 

@@ -30,7 +30,7 @@ namespace Rennetix.DirisDevice
         public DirisValueAnalogicalOutputsConfigurationA40v3(System.Xml.Linq.XElement xml_node_param) : base(xml_node_param)
         {
             m_protoValue = new ModBusValueList();
-            m_serviceValue = (CSectionContent)new CSectionContentAnalogicalOutputsA40v3();
+            m_serviceValue = (CCfgSectionContentBase)new CSectionContentAnalogicalOutputsA40v3();
         }
 
         protected override void UpdateServiceValue(Object cacheParam = null)

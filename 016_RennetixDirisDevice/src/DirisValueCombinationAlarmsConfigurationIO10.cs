@@ -1,4 +1,5 @@
 using Rennetix.ProtocolModBus;
+using Rennetix.Protocol;
 using Rennetix.Services;
 using System;
 using System.Collections.Generic;
@@ -182,7 +183,7 @@ namespace Rennetix.DirisDevice
         /// <param name="value">pointer to CValue</param> 
         /// <param name="protocol">pointer to interface for protocol</param>
         /// <returns>CmdResult</returns>
-        public override ICmdResult WriteServiceForced(string s_dev_name, Protocol.ServiceCfg service, CValue value, Protocol.Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
 
             ICmdResult result = null;

@@ -10,7 +10,7 @@ namespace Rennetix.DirisDevice
     {
         public DirisValueG50Ethernet(XElement xml_node_param) : base(xml_node_param)
         {
-            m_serviceValue = new CCommunicationEthernetG50();
+            m_serviceValue = new CSectionContentEthernetG50();
         }
     }
 }

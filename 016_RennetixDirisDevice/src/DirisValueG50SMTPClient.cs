@@ -12,7 +12,7 @@ namespace Rennetix.DirisDevice
     {
         public DirisValueG50SMTPClient(XElement xml_node_param) : base(xml_node_param)
         {
-            m_serviceValue = new CCommunicationSMTPClientG50();
+            m_serviceValue = new CSectionContentSMTPClientG50();
         }
     }
 }

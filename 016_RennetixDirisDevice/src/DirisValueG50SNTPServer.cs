@@ -12,7 +12,7 @@ namespace Rennetix.DirisDevice
     {
         public DirisValueG50SNTPServer(XElement xml_node_param) : base(xml_node_param)
         {
-            m_serviceValue = new CCommunicationSNTPServerG50();
+            m_serviceValue = new CSectionContentSNTPServerG50();
         }
     }
 }

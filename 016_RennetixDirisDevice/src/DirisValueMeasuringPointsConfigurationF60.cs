@@ -79,7 +79,7 @@ namespace Rennetix.DirisDevice
             // result is returned.
             if (loadDefinitionToUpdt != null && loadDefinitionToUpdt.Any())
             {
-                IService loadService = this.BaseDevice.Services.FindService(loadServiceName, null, true);
+                Rennetix.Modules.IService loadService = this.BaseDevice.Services.FindService(loadServiceName, null, true);
                 if (loadService != null)
                 {
                     ICmdResult loadReadResult = loadService.ReadServiceForced(s_dev_name, null, true); // read all LoadDefinitionB30

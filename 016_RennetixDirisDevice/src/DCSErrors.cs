@@ -1,0 +1,12 @@
+namespace Rennetix.DirisDevice
+{
+    using Rennetix.Protocol;
+
+    /// <summary>
+    /// Error codes of the device services, as CmdResult codes.
+    /// </summary>
+    public static class DCSErrors
+    {
+        public const int TM_ERR_DEV_VALUE = CmdResult.ERROR_CONFIG;
+    }
+}

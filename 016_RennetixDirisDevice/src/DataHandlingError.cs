@@ -1,0 +1,12 @@
+namespace Rennetix.DirisDevice
+{
+    using Rennetix.Protocol;
+
+    /// <summary>
+    /// Error codes of the device services, as CmdResult codes.
+    /// </summary>
+    public static class DataHandlingError
+    {
+        public const int DATA_CANNOT_BE_READ = CmdResult.ERROR_COMMUNICATION;
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Metrology
+{
+    /// <summary>
+    /// Service type pFSumInst (type marker)
+    /// </summary>
+    public interface IpFSumInst
+    {
+    }
+}

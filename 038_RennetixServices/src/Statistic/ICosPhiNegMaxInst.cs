@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type CosPhiNegMaxInst (type marker)
+    /// </summary>
+    public interface ICosPhiNegMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type CosPhiPosMaxInst (type marker)
+    /// </summary>
+    public interface ICosPhiPosMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type PNegMaxInst (type marker)
+    /// </summary>
+    public interface IPNegMaxInst
+    {
+    }
+}

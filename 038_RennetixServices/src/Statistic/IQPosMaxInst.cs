@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type QPosMaxInst (type marker)
+    /// </summary>
+    public interface IQPosMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pF1MaxInst (type marker)
+    /// </summary>
+    public interface IpF1MaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pF3MinInst (type marker)
+    /// </summary>
+    public interface IpF3MinInst
+    {
+    }
+}

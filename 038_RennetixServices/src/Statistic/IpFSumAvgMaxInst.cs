@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pFSumAvgMaxInst (type marker)
+    /// </summary>
+    public interface IpFSumAvgMaxInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pFSumAvgMinInst (type marker)
+    /// </summary>
+    public interface IpFSumAvgMinInst
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pFSumMaxInst (type marker)
+    /// </summary>
+    public interface IpFSumMaxInst
+    {
+    }
+}

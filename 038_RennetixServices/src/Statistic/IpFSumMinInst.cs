@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Statistic
+{
+    /// <summary>
+    /// Service type pFSumMinInst (type marker)
+    /// </summary>
+    public interface IpFSumMinInst
+    {
+    }
+}
