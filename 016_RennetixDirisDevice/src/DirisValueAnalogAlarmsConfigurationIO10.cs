@@ -354,11 +354,11 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableInputs()
         {
             List<EnumValue> inputs = new List<EnumValue>();
-            inputs.Add(new EnumValue() { Value = 255, EnumStringId = fm + Inputs.None.ToString() });
-            inputs.Add(new EnumValue() { Value = 0, EnumStringId = fm + Inputs.I1.ToString() });
-            inputs.Add(new EnumValue() { Value = 1, EnumStringId = fm + Inputs.I2.ToString() });
-            inputs.Add(new EnumValue() { Value = 2, EnumStringId = fm + Inputs.I3.ToString() });
-            inputs.Add(new EnumValue() { Value = 3, EnumStringId = fm + Inputs.I4.ToString() });
+            inputs.Add(new EnumValue() { Value = 255, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.None.ToString() });
+            inputs.Add(new EnumValue() { Value = 0, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I1.ToString() });
+            inputs.Add(new EnumValue() { Value = 1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I2.ToString() });
+            inputs.Add(new EnumValue() { Value = 2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I3.ToString() });
+            inputs.Add(new EnumValue() { Value = 3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I4.ToString() });
             return inputs;
         }
 
@@ -368,9 +368,9 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableOutput()
         {
             List<EnumValue> outputs = new List<EnumValue>();
-            outputs.Add(new EnumValue() { Value = 8, EnumStringId = fm + Outputs.None.ToString() });
-            outputs.Add(new EnumValue() { Value = 0, EnumStringId = fm + Outputs.O1.ToString() });
-            outputs.Add(new EnumValue() { Value = 1, EnumStringId = fm + Outputs.O2.ToString() });
+            outputs.Add(new EnumValue() { Value = 8, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.None.ToString() });
+            outputs.Add(new EnumValue() { Value = 0, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O1.ToString() });
+            outputs.Add(new EnumValue() { Value = 1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O2.ToString() });
 
             return outputs;
         }

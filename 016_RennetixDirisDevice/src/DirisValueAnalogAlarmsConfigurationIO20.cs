@@ -337,14 +337,14 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableInputs()
         {
             List<EnumValue> availableInputList = new List<EnumValue>();
-            availableInputList.Add(new EnumValue { Value = (int)Inputs.None, EnumStringId = EnumStringIdPrefix + Inputs.None.ToString() });
+            availableInputList.Add(new EnumValue { Value = (int)Inputs.None, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.None.ToString() });
             return availableInputList;
         }
 
         protected virtual IList<EnumValue> GetAvailableOutput()
         {
             List<EnumValue> availableOutputList = new List<EnumValue>();
-            availableOutputList.Add(new EnumValue { Value = (int)Outputs.HasNoOutput, EnumStringId = EnumStringIdPrefix + Outputs.HasNoOutput.ToString() });
+            availableOutputList.Add(new EnumValue { Value = (int)Outputs.HasNoOutput, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.HasNoOutput.ToString() });
             return availableOutputList;
         }
 

@@ -288,19 +288,19 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableInputs()
         {
             var list = new List<EnumValue>();
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_NOT_ASSIGNED, EnumStringId = devTypeCodePostfix + Inputs.Inputs_NOT_ASSIGNED.ToString() });
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I1, EnumStringId = devTypeCodePostfix + Inputs.Inputs_I1.ToString() });
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I2, EnumStringId = devTypeCodePostfix + Inputs.Inputs_I2.ToString() });
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I3, EnumStringId = devTypeCodePostfix + Inputs.Inputs_I3.ToString() });
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I4, EnumStringId = devTypeCodePostfix + Inputs.Inputs_I4.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_NOT_ASSIGNED, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_NOT_ASSIGNED.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_I1.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_I2.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_I3.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_I4, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_I4.ToString() });
             return list;
         }
         protected virtual IList<EnumValue> GetAvailableOutput()
         {
             var list = new List<EnumValue>();
-            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_NOT_ASSIGNED, EnumStringId = devTypeCodePostfix + Outputs.Outputs_NOT_ASSIGNED.ToString() });
-            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_O1, EnumStringId = devTypeCodePostfix + Outputs.Outputs_O1.ToString() });
-            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_O2, EnumStringId = devTypeCodePostfix + Outputs.Outputs_O2.ToString() });
+            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_NOT_ASSIGNED, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Outputs_NOT_ASSIGNED.ToString() });
+            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_O1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Outputs_O1.ToString() });
+            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_O2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Outputs_O2.ToString() });
             return list;
         }
         /// <summary>

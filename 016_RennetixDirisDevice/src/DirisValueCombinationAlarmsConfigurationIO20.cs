@@ -285,7 +285,7 @@ namespace Rennetix.DirisDevice
         private IList<EnumValue> GetAvailableInputs()
         {
             var list = new List<EnumValue>();
-            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_NOT_ASSIGNED, EnumStringId = devTypeCodePostfix + Inputs.Inputs_NOT_ASSIGNED.ToString() });
+            list.Add(new EnumValue() { Value = (int)Inputs.Inputs_NOT_ASSIGNED, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Inputs_NOT_ASSIGNED.ToString() });
             return list;
         }
         /// <summary>
@@ -294,7 +294,7 @@ namespace Rennetix.DirisDevice
         private IList<EnumValue> GetAvailableOutput()
         {
             var list = new List<EnumValue>();
-            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_NOT_ASSIGNED, EnumStringId = devTypeCodePostfix + Outputs.Outputs_NOT_ASSIGNED.ToString() });
+            list.Add(new EnumValue() { Value = (int)Outputs.Outputs_NOT_ASSIGNED, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Outputs_NOT_ASSIGNED.ToString() });
             return list;
         }
 

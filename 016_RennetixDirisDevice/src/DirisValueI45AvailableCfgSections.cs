@@ -5,7 +5,6 @@ using System.Xml.Linq;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Xml.Schema;
-using System.Configuration;
 using Rennetix.Driver;
 using Rennetix.Device;
 

@@ -40,10 +40,10 @@ namespace Rennetix.DirisDevice
         protected override IList<EnumValue> GetAvailableInputsForAcknowlegement(ServiceCfg Cfg, Rennetix.Protocol.Protocol protocol)
         {
             List<EnumValue> enumValues = new List<EnumValue>();
-            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input24, EnumStringId = ENUM_STR_PREFIX + Inputs.Input24.ToString() });
-            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input1, EnumStringId = ENUM_STR_PREFIX + Inputs.Input1.ToString() });
-            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input2, EnumStringId = ENUM_STR_PREFIX + Inputs.Input2.ToString() });
-            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input3, EnumStringId = ENUM_STR_PREFIX + Inputs.Input3.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input24, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input24.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input1.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input2.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Inputs.Input3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input3.ToString() });
             return enumValues;
         }
 
@@ -53,9 +53,9 @@ namespace Rennetix.DirisDevice
         protected override IList<EnumValue> GetAvailableOutputForReport(ServiceCfg Cfg, Rennetix.Protocol.Protocol protocol)
         {
             List<EnumValue> enumValues = new List<EnumValue>();
-            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output3, EnumStringId = ENUM_STR_PREFIX + Outputs.Output3.ToString() });
-            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output1, EnumStringId = ENUM_STR_PREFIX + Outputs.Output1.ToString() });
-            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output2, EnumStringId = ENUM_STR_PREFIX + Outputs.Output2.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output3, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output3.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output1.ToString() });
+            enumValues.Add(new EnumValue { Value = (ushort)Outputs.Output2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output2.ToString() });
 
             return enumValues;
         }

@@ -98,7 +98,7 @@ namespace Rennetix.DirisDevice
 
                 }
 
-                data = proto.ReadOperation(m_LogSizeAddress, m_LogSizeLength);
+                data = proto.ReadOperation(m_AddressLogSize, m_LengthLogSize);
                 if(data!=null)
                 {
                     // Log size spans two registers combined into one number and truncated to an
@@ -171,9 +171,9 @@ namespace Rennetix.DirisDevice
                     if (res != null && res.Success)
                     {
 
-                        // The table holds NB_LOAD_CURVE_SAVE_MAX (load, parameter) pairs, two
+                        // The table holds m_MaxPoint (load, parameter) pairs, two
                         // words each.
-                        data = new ushort[NB_LOAD_CURVE_SAVE_MAX*2];
+                        data = new ushort[m_MaxPoint*2];
 
                         int dataIterator = 0, countParam=0;
                         IDictionary<int, List<ushort>> dic = new Dictionary<int, List<ushort>>();
@@ -207,11 +207,11 @@ namespace Rennetix.DirisDevice
                             // maximum is reached, so later loads or parameters are dropped.
                             // Example: with a maximum of 4 and loads with 3 and 2 parameters, only
                             // the first of the second load's parameters is sent.
-                            if (countParam < NB_LOAD_CURVE_SAVE_MAX)
+                            if (countParam < m_MaxPoint)
                             {
                                 foreach (var paramType in keyPair.Value)
                                 {
-                                    if (countParam >= NB_LOAD_CURVE_SAVE_MAX)
+                                    if (countParam >= m_MaxPoint)
                                         break;
                                     // The device numbers loads from zero, so LoadNumber 1 is sent
                                     // as 0.
@@ -224,11 +224,11 @@ namespace Rennetix.DirisDevice
                         }
 
                         //Set the rest as NULL
-                        if(countParam< NB_LOAD_CURVE_SAVE_MAX)
+                        if(countParam< m_MaxPoint)
                         {
                             // Unused slots are padded with NULL pairs so the whole fixed-size
                             // table overwrites any earlier entries.
-                            for(int i = (countParam * 2); i < (NB_LOAD_CURVE_SAVE_MAX*2); i = i +2)
+                            for(int i = (countParam * 2); i < (m_MaxPoint*2); i = i +2)
                             {
                                 data[i] = (ushort)LoadCurveCommon.NULL;
                                 data[i+1] = (ushort)LoadCurveParams.NULL;

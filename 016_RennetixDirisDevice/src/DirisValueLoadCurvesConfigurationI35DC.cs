@@ -9,7 +9,7 @@ using Rennetix.Protocol;
 namespace Rennetix.DirisDevice
 {
     /// <summary>
-    /// Load-curve settings: one Standard/Specific word, plus m_MaxPoints point pairs of (zero-based
+    /// Load-curve settings: one Standard/Specific word, plus m_MaxPoint point pairs of (zero-based
     /// load, kW direction).
     /// </summary>
     public class DirisValueLoadCurvesConfigurationI35DC : DirisValueLoadCurvesConfigurationB30
@@ -51,7 +51,7 @@ namespace Rennetix.DirisDevice
                 {
                     AssignLoadCurvePoints(regs);
                 }
-                regs = protocolModBus.ReadOperation(m_LogSizeAddress, m_LogSizeLength, null);
+                regs = protocolModBus.ReadOperation(m_AddressLogSize, m_LengthLogSize, null);
                 if (regs != null)
                 {
                     // Log size is a two-register value converted through double and then truncated
@@ -105,7 +105,7 @@ namespace Rennetix.DirisDevice
                     {
                         // Each point takes two words: the load index minus one, then the direction
                         // (0 = kW positive, 1 = kW negative).
-                        regs = new ushort[m_MaxPoints * 2];
+                        regs = new ushort[m_MaxPoint * 2];
                         IList<CLoadCurveDC> loadCurves = curves.LoadCurves;
                         int pointCounter = 0;
                         int i = 0;
@@ -127,14 +127,14 @@ namespace Rennetix.DirisDevice
 
                         foreach (KeyValuePair<int, List<ushort>> loadToLoadCurvePointsB in loadToLoadCurvePointsBDict)
                         {
-                            // Points beyond m_MaxPoints are silently dropped. Example: with 4
+                            // Points beyond m_MaxPoint are silently dropped. Example: with 4
                             // points and three loads that each want both directions, only loads 1
                             // and 2 are recorded.
-                            if (pointCounter < m_MaxPoints)
+                            if (pointCounter < m_MaxPoint)
                             {
                                 foreach (ushort loadCurvePoints in loadToLoadCurvePointsB.Value)
                                 {
-                                    if (pointCounter >= m_MaxPoints)
+                                    if (pointCounter >= m_MaxPoint)
                                         break;
                                     regs[i] = (ushort)(loadToLoadCurvePointsB.Key - 1);             //Load Address
                                     regs[i + 1] = loadCurvePoints;       //KW
@@ -146,9 +146,9 @@ namespace Rennetix.DirisDevice
 
                         // Unused slots are filled with load 255 and direction 5. When read back,
                         // these match no load, because load numbers start at 1.
-                        if (pointCounter < m_MaxPoints)
+                        if (pointCounter < m_MaxPoint)
                         {
-                            for (int j = pointCounter * 2; j < m_MaxPoints * 2; j += 2)
+                            for (int j = pointCounter * 2; j < m_MaxPoint * 2; j += 2)
                             {
                                 regs[j] = (ushort)255;             //Load Address
                                 regs[j + 1] = (ushort)5;       //KW
@@ -191,15 +191,15 @@ namespace Rennetix.DirisDevice
         {
             List<CLoadCurveDC> loadCurves = new List<CLoadCurveDC>();
             CSectionContentLoadCurvesI35DC curves = (CSectionContentLoadCurvesI35DC)m_serviceValue;
-            curves.MaxPoints = m_MaxPoints;
+            curves.MaxPoints = m_MaxPoint;
             CLoadCurveDC loadCurve;
-            for (int i = 1; i <= m_NumberOfLoads; i++)
+            for (int i = 1; i <= m_MaxNumberOfLoads; i++)
             {
                 loadCurve = new CLoadCurveDC { LoadNumber = i, LoadName = string.Format("Load {0}", i.ToString()) };
                 loadCurves.Add(loadCurve);
             }
 
-            for (int i = 0; i < m_MaxPoints * 2; i += 2)
+            for (int i = 0; i < m_MaxPoint * 2; i += 2)
             {
                 // The stored index is zero-based, so 1 is added before matching.
                 loadCurve = loadCurves.FirstOrDefault(p => p.LoadNumber == regs[i] + 1);

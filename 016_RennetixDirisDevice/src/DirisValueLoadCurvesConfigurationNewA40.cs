@@ -29,21 +29,21 @@ namespace Rennetix.DirisDevice
                 attr = xml_node_param.Attribute(XML_ATTR_MAX_NO_OF_LOADS);
                 if (attr != null)
                 {
-                    if (!UInt16.TryParse(attr.Value, out m_MaxNoOfLoads)) { }
+                    if (!UInt16.TryParse(attr.Value, out m_MaxNumberOfLoads)) { }
                 }
                 else { }
 
                 attr = xml_node_param.Attribute(XML_ATTR_ADDRESS_LOGSIZE);
                 if (attr != null)
                 {
-                    if (!UInt16.TryParse(attr.Value, out m_AddressLogsize)) { }
+                    if (!UInt16.TryParse(attr.Value, out m_AddressLogSize)) { }
                 }
                 else { }
 
                 attr = xml_node_param.Attribute(XML_ATTR_LENGTH_LOGSIZE);
                 if (attr != null)
                 {
-                    if (!UInt16.TryParse(attr.Value, out m_LengthLogsize)) { }
+                    if (!UInt16.TryParse(attr.Value, out m_LengthLogSize)) { }
                 }
                 else { }
             }

@@ -175,27 +175,27 @@ namespace Rennetix.DirisDevice
 			list.Add(new EnumValue
 			{
 				Value = 255,
-				EnumStringId = fm + ((Inputs)255).ToString()
+				EnumStringId = m_InputEnumToStringIdPrefix + ((Inputs)255).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 0,
-				EnumStringId = fm + ((Inputs)0).ToString()
+				EnumStringId = m_InputEnumToStringIdPrefix + ((Inputs)0).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 1,
-				EnumStringId = fm + ((Inputs)1).ToString()
+				EnumStringId = m_InputEnumToStringIdPrefix + ((Inputs)1).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 2,
-				EnumStringId = fm + ((Inputs)2).ToString()
+				EnumStringId = m_InputEnumToStringIdPrefix + ((Inputs)2).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 3,
-				EnumStringId = fm + ((Inputs)3).ToString()
+				EnumStringId = m_InputEnumToStringIdPrefix + ((Inputs)3).ToString()
 			});
 			return list;
 		}
@@ -209,17 +209,17 @@ namespace Rennetix.DirisDevice
 			list.Add(new EnumValue
 			{
 				Value = 8,
-				EnumStringId = fm + ((Outputs)8).ToString()
+				EnumStringId = m_OutputEnumToStringIdPrefix + ((Outputs)8).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 0,
-				EnumStringId = fm + ((Outputs)0).ToString()
+				EnumStringId = m_OutputEnumToStringIdPrefix + ((Outputs)0).ToString()
 			});
 			list.Add(new EnumValue
 			{
 				Value = 1,
-				EnumStringId = fm + ((Outputs)1).ToString()
+				EnumStringId = m_OutputEnumToStringIdPrefix + ((Outputs)1).ToString()
 			});
 			return list;
 		}

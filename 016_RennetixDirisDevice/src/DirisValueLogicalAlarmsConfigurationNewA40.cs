@@ -17,7 +17,7 @@ namespace Rennetix.DirisDevice
         }
         
         /// <summary>
-        /// Offers the network fault plus inputs 0 to 2. Each display id is cprefix followed by the
+        /// Offers the network fault plus inputs 0 to 2. Each display id is m_InputEnumToStringIdPrefix followed by the
         /// enum name, so renaming an Inputs member changes its string id.
         /// </summary>
         protected override IList<EnumValue> GetAvailableInputs()
@@ -27,23 +27,23 @@ namespace Rennetix.DirisDevice
                 
             {
                 Value = (ushort)Inputs.Network_Fault,
-                EnumStringId = string.Concat(cprefix, Inputs.Network_Fault.ToString())
+                EnumStringId = string.Concat(m_InputEnumToStringIdPrefix, Inputs.Network_Fault.ToString())
             });
              available_inputs.Add(new EnumValue()
             {
                 Value = (ushort)Inputs.Input0,
-                EnumStringId = string.Concat(cprefix, Inputs.Input0.ToString())
+                EnumStringId = string.Concat(m_InputEnumToStringIdPrefix, Inputs.Input0.ToString())
             });
 
             available_inputs.Add(new EnumValue()
             {
                 Value = (ushort)Inputs.Input1,
-                EnumStringId = string.Concat(cprefix, Inputs.Input1.ToString())
+                EnumStringId = string.Concat(m_InputEnumToStringIdPrefix, Inputs.Input1.ToString())
             });
             available_inputs.Add(new EnumValue()
             {
                 Value = (ushort)Inputs.Input2,
-                EnumStringId = string.Concat(cprefix, Inputs.Input2.ToString())
+                EnumStringId = string.Concat(m_InputEnumToStringIdPrefix, Inputs.Input2.ToString())
             });
 
             return available_inputs;

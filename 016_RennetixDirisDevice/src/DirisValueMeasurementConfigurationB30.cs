@@ -17,6 +17,7 @@ namespace Rennetix.DirisDevice
     /// </summary>
     public class DirisValueMeasurementConfigurationB30 : DirisValueDirisMeterB30Configuration
     {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(DirisValueMeasurementConfigurationB30));
         /// <summary>Address to write the measurement of load (LongVal.Name=LoadIntegrationPeriod)</summary>
         protected const string XML_ATTR_MEASUREMENT_ADDRESS = "AddressEnergy";
         /// <summary>Length to write the measurement of load (LongVal.Name=LoadIntegrationPeriod)</summary>

@@ -8,6 +8,7 @@ using Rennetix.Services.Statistic;
 using Rennetix.Protocol;
 using Rennetix.Services.Energy;
 using Rennetix.Services.Metrology;
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Quality;
 namespace Rennetix.DirisDevice
 {

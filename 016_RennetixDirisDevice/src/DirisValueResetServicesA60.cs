@@ -7,6 +7,7 @@ using Rennetix.Protocol;
 using Rennetix.Manager;
 using Rennetix.Services.Energy;
 using Rennetix.Services.Metrology;
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using System;
 
 namespace Rennetix.DirisDevice

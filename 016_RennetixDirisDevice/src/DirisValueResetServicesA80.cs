@@ -9,6 +9,7 @@ using Rennetix.Services.Statistic;
 using Rennetix.Driver;
 using Rennetix.Services.Quality;
 using Rennetix.Services.Metrology;
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Energy;
 using Rennetix.Services.Security;
 

@@ -5,6 +5,7 @@ using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.Services.Statistic;
 using Rennetix.Services.Metrology;
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Energy;
 using Rennetix.ProtocolModBus;
 using Rennetix.Manager;

@@ -31,7 +31,7 @@ namespace Rennetix.DirisDevice
             if (serviceValue != null)
             {
                 // Added after the base parameters, so the factory reset register is written last.
-                writeParameters.Add(new WriteParameter(STORE_RESET_FACTORY_REG_ADD, GetFactoryResetRegisterValue(serviceValue)));
+                writeParameters.Add(new WriteParameter(SAVE_REGISTER_ADDRESS, GetFactoryResetRegisterValue(serviceValue)));
             }
             return writeParameters;
         }

@@ -30,7 +30,7 @@ namespace Rennetix.DirisDevice
         private const ushort SLAVE_LOAD_CURVE_RESET_VAL         = 0x0200;
 
         /// <summary>
-        /// Gxx has its own memory events register instead of the shared MEMORY_EVENТS_ADDR.
+        /// Gxx has its own memory events register instead of the shared MEMORY_EVENTS_RESET_ADDR.
         /// </summary>
         protected const ushort MEMORY_EVENTS_RESET_ADDR = 0x9D00;
         #endregion
@@ -88,9 +88,9 @@ namespace Rennetix.DirisDevice
             CResetServices serviceValue = value as CResetServices;
             if (serviceValue != null)
             {            
-                writeParameters.Add(new WriteParameter(TIME_COUNTER_RESET_ADDR, GetCombinationTimeCounterPartial(serviceValue)));
+                writeParameters.Add(new WriteParameter(PARTIAL_TIME_COUNTER_RESET_ADDRESS, GetCombinationTimeCounterPartial(serviceValue)));
                 writeParameters.Add(new WriteParameter(MEMORY_EVENTS_RESET_ADDR, GetCombinationMemoryEvents(serviceValue)));
-                writeParameters.Add(new WriteParameter(STORE_RESET_FACTORY_REG_ADD, GetFactoryResetRegisterValue(serviceValue)));
+                writeParameters.Add(new WriteParameter(SAVE_REGISTER_ADDRESS, GetFactoryResetRegisterValue(serviceValue)));
             }
             return writeParameters;
         }

@@ -48,16 +48,16 @@ namespace Rennetix.DirisDevice
                 if (loadParam != null)
                 {
                     // Load 1 or below keeps the base addresses; load n adds (n - 1) *
-                    // AddressPhaseOffset, e.g. load 3 adds twice the offset.
-                    addressOffset = (param as CLoadNumberParam).LoadNumber <= 1 ? (ushort)0 : (ushort)(((param as CLoadNumberParam).LoadNumber - 1) * AddressPhaseOffset);
+                    // MIN_MAX_RESET_LOAD_OFFSET, e.g. load 3 adds twice the offset.
+                    addressOffset = (param as CLoadNumberParam).LoadNumber <= 1 ? (ushort)0 : (ushort)(((param as CLoadNumberParam).LoadNumber - 1) * MIN_MAX_RESET_LOAD_OFFSET);
                 }
                 // Only the average, min/max and partial tariff registers move with the load;
                 // memory events and factory reset stay at fixed addresses.
-                writeParameters.Add(new WriteParameter((ushort)(RESET_AVG_MIN_MAX_ADDR + addressOffset), GetCombinationAvgMinMaxReset(serviceValue)));
-                writeParameters.Add(new WriteParameter(MEMORY_EVENТS_ADDR, GetCombinationMemoryEvents(serviceValue)));
-                writeParameters.Add(new WriteParameter((ushort)(RESET_MIN_MAX_ADDR + addressOffset), GetCombinationMinMaxReset(serviceValue)));
-                writeParameters.Add(new WriteParameter((ushort)(RESET_METER_ADDR + addressOffset), GetCombinationPartialTariffMeter(serviceValue)));
-                writeParameters.Add(new WriteParameter(STORE_RESET_FACTORY_REG_ADD, GetFactoryResetRegisterValue(serviceValue)));
+                writeParameters.Add(new WriteParameter((ushort)(AVG_MIN_MAX_RESET_ADDRESS + addressOffset), GetCombinationAvgMinMaxReset(serviceValue)));
+                writeParameters.Add(new WriteParameter(MEMORY_EVENTS_RESET_ADDR, GetCombinationMemoryEvents(serviceValue)));
+                writeParameters.Add(new WriteParameter((ushort)(MIN_MAX_RESET_ADDRESS + addressOffset), GetCombinationMinMaxReset(serviceValue)));
+                writeParameters.Add(new WriteParameter((ushort)(PARTIAL_TARIFF_METERS_RESET_ADDR + addressOffset), GetCombinationPartialTariffMeter(serviceValue)));
+                writeParameters.Add(new WriteParameter(SAVE_REGISTER_ADDRESS, GetFactoryResetRegisterValue(serviceValue)));
             }
             return writeParameters;
         }

@@ -72,9 +72,9 @@ namespace Rennetix.DirisDevice
                 }
                 // Memory events and factory reset use shared registers, added once after the
                 // per-input writes.
-                writeParameters.Add(new WriteParameter(MEMORY_EVENТS_ADDR, GetCombinationMemoryEvents(serviceValue)));
+                writeParameters.Add(new WriteParameter(MEMORY_EVENTS_RESET_ADDR, GetCombinationMemoryEvents(serviceValue)));
                
-                writeParameters.Add(new WriteParameter(STORE_RESET_FACTORY_REG_ADD, GetFactoryResetRegisterValue(serviceValue)));
+                writeParameters.Add(new WriteParameter(SAVE_REGISTER_ADDRESS, GetFactoryResetRegisterValue(serviceValue)));
             }
             return writeParameters;
         }

@@ -33,8 +33,8 @@ namespace Rennetix.DirisDevice
             CResetServices serviceValue = value as CResetServices;
             if (serviceValue != null)
             { 
-                writeParameters.Add(new WriteParameter(MEMORY_EVENТS_ADDR, GetCombinationMemoryEvents(serviceValue)));
-                writeParameters.Add(new WriteParameter(STORE_RESET_FACTORY_REG_ADD, GetFactoryResetRegisterValue(serviceValue)));
+                writeParameters.Add(new WriteParameter(MEMORY_EVENTS_RESET_ADDR, GetCombinationMemoryEvents(serviceValue)));
+                writeParameters.Add(new WriteParameter(SAVE_REGISTER_ADDRESS, GetFactoryResetRegisterValue(serviceValue)));
             }
             return writeParameters;
         }

@@ -5,6 +5,7 @@ using Rennetix.Services;
 using Rennetix.ProtocolModBus;
 
 using Rennetix.Services.Metrology;          // Partial counters(Time resset & partial time counters)
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Energy;             // Partial energy counter
 using Rennetix.Services.Statistic;          // Partial min/max
 

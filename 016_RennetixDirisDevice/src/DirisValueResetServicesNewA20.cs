@@ -8,6 +8,7 @@ using Rennetix.ProtocolModBus;
 using Rennetix.Services.Energy;             // Partial energy counter
 using Rennetix.Services.Statistic;          // Partial min/max
 using Rennetix.Services.Metrology;          // Partial counters(Time resset & partial time counters)
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Generic;            // N/A
 using Rennetix.Services.Diagnostic;         // Event record reset / statistic record reset
 

@@ -141,10 +141,10 @@ namespace Rennetix.DirisDevice
         {
             List<EnumValue> listValues = new List<EnumValue>();
 
-            listValues.Add(new EnumValue { Value = (int)Inputs.NotAvailable, EnumStringId = fm + Inputs.NotAvailable.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Inputs.Input1, EnumStringId = fm + Inputs.Input1.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Inputs.Input2, EnumStringId = fm + Inputs.Input2.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Inputs.Input3, EnumStringId = fm + Inputs.Input3.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Inputs.NotAvailable, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.NotAvailable.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Inputs.Input1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input1.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Inputs.Input2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input2.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Inputs.Input3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.Input3.ToString() });
 
             return listValues;
         }
@@ -153,9 +153,9 @@ namespace Rennetix.DirisDevice
         {
             List<EnumValue> listValues = new List<EnumValue>();
 
-            listValues.Add(new EnumValue { Value = (int)Outputs.NotAvailable, EnumStringId = fm + Outputs.NotAvailable.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Outputs.Output1, EnumStringId = fm + Outputs.Output1.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Outputs.Output2, EnumStringId = fm + Outputs.Output2.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.NotAvailable, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.NotAvailable.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.Output1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output1.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.Output2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output2.ToString() });
 
             return listValues;
         }

@@ -28,9 +28,9 @@ namespace Rennetix.DirisDevice
         {
             List<EnumValue> listValues = new List<EnumValue>();
 
-            listValues.Add(new EnumValue { Value = (int)Outputs.NotAvailable, EnumStringId = fm + Outputs.NotAvailable.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Outputs.Output1, EnumStringId = fm + Outputs.Output1.ToString() });
-            listValues.Add(new EnumValue { Value = (int)Outputs.Output2, EnumStringId = fm + Outputs.Output2.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.NotAvailable, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.NotAvailable.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.Output1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output1.ToString() });
+            listValues.Add(new EnumValue { Value = (int)Outputs.Output2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.Output2.ToString() });
 
             return listValues;
         }
