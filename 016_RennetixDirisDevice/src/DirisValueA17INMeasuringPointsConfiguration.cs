@@ -108,7 +108,7 @@ namespace Rennetix.DirisDevice
                     // The points are only checked against the number of inputs, and a bad index is
                     // just logged. The section that was read is returned unchanged.
                     var cfg = CreateInputConfigurationValueToWrite(s_dev_name, serviceResult, value);
-                    writeResult = service.WriteServiceForced(s_dev_name, cfg);
+                    writeResult = service.WriteServiceForced(s_dev_name, cfg, null);
 
                 }
                 else

@@ -342,19 +342,19 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableInputs() 
         {
             List<EnumValue> result = new List<EnumValue>();
-            result.Add(new EnumValue { Value = (long)Inputs.ALL, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.ALL.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I1.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I2.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I3.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.ALL, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.ALL.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I1.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I2.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I3.ToString() });
             return result;
         }
 
         protected virtual IList<EnumValue> GetAvailableOutput()
         {
             List<EnumValue> result = new List<EnumValue>();
-            result.Add(new EnumValue { Value = (long)Outputs.ALL, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.ALL.ToString() });
-            result.Add(new EnumValue { Value = (long)Outputs.O1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O1.ToString() });
-            result.Add(new EnumValue { Value = (long)Outputs.O2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O2.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.ALL, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.ALL.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.O1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O1.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.O2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O2.ToString() });
             return result;
         }
 

@@ -94,19 +94,19 @@ namespace Rennetix.DirisDevice
             {
                 new EnumValue { 
                     Value = 0xff,
-                    EnumStringId = this.FlagClassPrefix + Inputs.None.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.None.ToString()
                 },
                 new EnumValue { 
                     Value = 0,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN1.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN1.ToString()
                 },
                 new EnumValue { 
                     Value = 1,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN2.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN2.ToString()
                 },
                 new EnumValue { 
                     Value = 2,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN3.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN3.ToString()
                 }
             };
         }
@@ -121,23 +121,23 @@ namespace Rennetix.DirisDevice
             {
                 new EnumValue { 
                     Value = 0,
-                    EnumStringId = this.AlarmTypeString + AlarmType.Low.ToString()
+                    EnumStringId = AlarmTypeString + AlarmType.Low.ToString()
                 },
                 new EnumValue { 
                     Value = 1,
-                    EnumStringId = this.AlarmTypeString + AlarmType.High.ToString()
+                    EnumStringId = AlarmTypeString + AlarmType.High.ToString()
                 },
                 new EnumValue { 
                     Value = 2,
-                    EnumStringId = this.AlarmTypeString + AlarmType.Min.ToString()
+                    EnumStringId = AlarmTypeString + AlarmType.Min.ToString()
                 },
                 new EnumValue { 
                     Value = 3,
-                    EnumStringId = this.AlarmTypeString + AlarmType.Max.ToString()
+                    EnumStringId = AlarmTypeString + AlarmType.Max.ToString()
                 },
                 new EnumValue { 
                     Value = 4,
-                    EnumStringId = this.AlarmTypeString + AlarmType.IN.ToString()
+                    EnumStringId = AlarmTypeString + AlarmType.IN.ToString()
                 }
             };
         }

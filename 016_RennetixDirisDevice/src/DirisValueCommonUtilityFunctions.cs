@@ -133,7 +133,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         /// <param name="data">The data.</param>
         /// <returns></returns>
-        public static string GetStringFromWordsReverseValue(ushort[] data)
+        public static string GetStringFromWordsReverseValue(this ushort[] data)
         {
             // Decodes words as big-endian byte pairs (high byte, then low byte), decodes the bytes
             // as UTF-8 and strips every NUL. Any exception is logged and yields an empty string.
@@ -211,7 +211,7 @@ namespace Rennetix.DirisDevice
         /// <param name="data">The data.</param>
         /// <param name="size">The size.</param>
         /// <returns></returns>
-        public static ushort[] GetWordsReverseValueFromString(string data, int size)
+        public static ushort[] GetWordsReverseValueFromString(this string data, int size)
         {
             // Encodes text as UTF-8 with two bytes per word, the first byte in the high half.
             // "ABC" with size 2 gives { 0x4142, 0x4300 }. The result is always size words long;

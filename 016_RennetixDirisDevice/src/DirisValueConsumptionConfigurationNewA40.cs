@@ -78,9 +78,9 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> AssignAvailableSynchroSources()
         {
             IList<EnumValue> availableSources = new List<EnumValue>();
-            availableSources.Add(new EnumValue() { Value = (double)SynchroSource.Internal_Clock, EnumStringId = SourceType + SynchroSource.Internal_Clock.ToString() });
-            availableSources.Add(new EnumValue() { Value = (double)SynchroSource.External_Clock, EnumStringId = SourceType + SynchroSource.External_Clock.ToString() });
-            availableSources.Add(new EnumValue() { Value = (double)SynchroSource.Communication, EnumStringId = SourceType + SynchroSource.Communication.ToString() });
+            availableSources.Add(new EnumValue() { Value = (int)SynchroSource.Internal_Clock, EnumStringId = SourceType + SynchroSource.Internal_Clock.ToString() });
+            availableSources.Add(new EnumValue() { Value = (int)SynchroSource.External_Clock, EnumStringId = SourceType + SynchroSource.External_Clock.ToString() });
+            availableSources.Add(new EnumValue() { Value = (int)SynchroSource.Communication, EnumStringId = SourceType + SynchroSource.Communication.ToString() });
 
             return availableSources;
         }

@@ -55,7 +55,7 @@ namespace Rennetix.DirisDevice
             // command still returns OK with no points.
             if (inputsConfiguration != null)
             {
-                ICmdResult readResult = inputsConfiguration.ReadServiceForced(s_dev_name, param);
+                ICmdResult readResult = inputsConfiguration.ReadServiceForced(s_dev_name, param, true);
 
                 if (readResult.Success)
                 {
@@ -121,7 +121,7 @@ namespace Rennetix.DirisDevice
             {
                 // The current input block is read from the device first, so every field the app
                 // does not send is written back unchanged.
-                ICmdResult readResult = inputService.ReadServiceForced(s_dev_name, null);
+                ICmdResult readResult = inputService.ReadServiceForced(s_dev_name, null, true);
 
                 if (readResult.Success)
                 {

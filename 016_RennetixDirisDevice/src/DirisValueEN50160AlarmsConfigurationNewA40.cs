@@ -21,19 +21,19 @@ namespace Rennetix.DirisDevice
                 new EnumValue { 
                     // 0xFF marks no acknowledgement input, because 0 is IN1.
                     Value = 0xff,
-                    EnumStringId = this.FlagClassPrefix + Inputs.None.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.None.ToString()
                 },
                 new EnumValue { 
                     Value = 0,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN1.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN1.ToString()
                 },
                 new EnumValue { 
                     Value = 1,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN2.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN2.ToString()
                 },
                 new EnumValue { 
                     Value = 2,
-                    EnumStringId = this.FlagClassPrefix + Inputs.IN3.ToString()
+                    EnumStringId = m_InputEnumToStringIdPrefix + Inputs.IN3.ToString()
                 }
             };
         }
@@ -45,15 +45,15 @@ namespace Rennetix.DirisDevice
                 new EnumValue { 
                     // No output is code 8 rather than 0xFF, since 0 and 1 are the two relays.
                     Value = 8,
-                    EnumStringId = this.FlagClassPrefix + Outputs.None.ToString()
+                    EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.None.ToString()
                 },
                 new EnumValue { 
                     Value = 0,
-                    EnumStringId = this.FlagClassPrefix + Outputs.RELAY1.ToString()
+                    EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.RELAY1.ToString()
                 },
                 new EnumValue { 
                     Value = 1,
-                    EnumStringId = this.FlagClassPrefix + Outputs.RELAY2.ToString()
+                    EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.RELAY2.ToString()
                 }
             };
         }

@@ -169,49 +169,49 @@ namespace Rennetix.DirisDevice
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_1200,
+                Value = (int)BaudRate.b_1200,
                 EnumStringId = BaudRateStr + (BaudRate.b_1200).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_2400,
+                Value = (int)BaudRate.b_2400,
                 EnumStringId = BaudRateStr + (BaudRate.b_2400).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_4800,
+                Value = (int)BaudRate.b_4800,
                 EnumStringId = BaudRateStr + (BaudRate.b_4800).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_9600,
+                Value = (int)BaudRate.b_9600,
                 EnumStringId = BaudRateStr + (BaudRate.b_9600).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_19200,
+                Value = (int)BaudRate.b_19200,
                 EnumStringId = BaudRateStr + (BaudRate.b_19200).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_38400,
+                Value = (int)BaudRate.b_38400,
                 EnumStringId = BaudRateStr + (BaudRate.b_38400).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_57600,
+                Value = (int)BaudRate.b_57600,
                 EnumStringId = BaudRateStr + (BaudRate.b_57600).ToString()
             });
 
             availableBaudRate.Add(new EnumValue()
             {
-                Value = (uint)BaudRate.b_115200,
+                Value = (int)BaudRate.b_115200,
                 EnumStringId = BaudRateStr + (BaudRate.b_115200).ToString()
             });
 

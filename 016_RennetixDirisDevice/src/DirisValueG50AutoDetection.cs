@@ -279,7 +279,7 @@ namespace Rennetix.DirisDevice
             conflictDevices.ForEach(z =>
             {
                 if (conflictDevices.Where(y => y != z).Any(x => x.DeviceAddress == z.DeviceAddress))
-                    sectionContent.Devices.Add(z);
+                    sectionContent.ConflictedDevices.Add(z);
             }
             );
         }

@@ -368,7 +368,7 @@ namespace Rennetix.DirisDevice
                         {
                             nLogicalInput = LogicalIOFunction.MF_Select;
                         }
-                        else if (sectioncontent.HFSource == HourFractionSource.Input && sectioncontent.HFInput == logicalInput.Index - 1)
+                        else if (sectioncontent.HFSource == HourFractionSource.Input && (int)sectioncontent.HFInput == logicalInput.Index - 1)
                         {
                             nLogicalInput = LogicalIOFunction.HourFraction;
                         }
@@ -376,7 +376,7 @@ namespace Rennetix.DirisDevice
                         {
                             nLogicalInput = LogicalIOFunction.TariffSynchro;
                         }
-                        else if ((sectioncontent.TripBreakerStatus == YesNoStatus.No) && (sectioncontent.BreakerInput == logicalInput.Index - 1 || sectioncontent.TripInput == logicalInput.Index - 1 || sectioncontent.DrawerInput == logicalInput.Index - 1))
+                        else if ((sectioncontent.TripBreakerStatus == YesNoStatus.No) && ((int)sectioncontent.BreakerInput == logicalInput.Index - 1 || (int)sectioncontent.TripInput == logicalInput.Index - 1 || (int)sectioncontent.DrawerInput == logicalInput.Index - 1))
                         {
                             nLogicalInput = (LogicalIOFunction)LogicalIOFunction.BreakerStatus;
                         }
@@ -453,7 +453,7 @@ namespace Rennetix.DirisDevice
                             arrWLabelName = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)(input.PulseMeterWeight * 100));
                             mfArray[1] = arrWLabelName[0];
                             mfArray[2] = arrWLabelName[1];
-                            mfArray[3] = (ushort)DirisValueLogicalIOConfigurationIO10.SetPulseMeterUnit(input.PulseMeterUnit);
+                            mfArray[3] = (ushort)SetPulseMeterUnit(input.PulseMeterUnit);
                             mfArray[4] = (ushort)input.Nature;
                             mfArray[5] = (ushort)input.Usage;
                             // The string order here matches the read layout: name at 6, then

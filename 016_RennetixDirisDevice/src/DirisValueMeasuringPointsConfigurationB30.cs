@@ -22,7 +22,7 @@ namespace Rennetix.DirisDevice
         private static readonly ILog log = LogManager.GetLogger(typeof(DirisValueMeasuringPointsConfigurationB30));
 
         public DirisValueMeasuringPointsConfigurationB30(XElement xml_node_param)
-            : base(xml_node_param)
+            : base()
         {
             m_protoValue = new ProtocolModBus.ModBusValueList();
             m_serviceValue = new CCfgMeasuringPoints();
@@ -348,7 +348,7 @@ namespace Rennetix.DirisDevice
                     // This read takes no parameters, so the full section is fetched. This is
                     // needed because the writers index LoadValues and Inputs by position and by
                     // device index.
-                    var readResult = loadService.ReadServiceForced(s_dev_name);
+                    var readResult = loadService.ReadServiceForced(s_dev_name, null, true);
                     if (readResult.Success)
                     {
                         var valueToWrite = createConfigurationValue(s_dev_name, readResult, value);
@@ -357,7 +357,7 @@ namespace Rennetix.DirisDevice
                         // reported as an exception result.
                         if (valueToWrite != null)
                         {
-                            result = loadService.WriteServiceForced(s_dev_name, valueToWrite);
+                            result = loadService.WriteServiceForced(s_dev_name, valueToWrite, null);
                         }
                         else
                         {

@@ -56,7 +56,7 @@ namespace Rennetix.DirisDevice
             CCfgMeasuringPoints result = new CCfgMeasuringPoints();
 
             //Load
-            IService loadsService = BaseDevice.Services.FindService("ICfgSectionContentLogicalIO", forcederr:true);
+            IService loadsService = BaseDevice.Services.FindService("ICfgSectionContentLogicalIO", checkVersion:true);
             if (loadsService != null)
             {
                 var typesDictionary = param as Dictionary<ParamType, List<int>>;
@@ -240,7 +240,7 @@ namespace Rennetix.DirisDevice
             var measuringPointsToUpdate = measuringPointsValue != null ? measuringPointsValue.Points.Where(item => item.Type == pointType.ToString()).ToList() : null;
             if (measuringPointsToUpdate != null && measuringPointsToUpdate.Any())
             {
-                var configurationService = BaseDevice.Services.FindService(serviceName, forcederr: true);
+                var configurationService = BaseDevice.Services.FindService(serviceName, checkVersion: true);
                 if (configurationService != null)
                 {
                     // The current section is read first and edited in place, so fields absent from

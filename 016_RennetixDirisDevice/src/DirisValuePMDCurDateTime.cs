@@ -22,8 +22,8 @@ namespace Rennetix.DirisDevice
             ICmdResult oResult = null;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
             ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
-            ModBusValue unlockValue = new ModBusValue(UNLOCK_CODE);
-            ModBusValue saveValue = new ModBusValue(SAVE_VALUE);
+            ModBusValue unlockValue = new ModBusValue(new ushort[] { UNLOCK_CODE });
+            ModBusValue saveValue = new ModBusValue(new ushort[] { SAVE_VALUE });
             oResult = oModbus.Write(s_dev_name, oServiceModbus, UNLOCK_ADDRESS, unlockValue.ValueAsRegisters);
 
             // A successful unlock is reported as OK only so the checks below let the base write go

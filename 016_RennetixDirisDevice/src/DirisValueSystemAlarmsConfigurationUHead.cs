@@ -36,8 +36,8 @@ namespace Rennetix.DirisDevice
             // Only Disable and AutoDetectA are offered for this device type, a narrower list than
             // the base provides.
             List<EnumValue> lst = new List<EnumValue>();
-            lst.Add(new EnumValue() { Value = (int)SystemAlarmType.Disable, EnumStringId = DirisValueSystemAlarmsConfigurationB30.SystemAlarmTypeStr + SystemAlarmType.Disable.ToString() });
-            lst.Add(new EnumValue() { Value = (int)SystemAlarmType.AutoDetectA, EnumStringId = DirisValueSystemAlarmsConfigurationB30.SystemAlarmTypeStr + SystemAlarmType.AutoDetectA.ToString() });
+            lst.Add(new EnumValue() { Value = (int)SystemAlarmType.Disable, EnumStringId = SystemAlarmTypeStr + SystemAlarmType.Disable.ToString() });
+            lst.Add(new EnumValue() { Value = (int)SystemAlarmType.AutoDetectA, EnumStringId = SystemAlarmTypeStr + SystemAlarmType.AutoDetectA.ToString() });
             return lst;
         }
 

@@ -68,7 +68,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Unknown codes fall back to Vector, the same result as code 1.
         /// </summary>
-        public static B30ComputeMethodPower GetComputeMethodPower(ushort deviceValue)
+        public static B30ComputeMethodPower GetComputeMethodPower(this ushort deviceValue)
         {
             B30ComputeMethodPower res = B30ComputeMethodPower.Vector;
             switch (deviceValue)
@@ -86,7 +86,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Unknown codes fall back to Fundamental, the same result as code 0.
         /// </summary>
-        public static THDType GetTHDType(ushort deviceValue)
+        public static THDType GetTHDType(this ushort deviceValue)
         {
             THDType res = THDType.Fundamental;
             switch (deviceValue)
@@ -104,7 +104,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Unknown codes fall back to Total, the same result as code 0.
         /// </summary>
-        public static THDMethod GetTHDMethod(ushort deviceValue)
+        public static THDMethod GetTHDMethod(this ushort deviceValue)
         {
             THDMethod res = THDMethod.Total;
             switch (deviceValue)
@@ -123,7 +123,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Code 0 gives Rank40 and code 1 gives Rank63; unknown codes fall back to Rank63.
         /// </summary>
-        public static B30RankNumber GetRankNumber(ushort deviceValue)
+        public static B30RankNumber GetRankNumber(this ushort deviceValue)
         {
             B30RankNumber res = B30RankNumber.Rank63;
             switch (deviceValue)
@@ -141,7 +141,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Unknown codes fall back to IEC, the same result as code 0.
         /// </summary>
-        public static PowerFactorConvention GetPowerFactor(ushort deviceValue)
+        public static PowerFactorConvention GetPowerFactor(this ushort deviceValue)
         {
             PowerFactorConvention res = PowerFactorConvention.IEC;
             switch (deviceValue)
@@ -159,7 +159,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Codes 0 to 3 are known; anything else falls back to InternalRTC.
         /// </summary>
-        public static B30SynchroSource GetSynchroSource(ushort deviceValue)
+        public static B30SynchroSource GetSynchroSource(this ushort deviceValue)
         {
             B30SynchroSource res = B30SynchroSource.InternalRTC;
             switch (deviceValue)
@@ -184,7 +184,7 @@ namespace Rennetix.Services
         /// Codes 0 to 3 select a single load, and 0xFE (254) selects the sum of all loads. Unknown
         /// codes also give SumOfAllLoad, so 254 and an invalid value cannot be told apart.
         /// </summary>
-        public static B30LoadLED GetLoadLED(ushort deviceValue)
+        public static B30LoadLED GetLoadLED(this ushort deviceValue)
         {
             B30LoadLED res = B30LoadLED.SumOfAllLoad;
             switch (deviceValue)
@@ -212,7 +212,7 @@ namespace Rennetix.Services
         /// Codes 0 to 4 are known; unknown codes fall back to PositiveActiveEnergy, the same result
         /// as code 0.
         /// </summary>
-        public static B30EnergyLED GetEnergyLED(ushort deviceValue)
+        public static B30EnergyLED GetEnergyLED(this ushort deviceValue)
         {
             B30EnergyLED res = B30EnergyLED.PositiveActiveEnergy;
             switch (deviceValue)

@@ -465,6 +465,11 @@ namespace Rennetix.Services
             this.Meters = new System.Collections.Generic.List<IAnalogicMeter>();
         }
 
+        public CAnalogicMeters(int maxMeters) : this()
+        {
+            this.MaxMeters = maxMeters;
+        }
+
         [DataMember]
         public System.Collections.Generic.List<IAnalogicMeter> Meters
         {
