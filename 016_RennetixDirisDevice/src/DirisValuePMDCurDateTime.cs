@@ -17,13 +17,13 @@ namespace Rennetix.DirisDevice
         private const ushort UNLOCK_CODE = 1000;
         protected const ushort SAVE_VALUE = 161;
 
-        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult oResult = null;
             ServiceModBusCfg oServiceModbus = service as ServiceModBusCfg;
-            ProtocolModBus oModbus = protocol as ProtocolModBus;
-            ModBusValue unlockValue = new ModBusValue(UNLOCK_CODE);
-            ModBusValue saveValue = new ModBusValue(SAVE_VALUE);
+            ProtocolModBus.ProtocolModBus oModbus = protocol as ProtocolModBus.ProtocolModBus;
+            ModBusValue unlockValue = new ModBusValue(new ushort[] { UNLOCK_CODE });
+            ModBusValue saveValue = new ModBusValue(new ushort[] { SAVE_VALUE });
             oResult = oModbus.Write(s_dev_name, oServiceModbus, UNLOCK_ADDRESS, unlockValue.ValueAsRegisters);
 
             // A successful unlock is reported as OK only so the checks below let the base write go
