@@ -261,7 +261,7 @@ namespace Rennetix.Concentrator
         /// <param name="s_device_id">Device Id</param>
         /// <param name="s_service_id">Service Id</param>
         /// <returns></returns>
-        public ICmdResult ReadServiceForced(string s_device_id, string s_service_id, object param)
+        public ICmdResult ReadServiceForced(string s_device_id, string s_service_id, object param = null)
         {
             ICmdResult cmdResult = null;
 
@@ -320,7 +320,7 @@ namespace Rennetix.Concentrator
 
             if (service != null)
             {
-                if ((service.Cfg.Access & (ushort)ServiceConfig.AccessEnum.R) > 0)
+                if ((service.Cfg.Access & ServiceCfg.ACCESS_R) > 0)
                 {
                     // While the device has a pending transaction, the read is queued and cmdResult
                     // stays null. Callers then receive a null result, not an error.
@@ -527,7 +527,7 @@ namespace Rennetix.Concentrator
                     && d != null)
                 {
                     // the write service allowed
-                    if ((service.Cfg.Access & (ushort)ServiceConfig.AccessEnum.W) > 0)
+                    if ((service.Cfg.Access & ServiceCfg.ACCESS_W) > 0)
                     {
                         // A write is queued in the same way while a transaction is pending, and
                         // null is returned to the caller.

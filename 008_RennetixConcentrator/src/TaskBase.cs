@@ -1,6 +1,5 @@
 using Rennetix.Concentrator.SingDevices;
 using Rennetix.Device;
-using Rennetix.DriverEthernet;
 using Rennetix.Modules;
 using System;
 using System.Collections.Generic;

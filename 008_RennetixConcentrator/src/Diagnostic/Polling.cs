@@ -1,5 +1,4 @@
 using log4net;
-using Rennetix.Modules.Serial;
 using Rennetix.Services;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using log4net;
 
 using Rennetix.Modules;
 using Rennetix.Device;
-using Rennetix.DriverEthernet;
 using Rennetix.Protocol;
 using Rennetix.Manager;
 using Rennetix.Services.Exception;
