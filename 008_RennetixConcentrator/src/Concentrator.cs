@@ -927,51 +927,74 @@ namespace Rennetix.Concentrator
 
         #region ICanCommunicateWithDevicesAsync Members
 
+        /// <summary>
+        /// Adds (or removes) the client on the given notifier module and on the registration
+        /// watcher, which reads the service from the device at the service's frequency; false when
+        /// the service or the modules are not found.
+        /// </summary>
+        private bool Register(Type notifierType, string device_name, string service_name, object client_information, TimeSpan frequency, bool register)
+        {
+            IService service = GetService(device_name, service_name);
+            var modules = SingManager.Instance.ModulesList.OfType<ClientTask>().Where(m => notifierType.IsInstanceOfType(m) || m is Registration.RegistrationWatcher).ToList();
+            if (service == null || modules.Count < 2)
+            {
+                return false;
+            }
+            foreach (ClientTask module in modules)
+            {
+                if (register)
+                    module.AddClient(service, client_information, frequency);
+                else
+                    module.RemoveClient(service, client_information);
+            }
+            return true;
+        }
+
         public bool RegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, true);
             return result;
         }
 
         public bool RegisterForServiceFreq(string device_name, Type service_type, object client_information, TimeSpan frequency)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, frequency, true);
             return result;
         }
 
         public bool UnRegisterForServiceFreq(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceSyncByName(string device_name, string serviceName, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceFreqByName(string device_name, string serviceName, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool RegisterForServiceSyncByName(string device_name, string service_name, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_name, client_information, TimeSpan.Zero, true);
             return result;
         }
 
         public bool RegisterForServiceFreqByName(string device_name, string service_name, object client_information, TimeSpan frequency)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_name, client_information, frequency, true);
             return result;
         }
 

@@ -60,6 +60,14 @@ namespace Rennetix.ConcentratorWCFSvc
             // ioc
             SingManager.Instance.IocCreate();
 
+            // The notifiers and the registration watcher are modules of Rennetix.Concentrator
+            // that SingManager does not create; they start and stop with the other modules.
+            _syncNotifier = new Concentrator.Notifier.SyncNotifier();
+            _freqNotifier = new Concentrator.Notifier.FreqNotifier();
+            SingManager.Instance.ModulesList.Add((IModule)_syncNotifier);
+            SingManager.Instance.ModulesList.Add((IModule)_freqNotifier);
+            SingManager.Instance.ModulesList.Add(new Concentrator.Registration.RegistrationWatcher());
+
             _deviceVersion = SingManager.Instance.DeviceVersionMgr;
             _polling = SingManager.Instance.PollingMgr;
             _cache = SingManager.Instance.CacheMgr;
@@ -84,9 +92,8 @@ namespace Rennetix.ConcentratorWCFSvc
             }
 
 
-            // _freqNotifier and _syncNotifier are never assigned in this class, so these
-            // subscriptions happen only if they are set elsewhere. Value changes can also reach
-            // clients through the handlers given to the concentrator.
+            // _freqNotifier and _syncNotifier are assigned in IocCreate; their value changes reach
+            // the clients through service_serviceUpdated.
             if (_freqNotifier != null)
             {
                 _freqNotifier.ServiceUpdated += service_serviceUpdated;

@@ -29,7 +29,10 @@ namespace Rennetix.ConcentratorWCFSvc
 
 				try
 				{
-					_serviceHost = new ServiceHost(typeof(ConcWCFService));
+					// The service is built here and handed to the host, so it starts with the host
+					// and is stopped (disposed) with it: Mono's host neither builds a single
+					// instance before the first call nor disposes it on close.
+					_serviceHost = new ServiceHost(new ConcWCFService());
 					_serviceHost.Open();
 
 					_logger.Warn("Start MQTT Service Manager");
@@ -62,6 +65,7 @@ namespace Rennetix.ConcentratorWCFSvc
 						_serviceHost.Close();
 					}
 					((IDisposable)_serviceHost).Dispose();
+					(_serviceHost.SingletonInstance as IDisposable)?.Dispose();
 					_logger.Warn("Stop WCF communication done");
 				}
 				_serviceHost = null;
