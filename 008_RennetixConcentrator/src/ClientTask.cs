@@ -77,7 +77,7 @@ namespace Rennetix.Concentrator
                 m_ClientsHere.Set();
             }
             // Runs after the lock is released, so the override does not hold m_clients.
-            AfterClientAdd(s.DeviceName, s.Name, client_info);
+            AfterClientAdd(s.DeviceName, s.FinalServiceName, client_info);
         }
 
         protected virtual void AfterClientAdd(string deviceName, string serviceName, object client) { }

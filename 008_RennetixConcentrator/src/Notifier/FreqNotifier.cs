@@ -65,7 +65,7 @@ namespace Rennetix.Concentrator.Notifier
                         // notify client that the service value is updated from service caching
                         List<object> clients = new List<object>();
                         clients.Add(minClient.ClientConx);
-                        NotifyServiceUpdated(minService.DeviceName, minService.Name, minService.GetServiceValue(), clients);
+                        NotifyServiceUpdated(minService.DeviceName, minService.FinalServiceName, minService.GetServiceValue(), clients);
                         // Stamped after the send, so the next due time counts from this
                         // notification; for example 500 ms frequency and a send at 10:00:00.000
                         // give 10:00:00.500.

@@ -47,7 +47,7 @@ namespace Rennetix.Concentrator.Notifier
                         IEnumerable<object> clients = ServiceClients(s);
                         if (clients != null)
                         {
-                            NotifyServiceUpdated(s.DeviceName, s.Name, s.GetServiceValue(), clients.ToList());
+                            NotifyServiceUpdated(s.DeviceName, s.FinalServiceName, s.GetServiceValue(), clients.ToList());
                             IEnumerable<ClientInfo> clientsInfo = ServiceClientsInfos(s);
                             if (clientsInfo != null)
                             {

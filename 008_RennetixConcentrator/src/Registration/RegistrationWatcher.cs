@@ -61,7 +61,7 @@ namespace Rennetix.Concentrator.Registration
                         // whether to exit.
                         if (signaled == WaitHandle.WaitTimeout)
                         {
-                            ICmdResult result = Concentrator.Instance.ReadServiceForced(service.DeviceName, service.Name);
+                            ICmdResult result = Concentrator.Instance.ReadServiceForced(service.DeviceName, service.FinalServiceName);
                             if (result != null && result.Success)
                             {
                                 // reset freq to registration one
