@@ -261,7 +261,7 @@ namespace Rennetix.Concentrator
         /// <param name="s_device_id">Device Id</param>
         /// <param name="s_service_id">Service Id</param>
         /// <returns></returns>
-        public ICmdResult ReadServiceForced(string s_device_id, string s_service_id, object param)
+        public ICmdResult ReadServiceForced(string s_device_id, string s_service_id, object param = null)
         {
             ICmdResult cmdResult = null;
 
@@ -320,7 +320,7 @@ namespace Rennetix.Concentrator
 
             if (service != null)
             {
-                if ((service.Cfg.Access & (ushort)ServiceConfig.AccessEnum.R) > 0)
+                if ((service.Cfg.Access & ServiceCfg.ACCESS_R) > 0)
                 {
                     // While the device has a pending transaction, the read is queued and cmdResult
                     // stays null. Callers then receive a null result, not an error.
@@ -527,7 +527,7 @@ namespace Rennetix.Concentrator
                     && d != null)
                 {
                     // the write service allowed
-                    if ((service.Cfg.Access & (ushort)ServiceConfig.AccessEnum.W) > 0)
+                    if ((service.Cfg.Access & ServiceCfg.ACCESS_W) > 0)
                     {
                         // A write is queued in the same way while a transaction is pending, and
                         // null is returned to the caller.
@@ -927,51 +927,74 @@ namespace Rennetix.Concentrator
 
         #region ICanCommunicateWithDevicesAsync Members
 
+        /// <summary>
+        /// Adds (or removes) the client on the given notifier module and on the registration
+        /// watcher, which reads the service from the device at the service's frequency; false when
+        /// the service or the modules are not found.
+        /// </summary>
+        private bool Register(Type notifierType, string device_name, string service_name, object client_information, TimeSpan frequency, bool register)
+        {
+            IService service = GetService(device_name, service_name);
+            var modules = SingManager.Instance.ModulesList.OfType<ClientTask>().Where(m => notifierType.IsInstanceOfType(m) || m is Registration.RegistrationWatcher).ToList();
+            if (service == null || modules.Count < 2)
+            {
+                return false;
+            }
+            foreach (ClientTask module in modules)
+            {
+                if (register)
+                    module.AddClient(service, client_information, frequency);
+                else
+                    module.RemoveClient(service, client_information);
+            }
+            return true;
+        }
+
         public bool RegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, true);
             return result;
         }
 
         public bool RegisterForServiceFreq(string device_name, Type service_type, object client_information, TimeSpan frequency)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, frequency, true);
             return result;
         }
 
         public bool UnRegisterForServiceFreq(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceSyncByName(string device_name, string serviceName, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool UnRegisterForServiceFreqByName(string device_name, string serviceName, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
             return result;
         }
 
         public bool RegisterForServiceSyncByName(string device_name, string service_name, object client_information)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_name, client_information, TimeSpan.Zero, true);
             return result;
         }
 
         public bool RegisterForServiceFreqByName(string device_name, string service_name, object client_information, TimeSpan frequency)
         {
-            bool result = false;
+            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_name, client_information, frequency, true);
             return result;
         }
 
