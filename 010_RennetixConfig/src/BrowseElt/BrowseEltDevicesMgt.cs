@@ -3,6 +3,7 @@ using log4net.Config;
 using Rennetix.Base.Model;
 using Rennetix.ConfigBothSidesItf.BrowseElt;
 using Rennetix.Device;
+using Rennetix.Model.Base;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +37,7 @@ namespace Rennetix.Config.BrowseElt
             try
             {
                 
-                IQueryable<Database.Device> devices;
+                IQueryable<Device> devices;
                 if (DevicesBrowse is not null &&
                     DevicesBrowse.DevicesId is not null &&
                     DevicesBrowse.DevicesId.Count() > 0)

@@ -1,6 +1,5 @@
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.ConfigBothSidesItf.CfgElt;
-using Rennetix.Database;
 using Rennetix.DCSClient;
 using Rennetix.Model;
 using System;
