@@ -11,6 +11,9 @@ namespace Rennetix.ConfigHostAsExe
 
         static void Main(string[] args)
         {
+            // Mono's System.Data.Entity lacks its schema resources; the Config database's model needs them.
+            EdmSchemas.EdmSchemaResources.Install();
+
             // The run result becomes the process exit code below.
             var returnCode = HostFactory.Run(configurator =>
             {
