@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
@@ -11,9 +12,9 @@ using Rennetix.Services.Diagnostic;
 namespace Rennetix.ConcentratorWCFSvc
 {
     /// <summary>
-    /// Serializer of the concentrator operations: it knows the data contracts of the Rennetix
-    /// assemblies loaded when the first message goes, and the classes behind the interfaces of the
-    /// contract, and carries System.Type through TypeSurrogate.
+    /// Serializer of the concentrator operations: it knows the data contracts (and the classes
+    /// below them) of the Rennetix assemblies beside the program or loaded, and the classes behind
+    /// the interfaces of the contract, and carries System.Type through TypeSurrogate.
     /// </summary>
     public class KnownTypesSerializerBehavior : DataContractSerializerOperationBehavior
     {
@@ -42,6 +43,18 @@ namespace Rennetix.ConcentratorWCFSvc
 
         private static List<Type> FindKnownTypes()
         {
+            // The Rennetix assemblies beside the program are loaded first, so the device, driver and
+            // protocol classes are known before anything has used them.
+            foreach (string file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Rennetix.*.dll"))
+            {
+                try
+                {
+                    Assembly.Load(AssemblyName.GetAssemblyName(file));
+                }
+                catch (Exception)
+                {
+                }
+            }
             IEnumerable<Type> types = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(assembly => !assembly.IsDynamic && assembly.GetName().Name.StartsWith("Rennetix.", StringComparison.Ordinal))
                 .SelectMany(assembly =>
@@ -55,13 +68,35 @@ namespace Rennetix.ConcentratorWCFSvc
                         return ex.Types.Where(type => type != null).ToArray();
                     }
                 });
-            // Exceptions are ISerializable and may not stand among data contracts.
-            return types.Where(type => (type.IsEnum || (type.IsClass && !type.IsAbstract)) && type.IsVisible && !type.ContainsGenericParameters
+            // Exceptions are ISerializable and may not stand among data contracts; a type the
+            // serializer refuses is left out, and of two types under one contract name the first
+            // is kept.
+            XsdDataContractExporter exporter = new XsdDataContractExporter();
+            Dictionary<XmlQualifiedName, Type> known = new Dictionary<XmlQualifiedName, Type>();
+            foreach (Type type in types.Where(type => (type.IsEnum || (type.IsClass && !type.IsAbstract)) && type.IsVisible && !type.ContainsGenericParameters
                     && !typeof(ISerializable).IsAssignableFrom(type)
-                    && (type.IsDefined(typeof(DataContractAttribute), false) || type.IsDefined(typeof(CollectionDataContractAttribute), false)
-                        || s_interfaces.Any(contract => contract.IsAssignableFrom(type))))
-                .Concat(new[] { typeof(TypeSurrogate.TypeName) })
-                .ToList();
+                    && (IsDataContract(type) || s_interfaces.Any(contract => contract.IsAssignableFrom(type))))
+                .Concat(new[] { typeof(TypeSurrogate.TypeName) }))
+            {
+                try
+                {
+                    XmlQualifiedName name = exporter.GetSchemaTypeName(type);
+                    if (!known.ContainsKey(name))
+                        known.Add(name, type);
+                }
+                catch (InvalidDataContractException)
+                {
+                }
+            }
+            return known.Values.ToList();
+        }
+
+        /// <summary>
+        /// A data contract, or a plain class below one (CDouble below CGenericObject).
+        /// </summary>
+        private static bool IsDataContract(Type type)
+        {
+            return type != null && (type.IsDefined(typeof(DataContractAttribute), false) || type.IsDefined(typeof(CollectionDataContractAttribute), false) || IsDataContract(type.BaseType));
         }
     }
 }

@@ -52,8 +52,10 @@ namespace Rennetix.DCSClient
                 try
                 {
                     // A faulted channel cannot be closed gracefully, so it is aborted instead; any
-                    // failure while closing also falls back to Abort.
-                    if (((client as System.ServiceModel.Channels.IChannel).State != System.ServiceModel.CommunicationState.Faulted))
+                    // failure while closing also falls back to Abort. So is a duplex channel: under
+                    // Mono its Close (and Dispose, which closes again) waits out the whole timeout
+                    // for a receive loop that never reports its end.
+                    if (((client as System.ServiceModel.Channels.IChannel).State != System.ServiceModel.CommunicationState.Faulted) && !(client is System.ServiceModel.IDuplexContextChannel))
                         (client as System.ServiceModel.Channels.IChannel).Close();
                     else
                         (client as System.ServiceModel.Channels.IChannel).Abort();
@@ -64,8 +66,9 @@ namespace Rennetix.DCSClient
                 }
                 finally
                 {
-                    // Dispose runs whether Close, Abort or neither succeeded.
-                    if (client != null)
+                    // Dispose runs whether Close, Abort or neither succeeded, unless the channel is
+                    // already closed (there it would only close again).
+                    if (client != null && (client as System.ServiceModel.Channels.IChannel).State != System.ServiceModel.CommunicationState.Closed)
                         (client as System.IDisposable).Dispose();
                 }
         }

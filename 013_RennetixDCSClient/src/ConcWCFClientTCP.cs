@@ -215,11 +215,12 @@ namespace Rennetix.DCSClient
             {
                 try
                 {
-                    // The factory is closed only when it is open or opening. The client channel is
-                    // released whether or not that close succeeds, and the factory reference is
-                    // always cleared.
-                    if (m_channelFactory.State == CommunicationState.Opened || m_channelFactory.State == CommunicationState.Opening) m_channelFactory.Close();
+                    // The client channel is released first (a factory closes the duplex channels it
+                    // still holds the slow way under Mono). The factory is closed only when it is
+                    // open or opening; the client channel is released whether or not that close
+                    // succeeds, and the factory reference is always cleared.
                     ConcWCFClientBase.ReleaseService(m_client);
+                    if (m_channelFactory.State == CommunicationState.Opened || m_channelFactory.State == CommunicationState.Opening) m_channelFactory.Close();
                     m_channelFactory = null;
                 }
                 catch (Exception)
