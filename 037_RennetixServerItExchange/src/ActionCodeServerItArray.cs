@@ -1,7 +1,6 @@
 using log4net;
 using Rennetix.ScheduleWCFSidesItf;
 using System.ComponentModel.Composition;
-using Rennetix.Services.Extension;
 
 namespace Rennetix.ServerItExchange
 {

@@ -2,7 +2,6 @@ using log4net;
 using Rennetix.ScheduleWCFSidesItf;
 using System;
 using System.ComponentModel.Composition;
-using Rennetix.Services.Extension;
 
 namespace Rennetix.ServerItExchange
 {

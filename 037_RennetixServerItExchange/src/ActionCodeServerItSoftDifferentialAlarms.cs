@@ -1,6 +1,4 @@
 using log4net;
-using Rennetix.ActionCodeWCF;
-using Rennetix.Alarm;
 using Rennetix.DCSClient;
 using Rennetix.Services;
 using Rennetix.ScheduleWCFSidesItf;

@@ -1,10 +1,7 @@
 using log4net;
-using Rennetix.ActionCodeWCF;
-using Rennetix.Alarm;
 using Rennetix.DCSClient;
 using Rennetix.Services;
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.Services.Misc;
 using System.ComponentModel.Composition;
 
 namespace Rennetix.ServerItExchange

@@ -1,8 +1,6 @@
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.Alarm;
 using Rennetix.Services;
 using System.ComponentModel.Composition;
-using Rennetix.ActionCodeWCF.Service;
 
 namespace Rennetix.ServerItExchange  
 {

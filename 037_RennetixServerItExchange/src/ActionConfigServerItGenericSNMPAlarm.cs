@@ -1,5 +1,3 @@
-using Rennetix.ActionCodeWCF.Service;
-using Rennetix.Alarm;
 using Rennetix.ScheduleWCFSidesItf;
 using System.ComponentModel.Composition;
 

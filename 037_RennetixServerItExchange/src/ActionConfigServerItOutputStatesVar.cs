@@ -1,8 +1,6 @@
 using Rennetix.Services;
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.Alarm;
 using System.ComponentModel.Composition;
-using Rennetix.ActionCodeWCF.Service;
 
 namespace Rennetix.ServerItExchange  
 {

@@ -1,7 +1,5 @@
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.Alarm;
 using System.ComponentModel.Composition;
-using Rennetix.ActionCodeWCF.Service;
 
 namespace Rennetix.ServerItExchange  
 {

@@ -1,8 +1,5 @@
-using Rennetix.ActionCodeWCF.Service;
-using Rennetix.Alarm;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.Services.Input;
-using Rennetix.Services.Output;
 using System;
 using System.ComponentModel.Composition;
 

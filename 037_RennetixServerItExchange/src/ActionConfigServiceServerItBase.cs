@@ -1,6 +1,5 @@
 using Rennetix.DCSClient;
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.Services.Extension;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;

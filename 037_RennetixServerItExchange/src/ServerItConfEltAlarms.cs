@@ -1,4 +1,3 @@
-using Rennetix.Alarm;
 using Rennetix.ScheduleWCFSidesItf;
 using System;
 using System.Xml.Serialization;

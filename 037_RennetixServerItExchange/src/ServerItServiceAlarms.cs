@@ -1,7 +1,6 @@
 using log4net;
 using log4net.Core;
 using Rennetix.ConcentratorWCFSvc;
-using Rennetix.ScheduleTools;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.Services;
 using Rennetix.Services.Alarm;
@@ -10,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Fenvovio.ServerIT.Services.InputFacade;
-using static Rennetix.ScheduleWCFSidesItf.ActionConfigServiceScheduled;
 
 namespace Rennetix.ServerItExchange
 {

@@ -4,7 +4,6 @@ using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.Services.Input;
-using Rennetix.WCFSvcClient;
 using Ixvetia.Framework.Extension;
 using System;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using log4net;
 using log4net.Core;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Services;
-using Rennetix.WCFSvcClient;
 using Fenvovio.ServerIT.Services.InputFacade;
 
 namespace Rennetix.ServerItExchange

@@ -3,7 +3,6 @@ using log4net.Core;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Services;
 using Rennetix.Services.Input;
-using Rennetix.WCFSvcClient;
 using System.Collections.Generic;
 using Fenvovio.ServerIT.Services.InputFacade;
 

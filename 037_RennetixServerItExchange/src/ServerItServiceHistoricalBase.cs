@@ -3,7 +3,6 @@ using Ixvetia.Common.Misc.Extensions;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.DCSClient;
 using Rennetix.Services;
-using Rennetix.Services.Extension;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

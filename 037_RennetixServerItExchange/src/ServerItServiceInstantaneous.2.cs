@@ -17,7 +17,7 @@ namespace Rennetix.ServerItExchange
     /// Publishes one record per configured element, read from services whose value is a single live
     /// measurement.
     /// </summary>
-    public class ServerItServiceInstantaneous : ServerItServiceBase
+    public partial class ServerItServiceInstantaneous : ServerItServiceBase
     {
         private static readonly ILog s_logger = LogManager.GetLogger(typeof(ServerItServiceInstantaneous));
 

@@ -1,5 +1,3 @@
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord;
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord.ProtocolData;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Protocol;
 using Rennetix.Services;

@@ -3,8 +3,6 @@ using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.ServerItExchange.Scheduler.Service;
 using Ixvetia.Framework.Extension;
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord;
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord.ProtocolData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,9 +1,6 @@
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Protocol;
 using Rennetix.Services;
-using Rennetix.Services.PQ;
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord;
-using Ixvetia.ServerIT.InputFacade.Interface.DataRecord.ProtocolData;
 using System;
 using System.Collections.Generic;
 using Fenvovio.ServerIT.Services.InputFacade;

@@ -1,6 +1,5 @@
 using log4net;
 using Rennetix.ServerItExchange.Scheduler.Service;
-using Rennetix.ServerItExchange.Scheduler.Service.Property;
 using Rennetix.Services;
 using Rennetix.Services.Alarm;
 using System;
