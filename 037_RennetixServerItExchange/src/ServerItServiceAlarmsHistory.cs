@@ -4,7 +4,6 @@ using Rennetix.ConcentratorWCFSvc;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.Services;
 using Rennetix.Services.Alarm;
-using Ixvetia.Common.Misc.Extensions;
 using Ixvetia.Framework.Extension;
 using System.Collections.Generic;
 using System.Linq;

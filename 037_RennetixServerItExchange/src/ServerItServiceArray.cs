@@ -3,7 +3,6 @@
 using log4net;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Services;
-using Ixvetia.Common.Misc.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using log4net;
-using Ixvetia.Common.Misc.Extensions;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.DCSClient;
 using Rennetix.Services;

@@ -1,4 +1,3 @@
-using Ixvetia.Common.Misc.Extensions;
 using Rennetix.Services;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using log4net.Core;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.Services;
 using Rennetix.Services.States;
-using Ixvetia.Common.Misc.Extensions;
 using System;
 using System.Collections.Generic;
 using Fenvovio.ServerIT.Services.InputFacade;

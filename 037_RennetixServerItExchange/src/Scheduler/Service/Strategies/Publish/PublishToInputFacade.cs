@@ -4,7 +4,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Text;
 using log4net;
-using Ixvetia.Common.Misc.Extensions;
 using Rennetix.ServerItExchange.Scheduler.Service;
 using Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish;
 using Fenvovio.ServerIT.Services.InputFacade;
@@ -137,7 +136,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
 		private void Log(FaultException<SystemFault> exception, List<DataRecordByRef> records)
 		{
 			_logger.ErrorFormat("Records={0}{1}{2}{3}", Environment.NewLine,
-				records.ToString(Environment.NewLine + "\t",
+				records.ToString<DataRecordByRef>(Environment.NewLine + "\t",
 				(record => DataPublicationStrategy.ToString(record))),
 				Environment.NewLine, exception.Detail == null ? exception.ToString() : exception.Detail.Message);
 		}
