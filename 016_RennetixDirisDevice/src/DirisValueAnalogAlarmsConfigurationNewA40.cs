@@ -80,7 +80,7 @@ namespace Rennetix.DirisDevice
             ICmdResult result;
             ushort[] wordArray;
             bool breakOut = false;
-            ProtocolModBus protocolModBus = Protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentAlarmsB30 sectionContentAlarms = m_serviceValue as CSectionContentAlarmsB30;
             double jbusVersion = 0;
             sectionContentAlarms.Alarms = new List<CAlarmB30>();
@@ -206,12 +206,12 @@ namespace Rennetix.DirisDevice
         /// m_OccurencesOffset, then save. The result returned is the one from the last alarm
         /// handled. With an empty list, it is null.
         /// </summary>
-        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
+        override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
             ushort[] valuesToWrite;
 
-            ProtocolModBus protocolModBus = protocol as ProtocolModBus;
+            ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg modbusService = service as ServiceModBusCfg;
             CSectionContentAlarmsB30 alarmsSection = value as CSectionContentAlarmsB30;
             if (alarmsSection != null)
@@ -342,19 +342,19 @@ namespace Rennetix.DirisDevice
         protected virtual IList<EnumValue> GetAvailableInputs() 
         {
             List<EnumValue> result = new List<EnumValue>();
-            result.Add(new EnumValue { Value = (long)Inputs.ALL, EnumStringId = fm + Inputs.ALL.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I1, EnumStringId = fm + Inputs.I1.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I2, EnumStringId = fm + Inputs.I2.ToString() });
-            result.Add(new EnumValue { Value = (long)Inputs.I3, EnumStringId = fm + Inputs.I3.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.ALL, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.ALL.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I1, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I1.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I2, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I2.ToString() });
+            result.Add(new EnumValue { Value = (int)Inputs.I3, EnumStringId = m_InputEnumToStringIdPrefix + Inputs.I3.ToString() });
             return result;
         }
 
         protected virtual IList<EnumValue> GetAvailableOutput()
         {
             List<EnumValue> result = new List<EnumValue>();
-            result.Add(new EnumValue { Value = (long)Outputs.ALL, EnumStringId = fm + Outputs.ALL.ToString() });
-            result.Add(new EnumValue { Value = (long)Outputs.O1, EnumStringId = fm + Outputs.O1.ToString() });
-            result.Add(new EnumValue { Value = (long)Outputs.O2, EnumStringId = fm + Outputs.O2.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.ALL, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.ALL.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.O1, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O1.ToString() });
+            result.Add(new EnumValue { Value = (int)Outputs.O2, EnumStringId = m_OutputEnumToStringIdPrefix + Outputs.O2.ToString() });
             return result;
         }
 
