@@ -40,7 +40,7 @@ namespace Rennetix.ServerItExchange
                     // The link is released in the finally block even if a read throws, so nothing
                     // is sent in that case.
                     dcsItf = GetDCSItf(serverItConf.DcsIpAddress);
-                    foreach (var item in serverItConf.ConfEltList)
+                    foreach (ServerItConfEltBasic item in serverItConf.ConfEltList)
                     {
                         List<DataRecordByRef> dataRecords = GetData(dcsItf, serverItConf.DeviceId, item);
                         if (dataRecords.Any())

@@ -93,6 +93,30 @@ namespace Rennetix.ServerItExchange
             return reason;
         }
 
+        /// <summary>
+        /// One record for a generic (user-defined) value: numbers go out as analog values scaled
+        /// by the element's multiplier, anything else as text; a failed read keeps only the
+        /// quality and reason, stamped now.
+        /// </summary>
+        internal static Fenvovio.ServerIT.Services.InputFacade.DataRecordByRef BuildGenericDataRecord(ICmdResult result, IServerItConfElt item)
+        {
+            var record = new Fenvovio.ServerIT.Services.InputFacade.DataRecordByRef();
+            record.LocalDateTime = IsValueOk(result) ? result.Value.LastUpdateDate : DateTime.Now;
+            record.Destination = (byte)item.TreatBehavior;
+            record.Reference = item.ServerITReference;
+            record.Quality = GetQuality(result);
+            record.Reason = BuildDataRecordReason(result);
+            if (IsValueOk(result))
+            {
+                double value;
+                if (double.TryParse(result.Value.Value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                    record.AnalogValue = value * item.UnitMultiplier;
+                else
+                    record.StringValue = result.Value.Value;
+            }
+            return record;
+        }
+
         internal static bool IsValueOk(ICmdResult result)
         {
             // Success alone is not enough; a successful result with a null Value still counts as

@@ -459,6 +459,7 @@ namespace Rennetix.Services
         NotUsed,
         Warming,
         WarmingOff,
+        Low,
     }
 
     /// <summary>

@@ -18,5 +18,7 @@ namespace Rennetix.Services
         UnlockingKeypad,
         Voltagesdip,
         Voltageswell,
+        PhaseSagL1,
+        Transients,
     }
 }

@@ -201,6 +201,9 @@ namespace Rennetix.Services
         Gone,
         NotAcknowledge,
         NotAcknowledgeInactive,
+        AlarmAcquitted,
+        AlarmOut,
+        MemoryAlarm,
     }
 
 	public enum CTDirection
@@ -340,6 +343,28 @@ namespace Rennetix.Services
         System,
         Threshold,
         Unknown,
+        AlarmIsaAMax,
+        AlarmIsaAMin,
+        AlarmIsaFMax,
+        AlarmIsaFMin,
+        AlarmIsaHardware,
+        AlarmIsaIsom,
+        AlarmIsaLogical,
+        AlarmIsaN50160Event,
+        AlarmIsaOverload,
+        AlarmIsaRCM,
+        AlarmIsaRcmRf,
+        AlarmIsaStartup,
+        AlarmIsaThrust,
+        AlarmIsaTotA,
+        AlarmIsaTotV,
+        AlarmIsaTransformerTemperature,
+        AlarmIsaUnknow,
+        AlarmIsaVMax,
+        AlarmIsaVMin,
+        Device,
+        RVCInformation,
+        Transient,
 
     }
     

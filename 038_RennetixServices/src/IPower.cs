@@ -1,6 +1,6 @@
 namespace Rennetix.Services
 {
-    public interface IPower
+    public interface IPower : IValue
     {
     }
 }

@@ -112,6 +112,9 @@ namespace Rennetix.Services
         RfAlarm2,
         RfOrCurrentLeakageAlarm,
         NONE,
+        MeasuringCircuitDisconnected,
+        SupplyVoltage,
+        VIAlarm,
     }
     public enum InsulationMode
     {
@@ -583,6 +586,7 @@ namespace Rennetix.Services
         DownloadType,
         List,
         TEXT,
+        Numeric,
     }
 
 
@@ -920,6 +924,27 @@ namespace Rennetix.Services
         reversePowerFlow,
         thermalCapacityExceeded,
         unbalancedVoltage,
+        IISomConfigurationBackLoad,
+        IISomFTPAlarm,
+        IISomFirstSlaveResynchro,
+        IISomLeakageAlarm,
+        IISomMailError,
+        IISomMeasurementInconsistent,
+        IISomModbusConflict,
+        IISomProtocolError,
+        IISomRTCError,
+        IISomSlaveNotResponding,
+        IISomStatusWarning,
+        IISomSystemError,
+        IISomSystemReset,
+        IISomSystemWarning,
+        IISomTemperatureTooHighWarning,
+        IISomTestAborted,
+        IISomTestAlreadyInProgress,
+        IISomTestFailed,
+        IISomTestFinished,
+        IISomValidationTestDone,
+        SystemAlarmInjection,
     }
 
 

@@ -207,6 +207,8 @@ namespace Rennetix.Services
         Active = 1,
         NotOccured,
         Occured,
+        Gone,
+        Present,
     }
 
     public enum EN50160InrushStatus

@@ -99,6 +99,8 @@ namespace Ixvetia.Scheduler.MQTT.Message
         Number,
         String,
         Timestamp,
+        Numeric = Number,
+        Other,
     }
 
     public enum DataPointType

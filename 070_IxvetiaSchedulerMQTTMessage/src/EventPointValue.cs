@@ -95,6 +95,10 @@ namespace Ixvetia.Scheduler.MQTT.Message
     {
         Inactive,
         Active,
+        In_Progress = Active,
+        Closed = Inactive,
+        Alarm_Off = Closed,
+        Event_Off = Closed,
     }
 
     public enum AlarmPointAckStatus
@@ -106,5 +110,10 @@ namespace Ixvetia.Scheduler.MQTT.Message
         ExternalAckPending,
         OperatorAckPostponed,
         OperatorAckPending,
+        ToAcquit,
+        AcquittedAlarm,
+        AlteredAcquittedAlarm,
+        GoneAndAlteredAlarm,
+        Acked = AcquittedAlarm,
     }
 }

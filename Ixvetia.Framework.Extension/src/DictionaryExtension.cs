@@ -7,10 +7,10 @@ namespace Ixvetia.Framework.Extension
     /// </summary>
     public static class DictionaryExtension
     {
-        public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> source, TKey key)
+        public static TValue GetValue<TKey, TValue>(this IDictionary<TKey, TValue> source, TKey key, TValue defaultValue = default(TValue))
         {
             TValue value;
-            return source.TryGetValue(key, out value) ? value : default(TValue);
+            return source.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         /// <summary>

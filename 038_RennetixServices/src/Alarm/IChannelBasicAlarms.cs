@@ -1,0 +1,9 @@
+namespace Rennetix.Services.Alarm
+{
+    /// <summary>
+    /// Service type ChannelBasicAlarms (type marker)
+    /// </summary>
+    public interface IChannelBasicAlarms
+    {
+    }
+}

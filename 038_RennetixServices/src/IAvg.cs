@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type Avg (type marker)
+    /// </summary>
+    public interface IAvg
+    {
+    }
+}

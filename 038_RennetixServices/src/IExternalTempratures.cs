@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type ExternalTempratures (type marker)
+    /// </summary>
+    public interface IExternalTempratures
+    {
+    }
+}

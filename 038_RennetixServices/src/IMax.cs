@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type Max (type marker)
+    /// </summary>
+    public interface IMax
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Rennetix.Services
+{
+    /// <summary>
+    /// Service type Min (type marker)
+    /// </summary>
+    public interface IMin
+    {
+    }
+}
