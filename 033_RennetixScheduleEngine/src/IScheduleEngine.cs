@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Rennetix.Services;
 using Rennetix.ScheduleWCFSidesItf;
-using Rennetix.ScheduleEngine.Concentrator;
 
 #region [NameSpace] Rennetix.ScheduleEngine
 //ANCHOR[NS] Rennetix.ScheduleEngine

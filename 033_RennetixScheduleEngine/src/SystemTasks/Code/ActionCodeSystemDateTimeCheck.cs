@@ -2,7 +2,6 @@
 using System;
 using System.ComponentModel.Composition;
 using System.Diagnostics;
-using Rennetix.ScheduleEngine.Concentrator;
 using Rennetix.ScheduleEngine.SystemTasks;
 using Rennetix.ScheduleEngine.SystemTasks.Config;
 using Rennetix.ScheduleWCFSidesItf;

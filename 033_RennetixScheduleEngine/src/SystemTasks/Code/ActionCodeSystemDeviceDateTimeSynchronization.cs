@@ -1,7 +1,6 @@
 //ANCHOR.. [using]
 using System;
 using System.ComponentModel.Composition;
-using Rennetix.ScheduleEngine.Concentrator;
 using Rennetix.ScheduleEngine.SystemTasks;
 using Rennetix.ScheduleEngine.SystemTasks.Config;
 using Rennetix.ScheduleWCFSidesItf;
