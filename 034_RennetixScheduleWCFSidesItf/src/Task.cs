@@ -117,7 +117,9 @@ namespace Rennetix.ScheduleWCFSidesItf
 		{
 			base.NextExecutionTimerExpired(param);
 
-			Thread.CurrentThread.Name = string.Format("{0:00}.Task{1:00}",
+			// A thread's name can be set once; a reused pool thread keeps its first one.
+			if (Thread.CurrentThread.Name == null)
+				Thread.CurrentThread.Name = string.Format("{0:00}.Task{1:00}",
 					Thread.CurrentThread.ManagedThreadId, Id);
 			// Locking on this serializes the timer callback with Update and DisposeMe.
 			lock (this)
