@@ -9,28 +9,31 @@ using Xunit;
 namespace Rennetix.Tests.Schedule
 {
     /// <summary>
-    /// The Schedule service exe (005) started beside the tests with no saved task, until both of its
-    /// endpoints (127.0.0.1:8303 and 8304) accept connections; clients come from 004 through a
-    /// client configuration written next to it.
+    /// The Schedule service exe (005) started as a user starts it, from a copy of its output folder
+    /// with no saved task, its endpoints moved to 127.0.0.1:18303/18304 and its Device Communication
+    /// client to 127.0.0.1:18301; clients come from 004 through a client configuration written next to
+    /// it.
     /// </summary>
     public sealed class ScheduleServiceProcess : IDisposable
     {
-        public readonly string Folder = Path.GetDirectoryName(typeof(Rennetix.ScheduleHostAsExe.Application).Assembly.Location);
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "schedule-" + Guid.NewGuid().ToString("N"));
         private readonly string _clientConfig;
         private Process _process;
 
         public ScheduleServiceProcess()
         {
+            string bin = Path.Combine(RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            Directory.CreateDirectory(Folder);
+            foreach (string file in Directory.GetFiles(bin))
+                File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
+            string config = Path.Combine(Folder, "Rennetix.ScheduleHostAsExe.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":18303/").Replace(":8304/", ":18304/").Replace(":8301/", ":18301/"));
             _clientConfig = Path.Combine(Folder, "ScheduleClient.test.config");
             File.WriteAllText(_clientConfig,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel><bindings><netTcpBinding>" +
                 "<binding name=\"netTcp\" maxReceivedMessageSize=\"2147483647\"><security mode=\"None\" /></binding></netTcpBinding></bindings><client>" +
-                "<endpoint name=\"ScheduleEx1ClientEndPoint\" address=\"net.tcp://127.0.0.1:8304/Rennetix.Scheduler\" binding=\"netTcpBinding\" bindingConfiguration=\"netTcp\" contract=\"Rennetix.ScheduleWCFSidesItf.IScheduleEx1\" />" +
+                "<endpoint name=\"ScheduleEx1ClientEndPoint\" address=\"net.tcp://127.0.0.1:18304/Rennetix.Scheduler\" binding=\"netTcpBinding\" bindingConfiguration=\"netTcp\" contract=\"Rennetix.ScheduleWCFSidesItf.IScheduleEx1\" />" +
                 "</client></system.serviceModel></configuration>");
-            foreach (var file in new[] { "ScheduleEngineCfg.xml", "ScheduleEngineCfg.xml.bak" })
-            {
-                File.Delete(Path.Combine(Folder, file));
-            }
             Start();
         }
 
@@ -39,7 +42,7 @@ namespace Rennetix.Tests.Schedule
             return new ScheduleEx1Client("ScheduleEx1ClientEndPoint", _clientConfig);
         }
 
-        /// <summary>Stops the service as a service manager does (SIGTERM) (its tasks are saved) and starts it again.</summary>
+        /// <summary>Stops the service as a service manager does (SIGTERM) and starts it again.</summary>
         public void Restart()
         {
             Stop();
@@ -53,7 +56,7 @@ namespace Rennetix.Tests.Schedule
             _process = Process.Start(start);
             _process.OutputDataReceived += (s, e) => { };
             _process.BeginOutputReadLine();
-            for (var until = DateTime.Now.AddSeconds(30); !(Listening(8303) && Listening(8304)); Thread.Sleep(200))
+            for (var until = DateTime.Now.AddSeconds(30); !(Listening(18303) && Listening(18304)); Thread.Sleep(200))
             {
                 Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");
             }
@@ -64,16 +67,19 @@ namespace Rennetix.Tests.Schedule
         {
             try
             {
-                using (var client = new TcpClient())
-                {
-                    client.Connect("127.0.0.1", port);
-                    return true;
-                }
+                using (var client = new TcpClient("127.0.0.1", port)) return true;
             }
             catch (SocketException)
             {
                 return false;
             }
+        }
+
+        private static string RepositoryFolder()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
+            return folder.FullName;
         }
 
         private void Stop()
@@ -89,6 +95,7 @@ namespace Rennetix.Tests.Schedule
         public void Dispose()
         {
             Stop();
+            Directory.Delete(Folder, true);
         }
     }
 }
