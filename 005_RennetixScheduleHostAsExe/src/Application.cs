@@ -33,6 +33,10 @@ namespace Rennetix.ScheduleHostAsExe
             {
                 try
                 {
+                    // Mono finds a configured client endpoint's contract by scanning the loaded assemblies in
+                    // load order and fails on Rennetix.Base (its WPF types do not load here): the contracts of
+                    // the clients the tasks use are loaded first, so the scan meets them before it.
+                    var clientContracts = new[] { typeof(Rennetix.ConcentratorWCFSvc.IConcWCFServiceEx1), typeof(Rennetix.ConfigBothSidesItf.IConfig), typeof(Fenvovio.ServerIT.Services.InputFacade.IDataRecord) };
                     Schedule _service = new Schedule();
 
                     // The host wraps this one instance, so every call is served by the same

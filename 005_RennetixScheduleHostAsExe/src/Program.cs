@@ -55,7 +55,9 @@ namespace Rennetix.ScheduleHostAsExe
 
             // Turns the exit code enum into its underlying integer so the process reports it.
             int exitCodeValue = (int)Convert.ChangeType(exitCode, exitCode.GetTypeCode());
-            Environment.ExitCode = exitCodeValue;
+            // Exits rather than returning: each action code's thread manager (034) is a foreground
+            // thread that nothing stops, so the process would stay alive after the service stopped.
+            Environment.Exit(exitCodeValue);
         }
     }
 }
