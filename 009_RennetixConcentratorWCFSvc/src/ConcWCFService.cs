@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
@@ -38,7 +39,20 @@ namespace Rennetix.ConcentratorWCFSvc
         IModule _cache = null;
 
         bool _started = false;
+
+        /// <summary>
+        /// The callback channel of each client session. Mono hands out a new callback object on each
+        /// call, so the session's first one is kept: registrations are keyed by that object and
+        /// must find it again when the client unregisters.
+        /// </summary>
+        readonly ConcurrentDictionary<string, IConcentratorEventsCallback> _callbacks = new ConcurrentDictionary<string, IConcentratorEventsCallback>();
         #endregion
+
+        private IConcentratorEventsCallback CallbackChannel()
+        {
+            OperationContext context = OperationContext.Current;
+            return _callbacks.GetOrAdd(context.SessionId ?? string.Empty, id => context.GetCallbackChannel<IConcentratorEventsCallback>());
+        }
 
         #region Construction
 
@@ -312,7 +326,7 @@ namespace Rennetix.ConcentratorWCFSvc
             // The callback channel belongs to the calling client's session. The same channel
             // object is the key used to register and unregister, so a client can only remove its
             // own subscriptions.
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.RegisterForServiceSyncByName(s_dev_name, s_service_name, callback);
@@ -323,7 +337,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool RegisterForServiceSyncByType(string s_dev_name, Type service_type)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
 
             _log.ErrorFormat("Register -deb");
 
@@ -341,7 +355,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool UnRegisterForServiceSyncByType(string s_dev_name, Type service_type)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.UnRegisterForServiceSync(s_dev_name, service_type, callback);
@@ -352,7 +366,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool UnRegisterForServiceSync(string s_dev_name, string service_name)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.UnRegisterForServiceSyncByName(s_dev_name, service_name, callback);
@@ -365,7 +379,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool RegisterForServiceFreqByType(string s_dev_name, Type service_type, TimeSpan frequency)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.RegisterForServiceFreq(s_dev_name, service_type, callback, frequency);
@@ -376,7 +390,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool RegisterForServiceFreq(string s_dev_name, string service_name, TimeSpan frequency)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.RegisterForServiceFreqByName(s_dev_name, service_name, callback, frequency);
@@ -387,7 +401,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool UnRegisterForServiceFreqByType(string s_dev_name, Type service_type)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.UnRegisterForServiceFreq(s_dev_name, service_type, callback);
@@ -398,7 +412,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool UnRegisterForServiceFreq(string s_dev_name, string service_name)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.UnRegisterForServiceFreqByName(s_dev_name, service_name, callback);
@@ -443,7 +457,7 @@ namespace Rennetix.ConcentratorWCFSvc
             bool res = false;
             // The callback is fetched only to require a duplex caller; the check itself does not
             // use it.
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             _log.DebugFormat(string.Format("CheckCommunication2 of Device {0}", s_device));
             if (callback != null)
             {
@@ -458,7 +472,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool RegisterForDiagnostic(Type diag_type)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 // diagnostic_eventOccured is handed over as the handler that delivers events to
@@ -471,7 +485,7 @@ namespace Rennetix.ConcentratorWCFSvc
         public bool UnRegisterForDiagnostic(Type diag_type)
         {
             bool res = false;
-            IConcentratorEventsCallback callback = OperationContext.Current.GetCallbackChannel<IConcentratorEventsCallback>();
+            IConcentratorEventsCallback callback = CallbackChannel();
             if (callback != null)
             {
                 res = _concentrator.UnRegisterForDiagnostic(diag_type, callback, diagnostic_eventOccured);
@@ -854,6 +868,11 @@ namespace Rennetix.ConcentratorWCFSvc
             if (_diagnostic != null)
             {
                 _diagnostic.UnRegisterClient(client);
+            }
+
+            foreach (var session in _callbacks.Where(item => item.Value == client).ToList())
+            {
+                _callbacks.TryRemove(session.Key, out _);
             }
         }
         #endregion

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
+using Rennetix.ConcentratorWCFSvc;
+using Rennetix.DCSClient;
+using Rennetix.Services;
+using Rennetix.Services.Diagnostic;
+using Stubs;
+
+namespace Rennetix.Tests.DCS
+{
+    /// <summary>What the service calls back on the test client: each value as device.service=value.</summary>
+    [CallbackBehavior(ConcurrencyMode = ConcurrencyMode.Multiple, UseSynchronizationContext = false)]
+    public class Callbacks : IConcentratorEventsCallback
+    {
+        public readonly BlockingCollection<string> Values = new BlockingCollection<string>();
+
+        public void NotifyServiceValueChanged(string s_device, string s_service, CValue new_value)
+        {
+            Values.Add(s_device + "." + s_service + "=" + new_value?.Value);
+        }
+
+        public void NotifyDiagnosticEvent(IDiagnostic new_value)
+        {
+        }
+
+        /// <summary>The next value called back within the time, or null.</summary>
+        public string Next(TimeSpan within)
+        {
+            return Values.TryTake(out string value, within) ? value : null;
+        }
+    }
+
+    /// <summary>
+    /// The Device Communication exe (042+009) started as a user starts it, from a copy of its output
+    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in, and a client of 013 on
+    /// it (port 18301, tests/App.config).
+    /// </summary>
+    public sealed class DeviceCommunicationProcess : IDisposable
+    {
+        public const int Port = 18301;
+        public readonly ModbusSlave Slave = new ModbusSlave().Start();
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "dcs-" + Guid.NewGuid().ToString("N"));
+        public readonly Callbacks Callbacks = new Callbacks();
+        public readonly IConcWCFServiceEx1 Dcs;
+        private readonly ConcWCFClientTCP _client = new ConcWCFClientTCP("127.0.0.1");
+        private readonly Process _process;
+
+        public DeviceCommunicationProcess()
+        {
+            Slave.HoldingRegisters[40] = 655;
+            string bin = Path.Combine(RepositoryFolder(), "042_RennetixConcentratorWCFSvc", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            Directory.CreateDirectory(Folder);
+            foreach (string file in Directory.GetFiles(bin))
+                File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
+            Replace("Network.xml", "<Port>5020</Port>", "<Port>" + Slave.Port + "</Port>");
+            Replace("Rennetix.ConcentratorWCFSvc.exe.config", ":8301/", ":" + Port + "/");
+
+            var start = new ProcessStartInfo("mono", "Rennetix.ConcentratorWCFSvc.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            _process = Process.Start(start);
+            _process.OutputDataReceived += (s, e) => { };
+            _process.BeginOutputReadLine();
+            WaitFor(() => Listening(Port), TimeSpan.FromSeconds(120));
+            Dcs = _client.InitService(Callbacks);
+        }
+
+        public string NetworkFile => File.ReadAllText(Path.Combine(Folder, "Network.xml"));
+
+        /// <summary>A Modbus slave stand-in in its own process, so stopping it drops its connections.</summary>
+        public static Process StartSlave(int port, string registers)
+        {
+            string exe = Path.Combine(RepositoryFolder(), "stubs", "ModbusSlave", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name, "ModbusSlave.exe");
+            var slave = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + registers) { UseShellExecute = false });
+            WaitFor(() => Listening(port), TimeSpan.FromSeconds(60));
+            return slave;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static bool WaitFor(Func<bool> condition, TimeSpan within)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed > within) return false;
+                Thread.Sleep(200);
+            }
+            return true;
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", port)) return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        private static string RepositoryFolder()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
+            return folder.FullName;
+        }
+
+        private void Replace(string file, string text, string by)
+        {
+            string path = Path.Combine(Folder, file);
+            File.WriteAllText(path, File.ReadAllText(path).Replace(text, by));
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                _client.Dispose();
+            }
+            finally
+            {
+                if (!_process.HasExited) _process.Kill();
+                _process.WaitForExit(5000);
+                Slave.Dispose();
+                Directory.Delete(Folder, true);
+            }
+        }
+    }
+}

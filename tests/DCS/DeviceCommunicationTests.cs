@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.ServiceModel;
+using Rennetix.Device;
+using Rennetix.DriverEther;
+using Rennetix.Protocol;
+using Rennetix.ProtocolModBus;
+using Rennetix.Services;
+using Rennetix.Services.Diagnostic;
+using Xunit;
+
+namespace Rennetix.Tests.DCS
+{
+    /// <summary>
+    /// Jobs of the Device Communication service, each from this process through 013's client on
+    /// the started exe, against the Modbus slave stand-in (a UPS battery capacity in holding
+    /// register 40, tenths of Ah).
+    /// </summary>
+    public class DeviceCommunicationTests : IClassFixture<DeviceCommunicationProcess>
+    {
+        private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
+        private readonly DeviceCommunicationProcess _dcs;
+        private readonly ConcentratorWCFSvc.IConcWCFServiceEx1 _service;
+
+        public DeviceCommunicationTests(DeviceCommunicationProcess dcs)
+        {
+            _dcs = dcs;
+            _service = dcs.Dcs;
+        }
+
+        private DeviceConfig NewUps(string name, int port)
+        {
+            DeviceConfig cfg = _service.GetNewDeviceCfg(name, "UPS_JBUS_TCP");
+            ((DriverEtherCfg)cfg.DriverConfig).IpAddress = "127.0.0.1";
+            ((DriverEtherCfg)cfg.DriverConfig).Port = port;
+            ((ProtocolModBusCfg)cfg.ProtoConfig).SlaveAddr = 1;
+            return cfg;
+        }
+
+        [Fact]
+        public void DeviceTypesDevicesAndTheirServicesAreListed()
+        {
+            Assert.Contains("UPS_JBUS_TCP", _service.BrowseDevicesTypesNames());
+            Assert.Contains("GenericModBusTcp", _service.BrowseDevicesTypesNames());
+            Assert.Contains("Ups1", _service.BrowseDevices());
+            Assert.Contains("Generic1", _service.BrowseDevices());
+            Assert.Contains("IAh", _service.BrowseServicesNames("Ups1", null));
+            Assert.Contains(_service.BrowseServices("Ups1"), s => s.Type == "IAh");
+            Assert.Equal(new[] { "Ups1" }, _service.BrowseDevicesByServiceName("IAh"));
+            Assert.Equal(new[] { "IAh" }, _service.BrowseWritableServices("Ups1", new List<string> { "IAh", "IDiagPolling" }));
+            Assert.Empty(_service.BrowseCommandableServices("Ups1", new List<string> { "IDiagPolling" }));
+        }
+
+        [Fact]
+        public void ADeviceIsAddedConfiguredUpdatedAndRemovedAndTheListIsKept()
+        {
+            DeviceConfig cfg = NewUps("Ups2", _dcs.Slave.Port);
+            Assert.True(_service.AddDevice(cfg));
+            Assert.Contains("Ups2", _service.BrowseDevices());
+            Assert.True(DeviceCommunicationProcess.WaitFor(() => _dcs.NetworkFile.Contains("<Name>Ups2</Name>"), Wait));
+
+            ((ProtocolModBusCfg)cfg.ProtoConfig).SlaveAddr = 7;
+            Assert.True(_service.UpdateDeviceConfiguration("Ups2", cfg));
+            Assert.Equal(7, ((ProtocolModBusCfg)_service.GetDeviceCfg("Ups2").ProtoConfig).SlaveAddr);
+
+            Assert.True(_service.RemoveDevice("Ups2"));
+            Assert.DoesNotContain("Ups2", _service.BrowseDevices());
+            Assert.Null(_service.GetDeviceCfg("Ups2"));
+            Assert.True(DeviceCommunicationProcess.WaitFor(() => !_dcs.NetworkFile.Contains("<Name>Ups2</Name>"), Wait));
+        }
+
+        [Fact]
+        public void AServiceValueIsReadFromTheDeviceAndFromTheCache()
+        {
+            _dcs.Slave.HoldingRegisters[40] = 655;
+            ICmdResult forced = _service.ReadServiceForced("Ups1", "IAh", null);
+            Assert.True(forced.Success, forced.ErrorInfo);
+            Assert.Equal(65.5, Assert.IsType<CAh>(forced.Value).Ah, 3);
+
+            ICmdResult cached = _service.ReadService("Ups1", "IAh", null);
+            Assert.True(cached.Success, cached.ErrorInfo);
+            Assert.Equal(65.5, Assert.IsType<CAh>(cached.Value).Ah, 3);
+
+            ICmdResult unknown = _service.ReadServiceForced("Ups1", "IVoltage", null);
+            Assert.False(unknown.Success);
+        }
+
+        [Fact]
+        public void AWrittenValueReachesTheDevice()
+        {
+            _dcs.Slave.HoldingRegisters[41] = 1;
+            ICmdResult written = _service.WriteServiceForced("Ups1", "IAh", "12.5");
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(125, _dcs.Slave.HoldingRegisters[40]);
+
+            ICmdResult refused = _service.WriteServiceForcedValue("Ups1", "IDiagPolling", new CAh { Ah = 1 }, null);
+            Assert.False(refused.Success);
+        }
+
+        [Fact]
+        public void ASubscriberIsCalledBackOnChangeAndAtItsFrequency()
+        {
+            _dcs.Slave.HoldingRegisters[40] = 300;
+            Assert.True(_service.ReadServiceForced("Ups1", "IAh", null).Success);
+            while (_dcs.Callbacks.Next(TimeSpan.Zero) != null) { }
+
+            // On change: the cached value at once, then the value read after the device changed.
+            Assert.True(_service.RegisterForServiceSync("Ups1", "IAh"));
+            Assert.Equal("Ups1.IAh=30", _dcs.Callbacks.Next(Wait));
+            _dcs.Slave.HoldingRegisters[40] = 310;
+            Assert.True(DeviceCommunicationProcess.WaitFor(() => _dcs.Callbacks.Next(Wait) == "Ups1.IAh=31", Wait));
+            Assert.True(_service.UnRegisterForServiceSync("Ups1", "IAh"));
+
+            // At a frequency: the value again and again until unregistered.
+            Assert.True(_service.RegisterForServiceFreq("Ups1", "IAh", TimeSpan.FromMilliseconds(500)));
+            Assert.Equal("Ups1.IAh=31", _dcs.Callbacks.Next(Wait));
+            Assert.Equal("Ups1.IAh=31", _dcs.Callbacks.Next(Wait));
+            Assert.True(_service.UnRegisterForServiceFreq("Ups1", "IAh"));
+            while (_dcs.Callbacks.Next(TimeSpan.FromSeconds(2)) != null) { }
+            Assert.Null(_dcs.Callbacks.Next(TimeSpan.FromSeconds(3)));
+        }
+
+        [Fact]
+        public void CommunicationWithADeviceIsCheckedUpAndDown()
+        {
+            int port = DeviceCommunicationProcess.FreePort();
+            var slave = DeviceCommunicationProcess.StartSlave(port, "hr:40=100");
+            try
+            {
+                Assert.True(_service.AddDevice(NewUps("Ups3", port)));
+                // Polled every second from now on.
+                Assert.True(_service.SetDeviceParameters(new DeviceParameters { DeviceId = "Ups3", PollingTimeout = 1 }));
+                Assert.True(DeviceCommunicationProcess.WaitFor(() => _service.CheckCommunication("Ups3"), Wait));
+
+                slave.Kill();
+                slave.WaitForExit();
+                Assert.True(DeviceCommunicationProcess.WaitFor(() => !_service.CheckCommunication("Ups3"), Wait));
+            }
+            finally
+            {
+                if (!slave.HasExited) slave.Kill();
+                _service.RemoveDevice("Ups3");
+            }
+        }
+
+        [Fact]
+        public void DiagnosticsAreRegisteredReadAndUnregistered()
+        {
+            Assert.True(_service.RegisterForDiagnostic(typeof(IDiagPolling)));
+
+            IDiagnosticResult polling = _service.ReadDiagnostic(typeof(IDiagPolling), "Ups1");
+            Assert.True(polling.Success);
+            Assert.Equal(typeof(IDiagPolling), polling.DiagnosticType);
+            Assert.True(Assert.IsType<DiagPolling>(polling.Diagnostic).Polled);
+
+            Assert.True(_service.ReadDiagnostic(typeof(IDiagnostic), null).Success);
+            Assert.False(_service.ReadDiagnostic(typeof(IDiagnosticDriver), null).Success);
+            Assert.True(_service.UnRegisterForDiagnostic(typeof(IDiagPolling)));
+        }
+
+        [Fact]
+        public void AServiceIsAddedToAGenericDeviceItsRateChangedAndRemoved()
+        {
+            var voltage = new ServiceConfigurationModbusDto { DeviceName = "Generic1", ServiceName = "ICustomVoltage", ServiceIndex = 0, StartAddress = 40, Length = 1, FunctionCode = 3, Unit = "V", DataType = DataType.Word, Access = "1" };
+            Assert.True(_service.AddService(voltage));
+            string added = _service.BrowseServicesNames("Generic1", null).Single(name => name.StartsWith("ICustomVoltage"));
+
+            Assert.Equal(TimeSpan.FromSeconds(2), _service.UpdateServiceRefreshRate("Generic1", added, TimeSpan.FromSeconds(2)));
+
+            Assert.True(_service.RemoveService("Generic1", "ICustomVoltage", 0));
+            Assert.DoesNotContain(added, _service.BrowseServicesNames("Generic1", null));
+        }
+
+        [Fact]
+        public void DefinitionsAndConfigurationDescriptionsAreHandedOut()
+        {
+            Assert.Contains("UPS", _service.GetDeviceTypeNames());
+            Assert.Equal("UPS_JBUS_TCP", _service.GetDeviceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().DevType);
+            var services = _service.GetServiceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().Services;
+            Assert.Contains(services, s => s.Type == "IAh");
+            Assert.Contains(_service.GetCommonServicesDefinitions().Services, s => s.Type == "IVoltage");
+            Assert.Null(_service.GetDeviceCfgDescription("NoSuchType"));
+        }
+
+        [Fact]
+        public void ComPortsAreListedAndTheExtendedListFailsWithoutSetupApi()
+        {
+            Assert.NotNull(_service.GetComPortList());
+            // The USB lookup calls Windows' SetupAPI, which Linux does not have.
+            Assert.ThrowsAny<FaultException>(() => _service.GetComPortListExtended());
+            Assert.Contains("Ups1", _service.BrowseDevices());
+        }
+    }
+}
