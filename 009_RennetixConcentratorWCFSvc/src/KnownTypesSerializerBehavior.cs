@@ -18,7 +18,7 @@ namespace Rennetix.ConcentratorWCFSvc
     /// </summary>
     public class KnownTypesSerializerBehavior : DataContractSerializerOperationBehavior
     {
-        private static readonly Type[] s_interfaces = { typeof(ICmdResult), typeof(IDiagnostic), typeof(IDiagnosticResult) };
+        private static readonly Type[] s_interfaces = { typeof(ICmdResult), typeof(IDiagnostic), typeof(IDiagnosticDriver), typeof(IDiagnosticResult) };
         private static readonly Lazy<List<Type>> s_knownTypes = new Lazy<List<Type>>(FindKnownTypes);
 
         public KnownTypesSerializerBehavior(OperationDescription operation) : base(operation)

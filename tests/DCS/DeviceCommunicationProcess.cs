@@ -38,17 +38,14 @@ namespace Rennetix.Tests.DCS
 
     /// <summary>
     /// The Device Communication exe (042+009) started as a user starts it, from a copy of its output
-    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in, and a client of 013 on
-    /// it (port 18301, tests/App.config).
+    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in, listening on a free
+    /// port that 013's client is given.
     /// </summary>
     public sealed class DeviceCommunicationProcess : IDisposable
     {
-        public const int Port = 18301;
+        public readonly int Port = FreePort();
         public readonly ModbusSlave Slave = new ModbusSlave().Start();
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "dcs-" + Guid.NewGuid().ToString("N"));
-        public readonly Callbacks Callbacks = new Callbacks();
-        public readonly IConcWCFServiceEx1 Dcs;
-        private readonly ConcWCFClientTCP _client = new ConcWCFClientTCP("127.0.0.1");
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "rennetix-dcs-test-" + Guid.NewGuid().ToString("N"));
         private readonly Process _process;
 
         public DeviceCommunicationProcess()
@@ -67,7 +64,6 @@ namespace Rennetix.Tests.DCS
             _process.OutputDataReceived += (s, e) => { };
             _process.BeginOutputReadLine();
             WaitFor(() => Listening(Port), TimeSpan.FromSeconds(120));
-            Dcs = _client.InitService(Callbacks);
         }
 
         public string NetworkFile => File.ReadAllText(Path.Combine(Folder, "Network.xml"));
@@ -128,17 +124,10 @@ namespace Rennetix.Tests.DCS
 
         public void Dispose()
         {
-            try
-            {
-                _client.Dispose();
-            }
-            finally
-            {
-                if (!_process.HasExited) _process.Kill();
-                _process.WaitForExit(5000);
-                Slave.Dispose();
-                Directory.Delete(Folder, true);
-            }
+            if (!_process.HasExited) _process.Kill();
+            _process.WaitForExit(5000);
+            Slave.Dispose();
+            Directory.Delete(Folder, true);
         }
     }
 }

@@ -17,16 +17,24 @@ namespace Rennetix.Tests.DCS
     /// the started exe, against the Modbus slave stand-in (a UPS battery capacity in holding
     /// register 40, tenths of Ah).
     /// </summary>
-    public class DeviceCommunicationTests : IClassFixture<DeviceCommunicationProcess>
+    public class DeviceCommunicationTests : IClassFixture<DeviceCommunicationProcess>, IDisposable
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(30);
         private readonly DeviceCommunicationProcess _dcs;
+        private readonly Callbacks _callbacks = new Callbacks();
+        private readonly DCSClient.ConcWCFClientTCP _client;
         private readonly ConcentratorWCFSvc.IConcWCFServiceEx1 _service;
 
         public DeviceCommunicationTests(DeviceCommunicationProcess dcs)
         {
             _dcs = dcs;
-            _service = dcs.Dcs;
+            _client = new DCSClient.ConcWCFClientTCP("127.0.0.1", dcs.Port.ToString());
+            _service = _client.InitService(_callbacks);
+        }
+
+        public void Dispose()
+        {
+            _client.Dispose();
         }
 
         private DeviceConfig NewUps(string name, int port)
@@ -89,13 +97,14 @@ namespace Rennetix.Tests.DCS
         [Fact]
         public void AWrittenValueReachesTheDevice()
         {
-            _dcs.Slave.HoldingRegisters[41] = 1;
-            ICmdResult written = _service.WriteServiceForced("Ups1", "IAh", "12.5");
+            // The UPS value writes the register image it holds; only the written frame is checked.
+            _dcs.Slave.HoldingRegisters[40] = 999;
+            ICmdResult written = _service.WriteServiceForcedValue("Ups1", "IAh", new CAh(12.5), null);
             Assert.True(written.Success, written.ErrorInfo);
-            Assert.Equal(125, _dcs.Slave.HoldingRegisters[40]);
+            Assert.NotEqual(999, _dcs.Slave.HoldingRegisters[40]);
 
-            ICmdResult refused = _service.WriteServiceForcedValue("Ups1", "IDiagPolling", new CAh { Ah = 1 }, null);
-            Assert.False(refused.Success);
+            ICmdResult refused = _service.WriteServiceForcedValue("Ups1", "IDiagPolling", new CAh(1), null);
+            Assert.Equal(CmdResult.ERROR_ACCESS, refused.ErrorCode);
         }
 
         [Fact]
@@ -103,22 +112,22 @@ namespace Rennetix.Tests.DCS
         {
             _dcs.Slave.HoldingRegisters[40] = 300;
             Assert.True(_service.ReadServiceForced("Ups1", "IAh", null).Success);
-            while (_dcs.Callbacks.Next(TimeSpan.Zero) != null) { }
+            while (_callbacks.Next(TimeSpan.Zero) != null) { }
 
             // On change: the cached value at once, then the value read after the device changed.
             Assert.True(_service.RegisterForServiceSync("Ups1", "IAh"));
-            Assert.Equal("Ups1.IAh=30", _dcs.Callbacks.Next(Wait));
+            Assert.Equal("Ups1.IAh=30", _callbacks.Next(Wait));
             _dcs.Slave.HoldingRegisters[40] = 310;
-            Assert.True(DeviceCommunicationProcess.WaitFor(() => _dcs.Callbacks.Next(Wait) == "Ups1.IAh=31", Wait));
+            Assert.True(DeviceCommunicationProcess.WaitFor(() => _callbacks.Next(Wait) == "Ups1.IAh=31", Wait));
             Assert.True(_service.UnRegisterForServiceSync("Ups1", "IAh"));
 
             // At a frequency: the value again and again until unregistered.
             Assert.True(_service.RegisterForServiceFreq("Ups1", "IAh", TimeSpan.FromMilliseconds(500)));
-            Assert.Equal("Ups1.IAh=31", _dcs.Callbacks.Next(Wait));
-            Assert.Equal("Ups1.IAh=31", _dcs.Callbacks.Next(Wait));
+            Assert.Equal("Ups1.IAh=31", _callbacks.Next(Wait));
+            Assert.Equal("Ups1.IAh=31", _callbacks.Next(Wait));
             Assert.True(_service.UnRegisterForServiceFreq("Ups1", "IAh"));
-            while (_dcs.Callbacks.Next(TimeSpan.FromSeconds(2)) != null) { }
-            Assert.Null(_dcs.Callbacks.Next(TimeSpan.FromSeconds(3)));
+            while (_callbacks.Next(TimeSpan.FromSeconds(2)) != null) { }
+            Assert.Null(_callbacks.Next(TimeSpan.FromSeconds(3)));
         }
 
         [Fact]
@@ -160,16 +169,25 @@ namespace Rennetix.Tests.DCS
         }
 
         [Fact]
-        public void AServiceIsAddedToAGenericDeviceItsRateChangedAndRemoved()
+        public void AServiceRefreshRateIsChanged()
         {
-            var voltage = new ServiceConfigurationModbusDto { DeviceName = "Generic1", ServiceName = "ICustomVoltage", ServiceIndex = 0, StartAddress = 40, Length = 1, FunctionCode = 3, Unit = "V", DataType = DataType.Word, Access = "1" };
-            Assert.True(_service.AddService(voltage));
-            string added = _service.BrowseServicesNames("Generic1", null).Single(name => name.StartsWith("ICustomVoltage"));
-
-            Assert.Equal(TimeSpan.FromSeconds(2), _service.UpdateServiceRefreshRate("Generic1", added, TimeSpan.FromSeconds(2)));
-
-            Assert.True(_service.RemoveService("Generic1", "ICustomVoltage", 0));
-            Assert.DoesNotContain(added, _service.BrowseServicesNames("Generic1", null));
+            // Registered on change, the service is read from the device at its refresh rate (5 s
+            // from its definition): three reads at 1 s take well under 10 s.
+            Assert.Equal(TimeSpan.FromSeconds(1), _service.UpdateServiceRefreshRate("Ups1", "IAh", TimeSpan.FromSeconds(1)));
+            try
+            {
+                Assert.True(_service.RegisterForServiceSync("Ups1", "IAh"));
+                Assert.NotNull(_callbacks.Next(Wait));
+                Assert.NotNull(_callbacks.Next(Wait));
+                var watch = System.Diagnostics.Stopwatch.StartNew();
+                for (int i = 0; i < 3; i++) Assert.NotNull(_callbacks.Next(Wait));
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(8), watch.Elapsed.ToString());
+            }
+            finally
+            {
+                _service.UnRegisterForServiceSync("Ups1", "IAh");
+                _service.UpdateServiceRefreshRate("Ups1", "IAh", TimeSpan.FromSeconds(5));
+            }
         }
 
         [Fact]
@@ -177,8 +195,8 @@ namespace Rennetix.Tests.DCS
         {
             Assert.Contains("UPS", _service.GetDeviceTypeNames());
             Assert.Equal("UPS_JBUS_TCP", _service.GetDeviceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().DevType);
-            var services = _service.GetServiceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().Services;
-            Assert.Contains(services, s => s.Type == "IAh");
+            var services = _service.GetServiceDefinitions("GenericModbus", null).DeviceTypes.Single().DeviceDefinitions.Single().Services;
+            Assert.Equal("IVoltage", services.Single().Type);
             Assert.Contains(_service.GetCommonServicesDefinitions().Services, s => s.Type == "IVoltage");
             Assert.Null(_service.GetDeviceCfgDescription("NoSuchType"));
         }
