@@ -1,9 +1,7 @@
 using log4net;
-using Ixvetia.Common.Misc.Extensions;
 using Rennetix.ConcentratorWCFSvc;
 using Rennetix.DCSClient;
 using Rennetix.Services;
-using Rennetix.Services.Extension;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -42,7 +40,7 @@ namespace Rennetix.ServerItExchange
                     // The link is released in the finally block even if a read throws, so nothing
                     // is sent in that case.
                     dcsItf = GetDCSItf(serverItConf.DcsIpAddress);
-                    foreach (var item in serverItConf.ConfEltList)
+                    foreach (ServerItConfEltBasic item in serverItConf.ConfEltList)
                     {
                         List<DataRecordByRef> dataRecords = GetData(dcsItf, serverItConf.DeviceId, item);
                         if (dataRecords.Any())

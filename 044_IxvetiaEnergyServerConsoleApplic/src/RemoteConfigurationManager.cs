@@ -8,6 +8,7 @@ using Ixvetia.EnergyServer.Infrastructure;
 using Ixvetia.EnergyServer.Model;
 using Ixvetia.EnergyServer.Framework;
 using Ixvetia.FenvovioStudio.Models;
+using Trigger = Ixvetia.EnergyServer.Model.Trigger;
 using Ixvetia.Framework.Extension;
 
 namespace Ixvetia.EnergyServer.ConsoleApplication
@@ -140,7 +141,7 @@ namespace Ixvetia.EnergyServer.ConsoleApplication
             {
                 try
                 {
-                    string fileName = RemoteServerManager.Instance.GetFile(string.Format("{0}\\{1}", "CONF", "Configuration.xml"));
+                    string fileName = RemoteServerManager.Instance.GetFile(Path.Combine("CONF", "Configuration.xml"));
                     if (!fileName.IsNullOrEmpty())
                     {
                         DateTime tmToget = RepositoryLastSave(fileName);

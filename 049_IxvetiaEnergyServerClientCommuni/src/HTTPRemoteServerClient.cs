@@ -110,7 +110,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                         EnergyServerLogger.Instance.Error(LogSubjects.HttpFileGet, "Unable to download the files, the server is not connected.", _logger);
                         // A failed login is also reported as an event, naming only the file part
                         // of the requested path.
-                        client.SendMessage(true, RemoteServerType.Hypertext, _server, EventReason.GetFileError, string.Format(Resource.Strings.ErrorRemoteServerLogin, _server, _userName), RemoteServerCommand.Transfert, Path.GetFileName(remoteFile));
+                        client.SendMessage(true, RemoteServerType.Hypertext, _server, EventReason.GetFileError, string.Format(Infrastructure.Resource.Strings.ErrorRemoteServerLogin, _server, _userName), RemoteServerCommand.Transfert, Path.GetFileName(remoteFile));
                     }
                 }
             }
@@ -189,7 +189,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                     {
                         // Groups files by the name of their immediate parent folder, so
                         // "Outgoing\DATA\x.csv" goes to remote folder "DATA".
-                        var filesByDirectory = filesToTransfer.GroupBy(file => Path.GetDirectoryName(file).Split('\\').LastOrDefault());
+                        var filesByDirectory = filesToTransfer.GroupBy(file => Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault());
                         foreach (var folderFiles in filesByDirectory)
                         {
                             // Groups with no matching remote folder are skipped and their files

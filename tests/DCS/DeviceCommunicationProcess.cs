@@ -39,7 +39,7 @@ namespace Rennetix.Tests.DCS
     /// <summary>
     /// The Device Communication exe (042+009) started as a user starts it, from a copy of its output
     /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in, listening on a free
-    /// port that 013's client is given.
+    /// port.
     /// </summary>
     public sealed class DeviceCommunicationProcess : IDisposable
     {

@@ -28,7 +28,8 @@ namespace Rennetix.Tests.DCS
         public DeviceCommunicationTests(DeviceCommunicationProcess dcs)
         {
             _dcs = dcs;
-            _client = new DCSClient.ConcWCFClientTCP("127.0.0.1", dcs.Port.ToString());
+            // As the other programs reach a site: its address in place of 127.0.0.1 in the configured endpoint.
+            _client = new DCSClient.ConcWCFClientTCP("127.0.0.1:" + dcs.Port);
             _service = _client.InitService(_callbacks);
         }
 

@@ -1,0 +1,101 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Rennetix.ScheduleClient;
+using Xunit;
+
+namespace Rennetix.Tests.Schedule
+{
+    /// <summary>
+    /// The Schedule service exe (005) started as a user starts it, from a copy of its output folder
+    /// with no saved task, its endpoints moved to 127.0.0.1:18303/18304 and its Device Communication
+    /// client to 127.0.0.1:18301; clients come from 004 through a client configuration written next to
+    /// it.
+    /// </summary>
+    public sealed class ScheduleServiceProcess : IDisposable
+    {
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "schedule-" + Guid.NewGuid().ToString("N"));
+        private readonly string _clientConfig;
+        private Process _process;
+
+        public ScheduleServiceProcess()
+        {
+            string bin = Path.Combine(RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            Directory.CreateDirectory(Folder);
+            foreach (string file in Directory.GetFiles(bin))
+                File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
+            string config = Path.Combine(Folder, "Rennetix.ScheduleHostAsExe.exe.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":18303/").Replace(":8304/", ":18304/").Replace(":8301/", ":18301/"));
+            _clientConfig = Path.Combine(Folder, "ScheduleClient.test.config");
+            File.WriteAllText(_clientConfig,
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel><bindings><netTcpBinding>" +
+                "<binding name=\"netTcp\" maxReceivedMessageSize=\"2147483647\"><security mode=\"None\" /></binding></netTcpBinding></bindings><client>" +
+                "<endpoint name=\"ScheduleEx1ClientEndPoint\" address=\"net.tcp://127.0.0.1:18304/Rennetix.Scheduler\" binding=\"netTcpBinding\" bindingConfiguration=\"netTcp\" contract=\"Rennetix.ScheduleWCFSidesItf.IScheduleEx1\" />" +
+                "</client></system.serviceModel></configuration>");
+            Start();
+        }
+
+        public ScheduleEx1Client Client()
+        {
+            return new ScheduleEx1Client("ScheduleEx1ClientEndPoint", _clientConfig);
+        }
+
+        /// <summary>Stops the service as a service manager does (SIGTERM) and starts it again.</summary>
+        public void Restart()
+        {
+            Stop();
+            Start();
+        }
+
+        private void Start()
+        {
+            var start = new ProcessStartInfo("mono", "Rennetix.ScheduleHostAsExe.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            _process = Process.Start(start);
+            _process.OutputDataReceived += (s, e) => { };
+            _process.BeginOutputReadLine();
+            for (var until = DateTime.Now.AddSeconds(30); !(Listening(18303) && Listening(18304)); Thread.Sleep(200))
+            {
+                Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");
+            }
+            Thread.Sleep(2000);
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", port)) return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        private static string RepositoryFolder()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
+            return folder.FullName;
+        }
+
+        private void Stop()
+        {
+            if (!_process.HasExited)
+            {
+                Process.Start("kill", "-TERM " + _process.Id).WaitForExit();
+                if (!_process.WaitForExit(15000)) _process.Kill();
+            }
+            _process.WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            Stop();
+            Directory.Delete(Folder, true);
+        }
+    }
+}
