@@ -10,12 +10,12 @@ namespace Ixvetia.RemoteReading.Message
     public class RequestCheckCommunication : RequestMessage
     {
         public RequestCheckCommunication()
-            : this(null, string.Empty, DeviceProtocolType.Modbus)
+            : this(null, string.Empty, DeviceProtocolType.ModBusTCP)
         {
         }
 
         public RequestCheckCommunication(ClientDto client)
-            : this(client, string.Empty, DeviceProtocolType.Modbus)
+            : this(client, string.Empty, DeviceProtocolType.ModBusTCP)
         {
         }
 

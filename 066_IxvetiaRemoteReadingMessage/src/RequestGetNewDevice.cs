@@ -14,7 +14,7 @@ namespace Ixvetia.RemoteReading.Message
         /// Initializes a new instance of the RequestGetNewDevice class.
         /// </summary>
         public RequestGetNewDevice()
-            : this(null, string.Empty, DeviceProtocolType.Modbus)
+            : this(null, string.Empty, DeviceProtocolType.ModBusTCP)
         {
         }
 
@@ -22,7 +22,7 @@ namespace Ixvetia.RemoteReading.Message
         /// Defaults to an empty device type and the Modbus protocol.
         /// </summary>
         public RequestGetNewDevice(ClientDto client)
-            : this(client, string.Empty, DeviceProtocolType.Modbus)
+            : this(client, string.Empty, DeviceProtocolType.ModBusTCP)
         {
         }
 

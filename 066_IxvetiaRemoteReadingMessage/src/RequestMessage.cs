@@ -84,7 +84,7 @@ namespace Ixvetia.RemoteReading.Message
             //No error are used to say no traitment of both
             ResultDto result = new ResultDto();
             result.Success = true;
-            result.Code = ResultCode.NO_ERROR;
+            result.Code = ResultCode.Success;
             result.Label = string.Empty;
             return result;
         }

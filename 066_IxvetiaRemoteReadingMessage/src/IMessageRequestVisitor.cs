@@ -1,0 +1,9 @@
+namespace Ixvetia.RemoteReading.Message
+{
+	/// <summary>
+	/// Marks the visitors of request messages.
+	/// </summary>
+	public interface IMessageRequestVisitor
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Ixvetia.RemoteReading.Message
+{
+	/// <summary>
+	/// Marks the visitors of result messages.
+	/// </summary>
+	public interface IMessageResultVisitor
+	{
+	}
+}

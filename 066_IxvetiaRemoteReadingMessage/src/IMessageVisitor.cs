@@ -1,0 +1,9 @@
+namespace Ixvetia.RemoteReading.Message
+{
+	/// <summary>
+	/// Base of every visitor that a message's Accept hands itself to.
+	/// </summary>
+	public interface IMessageVisitor
+	{
+	}
+}
