@@ -1,5 +1,5 @@
 using Rennetix.WCFClient.Base;
-using Rennetix.RemoteReading.Contract;
+using Ixvetia.RemoteReading.Contract;
 
 namespace Rennetix.RemoteReading.Client
 {
