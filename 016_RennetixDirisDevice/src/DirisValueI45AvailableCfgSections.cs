@@ -5,10 +5,7 @@ using System.Xml.Linq;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System.Xml.Schema;
-using System.Configuration;
 using Rennetix.Driver;
-using Rennetix.IModules;
-using Rennetix.Protocol.FieldValue;
 using Rennetix.Device;
 
 namespace Rennetix.DirisDevice

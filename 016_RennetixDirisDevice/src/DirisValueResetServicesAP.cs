@@ -5,6 +5,7 @@ using Rennetix.Protocol;
 using Rennetix.Services;
 using Rennetix.Services.Statistic;
 using Rennetix.Services.Metrology;
+using ITimeCounter = Rennetix.Services.Metrology.ITimeCounter;
 using Rennetix.Services.Energy;
 using Rennetix.ProtocolModBus;
 using Rennetix.Manager;
@@ -105,7 +106,7 @@ namespace Rennetix.DirisDevice
            
             ushort[] regslong = new ushort[1];
             //Vérification de l'état du moteur de lecture
-            ProtocolModBus protocolModbus = (Protocol as ProtocolModBus);
+            ProtocolModBus.ProtocolModBus protocolModbus = (Protocol as ProtocolModBus.ProtocolModBus);
 
             //Lecture du service depuis le device            
             SingManager.Instance.CacheMgr.UpdateService(s_dev_name, this.Cfg.FinalServiceName, regslong,null);
