@@ -375,6 +375,9 @@ namespace Rennetix.Services
         Input,
         Load,
         SOURCE,
+        CT_7_125MA,
+        CT_25MA,
+        CT_250MA,
     }
 
 
@@ -583,6 +586,7 @@ namespace Rennetix.Services
         DownloadType,
         List,
         TEXT,
+        AG,
     }
 
 

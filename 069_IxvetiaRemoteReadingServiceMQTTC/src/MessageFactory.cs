@@ -45,7 +45,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 {
                     ClientAddress = ClientAddress
                 },
-                DeviceID = requestMessage.Payload.DeviceId,
+                DeviceID = ((Payload)requestMessage.Payload).DeviceId,
                 ServicesName = new string[] { serviceType.Name },
                 Force = true
             };
@@ -113,7 +113,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 {
                     ClientAddress = ClientAddress
                 },
-                DeviceID = requestMessage.Payload.DeviceId
+                DeviceID = ((Payload)requestMessage.Payload).DeviceId
             };
 
             if (requestMessage.Payload is PayloadMeasuringPointConfiguration payload)
@@ -183,7 +183,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 {
                     ClientAddress = ClientAddress
                 },
-                DeviceID = requestMessage.Payload.DeviceId
+                DeviceID = ((Payload)requestMessage.Payload).DeviceId
             };
 
             // For any other payload type, ServicesName and ServicesParameters are left unset and
@@ -269,7 +269,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 {
                     ClientAddress = ClientAddress
                 },
-                DeviceID = requestMessage.Payload.DeviceId
+                DeviceID = ((Payload)requestMessage.Payload).DeviceId
             };
 
             // The payload is expected to be PayloadDataPointsValue; for any other type the cast
@@ -360,7 +360,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             {
                 ClientAddress = ClientAddress
             };
-            request.DeviceID = requestMessage.Payload.DeviceId;
+            request.DeviceID = ((Payload)requestMessage.Payload).DeviceId;
 
             if (payload != null)
             {
@@ -497,9 +497,9 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             {
                 ClientAddress = ClientAddress
             };
-            // Interval is cast to double for the cyclic trigger; a payload of another type throws
-            // here.
-            request.Task.Trigger = new TriggerCyclicDto((double)payload.Interval);
+            // Interval is in seconds (the data logger sends its polling time's TotalSeconds); a
+            // payload of another type throws here.
+            request.Task.Trigger = new TriggerCyclicDto(TimeSpan.FromSeconds(payload.Interval));
             request.Task.Action = ActionCodeFactory.CreateActionCode(payload);
 
             return request;

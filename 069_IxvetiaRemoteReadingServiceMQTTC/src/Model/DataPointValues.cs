@@ -1,0 +1,30 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Ixvetia.Framework.Extension;
+
+namespace Ixvetia.RemoteReading.ServiceMQTT.Model
+{
+    /// <summary>
+    /// A data point whose value is a list of values (harmonic ranks, tariffs, meters, inputs).
+    /// </summary>
+    [DataContract]
+    public class DataPointValues : BaseDataPointValue
+    {
+        public DataPointValues(string id)
+            : base(id)
+        {
+        }
+
+        public DataPointValues(string id, DateTime at, string unit = null)
+            : base(id)
+        {
+            At = at.ToUnixTimestamp();
+            Unit = string.IsNullOrEmpty(unit) ? null : unit;
+            Quality = 192;
+        }
+
+        [DataMember(IsRequired = false, EmitDefaultValue = false)]
+        public List<BaseDataPointValue> Value { get; set; }
+    }
+}
