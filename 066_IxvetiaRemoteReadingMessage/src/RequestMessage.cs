@@ -21,7 +21,7 @@ namespace Ixvetia.RemoteReading.Message
         /// </summary>
         public RequestConnect(string clientIdentifier)
         {
-            Client = new ClientDto(clientIdentifier);
+            Client = new ClientDto(clientIdentifier, string.Empty);
             ClientAddress = System.Net.Dns.GetHostName();
         }
 

@@ -38,9 +38,9 @@ namespace Ixvetia.RemoteReading.Service
         /// <returns>DeviceProtocolType</returns>
         public static DeviceProtocolType Map(string protoType)
         {
-            // SSH is the fallback, but Enum.TryParse sets the out value to the default enum value
-            // when parsing fails, so an unknown or null string yields that default, not SSH.
-            DeviceProtocolType protocolType = DeviceProtocolType.SSH;
+            // None is the fallback; Enum.TryParse also sets the out value to the default enum value
+            // (None) when parsing fails.
+            DeviceProtocolType protocolType = DeviceProtocolType.None;
             Enum.TryParse(protoType, out protocolType);        
             return protocolType;
         }
@@ -54,8 +54,8 @@ namespace Ixvetia.RemoteReading.Service
         {
             // The protocol is the part after the first underscore; with no underscore IndexOf
             // gives -1, so the whole name is parsed. For "Meter_ModBus" the text parsed is
-            // "ModBus", compared ignoring case, falling back to SSH.
-            return typeName.Substring(typeName.IndexOf("_") + 1).ToEnum<DeviceProtocolType>(true, DeviceProtocolType.SSH);
+            // "ModBus", compared ignoring case, falling back to None.
+            return typeName.Substring(typeName.IndexOf("_") + 1).ToEnum<DeviceProtocolType>(true, DeviceProtocolType.None);
         }
 
         /// <summary>
@@ -297,11 +297,11 @@ namespace Ixvetia.RemoteReading.Service
             if (source != null)
             {
                 destination.AuthentificationPassword = source.AuthentificationPassword;
-                destination.AuthentificationProtocol = source.AuthentificationProtocol;
+                destination.AuthentificationProtocol = (Dto.AuthentificationProtocol)source.AuthentificationProtocol;
                 destination.PrivacyPassword = source.PrivacyPassword;
-                destination.PrivacyProtocol = source.PrivacyProtocol;
+                destination.PrivacyProtocol = (Dto.PrivacyProtocol)source.PrivacyProtocol;
                 destination.ReadCommunity = source.ReadCommunity;
-                destination.SNMPVersion = source.SNMPVersion;
+                destination.SNMPVersion = (Dto.SnmpVersion)source.SNMPVersion;
                 destination.UserName = source.UserName;
                 destination.WriteCommunity = source.WriteCommunity;
             }
@@ -360,11 +360,11 @@ namespace Ixvetia.RemoteReading.Service
             if (source != null)
             {
                 destination.AuthentificationPassword = source.AuthentificationPassword;
-                destination.AuthentificationProtocol = source.AuthentificationProtocol;
+                destination.AuthentificationProtocol = (Rennetix.ProtocolSNMP.AuthentificationProtocol)source.AuthentificationProtocol;
                 destination.PrivacyPassword = source.PrivacyPassword;
-                destination.PrivacyProtocol = source.PrivacyProtocol;
+                destination.PrivacyProtocol = (Rennetix.ProtocolSNMP.PrivacyProtocol)source.PrivacyProtocol;
                 destination.ReadCommunity = source.ReadCommunity;
-                destination.SNMPVersion = source.SNMPVersion;
+                destination.SNMPVersion = (Rennetix.ProtocolSNMP.SnmpVersion)source.SNMPVersion;
                 destination.UserName = source.UserName;
                 destination.WriteCommunity = source.WriteCommunity;
             }
@@ -640,7 +640,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
             // The index is truncated to 16 bits by the cast; values above 65535 wrap.
             serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-            serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+            serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
             serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
             //Set last sample timestamp
             serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -674,7 +674,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.ServerITReference = actionDto.VariableReference;
             serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
             serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-            serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+            serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
             serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
             //Set last sample timestamp
             serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -732,7 +732,7 @@ namespace Ixvetia.RemoteReading.Service
                 serverItConfElt.ServerITReference = actionDto.VariableReference;
                 serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
                 serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-                serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+                serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
                 serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
                 //Set last sample timestamp
                 serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -775,7 +775,7 @@ namespace Ixvetia.RemoteReading.Service
                 serverItConfElt.ServerITReference = actionDto.VariableReference;
                 serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
                 serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-                serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+                serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
                 serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
                 //Set last sample timestamp
                 serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -783,7 +783,7 @@ namespace Ixvetia.RemoteReading.Service
                 serverItConfElt.Param = actionDto.Param;
                 // Threshold alarms carry activation mode, hysteresis and threshold value on top of
                 // the common variable fields.
-                serverItConfElt.ActivationMode = actionDto.ActivationMode;
+                serverItConfElt.ActivationMode = (Rennetix.ServerItExchange.ThresholdComparatorMode)actionDto.ActivationMode;
                 serverItConfElt.Hysteresis = actionDto.Hysteresis;
                 serverItConfElt.ThresholdValue = actionDto.ThresholdValue;
                 
@@ -819,16 +819,16 @@ namespace Ixvetia.RemoteReading.Service
                 serverItConfElt.ServerITReference = actionDto.VariableReference;
                 serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
                 serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-                serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+                serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
                 serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
                 //Set last sample timestamp
                 serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
                 //Set parameter
                 serverItConfElt.Param = actionDto.Param;
-                serverItConfElt.ActivationMode = actionDto.ActivationMode;
+                serverItConfElt.ActivationMode = (Rennetix.ServerItExchange.ActivationMode)actionDto.ActivationMode;
                 serverItConfElt.ThresholdValue = actionDto.ThresholdValue;
                 // Differential alarms use an exceed type in place of hysteresis.
-                serverItConfElt.ThresholdExceedType = actionDto.ThresholdExceedType;
+                serverItConfElt.ThresholdExceedType = (Rennetix.ServerItExchange.ThresholdExceedType)actionDto.ThresholdExceedType;
 
                 actionConfig.AddServerItCfgElt(serverItConfElt);
 
@@ -859,7 +859,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.ServerITReference = actionDto.VariableReference;
             serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
             serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-            serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+            serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
             serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
             //Set last sample timestamp
             serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -897,7 +897,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.ServerITReference = actionDto.VariableReference;
             serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
             serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-            serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+            serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
             serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
             //Set last sample timestamp
             serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -906,7 +906,7 @@ namespace Ixvetia.RemoteReading.Service
             //Generic SNMP Alarm
             serverItConfElt.DisableOID = actionDto.DisableOID;
             serverItConfElt.EnableOID = actionDto.EnableOID;
-            serverItConfElt.AlarmMode = actionDto.AlarmMode;
+            serverItConfElt.AlarmMode = (Rennetix.ServerItExchange.SNMPAlarmMode)actionDto.AlarmMode;
             // The current alarm state is passed on so the alarm is not raised again for a
             // condition already active.
             serverItConfElt.IsAlarmActive = actionDto.IsCurrentlyActive;
@@ -938,7 +938,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.ServerITReference = actionDto.VariableReference; 
             serverItConfElt.ServiceDataType = actionDto.DeviceServiceType;
             serverItConfElt.Index = (ushort)actionDto.DeviceServiceIndex;
-            serverItConfElt.TreatBehavior = actionDto.TreatBehavior;
+            serverItConfElt.TreatBehavior = (eBehavior)actionDto.TreatBehavior;
             serverItConfElt.UnitMultiplier = actionDto.DeviceServiceUnitMultiplier;
             //Set last sample timestamp
             serverItConfElt.LastSampleTimeStamp = actionDto.LastSampleTimeStamp;
@@ -950,7 +950,7 @@ namespace Ixvetia.RemoteReading.Service
             serverItConfElt.FunctionCode = actionDto.FunctionCode;
             serverItConfElt.StartAddress = actionDto.StartAddress;
             serverItConfElt.Len = actionDto.Len;
-            serverItConfElt.DataType = actionDto.DataType;
+            serverItConfElt.DataType = (Rennetix.ServerItExchange.DataType)actionDto.DataType;
 
             actionConfig.AddServerItCfgElt(serverItConfElt);
             

@@ -37,7 +37,7 @@ namespace Ixvetia.RemoteReading.Service
         }
     }
 
-    public abstract class ProxyManager<T> : ProxyManager
+    public abstract class ProxyManager<T> : ProxyManager where T : class
     {
         private static ILog s_logger = LogManager.GetLogger(typeof(ProxyManager<T>));
         private string _IP;

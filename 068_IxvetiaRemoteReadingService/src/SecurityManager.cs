@@ -29,7 +29,7 @@ namespace Ixvetia.RemoteReading.Service
 
         public ResultDto PreCondition(RequestMessage requestMessage)
         {
-            var result = new ResultDto{ Success = true, Code = ResultCode.RC_SUCCESS };
+            var result = new ResultDto{ Success = true, Code = ResultCode.Success };
             result = requestMessage.Accept(this, result) as ResultDto;
 
             if( !result.Success )
@@ -42,7 +42,7 @@ namespace Ixvetia.RemoteReading.Service
 
         public ResultDto PostCondition(ResultMessage resultMessage)
         {
-            var result = new ResultDto { Success = true, Code = ResultCode.RC_SUCCESS };
+            var result = new ResultDto { Success = true, Code = ResultCode.Success };
 
             if( !result.Success )
             {
@@ -59,7 +59,7 @@ namespace Ixvetia.RemoteReading.Service
             if (request.Client.SessionID.IsNullOrEmpty())
             {
                 result.Success = true;
-                result.Code = ResultCode.RC_SUCCESS;
+                result.Code = ResultCode.Success;
 
                 request.Client.SessionID = Guid.NewGuid().ToString();
                 m_clients.Add(request.Client);
@@ -67,7 +67,7 @@ namespace Ixvetia.RemoteReading.Service
             else
             {
                 result.Success = false;
-                result.Code = ResultCode.RC_INVALID_ARGUMENT;
+                result.Code = ResultCode.ErrorInvalidArgument;
                 result.Label = FormatInvalidArgument(() => request.Client.SessionID);
                 s_logger.ErrorFormat("Client SessionID is not null or empty::SessionID={0}", request.Client.SessionID);
             }
@@ -79,7 +79,7 @@ namespace Ixvetia.RemoteReading.Service
         {
             ResultDto result = param as ResultDto;
             result.Success = true;
-            result.Code = ResultCode.RC_SUCCESS;
+            result.Code = ResultCode.Success;
 
             m_clients.Remove((client => (client.SessionID == requestMessage.Client.SessionID)));
 
@@ -359,19 +359,19 @@ namespace Ixvetia.RemoteReading.Service
         #region private method
         private ResultDto CheckClientConnected(RequestMessage requestMessage, ResultDto resultDto)
         {
-            if ((resultDto.Code == ResultCode.RC_SUCCESS))
+            if ((resultDto.Code == ResultCode.Success))
             {
                 if (requestMessage.Client == null)
                 {
-                    resultDto.Code = ResultCode.RC_INVALID_ARGUMENT;
+                    resultDto.Code = ResultCode.ErrorInvalidArgument;
                 }
                 else if (!m_clients.Any(client => (client.SessionID == requestMessage.Client.SessionID)))
                 {
-                    resultDto.Code = ResultCode.RC_USER_NOT_CONNECTED;
+                    resultDto.Code = ResultCode.ErrorBadRight;
                 }
             }
 
-            if (resultDto.Code != ResultCode.RC_SUCCESS)
+            if (resultDto.Code != ResultCode.Success)
             {
                 resultDto.Label = FormatInvalidArgument(() => requestMessage.Client.SessionID);
 

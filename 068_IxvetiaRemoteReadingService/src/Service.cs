@@ -6,8 +6,11 @@ using Rennetix.ConfigBothSidesItf.BrowseElt;
 using Rennetix.ConfigBothSidesItf.CfgElt;
 using Rennetix.ConfigClient;
 using Rennetix.Model.Base;
-using Rennetix.ProtocolCommand.Enumeration;
 using Rennetix.Services.Exception;
+using Rennetix.ConcentratorWCFSvc;
+using Rennetix.DCSClient;
+using Rennetix.ScheduleClient;
+using Rennetix.ScheduleWCFSidesItf;
 using Ixvetia.RemoteReading.Dto;
 using Ixvetia.RemoteReading.Message;
 using System;
@@ -96,7 +99,7 @@ namespace Ixvetia.RemoteReading.Service
             {
                 Environment.LoggerSupervisor.ErrorFormat("Windows Communication service configuration error:{0}", e.Message);
 
-                result.Result.Code = ResultCode.CommunicationError;
+                result.Result.Code = ResultCode.ErrorWcfCommunication;
                 result.Result.Label = e.Message;
                 result.Result.Success = false;
             }
@@ -104,7 +107,7 @@ namespace Ixvetia.RemoteReading.Service
             {
                 Environment.LoggerSupervisor.ErrorFormat("Windows  Communication service exception:{0}", e.Message);
 
-                result.Result.Code = ResultCode.CommunicationError;
+                result.Result.Code = ResultCode.ErrorWcfCommunication;
                 result.Result.Label = e.Message;
                 result.Result.Success = false;
             }
@@ -112,7 +115,7 @@ namespace Ixvetia.RemoteReading.Service
             {
                 Environment.LoggerSupervisor.ErrorFormat("Windows Communication service exception:{0}", e.Message);
 
-                result.Result.Code = ResultCode.CommunicationError;
+                result.Result.Code = ResultCode.ErrorWcfCommunication;
                 result.Result.Label = e.Message;
                 result.Result.Success = false;
             }
@@ -120,7 +123,7 @@ namespace Ixvetia.RemoteReading.Service
             {
                 Environment.LoggerSupervisor.ErrorFormat("Windows  Communication service exception:{0}", e.Message);
 
-                result.Result.Code = ResultCode.UnknownError;
+                result.Result.Code = ResultCode.ErrorUnknown;
                 result.Result.Label = e.Message;
                 result.Result.Success = false;
             }
@@ -130,7 +133,7 @@ namespace Ixvetia.RemoteReading.Service
 
         /// <summary>
         /// On success the label is left as it was; on failure it is replaced with errorLabel and
-        /// the code becomes UnknownError.
+        /// the code becomes ErrorUnknown.
         /// </summary>
         protected void SetOperationResult(ResultDto resultDto, bool operationResult, string errorLabel)
         {
@@ -141,9 +144,58 @@ namespace Ixvetia.RemoteReading.Service
             }
             else
             {
-                resultDto.Code = ResultCode.UnknownError;
+                resultDto.Code = ResultCode.ErrorUnknown;
                 resultDto.Success = false;
                 resultDto.Label = errorLabel;
+            }
+        }
+
+        /// <summary>
+        /// Runs a request through the service's own visitor method within CallInternalOperation;
+        /// the visitor fills the result given, or hands back the one a remote server answered.
+        /// </summary>
+        protected TResult Call<TResult>(RequestMessage request, TResult result) where TResult : ResultMessage
+        {
+            var answer = result;
+            CallInternalOperation(request, result, () => answer = (TResult)request.Accept((IMessageVisitor)this, result));
+            return answer;
+        }
+
+        protected ResultDto PreCondition(RequestMessage request)
+        {
+            return s_security.PreCondition(request);
+        }
+
+        /// <summary>
+        /// The connected client of the request, or one built from it; null without a client.
+        /// </summary>
+        protected Client GetClient(RequestMessage request)
+        {
+            return request.Client == null ? null
+                : GetClientFromClientDto(request.Client) ?? new Client(request.Client) { ClientAddress = request.Client.ClientAddress };
+        }
+
+        protected static T CallDcs<T>(Func<IConcWCFServiceEx1, T> call)
+        {
+            using (var dcsClient = new ConcWCFClientTCP())
+            {
+                return call(dcsClient.InitService(dcsClient));
+            }
+        }
+
+        protected static T CallConfig<T>(Func<IConfig, T> call)
+        {
+            using (var configClient = new Rennetix.ConfigClient.Client(Environment.API_CONFIG_END_POINT))
+            {
+                return call(configClient.Contract);
+            }
+        }
+
+        protected static T CallSchedule<T>(Func<IScheduleEx1, T> call)
+        {
+            using (var scheduleClient = new ScheduleEx1Client(Environment.API_SCHEDULER_END_POINT))
+            {
+                return call(scheduleClient.Contract);
             }
         }
 

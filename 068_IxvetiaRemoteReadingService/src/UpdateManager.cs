@@ -1,4 +1,3 @@
-using Rennetix.Services.Dallatia;
 using System;
 using System.IO;
 
