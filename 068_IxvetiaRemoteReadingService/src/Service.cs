@@ -42,6 +42,10 @@ namespace Ixvetia.RemoteReading.Service
 
         static object lockDefaultSite = new object();
 
+        static object s_dcsLock = new object();
+
+        static IConcWCFServiceEx1 s_dcs;
+
         protected Service()
         {
             LogConstructor();
@@ -175,12 +179,25 @@ namespace Ixvetia.RemoteReading.Service
                 : GetClientFromClientDto(request.Client) ?? new Client(request.Client) { ClientAddress = request.Client.ClientAddress };
         }
 
+        /// <summary>
+        /// One channel to the Device Communication service serves every request; a channel that is
+        /// no longer open is aborted and replaced. (Closing a duplex channel under Mono waits for
+        /// its receive loop until the close timeout, so the channel is not closed after each call.)
+        /// </summary>
         protected static T CallDcs<T>(Func<IConcWCFServiceEx1, T> call)
         {
-            using (var dcsClient = new ConcWCFClientTCP())
+            IConcWCFServiceEx1 dcs;
+            lock (s_dcsLock)
             {
-                return call(dcsClient.InitService(dcsClient));
+                if (s_dcs == null || ((ICommunicationObject)s_dcs).State != CommunicationState.Opened)
+                {
+                    (s_dcs as ICommunicationObject)?.Abort();
+                    var dcsClient = new ConcWCFClientTCP();
+                    s_dcs = dcsClient.InitService(dcsClient);
+                }
+                dcs = s_dcs;
             }
+            return call(dcs);
         }
 
         protected static T CallConfig<T>(Func<IConfig, T> call)
