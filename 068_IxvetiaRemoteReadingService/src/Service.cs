@@ -180,24 +180,41 @@ namespace Ixvetia.RemoteReading.Service
         }
 
         /// <summary>
-        /// One channel to the Device Communication service serves every request; a channel that is
-        /// no longer open is aborted and replaced. (Closing a duplex channel under Mono waits for
-        /// its receive loop until the close timeout, so the channel is not closed after each call.)
+        /// One channel (a duplex session) to the Device Communication service serves every
+        /// request; a channel that fails (the service restarted) is aborted and the call made once
+        /// more on a new one.
         /// </summary>
         protected static T CallDcs<T>(Func<IConcWCFServiceEx1, T> call)
         {
-            IConcWCFServiceEx1 dcs;
-            lock (s_dcsLock)
+            for (int attempt = 0; ; attempt++)
             {
-                if (s_dcs == null || ((ICommunicationObject)s_dcs).State != CommunicationState.Opened)
+                IConcWCFServiceEx1 dcs;
+                lock (s_dcsLock)
                 {
-                    (s_dcs as ICommunicationObject)?.Abort();
-                    var dcsClient = new ConcWCFClientTCP();
-                    s_dcs = dcsClient.InitService(dcsClient);
+                    if (s_dcs == null)
+                    {
+                        var dcsClient = new ConcWCFClientTCP();
+                        s_dcs = dcsClient.InitService(dcsClient);
+                    }
+                    dcs = s_dcs;
                 }
-                dcs = s_dcs;
+                try
+                {
+                    return call(dcs);
+                }
+                catch (Exception e) when (attempt == 0 && (e is CommunicationException || e is System.IO.IOException || e is ObjectDisposedException))
+                {
+                    s_logger.Warn("Device Communication channel lost, opening a new one", e);
+                    lock (s_dcsLock)
+                    {
+                        if (s_dcs == dcs)
+                        {
+                            ((ICommunicationObject)dcs).Abort();
+                            s_dcs = null;
+                        }
+                    }
+                }
             }
-            return call(dcs);
         }
 
         protected static T CallConfig<T>(Func<IConfig, T> call)
