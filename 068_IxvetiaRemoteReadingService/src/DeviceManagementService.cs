@@ -71,6 +71,10 @@ namespace Ixvetia.RemoteReading.Service
                 });
         }
 
+        /// <summary>
+        /// The Config service updates the device in the site and in the Device Communication
+        /// service.
+        /// </summary>
         public object VisitRequestUpdateDevice(RequestUpdateDevice request, object param)
         {
             var result = (ResultUpdateDevice)param;
@@ -78,17 +82,15 @@ namespace Ixvetia.RemoteReading.Service
                 distant => distant.UpdateDevice(request),
                 () =>
                 {
-                    var deviceConfig = Mapper.Map(request.Device);
                     var device = CallConfig(config => config.BrowseElt(new BrowseEltDevice { DeviceId = request.Device.ID, SiteId = DefaultSite.SiteId }))
                         .Cast<DeviceModelBase>().FirstOrDefault();
-                    var updated = device != null && CallDcs(dcs => dcs.UpdateDeviceConfiguration(request.Device.ID, deviceConfig));
-                    if (updated)
+                    if (device != null)
                     {
                         device.Name = request.Device.Name;
                         device.GroupName = request.Device.GroupName;
-                        device.DCSConfig = deviceConfig;
-                        updated = CallConfig(config => config.AddCfgElt(new CfgEltDeviceUpd { Device = device }));
+                        device.DCSConfig = Mapper.Map(request.Device);
                     }
+                    var updated = device != null && CallConfig(config => config.AddCfgElt(new CfgEltDeviceUpd { Device = device }));
                     SetOperationResult(result.Result, updated, string.Format("Unable to update the device '{0}'", request.Device.ID));
                 });
         }
