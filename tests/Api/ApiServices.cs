@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using Ixvetia.RemoteReading.Client;
+using Ixvetia.RemoteReading.Dto;
+using Ixvetia.RemoteReading.Message;
+using Stubs;
+using Xunit;
+
+namespace Rennetix.Tests.Api
+{
+    /// <summary>
+    /// The remote-reading API exe (068) started as a user starts it, with the Device Communication
+    /// (042), Config (011) and Schedule (005) services it calls, each from a copy of its output
+    /// folder with its ports moved to 383xx; a Modbus slave stand-in holds the devices. The device definitions name
+    /// the UPS device UPS_ModBusTCP, the type name the API gives a device of type UPS on ModBusTCP.
+    /// </summary>
+    public sealed class ApiServices : IDisposable
+    {
+        public readonly ModbusSlave Slave = new ModbusSlave().Start();
+
+        /// <summary>The battery capacity register of the UPS (tenths of Ah).</summary>
+        public const int BatteryCapacity = 40;
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "api-" + Guid.NewGuid().ToString("N"));
+        private readonly List<Process> _processes = new List<Process>();
+
+        public ApiServices()
+        {
+            var ports = new[] { ":8301/", ":38301/", ":8302/", ":38302/", ":8303/", ":38303/", ":8304/", ":38304/", ":8311/", ":38311/", ":8312/", ":38312/", ":8313/", ":38313/", ":8314/", ":38314/" };
+            string dcs = Copy("042_RennetixConcentratorWCFSvc", "Rennetix.ConcentratorWCFSvc.exe.config", ports);
+            Replace(Path.Combine(dcs, "DevicesDefinitions.xml"), "<Type>UPS_JBUS_TCP</Type>", "<Type>UPS_ModBusTCP</Type>");
+            File.WriteAllText(Path.Combine(dcs, "Network.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConcDeviceNetwork xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Topology><DevCfgList /><DevicesParameters /></Topology></ConcDeviceNetwork>");
+            Start(dcs, "Rennetix.ConcentratorWCFSvc.exe", 38301);
+            Start(Copy("011_RennetixConfigHostAsExe", "Rennetix.ConfigHostAsExe.exe.config", ports), "Rennetix.ConfigHostAsExe.exe", 38302);
+            string schedule = Copy("005_RennetixScheduleHostAsExe", "Rennetix.ScheduleHostAsExe.exe.config", ports);
+            File.WriteAllText(Path.Combine(schedule, "AlarmsDefinitions.xml"), "<AlarmDefinitions><AlarmDefinition Name=\"ActionConfigServerItSoftThresholdAlarmsVar\"><ServiceDefinition Name=\"IVoltage\" /></AlarmDefinition></AlarmDefinitions>");
+            Start(schedule, "Rennetix.ScheduleHostAsExe.exe", 38304);
+            ApiConfig = Path.Combine(Copy("068_IxvetiaRemoteReadingService", "Ixvetia.RemoteReading.Service.exe.config", ports), "Ixvetia.RemoteReading.Service.exe.config");
+            Start(Path.GetDirectoryName(ApiConfig), "Ixvetia.RemoteReading.Service.exe", 38314);
+            Client = Connect("test-api");
+        }
+
+        /// <summary>The API's configuration file: its client endpoints name the API's services.</summary>
+        public string ApiConfig { get; }
+
+        /// <summary>A client connected through the authentication service.</summary>
+        public ClientDto Client { get; }
+
+        public ClientDto Connect(string identifier)
+        {
+            using (var authentification = new AuthentificationClient("AuthentificationEndPoint", ApiConfig))
+            {
+                var result = authentification.Contract.Connect(new RequestConnect(identifier));
+                Assert.True(result.Result.Success, result.ToString());
+                return result.Client;
+            }
+        }
+
+        public T DeviceManagement<T>(Func<Ixvetia.RemoteReading.Contract.IDeviceManagement, T> call)
+        {
+            using (var client = new DeviceManagementClient("DeviceManagementEndPoint", ApiConfig)) return call(client.Contract);
+        }
+
+        public T Scheduler<T>(Func<Ixvetia.RemoteReading.Contract.IScheduler, T> call)
+        {
+            using (var client = new SchedulerClient("SchedulerEndPoint", ApiConfig)) return call(client.Contract);
+        }
+
+        /// <summary>The tasks the Schedule service holds for a device, asked of it directly.</summary>
+        public IList<Rennetix.ScheduleWCFSidesItf.TaskBase> ScheduledTasks(string deviceId)
+        {
+            using (var client = new Rennetix.ScheduleClient.ScheduleEx1Client("APIScheduleEx1ClientEndPoint", ApiConfig)) return client.Contract.BrowseTasksByDevices(deviceId);
+        }
+
+        public T DeviceService<T>(Func<Ixvetia.RemoteReading.Contract.IDeviceService, T> call)
+        {
+            using (var client = new DeviceServiceClient("DeviceServiceEndPoint", ApiConfig)) return call(client.Contract);
+        }
+
+        /// <summary>Adds a UPS on the slave stand-in (Modbus TCP) and gives its identifier.</summary>
+        public string AddDevice(string name)
+        {
+            var device = new DeviceDto
+            {
+                Name = name,
+                Type = "UPS",
+                ProtocolType = DeviceProtocolType.ModBusTCP,
+                EndPoint = new EndPointIPDto { Address = "127.0.0.1", Port = Slave.Port },
+                Protocol = new ProtocolModbusDto { SlaveAddress = 1 },
+            };
+            var result = DeviceManagement(api => api.AddDevice(new RequestAddDevice(Client, device)));
+            Assert.True(result.Result.Success, result.ToString());
+            return result.DeviceID;
+        }
+
+        private string Copy(string part, string config, string[] ports)
+        {
+            string bin = Path.Combine(RepositoryFolder(), part, "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            string folder = Path.Combine(Folder, part);
+            foreach (string file in Directory.GetFiles(bin, "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(folder, file.Substring(bin.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            for (int i = 0; i < ports.Length; i += 2) Replace(Path.Combine(folder, config), ports[i], ports[i + 1]);
+            return folder;
+        }
+
+        private void Start(string folder, string exe, int port)
+        {
+            var start = new ProcessStartInfo("mono", exe) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            _processes.Add(process);
+            var watch = Stopwatch.StartNew();
+            while (!Listening(port))
+            {
+                Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), exe + " did not open its port " + port);
+                Thread.Sleep(200);
+            }
+        }
+
+        private static bool Listening(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port)) return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        private static void Replace(string path, string text, string by)
+        {
+            File.WriteAllText(path, File.ReadAllText(path).Replace(text, by));
+        }
+
+        private static string RepositoryFolder()
+        {
+            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
+            return folder.FullName;
+        }
+
+        public void Dispose()
+        {
+            _processes.ForEach(process =>
+            {
+                if (!process.HasExited) process.Kill();
+                process.WaitForExit(5000);
+            });
+            Slave.Dispose();
+            Directory.Delete(Folder, true);
+        }
+    }
+
+    [CollectionDefinition("Api")]
+    public class ApiCollection : ICollectionFixture<ApiServices>
+    {
+    }
+}
