@@ -1,4 +1,8 @@
+using Ixvetia.RemoteReading.Contract;
 using Ixvetia.RemoteReading.ServiceMQTT;
+using Rennetix.ConcentratorWCFSvc;
+using Rennetix.ConfigBothSidesItf;
+using Rennetix.ScheduleWCFSidesItf;
 
 namespace Ixvetia.RemoteReading.Service
 {
@@ -13,6 +17,10 @@ namespace Ixvetia.RemoteReading.Service
 
         public void Start()
         {
+            // Mono finds a configured client endpoint's contract by scanning the loaded assemblies in
+            // load order and fails on Rennetix.Base (its WPF types do not load here): the contracts
+            // of the clients are loaded first, so the scan meets them before it.
+            var clientContracts = new[] { typeof(IConfig), typeof(IScheduleEx1), typeof(IConcWCFServiceEx1), typeof(IAuthentification) };
             _serviceManager.Start();
             _updateManager.Start();
             ServiceManagerMQTT.Instance.Start();
