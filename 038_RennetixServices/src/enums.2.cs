@@ -378,6 +378,9 @@ namespace Rennetix.Services
         Input,
         Load,
         SOURCE,
+        CT_7_125MA,
+        CT_25MA,
+        CT_250MA,
     }
 
 
@@ -587,6 +590,7 @@ namespace Rennetix.Services
         List,
         TEXT,
         Numeric,
+        AG,
     }
 
 
