@@ -10,29 +10,35 @@ namespace Rennetix.Tests.Schedule
 {
     /// <summary>
     /// The Schedule service exe (005) started as a user starts it, from a copy of its output folder
-    /// with no saved task, its endpoints moved to 127.0.0.1:18303/18304 and its Device Communication
-    /// client to 127.0.0.1:18301; clients come from 004 through a client configuration written next to
-    /// it.
+    /// with no saved task, its two endpoints and its Device Communication client moved to free ports
+    /// (by default no Device Communication service listens there); clients come from 004 through a
+    /// client configuration written next to it.
     /// </summary>
     public sealed class ScheduleServiceProcess : IDisposable
     {
-        public readonly string Folder = Path.Combine(Path.GetTempPath(), "schedule-" + Guid.NewGuid().ToString("N"));
+        public readonly string Folder = Path.Combine(Path.GetTempPath(), "rennetix-schedule-test-" + Guid.NewGuid().ToString("N"));
+        private readonly int _port = DCS.DeviceCommunicationProcess.FreePort();
+        private readonly int _portEx1 = DCS.DeviceCommunicationProcess.FreePort();
         private readonly string _clientConfig;
         private Process _process;
 
-        public ScheduleServiceProcess()
+        public ScheduleServiceProcess() : this(DCS.DeviceCommunicationProcess.FreePort())
+        {
+        }
+
+        internal ScheduleServiceProcess(int dcsPort)
         {
             string bin = Path.Combine(RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
             string config = Path.Combine(Folder, "Rennetix.ScheduleHostAsExe.exe.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":18303/").Replace(":8304/", ":18304/").Replace(":8301/", ":18301/"));
+            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":" + _port + "/").Replace(":8304/", ":" + _portEx1 + "/").Replace(":8301/", ":" + dcsPort + "/"));
             _clientConfig = Path.Combine(Folder, "ScheduleClient.test.config");
             File.WriteAllText(_clientConfig,
-                "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel><bindings><netTcpBinding>" +
-                "<binding name=\"netTcp\" maxReceivedMessageSize=\"2147483647\"><security mode=\"None\" /></binding></netTcpBinding></bindings><client>" +
-                "<endpoint name=\"ScheduleEx1ClientEndPoint\" address=\"net.tcp://127.0.0.1:18304/Rennetix.Scheduler\" binding=\"netTcpBinding\" bindingConfiguration=\"netTcp\" contract=\"Rennetix.ScheduleWCFSidesItf.IScheduleEx1\" />" +
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel><bindings><customBinding>" +
+                "<binding name=\"tcp\"><binaryMessageEncoding /><tcpTransport maxReceivedMessageSize=\"2147483647\" /></binding></customBinding></bindings><client>" +
+                "<endpoint name=\"ScheduleEx1ClientEndPoint\" address=\"net.tcp://127.0.0.1:" + _portEx1 + "/Rennetix.Scheduler\" binding=\"customBinding\" bindingConfiguration=\"tcp\" contract=\"Rennetix.ScheduleWCFSidesItf.IScheduleEx1\" />" +
                 "</client></system.serviceModel></configuration>");
             Start();
         }
@@ -56,7 +62,7 @@ namespace Rennetix.Tests.Schedule
             _process = Process.Start(start);
             _process.OutputDataReceived += (s, e) => { };
             _process.BeginOutputReadLine();
-            for (var until = DateTime.Now.AddSeconds(30); !(Listening(18303) && Listening(18304)); Thread.Sleep(200))
+            for (var until = DateTime.Now.AddSeconds(30); !(Listening(_port) && Listening(_portEx1)); Thread.Sleep(200))
             {
                 Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");
             }
