@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.ServerItExchange;
 using Xunit;
@@ -57,7 +59,7 @@ namespace Rennetix.Tests.Schedule
 
                 Assert.NotEqual(0UL, id);
                 var until = DateTime.Now.AddSeconds(60);
-                while (client.Contract.BrowseTasks().Any(t => t.Id == id) && DateTime.Now < until) System.Threading.Thread.Sleep(500);
+                while (client.Contract.BrowseTasks().Any(t => t.Id == id) && DateTime.Now < until) Thread.Sleep(500);
                 Assert.DoesNotContain(client.Contract.BrowseTasks(), t => t.Id == id);
             }
         }
@@ -80,6 +82,97 @@ namespace Rennetix.Tests.Schedule
                 Assert.Equal(id, task.Id);
                 Assert.Equal(TimeSpan.FromHours(1), Assert.IsType<CyclicFreqTrigger>(task.Condition).Frequency);
                 Assert.Equal("Meter9.I1", Assert.IsType<ActionConfigServerItInstantaneousVar>(task.Action).ConfEltList.Single().ServerITReference);
+            }
+        }
+
+        // The task is given a trigger at a date a few seconds ahead: it is listed with it and runs then
+        // (a cyclic task's first run comes 10 s or more after it is added).
+        [Fact]
+        public void ATaskGivenANewTriggerIsListedWithItAndRunsOnIt()
+        {
+            using (var client = _service.Client())
+            {
+                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter10", "Meter10.U12", "IU12"));
+                var start = DateTime.Now.AddSeconds(3);
+
+                Assert.True(client.Contract.UpdateTask(id, new ManualTrigger(start)));
+
+                Func<ManualTrigger> listed = () => Assert.IsType<ManualTrigger>(client.Contract.BrowseTasks().Single(t => t.Id == id).Condition);
+                Assert.Equal(start, listed().StartDate);
+                var until = DateTime.Now.AddSeconds(30);
+                while (listed().LastOccurency == DateTime.MinValue && DateTime.Now < until) Thread.Sleep(500);
+                Assert.InRange(listed().LastOccurency, start, start.AddSeconds(5));
+            }
+        }
+
+        // Tasks read from the list, changed and sent back: the trigger and the elements' unit multiplier.
+        [Fact]
+        public void TasksSentBackChangedAreUpdated()
+        {
+            using (var client = _service.Client())
+            {
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter11", "Meter11.P", "IP"));
+                var task = client.Contract.BrowseTasksByDevices("Meter11").Single();
+                task.Condition = new CyclicFreqTrigger(TimeSpan.FromMinutes(30));
+                ((ActionConfigServiceServerItBase)task.Action).ConfEltList.Single().UnitMultiplier = 1000;
+
+                Assert.True(client.Contract.UpdateTasks(new List<TaskBase> { task }));
+
+                var updated = client.Contract.BrowseTasksByDevices("Meter11").Single();
+                Assert.Equal(TimeSpan.FromMinutes(30), Assert.IsType<CyclicFreqTrigger>(updated.Condition).Frequency);
+                Assert.Equal(1000, ((ActionConfigServiceServerItBase)updated.Action).ConfEltList.Single().UnitMultiplier);
+            }
+        }
+
+        [Fact]
+        public void ARemovedTaskLeavesTheList()
+        {
+            using (var client = _service.Client())
+            {
+                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter12", "Meter12.U12", "IU12"));
+
+                Assert.True(client.Contract.RemoveTask(id));
+
+                Assert.DoesNotContain(client.Contract.BrowseTasks(), t => t.Id == id);
+            }
+        }
+
+        // A device's tasks are removed for one client; another client's task on it and the tasks of
+        // another device stay.
+        [Fact]
+        public void TheTasksOfADeviceAreRemovedForAClient()
+        {
+            using (var client = _service.Client())
+            {
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter13", "Meter13.U12", "IU12"));
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(2)), Instantaneous("Meter13", "Meter13.I1", "II1"));
+                var other = Instantaneous("Meter13", "Meter13.P", "IP");
+                other.ClientId = "other";
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), other);
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter14", "Meter14.U12", "IU12"));
+
+                Assert.True(client.Contract.RemoveTasksByDevices("Meter13", "tests"));
+
+                Assert.Equal("other", client.Contract.BrowseTasksByDevices("Meter13").Single().Action.ClientId);
+                Assert.Single(client.Contract.BrowseTasksByDevices("Meter14"));
+            }
+        }
+
+        // The elements reading one service of a device leave its task; the task goes with its last element.
+        [Fact]
+        public void TheElementsOfADeviceServiceAreRemoved()
+        {
+            using (var client = _service.Client())
+            {
+                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter15", "Meter15.U12", "IU12"));
+                Assert.Equal(id, client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter15", "Meter15.I1", "II1")));
+
+                Assert.True(client.Contract.RemoveServerItConfEltByServiceName("IU12", "Meter15", "tests"));
+                var task = client.Contract.BrowseTasksByDevices("Meter15").Single();
+                Assert.Equal("Meter15.I1", ((ActionConfigServiceServerItBase)task.Action).ConfEltList.Single().ServerITReference);
+
+                Assert.True(client.Contract.RemoveServerItConfEltByServiceName("II1", "Meter15", "tests"));
+                Assert.Empty(client.Contract.BrowseTasksByDevices("Meter15"));
             }
         }
     }
