@@ -1,11 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Modules;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
+using Rennetix.Tests.Plugins;
 using Stubs;
 using Xunit;
 
@@ -14,13 +14,10 @@ namespace Rennetix.Tests.Diris
     public class DirisDeviceTests : IDisposable
     {
         private readonly ModbusSlave _slave = new ModbusSlave(0, 65536).Start();
-        private readonly DeviceCache _cache = DeviceCache.Install();
-        private readonly string _file = Path.Combine(Path.GetTempPath(), "diris-" + Guid.NewGuid().ToString("N") + ".xml");
 
         public void Dispose()
         {
             _slave.Dispose();
-            File.Delete(_file);
         }
 
         /// <summary>
@@ -29,7 +26,6 @@ namespace Rennetix.Tests.Diris
         /// </summary>
         private ModBusTcpDevice AddMeter(string servicesXml)
         {
-            File.WriteAllText(_file, "<Device>" + servicesXml + "</Device>");
             var cfg = new DeviceConfig
             {
                 Name = "Meter",
@@ -37,10 +33,7 @@ namespace Rennetix.Tests.Diris
                 DriverConfig = new DriverEtherCfg { IpAddress = "127.0.0.1", Port = _slave.Port },
                 ProtoConfig = new ProtocolModBusCfg { SlaveAddr = 5 }
             };
-            var device = new ModBusTcpDevice(cfg) { Name = cfg.Name, TypeName = cfg.TypeName, DisplayName = cfg.Name, ServiceDescriptionFile = _file };
-            device.LoadServices(new System.Collections.Generic.List<BaseDevice> { device });
-            _cache.Add(device);
-            return device;
+            return PluginDevices.Add<ModBusTcpDevice>(cfg, servicesXml);
         }
 
         private static string Service(string name, string deviceValue, string modbus, string serviceType, string param = "")

@@ -13,7 +13,7 @@ namespace Rennetix.Tests.Plugins
         private static CEa ReadEnergy(ModbusSlave slave, string name, string valueClass, string assembly)
         {
             var cfg = PluginDevices.ModbusTcp(name, slave.Port);
-            var device = PluginDevices.Load(new ModBusTcpDevice(cfg), cfg,
+            var device = PluginDevices.Add<ModBusTcpDevice>(cfg,
                 ModbusService + "<Config Name='ActiveEnergy' Assembly='" + assembly + "' Class='" + valueClass + "' StartAddress='100' Len='4' FunctionCode='3'>" +
                 "<TypeList><Type ServiceName='IEa'/></TypeList></Config></Service>");
 

@@ -15,7 +15,7 @@ namespace Rennetix.Tests.Plugins
         private static IService GenericService(ModbusSlave slave, string name)
         {
             var cfg = PluginDevices.ModbusTcp(name, slave.Port);
-            var device = PluginDevices.Load(new GenericModBusTcpDevice(cfg), cfg,
+            var device = PluginDevices.Add<GenericModBusTcpDevice>(cfg,
                 "<Service Assembly='Rennetix.ProtocolModBus.dll' Class='Rennetix.ProtocolModBus.ServiceModBusCfg'>" +
                 "<Config Name='Generic' Assembly='Rennetix.GenericModbus.dll' Class='Rennetix.GenericModbus.GenericModbusDeviceValue' StartAddress='0' Len='1' FunctionCode='3'>" +
                 "<TypeList><Type ServiceName='IReadProtocol'/></TypeList><Param Unit='V'/></Config></Service>");

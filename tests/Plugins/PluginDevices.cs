@@ -1,72 +1,21 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
+using System.Xml.Serialization;
+using Rennetix.Concentrator;
+using Rennetix.Concentrator.SingDevices;
+using Rennetix.DCSDataAccessLayer.Model;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Manager;
-using Rennetix.Modules;
-using Rennetix.Modules.Cache;
 using Rennetix.ProtocolModBus;
-using Rennetix.Services;
 
 namespace Rennetix.Tests.Plugins
 {
-    /// <summary>
-    /// Stands in for the concentrator's cache (part 008, not built yet): the protocols hand what
-    /// they read to the device's service and read its value back, as DfltCache does through the
-    /// device list.
-    /// </summary>
-    internal class DeviceCache : ICache
-    {
-        private readonly List<BaseDevice> _devices = new List<BaseDevice>();
-
-        public static readonly DeviceCache Instance = new DeviceCache();
-
-        public void Add(BaseDevice device)
-        {
-            lock (_devices) _devices.Add(device);
-        }
-
-        private IService Find(string device, string service, object param)
-        {
-            lock (_devices) return _devices.Find(d => d.Name == device)?.FindService(service, param, true);
-        }
-
-        public void UpdateService(string device_name, string serviceName, object new_value, object cacheParam = null)
-        {
-            Find(device_name, serviceName, cacheParam)?.UpdateServiceWith(new_value, cacheParam);
-        }
-
-        public CValue ReadService(string device_name, string serviceName, object param)
-        {
-            return Find(device_name, serviceName, param)?.GetServiceValue(param);
-        }
-
-        public event ServiceUpdatedEvt ServiceUpdatedEvt { add { } remove { } }
-        public void BeforeStart() { }
-        public void AfterStart() { }
-        public void BeforeStop() { }
-        public void AfterStop() { }
-        public void OnDeviceAdded(string deviceName) { }
-        public void OnDeviceRemoved(string deviceName) { }
-    }
-
     internal static class PluginDevices
     {
-        /// <summary>
-        /// SingManager fills its cache only from the concentrator's assembly (IocCreate), and each
-        /// protocol takes the cache when it is built: so this runs before a device is built.
-        /// </summary>
-        public static void InstallCache()
-        {
-            typeof(SingManager).GetField("m_cache", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingManager.Instance, DeviceCache.Instance);
-        }
-
         /// <summary>A Modbus TCP device configuration pointing at a slave on 127.0.0.1.</summary>
         public static DeviceConfig ModbusTcp(string name, int port)
         {
-            InstallCache();
             var cfg = ModBusTcpDevice.GetEmptyDeviceConfig();
             cfg.Name = name;
             cfg.TypeName = name + "_V1";
@@ -77,26 +26,42 @@ namespace Rennetix.Tests.Plugins
         }
 
         /// <summary>
-        /// As the concentrator adds a device: names and definition file first, then its services.
+        /// As the Device Communication service starts: SingManager creates the concentrator's
+        /// modules (its DfltCache, which each protocol takes when built), then the concentrator's
+        /// device list is loaded from a network file holding the device and a definitions file
+        /// naming its class, its type's alarms and its services.
         /// </summary>
-        public static T Load<T>(T device, DeviceConfig cfg, string servicesXml) where T : BaseDevice
+        public static T Add<T>(DeviceConfig cfg, string servicesXml, DeviceAlarmsAvailable alarms = null) where T : BaseDevice
         {
-            DeviceCache.Instance.Add(device);
-            string file = Path.Combine(Path.GetTempPath(), "services-" + Guid.NewGuid().ToString("N") + ".xml");
-            File.WriteAllText(file, "<Services>" + servicesXml + "</Services>");
+            if (SingManager.Instance.CacheMgr == null)
+                SingManager.Instance.IocCreate();
+            string folder = Path.Combine(Path.GetTempPath(), "rennetix-devices-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
             try
             {
-                device.Name = cfg.Name;
-                device.TypeName = cfg.TypeName;
-                device.DisplayName = cfg.Name;
-                device.ServiceDescriptionFile = file;
-                device.LoadServices(new List<BaseDevice> { device });
+                var type = new DeviceType { Name = cfg.TypeName, DeviceAlarms = alarms };
+                type.Add(new DeviceDefinition(cfg.TypeName, typeof(T).FullName, typeof(T).Assembly.GetName().Name + ".dll", Path.Combine(folder, "Services.xml")));
+                var definitions = new DevicesDefinitions();
+                definitions.Add(type);
+                var network = new ConcDeviceNetwork();
+                network.Topology.DevCfgList.Add(cfg);
+                File.WriteAllText(Path.Combine(folder, "Services.xml"), "<Services>" + servicesXml + "</Services>");
+                Write(Path.Combine(folder, "DevicesDefinitions.xml"), definitions, typeof(DeviceCoupledTrapAlarmAvailable));
+                Write(Path.Combine(folder, "Network.xml"), network, cfg.DriverConfig.GetType(), cfg.ProtoConfig.GetType());
+                SingDevices.Instance.ClearDeviceList();
+                SingDevices.Instance.LoadDeviceConfiguration(Path.Combine(folder, "Network.xml"), Path.Combine(folder, "DevicesDefinitions.xml"));
             }
             finally
             {
-                File.Delete(file);
+                Directory.Delete(folder, true);
             }
-            return device;
+            return (T)SingDevices.Instance.GetDeviceByName(cfg.Name);
+        }
+
+        private static void Write(string file, object value, params Type[] types)
+        {
+            using (var writer = new StreamWriter(file))
+                new XmlSerializer(value.GetType(), types).Serialize(writer, value);
         }
     }
 }

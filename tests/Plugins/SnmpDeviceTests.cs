@@ -24,7 +24,6 @@ namespace Rennetix.Tests.Plugins
 
         private static GenericSNMPDevice AddDevice(SnmpAgent agent, string name, DeviceAlarmsAvailable alarms)
         {
-            PluginDevices.InstallCache();
             var cfg = GenericSNMPDevice.GetEmptyDeviceConfig();
             cfg.Name = name;
             cfg.TypeName = name + "_V1";
@@ -34,13 +33,12 @@ namespace Rennetix.Tests.Plugins
             proto.SNMPVersion = Rennetix.ProtocolSNMP.SnmpVersion.Two;
             proto.ReadCommunity = "public";
             proto.WriteCommunity = "private";
-            // The concentrator hands the device its type's alarms before loading its services.
-            var device = new GenericSNMPDevice(cfg) { AlarmsAvailable = alarms };
-            return PluginDevices.Load(device, cfg,
+            // The device's type brings its alarms.
+            return PluginDevices.Add<GenericSNMPDevice>(cfg,
                 SnmpService + "<Config Name='ProductInfo' Assembly='Rennetix.SNMPDevice.dll' Class='Rennetix.SNMPDevice.SNMPValueGenericProductInfo' OIDList='1.3.6.1.2.1.1.1.0'>" +
                 "<TypeList><Type ServiceName='IProductInfo'/></TypeList></Config></Service>" +
                 SnmpService + "<Config Name='Alarms' Assembly='Rennetix.SNMPDevice.dll' Class='Rennetix.SNMPDevice.SNMPValueBasicAlarms' OIDList=''>" +
-                "<TypeList><Type ServiceName='IBasicAlarms'/></TypeList></Config></Service>");
+                "<TypeList><Type ServiceName='IBasicAlarms'/></TypeList></Config></Service>", alarms);
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Rennetix.Tests.Plugins
             {
                 slave.HoldingRegisters[40] = 655;
                 var cfg = PluginDevices.ModbusTcp("Ups1", slave.Port);
-                var device = PluginDevices.Load(new ModBusTcpDevice(cfg), cfg,
+                var device = PluginDevices.Add<ModBusTcpDevice>(cfg,
                     "<Service Assembly='Rennetix.ProtocolModBus.dll' Class='Rennetix.ProtocolModBus.ServiceModBusCfg'>" +
                     "<Config Name='BatteryCapacity' Assembly='Rennetix.UPSDevice.dll' Class='Rennetix.UPSDevice.UPSValueJbusPBatteryCapacity' StartAddress='40' Len='1' FunctionCode='3'>" +
                     "<TypeList><Type ServiceName='IAh'/></TypeList></Config></Service>");

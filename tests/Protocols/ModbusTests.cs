@@ -1,10 +1,10 @@
 using System;
-using System.Xml.Linq;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
+using Rennetix.Tests.Plugins;
 using Stubs;
 using Xunit;
 using ModbusProtocol = Rennetix.ProtocolModBus.ProtocolModBus;
@@ -14,29 +14,33 @@ namespace Rennetix.Tests.Protocols
     public class ModbusTests : IDisposable
     {
         private readonly ModbusSlave _slave = new ModbusSlave().Start();
-        private readonly ServiceCache _cache = ServiceCache.Install();
 
         public void Dispose()
         {
             _slave.Dispose();
         }
 
-        /// <summary>The protocol of a Modbus device on the slave stand-in, built as the device builds it.</summary>
-        private ModbusProtocol Connect(bool rtu)
+        /// <summary>
+        /// A Modbus device on the slave stand-in, added as the concentrator adds it, with one
+        /// service (IVoltage, a Diris value: registers decoded by the service's type, unit and
+        /// scale): its protocol and that service's configuration.
+        /// </summary>
+        private ModbusProtocol Connect(bool rtu, string attributes, out ServiceModBusCfg service)
         {
             _slave.Rtu = rtu;
             var cfg = new DeviceConfig
             {
+                Name = "Meter",
+                TypeName = "METER_V1",
                 DriverConfig = new DriverEtherCfg { IpAddress = "127.0.0.1", Port = _slave.Port },
                 ProtoConfig = new ProtocolModBusCfg { SlaveAddr = 5 }
             };
-            BaseDevice device = rtu ? (BaseDevice)new ModBusRTUTcpDevice(cfg) : new ModBusTcpDevice(cfg);
+            string services = "<Service Assembly='Rennetix.ProtocolModBus.dll' Class='Rennetix.ProtocolModBus.ServiceModBusCfg'>" +
+                "<Config Name='Voltage' Assembly='Rennetix.DirisDevice.dll' Class='Rennetix.DirisDevice.DirisValueAG' " + attributes + ">" +
+                "<TypeList><Type ServiceName='IVoltage'/></TypeList></Config></Service>";
+            BaseDevice device = rtu ? (BaseDevice)PluginDevices.Add<ModBusRTUTcpDevice>(cfg, services) : PluginDevices.Add<ModBusTcpDevice>(cfg, services);
+            service = (ServiceModBusCfg)device.FindService("IVoltage").Cfg;
             return (ModbusProtocol)device.Protocol;
-        }
-
-        private static ServiceModBusCfg Service(string attributes)
-        {
-            return new ServiceModBusCfg(XElement.Parse("<Config Name='Voltage' " + attributes + "><TypeList><Type ServiceName='IVoltage'/></TypeList></Config>"));
         }
 
         [Theory]
@@ -46,17 +50,9 @@ namespace Rennetix.Tests.Protocols
         {
             _slave.HoldingRegisters[100] = 0x0000;
             _slave.HoldingRegisters[101] = 2305;
-            var cfg = Service("StartAddress='100' Len='2' FunctionCode='3' Type='INT_LONG_UNSIGN' Unit='V' Scale='10'");
-            // The service's value as the Modbus device values keep it: registers, then decoded by
-            // the service's type, unit and scale.
-            var registers = new ModBusValueAG();
-            _cache.Add("IVoltage", registers, () =>
-            {
-                registers.Initialize(cfg.Unit, cfg.Scale, cfg.Type, cfg.Encoding);
-                return new CValueAG("IVoltage", registers.Value);
-            });
+            var protocol = Connect(rtu, "StartAddress='100' Len='2' FunctionCode='3' Type='INT_LONG_UNSIGN' Unit='V' Scale='10'", out var cfg);
 
-            ICmdResult result = Connect(rtu).ReadServiceForced("Meter", cfg);
+            ICmdResult result = protocol.ReadServiceForced("Meter", cfg);
 
             Assert.True(result.Success, result.ErrorInfo);
             Assert.Equal("230.5", result.Value.Value);
@@ -65,9 +61,9 @@ namespace Rennetix.Tests.Protocols
         [Fact]
         public void ARegisterIsWritten()
         {
-            var cfg = Service("StartAddress='200' Len='1'");
+            var protocol = Connect(false, "StartAddress='200' Len='1'", out var cfg);
 
-            ICmdResult result = Connect(false).WriteServiceForced("Meter", cfg, new ModBusValue(new ushort[] { 42 }));
+            ICmdResult result = protocol.WriteServiceForced("Meter", cfg, new ModBusValue(new ushort[] { 42 }));
 
             Assert.True(result.Success, result.ErrorInfo);
             Assert.Equal(42, _slave.HoldingRegisters[200]);
@@ -77,9 +73,9 @@ namespace Rennetix.Tests.Protocols
         public void AnExceptionReplyGivesTheErrorResult()
         {
             // Past the end of the slave's table: the slave answers with exception 2.
-            var cfg = Service("StartAddress='9995' Len='10' FunctionCode='3'");
+            var protocol = Connect(false, "StartAddress='9995' Len='10' FunctionCode='3'", out var cfg);
 
-            ICmdResult result = Connect(false).ReadServiceForced("Meter", cfg);
+            ICmdResult result = protocol.ReadServiceForced("Meter", cfg);
 
             Assert.False(result.Success);
             Assert.Equal((int)CmdResultCode.Error__Timeout, result.ErrorCode);
