@@ -48,7 +48,12 @@ namespace Rennetix.Tests.DCS
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "rennetix-dcs-test-" + Guid.NewGuid().ToString("N"));
         private readonly Process _process;
 
-        public DeviceCommunicationProcess()
+        public DeviceCommunicationProcess() : this(null)
+        {
+        }
+
+        /// <param name="preload">A library the exe starts with (LD_PRELOAD), or null.</param>
+        public DeviceCommunicationProcess(string preload)
         {
             Slave.HoldingRegisters[40] = 655;
             string bin = Path.Combine(RepositoryFolder(), "042_RennetixConcentratorWCFSvc", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
@@ -60,6 +65,7 @@ namespace Rennetix.Tests.DCS
 
             var start = new ProcessStartInfo("mono", "Rennetix.ConcentratorWCFSvc.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (preload != null) start.EnvironmentVariables["LD_PRELOAD"] = preload;
             _process = Process.Start(start);
             _process.OutputDataReceived += (s, e) => { };
             _process.BeginOutputReadLine();
