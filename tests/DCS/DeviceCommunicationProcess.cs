@@ -53,7 +53,7 @@ namespace Rennetix.Tests.DCS
         }
 
         /// <param name="preload">A library the exe starts with (LD_PRELOAD), or null.</param>
-        public DeviceCommunicationProcess(string preload)
+        internal DeviceCommunicationProcess(string preload)
         {
             Slave.HoldingRegisters[40] = 655;
             string bin = Path.Combine(RepositoryFolder(), "042_RennetixConcentratorWCFSvc", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
