@@ -22,6 +22,10 @@ namespace Rennetix.ConfigHostAsExe
 
         public void Start()
         {
+            // Mono finds a configured client endpoint's contract by scanning the loaded assemblies in
+            // load order and fails on Rennetix.Base (its WPF types do not load here): the contract of
+            // the Device Communication client is loaded first, so the scan meets it before it.
+            var clientContracts = new[] { typeof(Rennetix.ConcentratorWCFSvc.IConcWCFServiceEx1) };
             // Work runs on a pool thread so Start returns at once and the service controller is
             // not kept waiting; a failure here is only logged, the service still reports as
             // started.

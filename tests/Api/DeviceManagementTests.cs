@@ -9,10 +9,6 @@ namespace Rennetix.Tests.Api
     [Collection("Api")]
     public class DeviceManagementTests
     {
-        /// <summary>Why the jobs the Config service passes on to the Device Communication service are not run yet.</summary>
-        private const string ConfigToDcs = "The Config service's first channel to the Device Communication service fails under Mono: its first " +
-            "config-named lookup scans Rennetix.Base, whose WPF types do not load, and its fallback binding 'netTcp' is not configured";
-
         private readonly ApiServices _api;
 
         public DeviceManagementTests(ApiServices api)
@@ -37,7 +33,7 @@ namespace Rennetix.Tests.Api
 
         // An update changes the device's name in the site and its endpoint in the Device
         // Communication service.
-        [Fact(Skip = ConfigToDcs)]
+        [Fact]
         public void ADeviceIsUpdated()
         {
             string id = _api.AddDevice("meter-to-update");
@@ -80,7 +76,7 @@ namespace Rennetix.Tests.Api
         }
 
         // A client detached from a device no longer sees it; the other client still does.
-        [Fact(Skip = ConfigToDcs)]
+        [Fact]
         public void AClientDetachesFromADevice()
         {
             string id = _api.AddDevice("meter-left");
