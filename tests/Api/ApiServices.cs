@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using Ixvetia.RemoteReading.Client;
 using Ixvetia.RemoteReading.Dto;
@@ -51,22 +52,24 @@ namespace Rennetix.Tests.Api
 
         public ClientDto Connect(string identifier)
         {
-            using (var authentification = new AuthentificationClient("AuthentificationEndPoint", ApiConfig))
-            {
-                var result = authentification.Contract.Connect(new RequestConnect(identifier));
-                Assert.True(result.Result.Success, result.ToString());
-                return result.Client;
-            }
+            var result = Authentification(api => api.Connect(new RequestConnect(identifier)));
+            Assert.True(result.Result.Success, result.ToString());
+            return result.Client;
+        }
+
+        public T Authentification<T>(Func<Ixvetia.RemoteReading.Contract.IAuthentification, T> call)
+        {
+            return OnOwnThread(() => { using (var client = new AuthentificationClient("AuthentificationEndPoint", ApiConfig)) return call(client.Contract); });
         }
 
         public T DeviceManagement<T>(Func<Ixvetia.RemoteReading.Contract.IDeviceManagement, T> call)
         {
-            using (var client = new DeviceManagementClient("DeviceManagementEndPoint", ApiConfig)) return call(client.Contract);
+            return OnOwnThread(() => { using (var client = new DeviceManagementClient("DeviceManagementEndPoint", ApiConfig)) return call(client.Contract); });
         }
 
         public T Scheduler<T>(Func<Ixvetia.RemoteReading.Contract.IScheduler, T> call)
         {
-            using (var client = new SchedulerClient("SchedulerEndPoint", ApiConfig)) return call(client.Contract);
+            return OnOwnThread(() => { using (var client = new SchedulerClient("SchedulerEndPoint", ApiConfig)) return call(client.Contract); });
         }
 
         /// <summary>The tasks the Schedule service holds for a device, asked of it directly.</summary>
@@ -77,7 +80,28 @@ namespace Rennetix.Tests.Api
 
         public T DeviceService<T>(Func<Ixvetia.RemoteReading.Contract.IDeviceService, T> call)
         {
-            using (var client = new DeviceServiceClient("DeviceServiceEndPoint", ApiConfig)) return call(client.Contract);
+            return OnOwnThread(() => { using (var client = new DeviceServiceClient("DeviceServiceEndPoint", ApiConfig)) return call(client.Contract); });
+        }
+
+        /// <summary>
+        /// Runs a call through 064's clients on a thread of its own, which ends with it: their
+        /// NetTcpBinding under Mono leaves a TransactionScope on the thread that opens a channel,
+        /// completed when the channel closes, and Transaction.Current then throws on that thread
+        /// (the later tests' database work on the shared test thread failed on it).
+        /// </summary>
+        private static T OnOwnThread<T>(Func<T> call)
+        {
+            T result = default(T);
+            ExceptionDispatchInfo error = null;
+            var thread = new Thread(() =>
+            {
+                try { result = call(); }
+                catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); }
+            });
+            thread.Start();
+            thread.Join();
+            error?.Throw();
+            return result;
         }
 
         /// <summary>Adds a UPS on the slave stand-in (Modbus TCP) and gives its identifier.</summary>

@@ -1,4 +1,3 @@
-using Ixvetia.RemoteReading.Client;
 using Ixvetia.RemoteReading.Dto;
 using Ixvetia.RemoteReading.Message;
 using Xunit;
@@ -20,29 +19,27 @@ namespace Rennetix.Tests.Api
         [Fact]
         public void AClientConnectsAndDisconnects()
         {
-            using (var authentification = new AuthentificationClient("AuthentificationEndPoint", _api.ApiConfig))
+            _api.Authentification(authentification =>
             {
-                var connected = authentification.Contract.Connect(new RequestConnect("front-end"));
+                var connected = authentification.Connect(new RequestConnect("front-end"));
                 Assert.True(connected.Result.Success, connected.ToString());
                 Assert.Equal("front-end", connected.Client.Identifier);
                 Assert.False(string.IsNullOrEmpty(connected.Client.SessionID));
 
-                var disconnected = authentification.Contract.Disconnect(new RequestDisconnect(connected.Client));
+                var disconnected = authentification.Disconnect(new RequestDisconnect(connected.Client));
                 Assert.True(disconnected.Result.Success, disconnected.ToString());
-            }
+                return disconnected;
+            });
         }
 
         // The session is the server's to give: a client coming with one of its own is refused.
         [Fact]
         public void AConnectionWithASessionIsRefused()
         {
-            using (var authentification = new AuthentificationClient("AuthentificationEndPoint", _api.ApiConfig))
-            {
-                var request = new RequestConnect("front-end") { Client = new ClientDto("front-end", "my-session") };
-                var result = authentification.Contract.Connect(request);
-                Assert.False(result.Result.Success);
-                Assert.Equal(ResultCode.ErrorInvalidArgument, result.Result.Code);
-            }
+            var request = new RequestConnect("front-end") { Client = new ClientDto("front-end", "my-session") };
+            var result = _api.Authentification(authentification => authentification.Connect(request));
+            Assert.False(result.Result.Success);
+            Assert.Equal(ResultCode.ErrorInvalidArgument, result.Result.Code);
         }
     }
 }
