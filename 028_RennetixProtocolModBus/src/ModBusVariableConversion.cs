@@ -677,21 +677,30 @@ namespace Rennetix.ProtocolModBus
                 {
                     case ValType.BYTE:
                     case ValType.BYTE_ASCII:
+                    case ValType.t1_bool:
+                    case ValType.t12_uint8:
                         {
                             s = b[0].ToString();
                             break;
                         }
                     case ValType.BYTE_SIGN:
+                    case ValType.t8_sint8:
+                    case ValType.t17_int8:
                         {
                             s = ((sbyte)b[0]).ToString();
                             break;
                         }
                     case ValType.INT_UNSIGN:
+                    case ValType.t11_uint16:
+                    case ValType.t29_enum:
                         {
                             s = BitConverter.ToUInt16(b, 0).ToString();
                             break;
                         }
                     case ValType.INT_SIGN:
+                    case ValType.t0_sint:
+                    case ValType.t7_sint16:
+                    case ValType.t16_int16:
                         {
                             s = BitConverter.ToInt16(b, 0).ToString();
                             break;
@@ -707,6 +716,7 @@ namespace Rennetix.ProtocolModBus
                             break;
                         }
                     case ValType.ELEC_FLOAT:
+                    case ValType.t28_real:
                         {
                             // Unlike the other path, this uses the current culture, so the decimal
                             // separator can be ','.
@@ -724,6 +734,7 @@ namespace Rennetix.ProtocolModBus
                             break;
                         }
                     case ValType.LONG_HEX:
+                    case ValType.t27_dbl:
                         {
                             s = BitConverter.ToDouble(b, 0).ToString();
                             break;
@@ -804,6 +815,15 @@ namespace Rennetix.ProtocolModBus
                 case ValType.INT_IPV4:
                 case ValType.INT_VERSION:
                 case ValType.BYTE_ASCII:
+                case ValType.t0_sint:
+                case ValType.t1_bool:
+                case ValType.t7_sint16:
+                case ValType.t8_sint8:
+                case ValType.t11_uint16:
+                case ValType.t12_uint8:
+                case ValType.t16_int16:
+                case ValType.t17_int8:
+                case ValType.t29_enum:
                     size = 1;
                     break;
                 case ValType.INT_LONG_UNSIGN:
@@ -814,6 +834,7 @@ namespace Rennetix.ProtocolModBus
                 case ValType.INT_DATE:
                 case ValType.INT_DATE_HM_S:
                 case ValType.ELEC_FLOAT:
+                case ValType.t28_real:
                     size = 2;
                     break;
                 case ValType.INT_DATE_MS:
@@ -825,6 +846,7 @@ namespace Rennetix.ProtocolModBus
                 case ValType.INT_DATE_MS_S_UNIX:
                 case ValType.INT_DATE_MS_S:
                 case ValType.LONG_HEX:
+                case ValType.t27_dbl:
                     size = 4;
                     break;
                 case ValType.STRING:
