@@ -90,7 +90,7 @@ namespace Rennetix.Tests.Api
         }
 
         // A user-defined Modbus service is added to a device and removed.
-        [Fact(Skip = "The Device Communication service cannot build a user-defined Modbus service yet: 028's value sizes lack the t* types and service-name-mapping.json is not shipped")]
+        [Fact]
         public void AServiceIsAddedAndRemoved()
         {
             string id = _api.AddDevice("ups-extended");
