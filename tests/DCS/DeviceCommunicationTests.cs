@@ -192,6 +192,33 @@ namespace Rennetix.Tests.DCS
         }
 
         [Fact]
+        public void AUserDefinedServiceIsAddedReadAndRemoved()
+        {
+            // A float in holding registers 10-11, low word first (no encoding): 230 W.
+            _dcs.Slave.HoldingRegisters[10] = 0;
+            _dcs.Slave.HoldingRegisters[11] = 0x4366;
+            Assert.True(_service.AddDevice(NewUps("Ups4", _dcs.Slave.Port)));
+            try
+            {
+                var power = new ServiceConfigurationModbusDto { DeviceName = "Ups4", ServiceName = "IPower", FrameName = "User", StartAddress = 10, Length = 2, DataType = DataType.FLOAT, Unit = "W" };
+                Assert.True(_service.AddService(power));
+                Assert.Contains("IPower_Index1", _service.BrowseServicesNames("Ups4", null));
+
+                ICmdResult read = _service.ReadServiceForced("Ups4", "IPower_Index1", null);
+                Assert.True(read.Success, read.ErrorInfo);
+                Assert.Equal("230", read.Value.Value);
+                Assert.Equal("W", read.Value.DefaultUnit);
+
+                Assert.True(_service.RemoveService("Ups4", "IPower", 0));
+                Assert.DoesNotContain("IPower_Index1", _service.BrowseServicesNames("Ups4", null));
+            }
+            finally
+            {
+                _service.RemoveDevice("Ups4");
+            }
+        }
+
+        [Fact]
         public void DefinitionsAndConfigurationDescriptionsAreHandedOut()
         {
             Assert.Contains("UPS", _service.GetDeviceTypeNames());
