@@ -26,14 +26,14 @@ namespace Rennetix.Tests.Schedule
         {
         }
 
-        internal ScheduleServiceProcess(int dcsPort)
+        internal ScheduleServiceProcess(int dcsPort, int inputFacadePort = 8090)
         {
             string bin = Path.Combine(RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
             string config = Path.Combine(Folder, "Rennetix.ScheduleHostAsExe.exe.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":" + _port + "/").Replace(":8304/", ":" + _portEx1 + "/").Replace(":8301/", ":" + dcsPort + "/"));
+            File.WriteAllText(config, File.ReadAllText(config).Replace(":8303/", ":" + _port + "/").Replace(":8304/", ":" + _portEx1 + "/").Replace(":8301/", ":" + dcsPort + "/").Replace(":8090/", ":" + inputFacadePort + "/"));
             _clientConfig = Path.Combine(Folder, "ScheduleClient.test.config");
             File.WriteAllText(_clientConfig,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><system.serviceModel><bindings><customBinding>" +
