@@ -15,8 +15,8 @@ namespace Rennetix.Tests.Api
     /// <summary>
     /// The remote-reading API exe (068) started as a user starts it, with the Device Communication
     /// (042), Config (011) and Schedule (005) services it calls, each from a copy of its output
-    /// folder with its ports moved to 383xx; a Modbus slave stand-in holds the devices. The device definitions name
-    /// the UPS device UPS_ModBusTCP, the type name the API gives a device of type UPS on ModBusTCP.
+    /// folder with its ports moved to 383xx and no device in its network; a Modbus slave stand-in holds the
+    /// devices the tests add.
     /// </summary>
     public sealed class ApiServices : IDisposable
     {
@@ -31,12 +31,10 @@ namespace Rennetix.Tests.Api
         {
             var ports = new[] { ":8301/", ":38301/", ":8302/", ":38302/", ":8303/", ":38303/", ":8304/", ":38304/", ":8311/", ":38311/", ":8312/", ":38312/", ":8313/", ":38313/", ":8314/", ":38314/" };
             string dcs = Copy("042_RennetixConcentratorWCFSvc", "Rennetix.ConcentratorWCFSvc.exe.config", ports);
-            Replace(Path.Combine(dcs, "DevicesDefinitions.xml"), "<Type>UPS_JBUS_TCP</Type>", "<Type>UPS_ModBusTCP</Type>");
             File.WriteAllText(Path.Combine(dcs, "Network.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConcDeviceNetwork xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Topology><DevCfgList /><DevicesParameters /></Topology></ConcDeviceNetwork>");
             Start(dcs, "Rennetix.ConcentratorWCFSvc.exe", 38301);
             Start(Copy("011_RennetixConfigHostAsExe", "Rennetix.ConfigHostAsExe.exe.config", ports), "Rennetix.ConfigHostAsExe.exe", 38302);
             string schedule = Copy("005_RennetixScheduleHostAsExe", "Rennetix.ScheduleHostAsExe.exe.config", ports);
-            File.WriteAllText(Path.Combine(schedule, "AlarmsDefinitions.xml"), "<AlarmDefinitions><AlarmDefinition Name=\"ActionConfigServerItSoftThresholdAlarmsVar\"><ServiceDefinition Name=\"IVoltage\" /></AlarmDefinition></AlarmDefinitions>");
             Start(schedule, "Rennetix.ScheduleHostAsExe.exe", 38304);
             ApiConfig = Path.Combine(Copy("068_IxvetiaRemoteReadingService", "Ixvetia.RemoteReading.Service.exe.config", ports), "Ixvetia.RemoteReading.Service.exe.config");
             Start(Path.GetDirectoryName(ApiConfig), "Ixvetia.RemoteReading.Service.exe", 38314);

@@ -89,7 +89,7 @@ namespace Rennetix.Tests.Config
 
         private static DeviceConfig Meter(string ipAddress, byte slave)
         {
-            return new DeviceConfig { Name = "meter", TypeName = "GenericModbusTCP", DriverConfig = new DriverEtherCfg { IpAddress = ipAddress, Port = 502 }, ProtoConfig = new ProtocolModBusCfg { SlaveAddr = slave } };
+            return new DeviceConfig { Name = "meter", TypeName = "GenericModbus_ModBusTCP", DriverConfig = new DriverEtherCfg { IpAddress = ipAddress, Port = 502 }, ProtoConfig = new ProtocolModBusCfg { SlaveAddr = slave } };
         }
 
         private List<DeviceModelBase> Devices(long siteId)

@@ -40,7 +40,7 @@ namespace Rennetix.Tests.DCS
 
         private DeviceConfig NewUps(string name, int port)
         {
-            DeviceConfig cfg = _service.GetNewDeviceCfg(name, "UPS_JBUS_TCP");
+            DeviceConfig cfg = _service.GetNewDeviceCfg(name, "UPS_ModBusTCP");
             ((DriverEtherCfg)cfg.DriverConfig).IpAddress = "127.0.0.1";
             ((DriverEtherCfg)cfg.DriverConfig).Port = port;
             ((ProtocolModBusCfg)cfg.ProtoConfig).SlaveAddr = 1;
@@ -50,8 +50,8 @@ namespace Rennetix.Tests.DCS
         [Fact]
         public void DeviceTypesDevicesAndTheirServicesAreListed()
         {
-            Assert.Contains("UPS_JBUS_TCP", _service.BrowseDevicesTypesNames());
-            Assert.Contains("GenericModBusTcp", _service.BrowseDevicesTypesNames());
+            Assert.Contains("UPS_ModBusTCP", _service.BrowseDevicesTypesNames());
+            Assert.Contains("GenericModbus_ModBusTCP", _service.BrowseDevicesTypesNames());
             Assert.Contains("Ups1", _service.BrowseDevices());
             Assert.Contains("Generic1", _service.BrowseDevices());
             Assert.Contains("IAh", _service.BrowseServicesNames("Ups1", null));
@@ -195,7 +195,7 @@ namespace Rennetix.Tests.DCS
         public void DefinitionsAndConfigurationDescriptionsAreHandedOut()
         {
             Assert.Contains("UPS", _service.GetDeviceTypeNames());
-            Assert.Equal("UPS_JBUS_TCP", _service.GetDeviceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().DevType);
+            Assert.Equal("UPS_ModBusTCP", _service.GetDeviceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().DevType);
             var services = _service.GetServiceDefinitions("GenericModbus", null).DeviceTypes.Single().DeviceDefinitions.Single().Services;
             Assert.Equal("IVoltage", services.Single().Type);
             Assert.Contains(_service.GetCommonServicesDefinitions().Services, s => s.Type == "IVoltage");
