@@ -135,7 +135,7 @@ namespace Rennetix.Tests.Config
             var device = Devices(site.SiteId).Single();
             Assert.Equal("meter-" + _id, device.DeviceId);
             Assert.Equal("G1", device.GroupName);
-            Assert.Equal("GenericModbusTCP", device.DCSConfig.TypeName);
+            Assert.Equal("GenericModbus_ModBusTCP", device.DCSConfig.TypeName);
             Assert.Equal(502, ((DriverEtherCfg)device.DCSConfig.DriverConfig).Port);
             Assert.Equal(3, ((ProtocolModBusCfg)device.DCSConfig.ProtoConfig).SlaveAddr);
 
