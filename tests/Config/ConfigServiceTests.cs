@@ -89,7 +89,7 @@ namespace Rennetix.Tests.Config
 
         private static DeviceConfig Meter(string ipAddress, byte slave)
         {
-            return new DeviceConfig { Name = "meter", TypeName = "GenericModbusTCP", DriverConfig = new DriverEtherCfg { IpAddress = ipAddress, Port = 502 }, ProtoConfig = new ProtocolModBusCfg { SlaveAddr = slave } };
+            return new DeviceConfig { Name = "meter", TypeName = "GenericModbus_ModBusTCP", DriverConfig = new DriverEtherCfg { IpAddress = ipAddress, Port = 502 }, ProtoConfig = new ProtocolModBusCfg { SlaveAddr = slave } };
         }
 
         private List<DeviceModelBase> Devices(long siteId)
@@ -100,6 +100,9 @@ namespace Rennetix.Tests.Config
         [Fact]
         public void TheFirstStartCreatesTheDatabaseFromTheSeedAndUpgradesItTo12()
         {
+            // Mono's NetTcpBinding clients leave a completed TransactionScope on the thread that
+            // opened them; SQLite's Open reads the ambient transaction, so none is taken here.
+            using (new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Suppress))
             using (var connection = new SQLiteConnection("Data Source=" + _service.DatabasePath))
             {
                 connection.Open();
@@ -135,7 +138,7 @@ namespace Rennetix.Tests.Config
             var device = Devices(site.SiteId).Single();
             Assert.Equal("meter-" + _id, device.DeviceId);
             Assert.Equal("G1", device.GroupName);
-            Assert.Equal("GenericModbusTCP", device.DCSConfig.TypeName);
+            Assert.Equal("GenericModbus_ModBusTCP", device.DCSConfig.TypeName);
             Assert.Equal(502, ((DriverEtherCfg)device.DCSConfig.DriverConfig).Port);
             Assert.Equal(3, ((ProtocolModBusCfg)device.DCSConfig.ProtoConfig).SlaveAddr);
 
