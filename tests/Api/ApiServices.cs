@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using Ixvetia.RemoteReading.Client;
@@ -141,24 +140,13 @@ namespace Rennetix.Tests.Api
             process.BeginOutputReadLine();
             _processes.Add(process);
             var watch = Stopwatch.StartNew();
-            while (!Listening(port))
+            while (!DCS.DeviceCommunicationProcess.Listening(port))
             {
                 Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), exe + " did not open its port " + port);
                 Thread.Sleep(200);
             }
         }
 
-        private static bool Listening(int port)
-        {
-            try
-            {
-                using (new TcpClient("127.0.0.1", port)) return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-        }
 
         private static void Replace(string path, string text, string by)
         {

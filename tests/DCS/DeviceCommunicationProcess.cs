@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using Rennetix.ConcentratorWCFSvc;
@@ -103,16 +102,15 @@ namespace Rennetix.Tests.DCS
             return true;
         }
 
-        private static bool Listening(int port)
+        /// <summary>
+        /// Whether a socket listens on the port, read from the kernel's table: a probing connection
+        /// would stay among the accepted channels of Mono's net.tcp listener, which then drops a
+        /// later client coming from the same address and port, and that client's open never returns.
+        /// </summary>
+        public static bool Listening(int port)
         {
-            try
-            {
-                using (var client = new TcpClient("127.0.0.1", port)) return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
+            return File.ReadAllLines("/proc/net/tcp").Skip(1).Select(line => line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                .Any(field => field[3] == "0A" && field[1].EndsWith(":" + port.ToString("X4")));
         }
 
         private static string RepositoryFolder()

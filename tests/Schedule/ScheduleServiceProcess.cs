@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
 using System.Threading;
 using Rennetix.ScheduleClient;
 using Xunit;
@@ -62,24 +61,13 @@ namespace Rennetix.Tests.Schedule
             _process = Process.Start(start);
             _process.OutputDataReceived += (s, e) => { };
             _process.BeginOutputReadLine();
-            for (var until = DateTime.Now.AddSeconds(30); !(Listening(_port) && Listening(_portEx1)); Thread.Sleep(200))
+            for (var until = DateTime.Now.AddSeconds(30); !(DCS.DeviceCommunicationProcess.Listening(_port) && DCS.DeviceCommunicationProcess.Listening(_portEx1)); Thread.Sleep(200))
             {
                 Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");
             }
             Thread.Sleep(2000);
         }
 
-        private static bool Listening(int port)
-        {
-            try
-            {
-                using (var client = new TcpClient("127.0.0.1", port)) return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-        }
 
         private static string RepositoryFolder()
         {
