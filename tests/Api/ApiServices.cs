@@ -102,13 +102,13 @@ namespace Rennetix.Tests.Api
             return result;
         }
 
-        /// <summary>Adds a UPS on the slave stand-in (Modbus TCP) and gives its identifier.</summary>
-        public string AddDevice(string name)
+        /// <summary>Adds a device (a UPS unless told) on the slave stand-in (Modbus TCP) and gives its identifier.</summary>
+        public string AddDevice(string name, string type = "UPS")
         {
             var device = new DeviceDto
             {
                 Name = name,
-                Type = "UPS",
+                Type = type,
                 ProtocolType = DeviceProtocolType.ModBusTCP,
                 EndPoint = new EndPointIPDto { Address = "127.0.0.1", Port = Slave.Port },
                 Protocol = new ProtocolModbusDto { SlaveAddress = 1 },

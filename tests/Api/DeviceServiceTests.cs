@@ -45,19 +45,24 @@ namespace Rennetix.Tests.Api
             Assert.Equal(65.5, Assert.IsType<CAh>(value.Value).Ah);
         }
 
-        // A value written through the API reaches the device's register.
+        // A meter's network section written through the API reaches its registers, converted
+        // (registers 1000-1009; the VT primary in two words, high word first).
         [Fact]
         public void AValueIsWritten()
         {
-            string id = _api.AddDevice("ups-written");
-            _api.Slave.HoldingRegisters[ApiServices.BatteryCapacity] = 655;
+            string id = _api.AddDevice("meter-written", "DirisA40");
             var request = new RequestWriteService { Client = _api.Client, DeviceID = id };
-            request.ServicesValue.Add(new CAh { ServiceName = "IAh", Ah = 70 });
+            request.ServicesValue.Add(new CSectionContentNetworkA40v3
+            {
+                ServiceName = "ICfgSectionContentNetwork",
+                DeviceNetwork = NetworkType.ThreeNBL, CTSecondary = CTSecondary.OneA, CTPrimary = 150,
+                VoltageTransformerPresent = VTPresent.Yes, VoltageTransformerSecondary = VTSecondary.V110, VoltageTransformerPrimary = 20000,
+            });
 
             var result = _api.DeviceService(api => api.WriteService(request));
 
             Assert.True(result.Result.Success, result.ToString());
-            Assert.NotEqual(655, _api.Slave.HoldingRegisters[ApiServices.BatteryCapacity]);
+            Assert.Equal(new ushort[] { 3, 1, 150, 0, 0, 0, 1, 110, 0, 20000 }, _api.Slave.HoldingRegisters.Skip(1000).Take(10));
         }
 
         // A service of a device not in the installation is not read; the error comes with its value.

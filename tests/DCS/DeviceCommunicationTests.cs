@@ -38,9 +38,9 @@ namespace Rennetix.Tests.DCS
             _client.Dispose();
         }
 
-        private DeviceConfig NewUps(string name, int port)
+        private DeviceConfig NewUps(string name, int port, string type = "UPS_ModBusTCP")
         {
-            DeviceConfig cfg = _service.GetNewDeviceCfg(name, "UPS_ModBusTCP");
+            DeviceConfig cfg = _service.GetNewDeviceCfg(name, type);
             ((DriverEtherCfg)cfg.DriverConfig).IpAddress = "127.0.0.1";
             ((DriverEtherCfg)cfg.DriverConfig).Port = port;
             ((ProtocolModBusCfg)cfg.ProtoConfig).SlaveAddr = 1;
@@ -57,7 +57,6 @@ namespace Rennetix.Tests.DCS
             Assert.Contains("IAh", _service.BrowseServicesNames("Ups1", null));
             Assert.Contains(_service.BrowseServices("Ups1"), s => s.Type == "IAh");
             Assert.Equal(new[] { "Ups1" }, _service.BrowseDevicesByServiceName("IAh"));
-            Assert.Equal(new[] { "IAh" }, _service.BrowseWritableServices("Ups1", new List<string> { "IAh", "IDiagPolling" }));
             Assert.Empty(_service.BrowseCommandableServices("Ups1", new List<string> { "IDiagPolling" }));
         }
 
@@ -98,11 +97,26 @@ namespace Rennetix.Tests.DCS
         [Fact]
         public void AWrittenValueReachesTheDevice()
         {
-            // The UPS value writes the register image it holds; only the written frame is checked.
-            _dcs.Slave.HoldingRegisters[40] = 999;
-            ICmdResult written = _service.WriteServiceForcedValue("Ups1", "IAh", new CAh(12.5), null);
-            Assert.True(written.Success, written.ErrorInfo);
-            Assert.NotEqual(999, _dcs.Slave.HoldingRegisters[40]);
+            // A meter's network section (registers 1000-1009 in its services file) is converted
+            // into its registers; the VT primary takes two words, high word first.
+            Assert.True(_service.AddDevice(NewUps("Meter1", _dcs.Slave.Port, "DirisA40_ModBusTCP")));
+            try
+            {
+                Assert.Equal(new[] { "ICfgSectionContentNetwork" }, _service.BrowseWritableServices("Meter1", new List<string> { "IVoltage", "ICfgSectionContentNetwork" }));
+                var network = new CSectionContentNetworkA40v3
+                {
+                    DeviceNetwork = NetworkType.FourNBL, CTSecondary = CTSecondary.FiveA, CTPrimary = 400,
+                    NeutralCTPresent = VTPresent.Yes, NeutralCTSecondary = CTSecondary.OneA, NeutralCTPrimary = 100,
+                    VoltageTransformerPresent = VTPresent.Yes, VoltageTransformerSecondary = VTSecondary.V100, VoltageTransformerPrimary = 70000,
+                };
+                ICmdResult written = _service.WriteServiceForcedValue("Meter1", "ICfgSectionContentNetwork", network, null);
+                Assert.True(written.Success, written.ErrorInfo);
+                Assert.Equal(new ushort[] { 5, 5, 400, 1, 1, 100, 1, 100, 1, 4464 }, _dcs.Slave.HoldingRegisters.Skip(1000).Take(10));
+            }
+            finally
+            {
+                _service.RemoveDevice("Meter1");
+            }
 
             ICmdResult refused = _service.WriteServiceForcedValue("Ups1", "IDiagPolling", new CAh(1), null);
             Assert.Equal(CmdResult.ERROR_ACCESS, refused.ErrorCode);
