@@ -56,13 +56,14 @@ namespace Rennetix.Tests.Api
             {
                 ServiceName = "ICfgSectionContentNetwork",
                 DeviceNetwork = NetworkType.ThreeNBL, CTSecondary = CTSecondary.OneA, CTPrimary = 150,
+                NeutralCTPresent = VTPresent.No, NeutralCTSecondary = CTSecondary.FiveA, NeutralCTPrimary = 0,
                 VoltageTransformerPresent = VTPresent.Yes, VoltageTransformerSecondary = VTSecondary.V110, VoltageTransformerPrimary = 20000,
             });
 
             var result = _api.DeviceService(api => api.WriteService(request));
 
             Assert.True(result.Result.Success, result.ToString());
-            Assert.Equal(new ushort[] { 3, 1, 150, 0, 0, 0, 1, 110, 0, 20000 }, _api.Slave.HoldingRegisters.Skip(1000).Take(10));
+            Assert.Equal(new ushort[] { 3, 1, 150, 0, 5, 0, 1, 110, 0, 20000 }, _api.Slave.HoldingRegisters.Skip(1000).Take(10));
         }
 
         // A service of a device not in the installation is not read; the error comes with its value.
