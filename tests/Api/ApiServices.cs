@@ -147,7 +147,6 @@ namespace Rennetix.Tests.Api
             }
         }
 
-
         private static void Replace(string path, string text, string by)
         {
             File.WriteAllText(path, File.ReadAllText(path).Replace(text, by));

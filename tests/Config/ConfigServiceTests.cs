@@ -100,9 +100,6 @@ namespace Rennetix.Tests.Config
         [Fact]
         public void TheFirstStartCreatesTheDatabaseFromTheSeedAndUpgradesItTo12()
         {
-            // Mono's NetTcpBinding clients leave a completed TransactionScope on the thread that
-            // opened them; SQLite's Open reads the ambient transaction, so none is taken here.
-            using (new System.Transactions.TransactionScope(System.Transactions.TransactionScopeOption.Suppress))
             using (var connection = new SQLiteConnection("Data Source=" + _service.DatabasePath))
             {
                 connection.Open();

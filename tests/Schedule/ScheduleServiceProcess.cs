@@ -68,7 +68,6 @@ namespace Rennetix.Tests.Schedule
             Thread.Sleep(2000);
         }
 
-
         private static string RepositoryFolder()
         {
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
