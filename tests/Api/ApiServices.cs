@@ -119,7 +119,7 @@ namespace Rennetix.Tests.Api
 
         private string Copy(string part, string config, string[] ports)
         {
-            string bin = Path.Combine(RepositoryFolder(), part, "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            string bin = Path.Combine(DCS.DeviceCommunicationProcess.RepositoryFolder(), part, "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             string folder = Path.Combine(Folder, part);
             foreach (string file in Directory.GetFiles(bin, "*", SearchOption.AllDirectories))
             {
@@ -127,7 +127,7 @@ namespace Rennetix.Tests.Api
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.Copy(file, target);
             }
-            for (int i = 0; i < ports.Length; i += 2) Replace(Path.Combine(folder, config), ports[i], ports[i + 1]);
+            for (int i = 0; i < ports.Length; i += 2) DCS.DeviceCommunicationProcess.Replace(Path.Combine(folder, config), ports[i], ports[i + 1]);
             return folder;
         }
 
@@ -145,18 +145,6 @@ namespace Rennetix.Tests.Api
                 Assert.True(watch.Elapsed < TimeSpan.FromSeconds(120), exe + " did not open its port " + port);
                 Thread.Sleep(200);
             }
-        }
-
-        private static void Replace(string path, string text, string by)
-        {
-            File.WriteAllText(path, File.ReadAllText(path).Replace(text, by));
-        }
-
-        private static string RepositoryFolder()
-        {
-            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
-            return folder.FullName;
         }
 
         public void Dispose()

@@ -59,8 +59,8 @@ namespace Rennetix.Tests.DCS
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
-            Replace("Network.xml", "<Port>5020</Port>", "<Port>" + Slave.Port + "</Port>");
-            Replace("Rennetix.ConcentratorWCFSvc.exe.config", ":8301/", ":" + Port + "/");
+            Replace(Path.Combine(Folder, "Network.xml"), "<Port>5020</Port>", "<Port>" + Slave.Port + "</Port>");
+            Replace(Path.Combine(Folder, "Rennetix.ConcentratorWCFSvc.exe.config"), ":8301/", ":" + Port + "/");
 
             var start = new ProcessStartInfo("mono", "Rennetix.ConcentratorWCFSvc.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
@@ -113,16 +113,15 @@ namespace Rennetix.Tests.DCS
                 .Any(field => field[3] == "0A" && field[1].EndsWith(":" + port.ToString("X4")));
         }
 
-        private static string RepositoryFolder()
+        public static string RepositoryFolder()
         {
             var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
             return folder.FullName;
         }
 
-        private void Replace(string file, string text, string by)
+        public static void Replace(string path, string text, string by)
         {
-            string path = Path.Combine(Folder, file);
             File.WriteAllText(path, File.ReadAllText(path).Replace(text, by));
         }
 

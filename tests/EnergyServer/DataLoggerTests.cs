@@ -162,7 +162,7 @@ namespace Rennetix.Tests.EnergyServer
         [Fact]
         public void PublishedValuesAreWrittenToACsvFileUploadedOnTheTrigger()
         {
-            int port = DataLoggerProcess.FreePort();
+            int port = DCS.DeviceCommunicationProcess.FreePort();
             using (var root = new TempFolder())
             using (var files = new HttpFileServer(port, root.Path).Start())
             using (var logger = new DataLoggerProcess())
@@ -189,7 +189,7 @@ namespace Rennetix.Tests.EnergyServer
         [Fact]
         public void ARotatedLogFileIsUploadedToTheRemoteFileServer()
         {
-            int port = DataLoggerProcess.FreePort();
+            int port = DCS.DeviceCommunicationProcess.FreePort();
             using (var root = new TempFolder())
             using (var files = new HttpFileServer(port, root.Path).Start())
             using (var logger = new DataLoggerProcess())

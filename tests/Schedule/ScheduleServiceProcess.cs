@@ -27,7 +27,7 @@ namespace Rennetix.Tests.Schedule
 
         internal ScheduleServiceProcess(int dcsPort, int inputFacadePort = 8090)
         {
-            string bin = Path.Combine(RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            string bin = Path.Combine(DCS.DeviceCommunicationProcess.RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
@@ -66,13 +66,6 @@ namespace Rennetix.Tests.Schedule
                 Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");
             }
             Thread.Sleep(2000);
-        }
-
-        private static string RepositoryFolder()
-        {
-            var folder = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (!File.Exists(Path.Combine(folder.FullName, "Rennetix.sln"))) folder = folder.Parent;
-            return folder.FullName;
         }
 
         private void Stop()
