@@ -1,55 +1,73 @@
+using System;
 using Rennetix.Device;
+using Rennetix.DriverEther;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Stubs;
+using Rennetix.Tests.DCS;
 using Xunit;
 
 namespace Rennetix.Tests.Plugins
 {
-    public class EnergyMeterTests
+    /// <summary>
+    /// Energy meters of the shipped device types, added through the started Device Communication
+    /// service on its Modbus slave stand-in, their counters read from two register sets each.
+    /// </summary>
+    public class EnergyMeterTests : IClassFixture<DeviceCommunicationProcess>, IDisposable
     {
-        private const string ModbusService = "<Service Assembly='Rennetix.ProtocolModBus.dll' Class='Rennetix.ProtocolModBus.ServiceModBusCfg'>";
+        private readonly DeviceCommunicationProcess _dcs;
+        private readonly DCSClient.ConcWCFClientTCP _client;
+        private readonly ConcentratorWCFSvc.IConcWCFServiceEx1 _service;
 
-        private static CEa ReadEnergy(ModbusSlave slave, string name, string valueClass, string assembly)
+        public EnergyMeterTests(DeviceCommunicationProcess dcs)
         {
-            var cfg = PluginDevices.ModbusTcp(name, slave.Port);
-            var device = PluginDevices.Add<ModBusTcpDevice>(cfg,
-                ModbusService + "<Config Name='ActiveEnergy' Assembly='" + assembly + "' Class='" + valueClass + "' StartAddress='100' Len='4' FunctionCode='3'>" +
-                "<TypeList><Type ServiceName='IEa'/></TypeList></Config></Service>");
-
-            var result = device.FindService("IEa").ReadServiceForced(name, null, true);
-            Assert.True(result.Success, result.ToString());
-            return Assert.IsType<CEa>(result.Value);
+            _dcs = dcs;
+            _client = new DCSClient.ConcWCFClientTCP("127.0.0.1:" + dcs.Port);
+            _service = _client.InitService(new Callbacks());
         }
 
-        // An ENERIUM 50 gives its active energy counter as Wh remainder (registers 100-101) and
-        // whole MWh (registers 102-103).
+        public void Dispose()
+        {
+            _client.Dispose();
+        }
+
+        private void Add(string name, string type)
+        {
+            DeviceConfig cfg = _service.GetNewDeviceCfg(name, type);
+            ((DriverEtherCfg)cfg.DriverConfig).IpAddress = "127.0.0.1";
+            ((DriverEtherCfg)cfg.DriverConfig).Port = _dcs.Slave.Port;
+            ((ProtocolModBusCfg)cfg.ProtoConfig).SlaveAddr = 1;
+            Assert.True(_service.AddDevice(cfg));
+        }
+
+        private T Read<T>(string device, string service, int address, params ushort[] registers)
+        {
+            registers.CopyTo(_dcs.Slave.HoldingRegisters, address);
+            ICmdResult result = _service.ReadServiceForced(device, service, null);
+            Assert.True(result.Success, result.ErrorInfo);
+            return Assert.IsType<T>(result.Value);
+        }
+
+        // An ENERIUM 50 gives its active energy counter as the Wh below one MWh (registers
+        // 100-101) and the whole MWh (registers 102-103), high word first.
         [Fact]
         public void AnEnerdisMeterGivesItsActiveEnergyCounter()
         {
-            using (var slave = new ModbusSlave().Start())
-            {
-                slave.HoldingRegisters[101] = 345;
-                slave.HoldingRegisters[102] = 1;
-                slave.HoldingRegisters[103] = 12;
-                var ea = ReadEnergy(slave, "Enerium1", "Rennetix.EnerdisDevices.ServiceValueEaENERIUM50", "Rennetix.EnerdisDevices.dll");
-                Assert.Equal(65548UL * 1000000 + 345, ea.Wh);
-                Assert.Equal(999999999999UL, ea.MaxWhValue);
-            }
+            Add("Enerium1", "ENERIUM50_ModBusTCP");
+            Assert.Equal(12000345UL, Read<CEa>("Enerium1", "IEa", 100, 0, 345, 0, 12).Wh);
+            CEa ea = Read<CEa>("Enerium1", "IEa", 100, 1, 0, 0, 13);
+            Assert.Equal(13065536UL, ea.Wh);
+            Assert.Equal(999999999999UL, ea.MaxWhValue);
         }
 
-        // A PM800 gives its counter in base-10000 groups, lowest first.
+        // A PM800 gives its active (registers 1699-1702) and reactive (1703-1706) energy counters
+        // in base-10000 groups, lowest first.
         [Fact]
-        public void AZallanexMeterGivesItsActiveEnergyCounter()
+        public void AZallanexMeterGivesItsEnergyCounters()
         {
-            using (var slave = new ModbusSlave().Start())
-            {
-                slave.HoldingRegisters[100] = 5;
-                slave.HoldingRegisters[101] = 1234;
-                slave.HoldingRegisters[102] = 1;
-                var ea = ReadEnergy(slave, "PM800-1", "Rennetix.ZallanexDevices.ServiceValueEaPM800", "Rennetix.ZallanexDevices.dll");
-                Assert.Equal(112340005UL, ea.Wh);
-            }
+            Add("PM800-1", "PM800_ModBusTCP");
+            Assert.Equal(112340005UL, Read<CEa>("PM800-1", "IEa", 1699, 5, 1234, 1, 0).Wh);
+            Assert.Equal(2000000000007UL, Read<CEa>("PM800-1", "IEa", 1699, 7, 0, 0, 2).Wh);
+            Assert.Equal(20001UL, Read<CEr>("PM800-1", "IEr", 1703, 1, 2, 0, 0).Varh);
         }
     }
 }
