@@ -1,7 +1,8 @@
 // Device stand-in: a Modbus slave listening on 127.0.0.1, MBAP framing (Modbus TCP) or, with
 // Rtu set, RTU framing with CRC16 over the same TCP socket. It answers any unit id with function
-// codes 1, 2, 3, 4, 6 and 16 on the tables a test or the command line fills, and with exception
-// replies: 1 for another function code, 2 for an address past the table, 3 for a bad quantity.
+// codes 1, 2, 3, 4, 6 and 16 on the tables a test or the command line fills (from the command line
+// they span the whole address range), and with exception replies: 1 for another function code, 2
+// for an address past the table, 3 for a bad quantity.
 // Run: mono ModbusSlave.exe [--rtu] <port> [hr|ir|co|di:<address>=<value>,<value>...]...
 using System;
 using System.IO;
@@ -45,7 +46,7 @@ namespace Stubs
         {
             bool rtu = args.Length > 0 && args[0] == "--rtu";
             args = args.Skip(rtu ? 1 : 0).ToArray();
-            var slave = new ModbusSlave(int.Parse(args[0])) { Rtu = rtu };
+            var slave = new ModbusSlave(int.Parse(args[0]), 65536) { Rtu = rtu };
             foreach (string arg in args.Skip(1))
             {
                 string[] parts = arg.Split(':', '=');

@@ -2,8 +2,9 @@
 // whose slave side a program opens as its serial port (with ptyserial.so preloaded: see
 // ptyserial.c). It holds a register table per panel board (a test or run may change it) and
 // answers each command line ending in "\n":
-//   m<panel> <first> [<last>]           registers first..last, lines of up to 8 " <reg>(<value>)"
-//                                       fields (value 5 wide) joined by ",";
+//   m<panel> <first> [<last>]           registers first..last, " <reg>(<value>)" fields (value 5
+//                                       wide) joined by ",", a line ending at each register
+//                                       whose number ends in 0 (e.g. 417-420, 421-430);
 //   M<panel> <first> <last> <value>     sets registers first..last, then answers as m;
 //   B                                   "Version 2.1".
 // A panel not fitted (null table) or another command gets "?". Register 425 holds the main
@@ -89,8 +90,11 @@ namespace Stubs
                 for (int reg = first; reg <= last; reg++) registers[reg] = ushort.Parse(words[3]);
             }
             var lines = new List<string>();
-            for (int reg = first; reg <= last; reg += 8)
-                lines.Add(string.Join(",", Enumerable.Range(reg, Math.Min(8, last - reg + 1)).Select(r => string.Format(" {0}({1,5})", r, registers[r]))));
+            for (int reg = first, end; reg <= last; reg = end + 1)
+            {
+                end = Math.Min(last, reg + (10 - reg % 10) % 10);
+                lines.Add(string.Join(",", Enumerable.Range(reg, end - reg + 1).Select(r => string.Format(" {0}({1,5})", r, registers[r]))));
+            }
             return string.Join("\n", lines);
         }
 

@@ -37,13 +37,13 @@ namespace Rennetix.Tests.DCS
 
     /// <summary>
     /// The Device Communication exe (042+009) started as a user starts it, from a copy of its output
-    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in, listening on a free
-    /// port.
+    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in (the whole address
+    /// range: a meter's reset and save registers sit high), listening on a free port.
     /// </summary>
     public sealed class DeviceCommunicationProcess : IDisposable
     {
         public readonly int Port = FreePort();
-        public readonly ModbusSlave Slave = new ModbusSlave().Start();
+        public readonly ModbusSlave Slave = new ModbusSlave(0, 65536).Start();
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "rennetix-dcs-test-" + Guid.NewGuid().ToString("N"));
         private readonly Process _process;
 

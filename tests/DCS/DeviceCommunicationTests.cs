@@ -90,7 +90,7 @@ namespace Rennetix.Tests.DCS
             Assert.True(cached.Success, cached.ErrorInfo);
             Assert.Equal(65.5, Assert.IsType<CAh>(cached.Value).Ah, 3);
 
-            ICmdResult unknown = _service.ReadServiceForced("Ups1", "IVoltage", null);
+            ICmdResult unknown = _service.ReadServiceForced("Ups1", "ICfgSectionContentNetwork", null);
             Assert.False(unknown.Success);
         }
 

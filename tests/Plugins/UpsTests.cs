@@ -1,28 +1,36 @@
-using Rennetix.ProtocolModBus;
 using Rennetix.Services;
-using Stubs;
+using Rennetix.Tests.DCS;
 using Xunit;
 
 namespace Rennetix.Tests.Plugins
 {
-    public class UpsTests
+    public class UpsTests : IClassFixture<DeviceCommunicationProcess>
     {
-        // A JBus UPS gives its battery capacity in tenths of an amp-hour in one holding register.
-        [Fact]
-        public void AUpsGivesItsBatteryCapacity()
-        {
-            using (var slave = new ModbusSlave().Start())
-            {
-                slave.HoldingRegisters[40] = 655;
-                var cfg = PluginDevices.ModbusTcp("Ups1", slave.Port);
-                var device = PluginDevices.Add<ModBusTcpDevice>(cfg,
-                    "<Service Assembly='Rennetix.ProtocolModBus.dll' Class='Rennetix.ProtocolModBus.ServiceModBusCfg'>" +
-                    "<Config Name='BatteryCapacity' Assembly='Rennetix.UPSDevice.dll' Class='Rennetix.UPSDevice.UPSValueJbusPBatteryCapacity' StartAddress='40' Len='1' FunctionCode='3'>" +
-                    "<TypeList><Type ServiceName='IAh'/></TypeList></Config></Service>");
+        private readonly DeviceCommunicationProcess _dcs;
 
-                var result = device.FindService("IAh").ReadServiceForced("Ups1", null, true);
-                Assert.True(result.Success, result.ToString());
-                Assert.Equal(65.5, Assert.IsType<CAh>(result.Value).Ah, 3);
+        public UpsTests(DeviceCommunicationProcess dcs)
+        {
+            _dcs = dcs;
+        }
+
+        // A JBus UPS (the shipped Ups1, through the started service) gives its output voltage in
+        // volts and its frequency in tenths of a hertz, one holding register each (50 and 51).
+        [Fact]
+        public void AUpsGivesItsVoltageAndFrequency()
+        {
+            _dcs.Slave.HoldingRegisters[50] = 231;
+            _dcs.Slave.HoldingRegisters[51] = 499;
+            using (var client = new DCSClient.ConcWCFClientTCP("127.0.0.1:" + _dcs.Port))
+            {
+                var service = client.InitService(new Callbacks());
+
+                ICmdResult voltage = service.ReadServiceForced("Ups1", "IVoltage", null);
+                ICmdResult frequency = service.ReadServiceForced("Ups1", "IFreq", null);
+
+                Assert.True(voltage.Success, voltage.ErrorInfo);
+                Assert.Equal(231, Assert.IsType<CU>(voltage.Value).Volts, 3);
+                Assert.True(frequency.Success, frequency.ErrorInfo);
+                Assert.Equal(49.9, Assert.IsType<CFreq>(frequency.Value).Hz, 3);
             }
         }
     }
