@@ -302,7 +302,9 @@ namespace Rennetix.ScheduleEngine
                     ActionConfigServiceServerItBase actionConfig = task.Action as ActionConfigServiceServerItBase;
                     if (actionConfig != null)
                     {
-                        IServerItConfElt confElt = (actionConfig).ConfEltList.FirstOrDefault(item => item.ServiceTypeName == serviceName);
+                        // An element keeps a service name that resolves as the type's full name, so the name as
+                        // clients know it (IVoltage) is matched by the type's own name.
+                        IServerItConfElt confElt = (actionConfig).ConfEltList.FirstOrDefault(item => item.ServiceTypeName == serviceName || item.ServiceType?.Name == serviceName);
                         RemoveFromTask(task, confElt);
                     }
                     // true means at least one device task matched the filter, not that an element

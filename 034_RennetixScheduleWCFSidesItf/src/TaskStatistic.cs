@@ -52,9 +52,9 @@ namespace Rennetix.ScheduleWCFSidesItf
         public TimeSpan MinTimeWaitedForCompleteExecution { get; set; }
 
         /// <summary>
-        /// avg delta
+        /// avg delta (read after IsActivated, whose setting to true resets it)
         /// </summary>
-        [DataMember] 
+        [DataMember(Order = 1)] 
         public TimeSpan AvgTimeWaitedForCompleteExecution { get; set; }
 
         /// <summary>

@@ -158,21 +158,44 @@ namespace Rennetix.Tests.Schedule
             }
         }
 
-        // The elements reading one service of a device leave its task; the task goes with its last element.
+        // The elements reading one service of a device leave its task, the service named as clients
+        // know it (IVoltage, which the element keeps as the type's full name); the other device's
+        // task stays, and the task goes with its last element.
         [Fact]
         public void TheElementsOfADeviceServiceAreRemoved()
         {
             using (var client = _service.Client())
             {
-                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter15", "Meter15.U12", "IU12"));
+                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter15", "Meter15.U12", "IVoltage"));
                 Assert.Equal(id, client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter15", "Meter15.I1", "II1")));
+                client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter16", "Meter16.U12", "IVoltage"));
 
-                Assert.True(client.Contract.RemoveServerItConfEltByServiceName("IU12", "Meter15", "tests"));
+                Assert.True(client.Contract.RemoveServerItConfEltByServiceName("IVoltage", "Meter15", "tests"));
                 var task = client.Contract.BrowseTasksByDevices("Meter15").Single();
                 Assert.Equal("Meter15.I1", ((ActionConfigServiceServerItBase)task.Action).ConfEltList.Single().ServerITReference);
+                Assert.Single(client.Contract.BrowseTasksByDevices("Meter16"));
 
                 Assert.True(client.Contract.RemoveServerItConfEltByServiceName("II1", "Meter15", "tests"));
                 Assert.Empty(client.Contract.BrowseTasksByDevices("Meter15"));
+            }
+        }
+
+        // Statistics switched on for two tasks that then run: each one's average run time lies
+        // between its shortest and longest run.
+        [Fact]
+        public void TheStatisticsOfActivatedTasksAverageTheirRuns()
+        {
+            using (var client = _service.Client())
+            {
+                foreach (var meter in new[] { "Meter17", "Meter18" })
+                    client.Contract.AddTask(new ManualTrigger(DateTime.Now.AddSeconds(3)), Instantaneous(meter, meter + ".U12", "IU12"));
+                client.Contract.ActivateStatistics(true);
+
+                Func<List<TaskStatistic>> ran = () => client.Contract.GetTasksStatistic().Where(s => s.NbOccurency > 0 && (s.TaskInfo.Contains("Meter17.") || s.TaskInfo.Contains("Meter18."))).ToList();
+                var until = DateTime.Now.AddSeconds(30);
+                while (ran().Count < 2 && DateTime.Now < until) Thread.Sleep(500);
+                Assert.Equal(2, ran().Count);
+                Assert.All(ran(), s => Assert.InRange(s.AvgTimeWaitedForCompleteExecution, s.MinTimeWaitedForCompleteExecution, s.MaxTimeWaitedForCompleteExecution));
             }
         }
     }
