@@ -24,7 +24,6 @@ namespace Ixvetia.RemoteReading.Service
         object IAuthentificationRequestVisitor.VisitRequestConnect(RequestConnect request, object param)
         {
             var result = (ResultConnect)param;
-            result.Result = PreCondition(request);
             if (result.Result.Success)
             {
                 Clients.Add(new Client(request.Client) { ClientAddress = request.ClientAddress });
@@ -36,7 +35,6 @@ namespace Ixvetia.RemoteReading.Service
         object IAuthentificationRequestVisitor.VisitRequestDisconnect(RequestDisconnect request, object param)
         {
             var result = (ResultDisconnect)param;
-            result.Result = PreCondition(request);
             Clients.Remove(client => client.SessionID == request.Client.SessionID);
             return result;
         }

@@ -373,6 +373,7 @@ namespace Ixvetia.RemoteReading.Service
 
             if (resultDto.Code != ResultCode.Success)
             {
+                resultDto.Success = false;
                 resultDto.Label = FormatInvalidArgument(() => requestMessage.Client.SessionID);
 
                 s_logger.ErrorFormat("CheckClientConnected::Result=[{0}]::Client=[{1}]", resultDto, requestMessage.Client);

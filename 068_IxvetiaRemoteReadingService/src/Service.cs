@@ -157,11 +157,21 @@ namespace Ixvetia.RemoteReading.Service
         /// <summary>
         /// Runs a request through the service's own visitor method within CallInternalOperation;
         /// the visitor fills the result given, or hands back the one a remote server answered.
+        /// A request received from a client first passes the security manager's check (a
+        /// connected session), which sets the result; the API's own requests (the device
+        /// alarms) are not checked.
         /// </summary>
         protected TResult Call<TResult>(RequestMessage request, TResult result) where TResult : ResultMessage
         {
             var answer = result;
-            CallInternalOperation(request, result, () => answer = (TResult)request.Accept((IMessageVisitor)this, result));
+            CallInternalOperation(request, result, () =>
+            {
+                if (OperationContext.Current != null && !(result.Result = PreCondition(request)).Success)
+                {
+                    return;
+                }
+                answer = (TResult)request.Accept((IMessageVisitor)this, result);
+            });
             return answer;
         }
 

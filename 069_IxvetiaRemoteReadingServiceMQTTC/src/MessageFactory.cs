@@ -27,6 +27,11 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         internal static string ClientId;
         internal static string ClientAddress;
 
+        /// <summary>
+        /// The session the API gave this client; every request built here goes with it.
+        /// </summary>
+        internal static string SessionId;
+
         #endregion Properties
 
         #region Configuration Methods
@@ -41,7 +46,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         {
             return new RequestReadServices
             {
-                Client = new ClientDto(requestMessage.Sender)
+                Client = new ClientDto(requestMessage.Sender, SessionId)
                 {
                     ClientAddress = ClientAddress
                 },
@@ -109,7 +114,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
 
             var configurationMessageRequest = new RequestWriteService
             {
-                Client = new ClientDto(requestMessage.Sender)
+                Client = new ClientDto(requestMessage.Sender, SessionId)
                 {
                     ClientAddress = ClientAddress
                 },
@@ -179,7 +184,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         {
             var request = new RequestReadServices
             {
-                Client = new ClientDto(requestMessage.Sender)
+                Client = new ClientDto(requestMessage.Sender, SessionId)
                 {
                     ClientAddress = ClientAddress
                 },
@@ -265,7 +270,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         {
             var request = new RequestWriteService
             {
-                Client = new ClientDto(requestMessage.Sender)
+                Client = new ClientDto(requestMessage.Sender, SessionId)
                 {
                     ClientAddress = ClientAddress
                 },
@@ -356,7 +361,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             // still filled in.
             var payload = requestMessage.Payload as ModbusDataConfiguration;
 
-            request.Client = new ClientDto(requestMessage.Sender)
+            request.Client = new ClientDto(requestMessage.Sender, SessionId)
             {
                 ClientAddress = ClientAddress
             };
@@ -410,7 +415,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             var request = new RequestRemoveService();
             var payload = requestMessage.Payload as ModbusDataConfigurationIdentifier;
 
-            request.Client = new ClientDto(requestMessage.Sender)
+            request.Client = new ClientDto(requestMessage.Sender, SessionId)
             {
                 ClientAddress = ClientAddress
             };
@@ -454,7 +459,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             // read.
             var payload = requestMessage.Payload as PayloadDataPointsIdentifier;
 
-            request.Client = new ClientDto(requestMessage.Sender)
+            request.Client = new ClientDto(requestMessage.Sender, SessionId)
             {
                 ClientAddress = ClientAddress
             };
@@ -493,7 +498,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             var request = new RequestAddTask();
             var payload = requestMessage.Payload as PayloadScheduleDataPoint;
 
-            request.Client = new ClientDto(requestMessage.Sender)
+            request.Client = new ClientDto(requestMessage.Sender, SessionId)
             {
                 ClientAddress = ClientAddress
             };
@@ -531,7 +536,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             var request = new RequestDeleteTask();
             var payload = requestMessage.Payload as PayloadScheduleDataPointId;
 
-            request.Client = new ClientDto(requestMessage.Sender)
+            request.Client = new ClientDto(requestMessage.Sender, SessionId)
             {
                 ClientAddress = ClientAddress
             };

@@ -1,10 +1,13 @@
 using Ixvetia.Framework.MQTT;
+using Ixvetia.RemoteReading.Client;
+using Ixvetia.RemoteReading.Message;
 using Ixvetia.RemoteReading.ServiceMQTT.Controllers;
 using log4net;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace Ixvetia.RemoteReading.ServiceMQTT
 {
@@ -31,8 +34,9 @@ namespace Ixvetia.RemoteReading.ServiceMQTT
         }
 
         /// <summary>
-        /// Connects first; the replies are sent as this client, and its broker address (mqtt://...)
-        /// goes with each request so that scheduled reads are published back over MQTT.
+        /// Connects first, to the broker and to the API (which gives the session the requests go
+        /// with); the replies are sent as this client, and its broker address (mqtt://...) goes
+        /// with each request so that scheduled reads are published back over MQTT.
         /// </summary>
         public void Start()
         {
@@ -44,6 +48,16 @@ namespace Ixvetia.RemoteReading.ServiceMQTT
 
             MessageFactory.ClientId = _mqttClient.ClientId;
             MessageFactory.ClientAddress = _mqttClient.Address;
+            // On a thread of its own: the starting thread keeps the transaction Mono's net.tcp
+            // leaves on it (Transaction.Current), which this call would carry to the API, whose
+            // calls to the Config service then wait out the send timeout.
+            MessageFactory.SessionId = Task.Run(() =>
+            {
+                using (var client = new AuthentificationClient())
+                {
+                    return client.Contract.Connect(new RequestConnect(_mqttClient.ClientId)).Client.SessionID;
+                }
+            }).Result;
 
             _controllers = Assembly.GetExecutingAssembly().DefinedTypes
                         .Where(type => !type.IsAbstract)

@@ -101,15 +101,15 @@ namespace Rennetix.Tests.Api
             return result;
         }
 
-        /// <summary>Adds a device (a UPS unless told) on the slave stand-in (Modbus TCP) and gives its identifier.</summary>
-        public string AddDevice(string name, string type = "UPS")
+        /// <summary>Adds a device (a UPS unless told) on the slave stand-in (Modbus TCP; another's port if given) and gives its identifier.</summary>
+        public string AddDevice(string name, string type = "UPS", int? port = null)
         {
             var device = new DeviceDto
             {
                 Name = name,
                 Type = type,
                 ProtocolType = DeviceProtocolType.ModBusTCP,
-                EndPoint = new EndPointIPDto { Address = "127.0.0.1", Port = Slave.Port },
+                EndPoint = new EndPointIPDto { Address = "127.0.0.1", Port = port ?? Slave.Port },
                 Protocol = new ProtocolModbusDto { SlaveAddress = 1 },
             };
             var result = DeviceManagement(api => api.AddDevice(new RequestAddDevice(Client, device)));

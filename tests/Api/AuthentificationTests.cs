@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using Ixvetia.RemoteReading.Dto;
 using Ixvetia.RemoteReading.Message;
 using Xunit;
@@ -40,6 +43,28 @@ namespace Rennetix.Tests.Api
             var result = _api.Authentification(authentification => authentification.Connect(request));
             Assert.False(result.Result.Success);
             Assert.Equal(ResultCode.ErrorInvalidArgument, result.Result.Code);
+        }
+
+        // A request of each service runs for a live session; with a made-up or an ended session
+        // it is refused with the security manager's code.
+        [Fact]
+        public void RequestsWithAnUnknownOrEndedSessionAreRefused()
+        {
+            var ended = _api.Connect("gone");
+            Assert.True(_api.Authentification(api => api.Disconnect(new RequestDisconnect(ended))).Result.Success);
+            Func<ClientDto, ResultDto[]> requests = client => new[]
+            {
+                _api.DeviceManagement(api => api.BrowseDevice(new RequestBrowseDevice(client))).Result,
+                _api.DeviceService(api => api.ReadServices(new RequestReadServices { Client = client, DeviceID = "no-such-ups", ServicesName = new List<string> { "IAh" } })).Result,
+                _api.Scheduler(api => api.TasksStatistic(new RequestTasksStatistic { Client = client })).Result,
+            };
+
+            Assert.All(requests(_api.Client), result => Assert.True(result.Success, result.ToString()));
+            Assert.All(requests(new ClientDto("front-end", "no-such-session")).Concat(requests(ended)), result =>
+            {
+                Assert.False(result.Success);
+                Assert.Equal(ResultCode.ErrorBadRight, result.Code);
+            });
         }
     }
 }

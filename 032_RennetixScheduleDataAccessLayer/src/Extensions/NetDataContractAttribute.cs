@@ -6,6 +6,7 @@ using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
 using System.Xml;
+using System.Xml.Linq;
 
 namespace Extensions
 {
@@ -93,7 +94,8 @@ namespace Extensions
                 {
                     return values;
                 }
-                using (XmlDictionaryReader reader = message.GetReaderAtBodyContents())
+                using (XmlDictionaryReader body = message.GetReaderAtBodyContents())
+                using (XmlDictionaryReader reader = XmlDictionaryReader.CreateDictionaryReader(WithClrTypes((XElement)XNode.ReadFrom(body)).CreateReader()))
                 {
                     reader.ReadStartElement(description.Body.WrapperName, description.Body.WrapperNamespace);
                     for (int i = 0; i < parts.Count; i++)
@@ -102,6 +104,31 @@ namespace Extensions
                     }
                 }
                 return values;
+            }
+
+            /// <summary>
+            /// Mono's serializer writes a data contract held as object (a service parameter in a
+            /// dictionary) with its contract name (i:type) and no CLR type (z:Type), which is all
+            /// it reads back: the CLR type is added, found by the contract's namespace
+            /// (http://schemas.datacontract.org/2004/07/ and the CLR namespace) and name.
+            /// </summary>
+            private static XElement WithClrTypes(XElement body)
+            {
+                XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance", z = "http://schemas.microsoft.com/2003/10/Serialization/";
+                const string contracts = "http://schemas.datacontract.org/2004/07/";
+                foreach (XElement element in body.Descendants().Where(e => e.Attribute(xsi + "type") != null && e.Attribute(z + "Type") == null))
+                {
+                    string[] name = element.Attribute(xsi + "type").Value.Split(':');
+                    string ns = element.GetNamespaceOfPrefix(name[0]).NamespaceName;
+                    Type type = !ns.StartsWith(contracts) ? null : AppDomain.CurrentDomain.GetAssemblies()
+                        .Select(assembly => assembly.GetType(ns.Substring(contracts.Length) + "." + name[1])).FirstOrDefault(found => found != null);
+                    if (type != null)
+                    {
+                        element.SetAttributeValue(z + "Type", type.FullName);
+                        element.SetAttributeValue(z + "Assembly", type.Assembly.FullName);
+                    }
+                }
+                return body;
             }
 
             private class PartsWriter : BodyWriter
