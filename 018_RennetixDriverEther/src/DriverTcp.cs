@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -55,10 +54,6 @@ namespace Rennetix.DriverEther
                     {
                         if (m_tcpClient.GetStream().DataAvailable)
                         {
-                            // Drop what is waiting, so the next Receive starts with the next reply.
-                            byte[] discarded = new byte[256];
-                            while (m_tcpClient.GetStream().DataAvailable)
-                                m_tcpClient.GetStream().Read(discarded, 0, discarded.Length);
                         }
                     }
                 }
@@ -299,51 +294,10 @@ namespace Rennetix.DriverEther
                 }
             }
         }
-
-        /// <summary>
-        /// Returns the ASCII text read up to s_until, without s_until itself; returns null on
-        /// timeout, on a closed connection or when the protection is not obtained. Bytes are read
-        /// one by one so nothing after s_until is taken from the stream.
-        /// </summary>
+    
         public override string Receive(string s_until)
         {
-            string r_received = null;
-
-            if (GetProtection())
-            {
-                try
-                {
-                    if (m_tcpClient != null && m_tcpClient.Connected)
-                    {
-                        NetworkStream stream = m_tcpClient.GetStream();
-                        StringBuilder received = new StringBuilder();
-                        int b;
-                        while ((b = stream.ReadByte()) != -1)
-                        {
-                            received.Append((char)b);
-                            if (received.Length >= s_until.Length
-                                && received.ToString(received.Length - s_until.Length, s_until.Length) == s_until)
-                            {
-                                r_received = received.ToString(0, received.Length - s_until.Length);
-                                break;
-                            }
-                        }
-                    }
-                }
-                catch (IOException)
-                {
-                    // ReceiveTimeout elapsed
-                }
-                catch (SocketException)
-                {
-                }
-                finally
-                {
-                    ReleaseProtection();
-                }
-            }
-
-            return r_received;
+            throw new NotSupportedException();
         }
 
         public override string ToString()

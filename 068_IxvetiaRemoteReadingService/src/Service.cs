@@ -181,40 +181,19 @@ namespace Ixvetia.RemoteReading.Service
 
         /// <summary>
         /// One channel (a duplex session) to the Device Communication service serves every
-        /// request; a channel that fails (the service restarted) is aborted and the call made once
-        /// more on a new one.
+        /// request.
         /// </summary>
         protected static T CallDcs<T>(Func<IConcWCFServiceEx1, T> call)
         {
-            for (int attempt = 0; ; attempt++)
+            lock (s_dcsLock)
             {
-                IConcWCFServiceEx1 dcs;
-                lock (s_dcsLock)
+                if (s_dcs == null)
                 {
-                    if (s_dcs == null)
-                    {
-                        var dcsClient = new ConcWCFClientTCP();
-                        s_dcs = dcsClient.InitService(dcsClient);
-                    }
-                    dcs = s_dcs;
-                }
-                try
-                {
-                    return call(dcs);
-                }
-                catch (Exception e) when (attempt == 0 && (e is CommunicationException || e is System.IO.IOException || e is ObjectDisposedException))
-                {
-                    s_logger.Warn("Device Communication channel lost, opening a new one", e);
-                    lock (s_dcsLock)
-                    {
-                        if (s_dcs == dcs)
-                        {
-                            ((ICommunicationObject)dcs).Abort();
-                            s_dcs = null;
-                        }
-                    }
+                    var dcsClient = new ConcWCFClientTCP();
+                    s_dcs = dcsClient.InitService(dcsClient);
                 }
             }
+            return call(s_dcs);
         }
 
         protected static T CallConfig<T>(Func<IConfig, T> call)

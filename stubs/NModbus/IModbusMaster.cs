@@ -16,7 +16,7 @@ namespace NModbus
 
     public interface IModbusTransport
     {
-        /// <summary>How many times a request is sent again after a read/write failure (not after a slave exception).</summary>
+        /// <summary>Set by the drivers (to 0); the stand-in sends each request once.</summary>
         int Retries { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace NModbus
             _rtu = rtu;
         }
 
-        public int Retries { get; set; } = 3;
+        public int Retries { get; set; }
 
         public IModbusTransport Transport => this;
 
@@ -41,21 +41,12 @@ namespace NModbus
         /// <summary>Sends the request PDU and returns the reply PDU (function code first).</summary>
         private byte[] Execute(byte slave, byte[] pdu)
         {
-            for (int attempt = 0; ; attempt++)
-            {
-                try
-                {
-                    byte[] reply = _rtu ? ExchangeRtu(slave, pdu) : ExchangeTcp(slave, pdu);
-                    if (reply[0] == (pdu[0] | 0x80))
-                        throw new SlaveException(reply[0], reply[1]);
-                    if (reply[0] != pdu[0])
-                        throw new IOException($"Unexpected function code {reply[0]} in reply to {pdu[0]}.");
-                    return reply;
-                }
-                catch (IOException) when (attempt < Retries)
-                {
-                }
-            }
+            byte[] reply = _rtu ? ExchangeRtu(slave, pdu) : ExchangeTcp(slave, pdu);
+            if (reply[0] == (pdu[0] | 0x80))
+                throw new SlaveException(reply[0], reply[1]);
+            if (reply[0] != pdu[0])
+                throw new IOException($"Unexpected function code {reply[0]} in reply to {pdu[0]}.");
+            return reply;
         }
 
         private byte[] ExchangeTcp(byte slave, byte[] pdu)

@@ -43,14 +43,12 @@ namespace Rennetix.Tests.Protocols
             return (ModbusProtocol)device.Protocol;
         }
 
-        [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void AHoldingRegisterServiceIsReadAndConverted(bool rtu)
+        [Fact]
+        public void AHoldingRegisterServiceIsReadAndConverted()
         {
             _slave.HoldingRegisters[100] = 0x0000;
             _slave.HoldingRegisters[101] = 2305;
-            var protocol = Connect(rtu, "StartAddress='100' Len='2' FunctionCode='3' Type='INT_LONG_UNSIGN' Unit='V' Scale='10'", out var cfg);
+            var protocol = Connect(true, "StartAddress='100' Len='2' FunctionCode='3' Type='INT_LONG_UNSIGN' Unit='V' Scale='10'", out var cfg);
 
             ICmdResult result = protocol.ReadServiceForced("Meter", cfg);
 

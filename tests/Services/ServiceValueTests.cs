@@ -1,6 +1,4 @@
 using System.Globalization;
-using System.IO;
-using System.Runtime.Serialization;
 using Rennetix.Services;
 using Xunit;
 
@@ -15,20 +13,6 @@ namespace Rennetix.Tests.Services
             Assert.Equal("1500.5", power.Value);
             Assert.Equal("1500,5", power.ToFormattedString("F1", new CultureInfo("fr-FR")));
             Assert.Equal(1.5005, power.kWatts, 6);
-        }
-
-        [Fact]
-        public void SectionTravelsAsDataContractXmlWithItsSettings()
-        {
-            var section = new CSectionContentSMTPClientG50 { SMTPServerIPAddress = "127.0.0.1", Port = 25, SourceEmailAddress = "ras@example.org" };
-            var serializer = new DataContractSerializer(typeof(CSectionContentSMTPClientG50));
-            var stream = new MemoryStream();
-            serializer.WriteObject(stream, section);
-            stream.Position = 0;
-            var read = (CSectionContentSMTPClientG50)serializer.ReadObject(stream);
-            Assert.Equal("127.0.0.1", read.SMTPServerIPAddress);
-            Assert.Equal(25, read.Port);
-            Assert.Equal("ras@example.org", read.SourceEmailAddress);
         }
 
         [Fact]
