@@ -1040,12 +1040,13 @@ namespace Rennetix.Concentrator
         private IDiagnosticResult ReadPollingDiagnostic(string deviceId, Type typeDiagnostic)
         {
             IDiagnosticResult result;
-            // The polling diagnostic reports Success true whatever the read gave. The
-            // communication outcome is in DiagPolling through cmdResult.Success.
+            // The polling diagnostic reports Success true whatever the read gave. The read of
+            // IDiagPolling succeeds either way and carries the outcome as a communication alarm,
+            // whose Status is true when the device did not answer.
             ICmdResult cmdResult = ReadService(deviceId, typeof(IDiagPolling));
             result = new DiagnosticResult()
             {
-                Diagnostic = new DiagPolling(deviceId, cmdResult.Success),
+                Diagnostic = new DiagPolling(deviceId, cmdResult.Success && (cmdResult.Value as CBasicAlarm)?.Status == false),
                 DiagnosticType = typeDiagnostic,
                 Success = true,
             };

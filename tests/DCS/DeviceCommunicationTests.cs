@@ -103,6 +103,8 @@ namespace Rennetix.Tests.DCS
             try
             {
                 Assert.Equal(new[] { "ICfgSectionContentNetwork" }, _service.BrowseWritableServices("Meter1", new List<string> { "IVoltage", "ICfgSectionContentNetwork" }));
+                // The commandable service is given under the name it is written by.
+                Assert.Contains("ICfgSectionContentNetwork", _service.BrowseCommandableServices("Meter1", null));
                 var network = new CSectionContentNetworkA40v3
                 {
                     DeviceNetwork = NetworkType.FourNBL, CTSecondary = CTSecondary.FiveA, CTPrimary = 400,
@@ -156,10 +158,13 @@ namespace Rennetix.Tests.DCS
                 // Polled every second from now on.
                 Assert.True(_service.SetDeviceParameters(new DeviceParameters { DeviceId = "Ups3", PollingTimeout = 1 }));
                 Assert.True(DeviceCommunicationProcess.WaitFor(() => _service.CheckCommunication("Ups3"), Wait));
+                Assert.True(((DiagPolling)_service.ReadDiagnostic(typeof(IDiagPolling), "Ups3").Diagnostic).Polled);
 
                 slave.Kill();
                 slave.WaitForExit();
                 Assert.True(DeviceCommunicationProcess.WaitFor(() => !_service.CheckCommunication("Ups3"), Wait));
+                // The diagnostic read polls the device, which no longer answers.
+                Assert.False(((DiagPolling)_service.ReadDiagnostic(typeof(IDiagPolling), "Ups3").Diagnostic).Polled);
             }
             finally
             {
@@ -239,7 +244,14 @@ namespace Rennetix.Tests.DCS
             Assert.Equal("UPS_ModBusTCP", _service.GetDeviceDefinitions("UPS", null).DeviceTypes.Single().DeviceDefinitions.Single().DevType);
             var services = _service.GetServiceDefinitions("GenericModbus", null).DeviceTypes.Single().DeviceDefinitions.Single().Services;
             Assert.Equal("IVoltage", services.Single().Type);
+            // Each type's services file lists its services, described in the common catalogue.
+            Func<string, IEnumerable<string>> servicesOf = type => _service.GetServiceDefinitions(type, "ModBusTCP").DeviceTypes.Single().DeviceDefinitions.Single().Services.Select(s => s.Type);
+            Assert.Contains("IAh", servicesOf("UPS"));
+            Assert.Contains("ICfgSectionContentNetwork", servicesOf("DirisA40"));
             Assert.Contains(_service.GetCommonServicesDefinitions().Services, s => s.Type == "IVoltage");
+            // A meter's configuration is its network section, read and written under that service's name.
+            Assert.NotNull(_service.GetDeviceCfgDescription("UPS"));
+            Assert.Contains(_service.GetDeviceCfgDescription("DirisA40").DeviceCfgSections.CfgSections, section => section.Type == "ICfgSectionContentNetwork");
             Assert.Null(_service.GetDeviceCfgDescription("NoSuchType"));
         }
 

@@ -169,6 +169,12 @@ namespace Rennetix.Tests.EnergyServer
             {
                 Directory.CreateDirectory(Path.Combine(files.Root, "energy", "DATA"));
                 AddMeterAndVoltage(logger);
+                var battery = Voltage(60);
+                battery.DataPointId = "point-2";
+                battery.DataPointName = "IAh";
+                battery.Description = "Battery capacity";
+                battery.Unit = "Ah";
+                Assert.True(logger.Ask(Topics.DataAdd, battery).Result.Success);
                 Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
                 Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.HTTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "energy" })).Result.Success);
                 Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
@@ -183,6 +189,8 @@ namespace Rennetix.Tests.EnergyServer
                 string text = File.ReadAllText(csv);
                 Assert.Contains("\"ANA\",\"Voltage L1\"", text);
                 Assert.Contains(",231.5,192", text);
+                // Each data point carries its service's RAS identifier.
+                Assert.EndsWith(",\"2\",\"meter-1\"", text.Split('\n').Select(line => line.TrimEnd('\r')).Single(line => line.Contains("\"Battery capacity\"")));
             }
         }
 

@@ -26,6 +26,8 @@ namespace Rennetix.Tests.Plugins
                 ((DriverSerialCfg)cfg.DriverConfig).Port = panel.SlavePath;
                 Assert.True(service.AddDevice(cfg));
 
+                // The commandable service is given under the name it is read by.
+                Assert.Contains("ICfgSectionBranchCircuit", service.BrowseCommandableServices("Panel1", null));
                 var result = service.ReadServiceForced("Panel1", "ICfgSectionBranchCircuit", null);
                 Assert.True(result.Success, result.ErrorInfo);
                 var circuits = Assert.IsType<CSectionContentBranchCircuitBCMS>(result.Value);
