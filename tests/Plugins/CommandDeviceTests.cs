@@ -54,6 +54,8 @@ namespace Rennetix.Tests.Plugins
             _panel.Panel.Panels[0][503] = 40;
             _panel.Panel.Panels[0][514] = 16;
 
+            // The commandable service is given under the name it is read by.
+            Assert.Contains("ICfgSectionBranchCircuit", _panel.Service.BrowseCommandableServices("Panel1", null));
             var result = _panel.Service.ReadServiceForced("Panel1", "ICfgSectionBranchCircuit", null);
             Assert.True(result.Success, result.ErrorInfo);
             var circuits = Assert.IsType<CSectionContentBranchCircuitBCMS>(result.Value);
