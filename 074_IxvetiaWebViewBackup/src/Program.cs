@@ -18,8 +18,8 @@ namespace Ixvetia.WebView.Backup
             {
                 string restoreFolder = CheckBackupFolder(args);
                 // Main blocks on the backup task so the process stays alive until the backup
-                // finishes.
-                if (!string.IsNullOrEmpty(restoreFolder))
+                // finishes; a folder not found (already logged) is not backed up into.
+                if (Directory.Exists(restoreFolder))
                     Task.Run(async () => await BackupRestoreManager.Instance.Backup(restoreFolder)).GetAwaiter().GetResult();
             }
         }

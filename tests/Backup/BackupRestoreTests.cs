@@ -95,37 +95,60 @@ namespace Rennetix.Tests.Backup
         }
 
         [Fact]
-        public void Restore_PutsTheBackedUpFilesBack_WithProgress()
+        public void Window_BackupThenRestore_ShowTheirProgress_AndABackupToAMissingFolderEndsWithTheError()
         {
-            RunBackupProgram(Target);
-            foreach (string file in DataFiles)
-                File.WriteAllText(Path.Combine(Programs, file), "changed");
-
             AppDomain domain = CreateDomain();
             try
             {
-                domain.SetData("folder", Target);
-                domain.DoCallBack(RestoreInDomain);
+                domain.SetData("programs", Programs);
+                domain.SetData("target", Target);
+                domain.SetData("missing", Path.Combine(_root, "missing"));
+                domain.DoCallBack(WindowSession);
+                Assert.DoesNotContain("Backup done", (string)domain.GetData("missingStatus"));
+                Assert.Contains("unable to find the folder", (string)domain.GetData("missingStatus"));
+                Assert.Equal("Backup done", domain.GetData("backupStatus"));
+                Assert.Equal(new[] { 25, 50, 75, 100 }, (int[])domain.GetData("backupPercents"));
+                Assert.Equal("Restore done", domain.GetData("restoreStatus"));
+                Assert.Equal(new[] { 25, 50, 75, 100 }, (int[])domain.GetData("restorePercents"));
                 Assert.Contains((string[])domain.GetData("messages"), message => message.Contains("Network.xml"));
-                Assert.Equal(100, ((int[])domain.GetData("percents")).Last());
-                Assert.True((bool)domain.GetData("completed"));
             }
             finally { AppDomain.Unload(domain); }
             foreach (string file in DataFiles)
                 Assert.Equal(file, File.ReadAllText(Path.Combine(Programs, file)));
         }
 
-        private static void RestoreInDomain()
+        /// <summary>One session of the Backup/Restore window (075): it subscribes once, then runs each command as its buttons do.</summary>
+        private static void WindowSession()
         {
+            AppDomain session = AppDomain.CurrentDomain;
             var messages = new List<string>();
             var percents = new List<int>();
-            bool completed = false;
             BackupRestoreManager.Instance.ProgressMessage.Subscribe(messages.Add);
-            BackupRestoreManager.Instance.ProgressPercent.Subscribe(percents.Add, () => completed = true);
-            BackupRestoreManager.Instance.Restore((string)AppDomain.CurrentDomain.GetData("folder")).Wait();
-            AppDomain.CurrentDomain.SetData("messages", messages.ToArray());
-            AppDomain.CurrentDomain.SetData("percents", percents.ToArray());
-            AppDomain.CurrentDomain.SetData("completed", completed);
+            BackupRestoreManager.Instance.ProgressPercent.Subscribe(percents.Add, () => { });
+
+            session.SetData("missingStatus", Command(() => BackupRestoreManager.Instance.Backup((string)session.GetData("missing")), "Backup done"));
+            session.SetData("backupStatus", Command(() => BackupRestoreManager.Instance.Backup((string)session.GetData("target")), "Backup done"));
+            session.SetData("backupPercents", percents.ToArray());
+            percents.Clear();
+            foreach (string file in DataFiles)
+                File.WriteAllText(Path.Combine((string)session.GetData("programs"), file), "changed");
+            session.SetData("restoreStatus", Command(() => BackupRestoreManager.Instance.Restore((string)session.GetData("target")), "Restore done"));
+            session.SetData("restorePercents", percents.ToArray());
+            session.SetData("messages", messages.ToArray());
+        }
+
+        /// <summary>The status line a window command ends with: its done text, or the failure it caught.</summary>
+        private static string Command(Func<System.Threading.Tasks.Task> command, string done)
+        {
+            try
+            {
+                command().GetAwaiter().GetResult();
+                return done;
+            }
+            catch (Exception ex)
+            {
+                return ex.ToString();
+            }
         }
     }
 }

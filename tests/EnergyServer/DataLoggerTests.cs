@@ -187,11 +187,12 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
-        public void ARotatedLogFileIsUploadedToTheRemoteFileServer()
+        public void LogFilesRotatedByTheLogServiceAreUploadedToTheRemoteFileServer()
         {
             int port = DCS.DeviceCommunicationProcess.FreePort();
             using (var root = new TempFolder())
             using (var files = new HttpFileServer(port, root.Path).Start())
+            using (var logService = new Logger.LoggerServiceProcess())
             using (var logger = new DataLoggerProcess())
             {
                 Directory.CreateDirectory(Path.Combine(files.Root, "energy", "LOG"));
@@ -203,11 +204,15 @@ namespace Rennetix.Tests.EnergyServer
                 // A file announced before the client is in place waits for its upload timer (1 min).
                 System.Threading.Thread.Sleep(1000);
 
-                string rotated = Path.Combine(root.Path, "EventLog.log.1");
-                File.WriteAllText(rotated, "WARN meter 4 not answering");
-                logger.Publish(Ixvetia.Framework.Logger.Client.Mqtt.Topics.LogAnnounceRotated, new Ixvetia.Framework.Logger.Client.Mqtt.LogAnnounceRotationMessageDto(rotated));
+                // 1.5 MB of lines each time: the Log service's file rolls at 1 MB.
+                foreach (var rotation in new[] { "EventLog.log.1", "EventLog.log.2" })
+                {
+                    string line = rotation + " " + new string('x', 100000);
+                    logger.Publish(Ixvetia.Framework.Logger.Client.Mqtt.Topics.LogHarvestBatch, new Ixvetia.Framework.Logger.Client.Mqtt.LogLineBatchMessageDto(Enumerable.Range(0, 15)
+                        .Select(i => new Ixvetia.Framework.Logger.Client.Mqtt.LogLineMessageDto("test-data-logger", 1000, Ixvetia.Framework.Logger.Client.Log.LogLevel.Info, "Test.Subject", line)).ToArray()));
 
-                Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(files.Root, "energy", "LOG"), "EventLog.log.1", "meter 4 not answering", TimeSpan.FromSeconds(90)));
+                    Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(files.Root, "energy", "LOG"), rotation, "Message=" + rotation, TimeSpan.FromSeconds(90)));
+                }
             }
         }
 

@@ -33,9 +33,10 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         private EnergyServerLogger()
         {
-            // The relative folder resolves against the process working directory, and the filter
-            // "EventLog.log*" matches the active file and its rolled copies.
-            _watcher = new FileSystemWatcher(ApplicationConstants.LocalLogFolder, string.Format("{0}*", ApplicationConstants.LogFileName));
+            // The relative folder is resolved in full against the process working directory, so the
+            // reported paths name the files for any listener, and the filter "EventLog.log*"
+            // matches the active file and its rolled copies.
+            _watcher = new FileSystemWatcher(Path.GetFullPath(ApplicationConstants.LocalLogFolder), string.Format("{0}*", ApplicationConstants.LogFileName));
 
             _watcher.NotifyFilter = NotifyFilters.LastAccess | NotifyFilters.LastWrite
                                  | NotifyFilters.FileName | NotifyFilters.DirectoryName | NotifyFilters.Attributes | NotifyFilters.Size | NotifyFilters.CreationTime | NotifyFilters.Security;

@@ -39,7 +39,7 @@ namespace Ixvetia.WebView.BackupRestore.Common
         public IObservable<string> ProgressMessage => _progressMessage;
 
         /// <summary>
-        /// Percent done of the next backup or restore; the stream completes when that one ends.
+        /// Percent done of each backup and restore, one after the other on the same stream.
         /// </summary>
         public IObservable<int> ProgressPercent => _progressPercent;
 
@@ -55,58 +55,48 @@ namespace Ixvetia.WebView.BackupRestore.Common
 
         private void Copy(string operation, string folder, bool toBackup)
         {
-            try
+            folder = Path.GetFullPath(folder);
+            if (!Directory.Exists(folder))
             {
-                folder = Path.GetFullPath(folder);
-                if (!Directory.Exists(folder))
-                {
-                    _logger.Error($"{operation}: unable to find the folder '{folder}'");
-                    _progressMessage.OnNext($"{operation}: unable to find the folder '{folder}'");
-                    return;
-                }
-                Report($"{operation} '{folder}' ...");
-                var files = new List<KeyValuePair<string, string>>();
-                foreach (var program in _programData)
-                {
-                    string programFolder = ConfigurationManager.AppSettings["BackupRestore." + program.Key];
-                    if (string.IsNullOrEmpty(programFolder))
-                    {
-                        Report($"{program.Key}: no folder set (appSetting 'BackupRestore.{program.Key}')");
-                        continue;
-                    }
-                    programFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, programFolder)).TrimEnd('/', '\\');
-                    string backupFolder = Path.Combine(folder, program.Key);
-                    string from = toBackup ? programFolder : backupFolder;
-                    string to = toBackup ? backupFolder : programFolder;
-                    if (!Directory.Exists(from))
-                    {
-                        Report($"{program.Key}: no folder '{from}'");
-                        continue;
-                    }
-                    foreach (string pattern in program.Value)
-                    {
-                        files.AddRange(Directory.GetFiles(from, pattern).Select(file => Pair(file, from, to)));
-                        files.AddRange(Directory.GetDirectories(from, pattern)
-                            .SelectMany(dir => Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-                            .Select(file => Pair(file, from, to)));
-                    }
-                }
-                for (int i = 0; i < files.Count; i++)
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(files[i].Value));
-                    File.Copy(files[i].Key, files[i].Value, true);
-                    Report($"{operation} '{files[i].Key}' to '{files[i].Value}'");
-                    _progressPercent.OnNext((i + 1) * 100 / files.Count);
-                }
-                Report($"{operation} '{folder}': {files.Count} file(s)");
+                _logger.Error($"{operation}: unable to find the folder '{folder}'");
+                _progressMessage.OnNext($"{operation}: unable to find the folder '{folder}'");
+                throw new DirectoryNotFoundException($"{operation}: unable to find the folder '{folder}'");
             }
-            finally
+            Report($"{operation} '{folder}' ...");
+            var files = new List<KeyValuePair<string, string>>();
+            foreach (var program in _programData)
             {
-                // A fresh stream takes the next operation's percents.
-                var done = _progressPercent;
-                _progressPercent = new Subject<int>();
-                done.OnCompleted();
+                string programFolder = ConfigurationManager.AppSettings["BackupRestore." + program.Key];
+                if (string.IsNullOrEmpty(programFolder))
+                {
+                    Report($"{program.Key}: no folder set (appSetting 'BackupRestore.{program.Key}')");
+                    continue;
+                }
+                programFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, programFolder)).TrimEnd('/', '\\');
+                string backupFolder = Path.Combine(folder, program.Key);
+                string from = toBackup ? programFolder : backupFolder;
+                string to = toBackup ? backupFolder : programFolder;
+                if (!Directory.Exists(from))
+                {
+                    Report($"{program.Key}: no folder '{from}'");
+                    continue;
+                }
+                foreach (string pattern in program.Value)
+                {
+                    files.AddRange(Directory.GetFiles(from, pattern).Select(file => Pair(file, from, to)));
+                    files.AddRange(Directory.GetDirectories(from, pattern)
+                        .SelectMany(dir => Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
+                        .Select(file => Pair(file, from, to)));
+                }
             }
+            for (int i = 0; i < files.Count; i++)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(files[i].Value));
+                File.Copy(files[i].Key, files[i].Value, true);
+                Report($"{operation} '{files[i].Key}' to '{files[i].Value}'");
+                _progressPercent.OnNext((i + 1) * 100 / files.Count);
+            }
+            Report($"{operation} '{folder}': {files.Count} file(s)");
         }
 
         private static KeyValuePair<string, string> Pair(string file, string from, string to)
