@@ -9,9 +9,14 @@ namespace Ixvetia.EnergyServer.ClientCommunication
     /// </summary>
     public sealed partial class ClientFTP
     {
+        /// <summary>
+        /// The address names the folder itself ("/."; CreateRequest trims a trailing '/'), so the
+        /// request changes into the folder (CWD) before listing it, which a server refuses for a
+        /// missing folder; some servers (vsftpd) answer a listing of a missing name as an empty one.
+        /// </summary>
         public bool DirectoryExists(string directoryPath)
         {
-            return Exists(WebRequestMethods.Ftp.ListDirectory, this.CreateRemotePath(directoryPath) + "/");
+            return Exists(WebRequestMethods.Ftp.ListDirectory, this.CreateRemotePath(directoryPath) + "/.");
         }
 
         private bool RemoteFileExist(string remoteFilePath)

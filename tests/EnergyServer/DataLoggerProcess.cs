@@ -48,6 +48,7 @@ namespace Rennetix.Tests.EnergyServer
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             _process = Process.Start(start);
             _process.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.Contains("Start the data logger completed.")) started.Set(); };
+            _process.OutputDataReceived += (s, e) => { if (e.Data != null) Output.Enqueue(e.Data); };
             _process.BeginOutputReadLine();
             Assert.True(started.Wait(TimeSpan.FromSeconds(60)), "the data logger did not start");
             Assert.True(_client.Connect("test-energy-server-" + Guid.NewGuid().ToString("N")));
@@ -56,6 +57,9 @@ namespace Rennetix.Tests.EnergyServer
         public string Folder { get; }
 
         public string ConfigurationFile => Path.Combine(Folder, "Data", "Repository", "Configuration.xml");
+
+        /// <summary>The lines the exe wrote to its console.</summary>
+        public ConcurrentQueue<string> Output { get; } = new ConcurrentQueue<string>();
 
         /// <summary>Requests seen by the RAS side once <see cref="AnswerAsRas"/> runs.</summary>
         public BlockingCollection<PublishEventArgs> RasRequests { get; } = new BlockingCollection<PublishEventArgs>();

@@ -187,6 +187,55 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
+        public void PublishedCsvFilesWaitForTheRightFtpPasswordAndArriveInFoldersTheLoggerCreates()
+        {
+            int port = DCS.DeviceCommunicationProcess.FreePort();
+            using (var root = new TempFolder())
+            using (new FtpServer(port, root.Path, "secret"))
+            using (var logger = new DataLoggerProcess())
+            {
+                logger.AnswerAsRas(true);
+                var meterB = Meter("Meter-B");
+                meterB.DeviceId = "device-2";
+                var voltageB = Voltage(60);
+                voltageB.DataPointId = "point-2";
+                voltageB.DeviceId = "device-2";
+                Assert.True(logger.Ask(Topics.DeviceAdd, Meter("Meter-A")).Result.Success);
+                Assert.True(logger.Ask(Topics.DeviceAdd, meterB).Result.Success);
+                Assert.True(logger.Ask(Topics.DataAdd, Voltage(60)).Result.Success);
+                Assert.True(logger.Ask(Topics.DataAdd, voltageB).Result.Success);
+                Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
+                Func<string, JObject> ftp = password => Server(new Dl.RemoteServer { ServerType = RemoteServerType.FTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "site1", Credentials = new NetworkCredential { UserName = FtpServer.User, Password = Ixvetia.EnergyServer.Framework.AESCrypto.AESEncrypt(password) } });
+                Assert.True(logger.Ask(Topics.RemoteFileServerAdd, ftp("wrong")).Result.Success);
+                Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
+
+                string outgoing = Path.Combine(logger.Folder, "Data", "DataLogger", "Outgoing");
+                foreach (var values in new[] { new[] { "230.5", "229.8" }, new[] { "231.75", "232.25" } })
+                {
+                    // Values are logged once the header names the data points (again, once the trigger's upload is over).
+                    Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(logger.Folder, "Data", "DataLogger"), "Measure.header", "point-2", TimeSpan.FromSeconds(30)));
+                    var a = new ScheduleDataPointValue("point-1", DateTime.UtcNow) { DeviceId = "device-1", Value = values[0] };
+                    var b = new ScheduleDataPointValue("point-2", DateTime.UtcNow) { DeviceId = "device-2", Value = values[1] };
+                    Assert.True(logger.Ask(Topics.ScheduleDataPublish + "ixvetia-data-logger", new DataPointValuePayload { DataPoints = { a, b } }).Result.Success);
+                    Assert.NotNull(DataLoggerProcess.WaitForFile(outgoing, "*.csv", values[1], TriggerWait));
+                }
+                Assert.Contains(logger.Output, line => line.Contains("530 Login incorrect"));
+
+                Assert.True(logger.Ask(Topics.RemoteFileServerUpdate, ftp("secret")).Result.Success);
+                string data = Path.Combine(root.Path, "site1", "DATA");
+                string first = DataLoggerProcess.WaitForFile(data, "site-1_gw-1_Measure_*.csv", "229.8", TriggerWait);
+                string second = DataLoggerProcess.WaitForFile(data, "site-1_gw-1_Measure_*.csv", "232.25", TimeSpan.FromSeconds(5));
+                Assert.NotNull(first);
+                Assert.NotNull(second);
+                Assert.NotEqual(first, second);
+                string text = File.ReadAllText(first) + File.ReadAllText(second);
+                Assert.Contains("Meter-A", text);
+                Assert.Contains("Meter-B", text);
+                foreach (var value in new[] { ",230.5,192", ",229.8,192", ",231.75,192", ",232.25,192" }) Assert.Contains(value, text);
+            }
+        }
+
+        [Fact]
         public void ARotatedLogFileIsUploadedToTheRemoteFileServer()
         {
             int port = DCS.DeviceCommunicationProcess.FreePort();
