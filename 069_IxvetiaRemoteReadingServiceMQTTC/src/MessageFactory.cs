@@ -580,10 +580,12 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         /// <summary>
         /// Creates the add device request.
         /// </summary>
-        /// <param name="request">The request.</param>
+        /// <param name="requestMessage">The request message.</param>
         /// <returns></returns>
-        internal static RequestAddDevice CreateAddDeviceRequest(RequestAddDevice request)
+        internal static RequestAddDevice CreateAddDeviceRequest(RequestMessageMQTT requestMessage)
         {
+            var request = (RequestAddDevice)requestMessage.Payload;
+            request.Client = new ClientDto(requestMessage.Sender, SessionId) { ClientAddress = ClientAddress };
             // A numeric Type is treated as an id into Device.List and replaced by that entry's
             // Type. Non-numeric types pass through unchanged, and an unknown id is logged while
             // the numeric Type is kept.
@@ -606,10 +608,12 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         /// <summary>
         /// Creates the update device request.
         /// </summary>
-        /// <param name="request">The request.</param>
+        /// <param name="requestMessage">The request message.</param>
         /// <returns></returns>
-        internal static RequestUpdateDevice CreateUpdateDeviceRequest(RequestUpdateDevice request)
+        internal static RequestUpdateDevice CreateUpdateDeviceRequest(RequestMessageMQTT requestMessage)
         {
+            var request = (RequestUpdateDevice)requestMessage.Payload;
+            request.Client = new ClientDto(requestMessage.Sender, SessionId) { ClientAddress = ClientAddress };
             // Same id-to-type mapping as for adding a device: a numeric Type not found in
             // Device.List stays as it is after the error is logged.
             if (int.TryParse(request.Device.Type, out int deviceID))

@@ -34,7 +34,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         {
             using (var client = new DeviceManagementClient())
             {
-                var result = client.Contract.AddDevice(MessageFactory.CreateAddDeviceRequest((RequestAddDevice)request.Payload));
+                var result = client.Contract.AddDevice(MessageFactory.CreateAddDeviceRequest(request));
                 return new ResponseMessageMQTT(MessageFactory.ClientId) { Result = new ResponseDto(result.Result.Success), Payload = result.DeviceID };
             }
         }
@@ -43,7 +43,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         {
             using (var client = new DeviceManagementClient())
             {
-                var result = client.Contract.UpdateDevice(MessageFactory.CreateUpdateDeviceRequest((RequestUpdateDevice)request.Payload));
+                var result = client.Contract.UpdateDevice(MessageFactory.CreateUpdateDeviceRequest(request));
                 return new ResponseMessageMQTT(MessageFactory.ClientId) { Result = new ResponseDto(result.Result.Success) };
             }
         }
