@@ -1,6 +1,5 @@
 using Ixvetia.Framework.MQTT;
 using Ixvetia.RemoteReading.Client;
-using Ixvetia.RemoteReading.Message;
 using System;
 using System.Collections.Generic;
 
