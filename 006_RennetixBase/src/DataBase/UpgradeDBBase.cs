@@ -150,7 +150,7 @@ namespace Rennetix.Base.DataBase
 								IDbCommand cmd = connection.CreateCommand();
 								cmd.Transaction = transaction;
 								// Read the sql file and retrieve the SQL statement or procedure to call
-								string dbUpgradeFileName = UpgradeFileNamePrefix + CurrentVersionNb.MajorVersionNumber + "." + CurrentVersionNb.MinorVersionNumber + ".xml";
+								string dbUpgradeFileName = Path.Combine(UpgradeFilePath ?? string.Empty, UpgradeFileNamePrefix + CurrentVersionNb.MajorVersionNumber + "." + CurrentVersionNb.MinorVersionNumber + ".xml");
 								// A null result here, from a missing or unreadable file, raises an
 								// exception that leads to the rollback below.
 								UpgradeDBScript dbUpgradeScriptToExecute = GetDBScript(dbUpgradeFileName);
