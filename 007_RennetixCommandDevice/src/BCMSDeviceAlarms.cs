@@ -67,8 +67,9 @@ namespace Rennetix.CommandDevice
                 s_cmd = string.Format("{0}{1} {2} {3}","m","1", "417", "451");
                 ret = protocolCommand.Write(s_dev_name, servicCfg,s_cmd);
                 System.Threading.Thread.Sleep(200);
+                bool firstReadOk = ret != null && ret.Success;
 
-                if (ret != null && ret.Success)
+                if (firstReadOk)
                 {
                     commandResponse = protocolCommand.ReadOperation();
                     rawValue.PB1Alarm = InterpretData(commandResponse);
@@ -92,11 +93,16 @@ namespace Rennetix.CommandDevice
                     if (rawValue.PBCount == 1)
                         rawValue.PB2Alarm = new CBCMSAlarm();
                 }
-                // The result reports success even when the first write fails, carrying whatever
-                // values are held at that point.
-                ret = new Protocol.CmdResultOK(s_dev_name,
-                     servicCfg.ServiceName,
-                     m_serviceValue);
+                // The result reports success only when the first write succeeds; otherwise the
+                // failed result is returned.
+                if (firstReadOk)
+                    ret = new Protocol.CmdResultOK(s_dev_name,
+                         servicCfg.ServiceName,
+                         m_serviceValue);
+                else if (ret == null)
+                    ret = new Protocol.CmdResult(s_dev_name,
+                            servicCfg.ServiceName,
+                            -2);
             }
             else
             {
@@ -238,8 +244,7 @@ namespace Rennetix.CommandDevice
         }
 
         /// <summary>
-        /// Only the result of the last write is returned, so an earlier failure in this sequence is
-        /// not reported.
+        /// The sequence stops at the first failed write, and that result is returned.
         /// </summary>
         private ICmdResult WriteAlarmValues(string s_dev_name, ProtocolCommand.ProtocolCommand protocolBCMS, ServiceCommandCfg servicCfg,CBCMSAlarm alarm,int panelNumber)
         {
@@ -247,25 +252,25 @@ namespace Rennetix.CommandDevice
 
             ret =WriteCommand(s_dev_name,protocolBCMS,  servicCfg, "418 418", alarm.AlarmThreshold, panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "417 417", alarm.WarningThreshold, panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "417 417", alarm.WarningThreshold, panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "419 419", alarm.WarningDelayTime, panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "419 419", alarm.WarningDelayTime, panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "420 420", alarm.AlarmDelayTime, panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "420 420", alarm.AlarmDelayTime, panelNumber);
 
             // Scaled back to tenths to match the read side; the cast truncates, so 230.05 is sent
             // as 2300.
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "433 433", (int)(alarm.VoltageOverloadThreshold*10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "433 433", (int)(alarm.VoltageOverloadThreshold*10), panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "434 434", (int)(alarm.VoltageUnderloadThreshold*10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "434 434", (int)(alarm.VoltageUnderloadThreshold*10), panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "442 442", (int)(alarm.AltVoltageOverloadThreshold * 10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "442 442", (int)(alarm.AltVoltageOverloadThreshold * 10), panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "443 443", (int)(alarm.AltVoltageUnderloadThreshold * 10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "443 443", (int)(alarm.AltVoltageUnderloadThreshold * 10), panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "450 450", (int)(alarm.CurrentOverloadThreshold * 10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "450 450", (int)(alarm.CurrentOverloadThreshold * 10), panelNumber);
 
-            ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "451 451", (int)(alarm.CurrentUnderloadThreshold * 10), panelNumber);
+            if (ret != null && ret.Success) ret = WriteCommand(s_dev_name, protocolBCMS, servicCfg, "451 451", (int)(alarm.CurrentUnderloadThreshold * 10), panelNumber);
             return ret;
         }
 
