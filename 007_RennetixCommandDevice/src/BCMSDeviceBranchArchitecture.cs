@@ -111,7 +111,10 @@ namespace Rennetix.CommandDevice
                     }
                 }
 
-                retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
+                if (retResult != null && retResult.Success)
+                    retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
+                else if (retResult == null)
+                    retResult = new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
             }
             else
             {// responce with error
