@@ -75,6 +75,8 @@ namespace Rennetix.CommandDevice
                     s_cmd = string.Format("{0}{1} {2} {3}", m_Command, "2", "501", "572");
                     ret = protocolCommand.Write(s_dev_name, servicCfg, s_cmd);
                     System.Threading.Thread.Sleep(500);
+                    if (ret == null || !ret.Success)
+                        return ret;
                     commandResponse = string.Empty;
                     commandResponse = protocolCommand.ReadOperation();
                     var pb2List = InterpretData(commandResponse);
@@ -85,7 +87,8 @@ namespace Rennetix.CommandDevice
                     UpdateBranchCircuitsInPB(rawValue.PBCount, pb1List, pb2List);
 
                 }
-                ret = new Protocol.CmdResultOK(s_dev_name,
+                if (ret != null && ret.Success)
+                    ret = new Protocol.CmdResultOK(s_dev_name,
                      servicCfg.ServiceName,
                      m_serviceValue);
             }
@@ -255,9 +258,12 @@ namespace Rennetix.CommandDevice
                     s_cmd = string.Format("{0}{1} {2} {3} {4}", "M", panelNumber.ToString(), s_valueStr, s_valueStr, branchCircuit.ChannelValue);
                     System.Threading.Thread.Sleep(100);
                     ret = protocolBCMS.Write(s_dev_name, servicCfg, s_cmd);
+                    if (ret == null || !ret.Success)
+                        break;
                 }
             }
-            // Returns the last write result, or null if the list is empty or holds only nulls.
+            // Returns the first failed write result, else the last write result, or null if the
+            // list is empty or holds only nulls.
             return ret;
         }
         #endregion
