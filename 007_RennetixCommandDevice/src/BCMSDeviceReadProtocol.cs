@@ -31,10 +31,12 @@ namespace Rennetix.CommandDevice
             var commandCfg = this.Cfg as ServiceCommandCfg;
             if (helper != null)
             {
-                // The 2000 ms wait before reading lets the full reply reach the buffer; the result
-                // of the write itself is overwritten and never checked.
+                // The 2000 ms wait before reading lets the full reply reach the buffer; a failed
+                // write is returned as it is.
                 Thread.Sleep(250);
                 result = protocol.Write(s_dev_name, commandCfg, helper.CommandToSend);
+                if (!(result is CmdResultOK))
+                    return result;
 
                 Thread.Sleep(2000);
                 // The service value is looked up per read parameter, so each different command
