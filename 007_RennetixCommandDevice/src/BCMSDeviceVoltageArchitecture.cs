@@ -88,6 +88,7 @@ namespace Rennetix.CommandDevice
 
                     #endregion
                 }
+                else return res ?? new CmdResult(s_dev_name, tmp_config.ServiceName, CmdResult.ERROR_IMPLEMENT);
                 System.Threading.Thread.Sleep(200);
 
                 // Reads register 426, whose value in parentheses is the option bit mask.
@@ -141,6 +142,7 @@ namespace Rennetix.CommandDevice
                     }
                     #endregion
                 }
+                else return res ?? new CmdResult(s_dev_name, tmp_config.ServiceName, CmdResult.ERROR_IMPLEMENT);
                 res = new CmdResultOK(s_dev_name, tmp_config.ServiceName, m_serviceValue); return res;
             }
             else
