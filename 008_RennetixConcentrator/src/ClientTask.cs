@@ -28,7 +28,7 @@ namespace Rennetix.Concentrator
         }
 
         /// <summary>
-        /// The projection is lazy and follows the live list; it is null when the service has no
+        /// The projection is lazy over a snapshot of the list; it is null when the service has no
         /// clients.
         /// </summary>
         public IEnumerable<object> ServiceClients(IService s)
@@ -43,15 +43,18 @@ namespace Rennetix.Concentrator
         }
 
         /// <summary>
-        /// Returns the stored list itself, not a copy, and takes no lock; null when the service is
-        /// unknown.
+        /// Returns a copy of the stored list, taken under the lock on m_clients; null when the
+        /// service is unknown.
         /// </summary>
         public IEnumerable<ClientInfo> ServiceClientsInfos(IService s)
         {
             IEnumerable<ClientInfo> lst = null;
-            if (m_clients.ContainsKey(s))
+            lock (m_clients)
             {
-                lst = m_clients[s];
+                if (m_clients.ContainsKey(s))
+                {
+                    lst = m_clients[s].ToList();
+                }
             }
             return lst;
         }
