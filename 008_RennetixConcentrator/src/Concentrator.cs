@@ -72,6 +72,7 @@ namespace Rennetix.Concentrator
                 ParseTopologyFile();
 
                 //Start the DCS
+                m_evtStopThreads.Reset();
                 m_bStarted = true;
             }
         }
@@ -109,8 +110,8 @@ namespace Rennetix.Concentrator
                 {
                     m_Log.ErrorFormat($"Impossible to WaitAndLock in the concentrator.Stop()");
                 }
-                // The stop event is never reset. After a Stop, StopRequestedHandle stays signalled
-                // even if Start is called again.
+                // The stop event stays set after a Stop. StopRequestedHandle stays signalled
+                // until Start is called again.
                 m_bStarted = false;
             }
         }
@@ -154,9 +155,8 @@ namespace Rennetix.Concentrator
                     {
                         cmdResult = InternalReadService(device, service, param) as CmdResult;
 
-                        // cmdResult is dereferenced without a null check. InternalReadService
-                        // returns null when a transaction is pending.
-                        if (!cmdResult.Success)
+                        // InternalReadService returns null when a transaction is pending.
+                        if (cmdResult != null && !cmdResult.Success)
                         {
                             cmdResult.Value = SingManager.Instance.CacheMgr.ReadService(service.DeviceName, service.FinalServiceName, param);
                         }
@@ -244,13 +244,13 @@ namespace Rennetix.Concentrator
 
                     // On a failed device read the last cached value is attached to the result,
                     // while Success stays false. Callers must check Success before trusting Value.
-                    if (!cmdResult.Success)
+                    if (cmdResult != null && !cmdResult.Success)
                     {
                         cmdResult.Value = SingManager.Instance.CacheMgr.ReadService(service.DeviceName, service.FinalServiceName, param);
                     }
                 }
             }
-            m_Log.DebugFormat($"End InternalReadService, device={device.Name}::IService={service.FinalServiceName}::Success={cmdResult.Success}");
+            m_Log.DebugFormat($"End InternalReadService, device={device.Name}::IService={service.FinalServiceName}::Success={cmdResult?.Success}");
 
             return cmdResult;
         }
@@ -732,9 +732,12 @@ namespace Rennetix.Concentrator
             List<Type> list = null;
             if (m_bStarted)
             {
-                // This calls itself with the same argument and never ends, so a started DCS
-                // overflows the stack here.
-                list = BrowseServicesItf(s_device);
+                // The interface types declared by the services of the device.
+                BaseDevice d = SingDevices.SingDevices.Instance.GetDeviceByName(s_device);
+                if (d != null)
+                {
+                    list = (from s in d.Services.Values select s.Cfg.ServiceTypeList).SelectMany(t => t).Distinct().ToList();
+                }
             }
             return list;
         }
