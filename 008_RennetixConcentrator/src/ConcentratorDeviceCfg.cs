@@ -200,9 +200,9 @@ namespace Rennetix.Concentrator
 
             if (File.Exists(deviceDefFileName))
             {
-                // A definitions file that exists but fails to parse sets DevDefs to null, not to
-                // an empty object.
-                cfg.DevDefs = Deserialize<DevicesDefinitions>(deviceDefFileName, ExtraTypesDevDefs);
+                // A definitions file that exists but fails to parse keeps the empty DevDefs rather
+                // than nulling the property.
+                cfg.DevDefs = Deserialize<DevicesDefinitions>(deviceDefFileName, ExtraTypesDevDefs) ?? cfg.DevDefs;
             }
             else
             {
