@@ -32,7 +32,10 @@ namespace Rennetix.Concentrator.Notifier
                 try
                 {
                     // Any Dequeue failure is only logged, and s stays null so the item is skipped.
-                    s = m_NotifyQueue[ groupByKey.ToString()].Dequeue();
+                    lock (m_clients)
+                    {
+                        s = m_NotifyQueue[ groupByKey.ToString()].Dequeue();
+                    }
                 }catch(Exception e)
                 {
                     m_Log.ErrorFormat("SyncNotifier Dequeue error : {0} ({1})", e.Message, e.InnerException?.Message);
