@@ -86,10 +86,13 @@ namespace Rennetix.Concentrator.Registration
                         // No activated service is left, but the group still has registered
                         // services: the thread keeps looping. It stops only when the group has no
                         // services at all.
-                        if (!m_clients.Keys.Where((s) => s.DeviceGroupByKey.ToString() == groupByKey.ToString()).Any())
+                        lock (m_clients)
                         {
-                            // error
-                            stopped = true;
+                            if (!m_clients.Keys.Where((s) => s.DeviceGroupByKey.ToString() == groupByKey.ToString()).Any())
+                            {
+                                // error
+                                stopped = true;
+                            }
                         }
                     }
                 }
