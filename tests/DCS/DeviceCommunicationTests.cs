@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using Rennetix.Concentrator.SingDevices;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Protocol;
@@ -76,6 +77,18 @@ namespace Rennetix.Tests.DCS
             Assert.DoesNotContain("Ups2", _service.BrowseDevices());
             Assert.Null(_service.GetDeviceCfg("Ups2"));
             Assert.True(DeviceCommunicationProcess.WaitFor(() => !_dcs.NetworkFile.Contains("<Name>Ups2</Name>"), Wait));
+        }
+
+        // On the device list of this process: a device kept in the network file whose device
+        // could not be built at start (its class cannot be created) is refused when added again,
+        // instead of the add and the update calling each other until the stack overflows.
+        [Fact]
+        public void ADeviceNotBuiltAtStartIsRefusedWhenAddedAgain()
+        {
+            DeviceConfig cfg = Plugins.PluginDevices.ModbusTcp("Unbuilt1", _dcs.Slave.Port);
+            Assert.Null(Plugins.PluginDevices.Add<ProtocolModBus.ModBusDevice>(cfg, ""));
+            Assert.False(SingDevices.Instance.AddDevice(cfg));
+            Assert.Null(SingDevices.Instance.GetDeviceByName("Unbuilt1"));
         }
 
         [Fact]

@@ -627,18 +627,34 @@ namespace Rennetix.Concentrator.SingDevices
                      m_Log.InfoFormat(CultureInfo.InvariantCulture,
                         "Device {0} already in topology. Update the configuration.", device_config.Name);
 
-                    // Recursion: UpdateDeviceConfiguration removes this device and calls back into
-                    // this method once it is gone, so the new-device branch above runs.
-                    if (UpdateDeviceConfiguration(device_config.Name, device_config))
+                    if (!m_DeviceList.Any(dev => dev.Name == device_config.Name))
                     {
-                        if (deviceParameters != null)
+                        // The config is in the topology but no device was built from it. The
+                        // entry is taken out so the new-device branch runs, and it is put back
+                        // when the build fails again.
+                        var staleConfig = m_ConcDevCfg.Topology.DevCfgList.FirstOrDefault(dev => dev.Name == device_config.Name);
+                        m_ConcDevCfg.Topology.DevCfgList.Remove(staleConfig);
+                        return_value = AddDeviceWithoutBackup(device_config, deviceParameters);
+                        if (!return_value)
                         {
-                            RemoveParameters(deviceParameters);
-                            m_ConcDevCfg.Topology.DevicesParameters.Add(deviceParameters);
+                            m_ConcDevCfg.Topology.DevCfgList.Add(staleConfig);
                         }
                     }
+                    else
+                    {
+                        // Recursion: UpdateDeviceConfiguration removes this device and calls back into
+                        // this method once it is gone, so the new-device branch above runs.
+                        if (UpdateDeviceConfiguration(device_config.Name, device_config))
+                        {
+                            if (deviceParameters != null)
+                            {
+                                RemoveParameters(deviceParameters);
+                                m_ConcDevCfg.Topology.DevicesParameters.Add(deviceParameters);
+                            }
+                        }
 
-                    return_value = true;
+                        return_value = true;
+                    }
                 }
             }
             else
