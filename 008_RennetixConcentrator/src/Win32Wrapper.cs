@@ -64,7 +64,7 @@ namespace Rennetix.Concentrator
         //BOOL SetupDiEnumDeviceInfo(    __in HDEVINFO DeviceInfoSet,
         //                               __in DWORD MemberIndex,
             //                               __out PSP_DEVINFO_DATA DeviceInfoData);
-        [DllImport("setupapi.dll")]
+        [DllImport("setupapi.dll", SetLastError = true)]
         public static extern bool SetupDiEnumDeviceInfo(
             nint DeviceInfoSet,
             int MemberIndex,
