@@ -245,7 +245,7 @@ namespace Rennetix.Config.BrowseElt
                 if (resultProtoCfg != null)
                 {
                     var newCfg = newDevice.ProtoConfig as ProtocolModBusCfg;
-                    result = resultProtoCfg.SlaveAddr == newCfg.SlaveAddr;
+                    result = resultProtoCfg.SlaveAddr == newCfg?.SlaveAddr;
                 }
             }
             return result;
