@@ -39,7 +39,7 @@ namespace Rennetix.Config.BrowseElt
                 // The query runs here, before the return, so a database error is caught below
                 // rather than surfacing during enumeration.
                 result = DbContext.Instance.Db.Site
-                    .Select(s => new SiteModelBase { SiteId = s.SiteId , IpAddress =s.IpAddress}).AsEnumerable().Cast<ModelBase>();
+                    .Select(s => new SiteModelBase { SiteId = s.SiteId , IpAddress =s.IpAddress}).AsEnumerable().Cast<ModelBase>().ToList();
             }
             catch (Exception)
             {
