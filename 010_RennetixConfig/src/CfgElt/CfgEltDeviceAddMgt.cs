@@ -168,9 +168,10 @@ namespace Rennetix.Config.CfgElt
                 }
                 catch (Exception ex)
                 {
-                    // Errors are logged here and swallowed, so dev can still be returned although
-                    // the save failed, and DoTheJob then reports true.
+                    // Errors are logged here and swallowed; null is returned when the save failed,
+                    // and DoTheJob then reports false.
                     m_log.ErrorFormat("Exception in AddDeviceToDb. DeviceId={0},SiteId={1},DeviceType={2} message: {3}", DeviceCfg.DeviceId, site.SiteId, DeviceCfg.DCSConfig.TypeName, ex.ToString());
+                    dev = null;
                 }
             }
 
