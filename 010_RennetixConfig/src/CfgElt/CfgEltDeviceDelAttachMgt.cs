@@ -81,6 +81,11 @@ namespace Rennetix.Config.CfgElt
                 {
                     devices = devices.Where(d => d.SiteId == siteId).ToList();
                 }
+                else if (!string.IsNullOrEmpty(DeviceCfg.SiteId))
+                {
+                    s_logger.ErrorFormat("Given site Id was not a long value : {0}", DeviceCfg.SiteId);
+                    return false;
+                }
 
                 // The lock is per instance, so it only serialises deletes made through this same
                 // manager object; the shared database context is not guarded across instances.
@@ -97,9 +102,8 @@ namespace Rennetix.Config.CfgElt
                     }
                     else if (!string.IsNullOrEmpty(DeviceCfg.SiteId))
                     {
-                        // long.Parse throws FormatException on a non-numeric, non-empty site id;
-                        // the handler below then reports failure even though device removal has
-                        // already run.
+                        // A non-numeric, non-empty site id has already been rejected above,
+                        // before any device removal ran.
                         result &= RemoveAttachedDevices(long.Parse(DeviceCfg.SiteId));
                     }
                 }
@@ -140,9 +144,9 @@ namespace Rennetix.Config.CfgElt
 
                         if (RemoveAttachedDeviceFromDCS(dcsContract, deviceToRemove))
                         {
-                            // Each iteration overwrites result rather than and-ing it, so the
-                            // value returned reflects the last device processed.
-                            result = RemoveAttachedDeviceFromDB(deviceToRemove, deviceToRemove == lastDevice);
+                            // Each iteration and-s into result, so any device failure is
+                            // reflected in the value returned.
+                            result &= RemoveAttachedDeviceFromDB(deviceToRemove, deviceToRemove == lastDevice);
                         }
                         else
                         {
