@@ -101,14 +101,18 @@ namespace Rennetix.Config
 
         #region disposal
         /// <summary>
-        /// Disposes the shared context but leaves the singleton field set, so later use of Instance
-        /// gets a disposed context.
+        /// Disposes the shared context and clears the singleton field, so later use of Instance
+        /// creates a new context.
         /// </summary>
         public void Dispose()
         {
             if (Db != null)
             {
                 Db.Dispose();
+            }
+            if (m_instance == this)
+            {
+                m_instance = null;
             }
         }
         #endregion disposal
