@@ -106,6 +106,7 @@ namespace Rennetix.DataBase
                                 dbTransaction = cn.BeginTransaction();
 
                                 IDbCommand cmdUpdt = cn.CreateCommand();
+                                cmdUpdt.Transaction = dbTransaction;
 
                                 // The file name is built from the current DB version, for example
                                 // prefix "EchanteSac" at version 1.0 gives "EchanteSac1.0.xml",
@@ -253,8 +254,8 @@ namespace Rennetix.DataBase
             {
                 try
                 {
-                    // The hook type is looked up only in the assembly that called BeforeDBUpgrade.
-                    Assembly assembly = Assembly.GetCallingAssembly();
+                    // The hook type is looked up only in the assembly that defines the concrete upgrade class.
+                    Assembly assembly = this.GetType().Assembly;
                     // For example, prefix "Ns.Upgrade" at version 1.0 gives the type name
                     // "Ns.Upgrade1_0". A missing type makes CreateInstance return null, so the
                     // step then runs with no hooks.
