@@ -13,6 +13,7 @@ namespace Rennetix.DCSDataAccessLayer
     public class CommonServices
     {
         private static CommonServices _Instance = null;
+        private static readonly object _InstanceLock = new object ();
 
         private string m_xmlRepositoryPath;
 
@@ -34,14 +35,17 @@ namespace Rennetix.DCSDataAccessLayer
         /// </summary>
         public static CommonServices GetInstance(string xmlRepositoryPath)
         {
-            if (_Instance == null)
+            lock (_InstanceLock)
             {
-                _Instance = new CommonServices ();
-                _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                _Instance.LoadCommonServicesConfiguration ();
-            }
+                if (_Instance == null)
+                {
+                    _Instance = new CommonServices ();
+                    _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    _Instance.LoadCommonServicesConfiguration ();
+                }
 
-            return _Instance;
+                return _Instance;
+            }
         }
 
         protected void LoadCommonServicesConfiguration ()
@@ -53,6 +57,8 @@ namespace Rennetix.DCSDataAccessLayer
 
         public void SaveCommonServicesConfiguration(ServiceDefinitions serviceDefinitions)
         {
+            if (serviceDefinitions == null)
+                return;
             SaveCommonServicesConfiguration(DataAccessContextProvider.GetXmlWriteStreamFromFile(m_xmlRepositoryPath, Constants.COMMONSERVICE_DEFINITION_FILENAME), serviceDefinitions);
         }
 
@@ -103,6 +109,7 @@ namespace Rennetix.DCSDataAccessLayer
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
