@@ -15,6 +15,7 @@ namespace Rennetix.DCSDataAccessLayer
     public class Devices
     {
         private static Devices _Instance = null;
+        private static readonly object _InstanceLock = new object ();
 
         private string m_xmlRepositoryPath;
         private object thislock = new object ();
@@ -31,13 +32,16 @@ namespace Rennetix.DCSDataAccessLayer
 
         public static Devices GetInstance (string xmlRepositoryPath)
         {
-            if (_Instance == null) {
-                _Instance = new Devices ();
-                _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                _Instance.LoadDeviceConfiguration ();
-            }
+            lock (_InstanceLock) {
+                if (_Instance == null) {
+                    Devices instance = new Devices ();
+                    instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    instance.LoadDeviceConfiguration ();
+                    _Instance = instance;
+                }
 
-            return _Instance;
+                return _Instance;
+            }
         }
 
         public IList<string> GetDeviceTypeNames ()
