@@ -25,9 +25,9 @@ namespace Rennetix.DCSDataAccessLayer.Serialization
             }
             catch (Exception ex)
             {
-                // InnerException can be null, so this line can throw from the catch block; the
+                // InnerException can be null, so the exception itself is printed then; the
                 // finally still closes the stream.
-                Console.WriteLine("Impossible to Deserialize this configuration: " + ex.InnerException.ToString());
+                Console.WriteLine("Impossible to Deserialize this configuration: " + (ex.InnerException ?? ex).ToString());
             }
             finally
             {
@@ -52,7 +52,7 @@ namespace Rennetix.DCSDataAccessLayer.Serialization
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Impossible to Serialize this configuration: " + ex.InnerException.ToString());
+                Console.WriteLine("Impossible to Serialize this configuration: " + (ex.InnerException ?? ex).ToString());
             }
             finally
             {
