@@ -12,17 +12,18 @@ namespace Rennetix.DCSDataAccessLayer.Serialization
     {
         public static Rennetix.DCSDataAccessLayer.Model.ServiceDictionary DeserializeXml(StreamReader fs)
         {
-            Rennetix.DCSDataAccessLayer.Model.ServiceDictionary ret = new Rennetix.DCSDataAccessLayer.Model.ServiceDictionary();
+            Rennetix.DCSDataAccessLayer.Model.ServiceDictionary ret = null;
             try
             {
                 JsonSerializer serializer = new JsonSerializer();
-                // Returns an empty dictionary on failure; the reader is closed on both paths.
+                // Returns null on failure, which the lookups take as not loaded; the reader is
+                // closed on both paths.
                 ret = (Rennetix.DCSDataAccessLayer.Model.ServiceDictionary)serializer.Deserialize(fs, typeof(Rennetix.DCSDataAccessLayer.Model.ServiceDictionary));
                 fs.Close();
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Impossible to Deserialize this configuration: " + ex.InnerException.ToString());
+                Console.WriteLine("Impossible to Deserialize this configuration: " + (ex.InnerException ?? ex).ToString());
                 if (fs != null)
                 {
                     fs.Close();
