@@ -222,8 +222,12 @@ namespace Rennetix.Device
         /// <param name="serviceName">service name</param>
         public void RemoveSubService(string serviceName)
         {
-            // Removes the service from the device registry only. _serviceList keeps any instance
-            // already added.
+            // Removes the service from the complex service list and from the device registry.
+            var subService = _device.Services.FindService(serviceName, null, false);
+            if (subService != null)
+            {
+                _serviceList.RemoveAll(service => service == subService);
+            }
             _device.Services.RemoveService(serviceName);
         }
     }
