@@ -50,6 +50,10 @@ namespace Rennetix.Device
                         // value created.
                         var bCanWrite = (this.Cfg.Access & 2) > 0;
                         m_oValue = this.CreateDeviceValueInstance(ass);
+                        if (m_oValue == null)
+                        {
+                            m_activated = false;
+                        }
                         if (bCanWrite)
                         {
                             m_oValueToWrite = this.CreateDeviceValueInstance(ass);

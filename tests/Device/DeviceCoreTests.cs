@@ -118,5 +118,17 @@ namespace Rennetix.Tests.Device
                 CommandService + "<Config Name='Voltage' Class=''><TypeList><Type ServiceName='IVoltage'/></TypeList></Config></Service>");
             Assert.Equal(new[] { "IVoltage" }, device.Services.Values.Select(s => s.FinalServiceName));
         }
+
+        // A value class name that its assembly lacks (e.g. misspelt in a definition file): the
+        // service is kept but not activated, so a browse skips it instead of throwing.
+        [Fact]
+        public void AServiceWhoseValueClassItsAssemblyLacksIsNotActivated()
+        {
+            var device = AddDevice("Meter4",
+                CommandService + "<Config Name='Voltage' Assembly='Rennetix.ProtocolCommand.dll' Class='Rennetix.ProtocolCommand.NoSuchValue'><TypeList><Type ServiceName='IVoltage'/></TypeList></Config></Service>");
+
+            device.BrowseServices("IVoltage", out var types, out var names, out var services, true);
+            Assert.Empty(services);
+        }
     }
 }
