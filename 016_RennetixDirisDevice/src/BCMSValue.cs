@@ -149,9 +149,11 @@ namespace Rennetix.DirisDevice
                 foreach (ushort reset_addr in resetList)
                 {
                     res = mProtocol.Write(s_dev_name, mServicemodbusCfg, reset_addr, values);
+                    if ((res == null) || !res.Success)
+                        break;
                 }
 
-                // Only the last write's result decides success; with no matching selection res
+                // A failed write stops the loop and decides the result; with no matching selection res
                 // stays null and a write error is returned.
                 if ((res != null) && res.Success)
                 {
