@@ -49,9 +49,9 @@ namespace Rennetix.DirisDevice
                     if (indexOfValues <= (nbOfValidChannels / 2))
                     {
                         int currentOffsetIndexOfValues = (indexOfValues - 1) * 2;
-                        // Low word first, then high word. The high word is multiplied by 0xFFFF
-                        // (not 0x10000), and the result is then multiplied by 1000.
-                        UInt64 value = (UInt64)(refModBV.ValueAsRegisters[currentOffsetIndexOfValues + 1] * 0xFFFF + refModBV.ValueAsRegisters[currentOffsetIndexOfValues]) * 1000;
+                        // Low word first, then high word. The high word is multiplied by 0x10000,
+                        // and the result is then multiplied by 1000.
+                        UInt64 value = ((UInt64)refModBV.ValueAsRegisters[currentOffsetIndexOfValues + 1] * 0x10000 + (UInt64)refModBV.ValueAsRegisters[currentOffsetIndexOfValues]) * 1000;
                         tmpEa = new CEa(value);
                         refVL.ValueList.Add(tmpEa);
                     }
@@ -69,7 +69,7 @@ namespace Rennetix.DirisDevice
                 {
                     if (refModBV.ValueAsRegisters[indexOfValues] != 0xFFFF)
                     {
-                        UInt64 value = (UInt64)(refModBV.ValueAsRegisters[indexOfValues + 1] * 0xFFFF + refModBV.ValueAsRegisters[indexOfValues]) * 1000;
+                        UInt64 value = ((UInt64)refModBV.ValueAsRegisters[indexOfValues + 1] * 0x10000 + (UInt64)refModBV.ValueAsRegisters[indexOfValues]) * 1000;
                         tmpEa = new CEa(value);
                         refVL.ValueList.Add(tmpEa);
                     }
