@@ -55,7 +55,7 @@ namespace Rennetix.DirisDevice
                 //Register index
                 int regIndex = (cn - 1) / 16;
                 //1st CT bit
-                int bitMask = Convert.ToInt16(Math.Pow(2, (cn - 1) % 16));
+                int bitMask = Convert.ToInt32(Math.Pow(2, (cn - 1) % 16));
 
                 
                 if ((modbusProtoValue.ValueAsRegisters[regIndex] & bitMask) == bitMask)

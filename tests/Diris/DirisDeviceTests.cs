@@ -1,4 +1,5 @@
 using System;
+using Rennetix.DCSDataAccessLayer.Model;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Modules;
@@ -23,7 +24,7 @@ namespace Rennetix.Tests.Diris
         /// A Modbus TCP meter on the slave stand-in whose services are the Diris device values
         /// named in its definition file, loaded as the concentrator loads a device.
         /// </summary>
-        private ModBusTcpDevice AddMeter(string servicesXml)
+        private ModBusTcpDevice AddMeter(string servicesXml, DeviceAlarmsAvailable alarms = null)
         {
             var cfg = new DeviceConfig
             {
@@ -32,7 +33,7 @@ namespace Rennetix.Tests.Diris
                 DriverConfig = new DriverEtherCfg { IpAddress = "127.0.0.1", Port = _slave.Port },
                 ProtoConfig = new ProtocolModBusCfg { SlaveAddr = 5 }
             };
-            return PluginDevices.Add<ModBusTcpDevice>(cfg, servicesXml);
+            return PluginDevices.Add<ModBusTcpDevice>(cfg, servicesXml, alarms);
         }
 
         private static string Service(string name, string deviceValue, string modbus, string serviceType, string param = "")
@@ -111,6 +112,24 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(5, _slave.HoldingRegisters[36915]);
             Assert.Equal(400, _slave.HoldingRegisters[36916]);
             Assert.Equal(161, _slave.HoldingRegisters[0xE200]);
+        }
+
+        // BCMS channel alarms: one bit a channel, 16 channels a register, in three groups of five
+        // registers; channel 16 is the top bit of the first register.
+        [Fact]
+        public void ABcmsAlarmOnChannel16IsRead()
+        {
+            _slave.HoldingRegisters[300] = 0x8000;
+            var alarms = new DeviceAlarmsAvailable();
+            alarms.DeviceAlarms.Add(new DeviceAlarmAvailable { AlarmID = "CHANNEL_ALARM_1", DeviceAlarmID = 1 });
+            var meter = AddMeter(Service("Alarms", "BCMSValueChannelAlarms", "StartAddress='300' Len='15'", "IChannelBasicAlarms"), alarms);
+
+            ICmdResult read = meter.FindService("IChannelBasicAlarms").ReadServiceForced("Meter", new CChannelNumber { ChannelNumber = 16 }, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var alarm = Assert.Single(Assert.IsType<CBasicAlarms>(read.Value).Alarms);
+            Assert.Equal("CHANNEL_ALARM_1", alarm.AlarmID);
+            Assert.True(alarm.Status);
         }
     }
 }
