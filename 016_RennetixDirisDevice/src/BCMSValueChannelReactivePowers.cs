@@ -28,9 +28,9 @@ namespace Rennetix.DirisDevice
             CValueList outcValueList = this.GetOrCreateServiceValue(cacheParam, typeof(CValueList)) as CValueList;
             outcValueList.ValueList.Clear();
 
-            // This counts the valid registers anywhere in the frame. Wanted channels are checked
-            // against this count, not against their own register value.
-            int num = inMbValue.ValueAsRegisters.Where(x => x != 0xFFFF).Count();
+            // This counts the registers in the frame. Wanted channels are checked against this
+            // count and against their own register value.
+            int num = inMbValue.ValueAsRegisters.Count();
 
             ushort[] ChannelReadingOptionA = null;
             bool isEnabled = false;
@@ -49,11 +49,11 @@ namespace Rennetix.DirisDevice
 
             if (channelWantedConfiguration != null)
             {
-                // Channel numbers are 1-based. Channels beyond the count get a null entry, so the
-                // output stays aligned with the requested list.
+                // Channel numbers are 1-based. Channels beyond the count or marked unused get a null
+                // entry, so the output stays aligned with the requested list.
                 foreach (int channel in channelWantedConfiguration.ChannelNumberList)
                 {
-                    if (channel <= num)
+                    if (channel <= num && inMbValue.ValueAsRegisters[channel - 1] != 0xFFFF)
                     {
                         if (isEnabled) cq = new CQ((double)inMbValue.ValueAsRegisters[channel - 1] * 10);
                         else cq = new CQ((double)inMbValue.ValueAsRegisters[channel - 1] * 100);
