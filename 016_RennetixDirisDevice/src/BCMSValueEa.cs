@@ -28,9 +28,8 @@ namespace Rennetix.DirisDevice
         protected override void UpdateServiceValue(Object cacheParam = null)
         {
             ModBusValue refModBV = m_protoValue as ModBusValue;
-            // The words are combined as high × 0xFFFF + low, then × 1000, the same as in the
-            // channel energies.
-            UInt64 value =(UInt64)( refModBV.ValueAsRegisters[1] * 0xFFFF + refModBV.ValueAsRegisters[0]) * 1000;
+            // The words are combined as high × 0x10000 + low, then × 1000.
+            UInt64 value =((UInt64)refModBV.ValueAsRegisters[1] * 0x10000 + (UInt64)refModBV.ValueAsRegisters[0]) * 1000;
             (GetOrCreateServiceValue(cacheParam, typeof(CEa)) as CEa).Wh = value;
         }
         #endregion

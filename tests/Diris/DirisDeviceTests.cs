@@ -131,5 +131,29 @@ namespace Rennetix.Tests.Diris
             Assert.Equal("CHANNEL_ALARM_1", alarm.AlarmID);
             Assert.True(alarm.Status);
         }
+
+        // A BCMS panel's main energy and its channel energies, in kWh, low word first: the high
+        // word counts 65536 kWh. Without a channel list the channels are read up to the first
+        // unused one (0xFFFF).
+        [Fact]
+        public void BcmsEnergiesTakeTheHighWordAs65536()
+        {
+            _slave.HoldingRegisters[0x1A8] = 0x0800;
+            _slave.HoldingRegisters[100] = 5;
+            _slave.HoldingRegisters[101] = 3;
+            ushort[] channels = { 2, 1, 7, 0, 0xFFFF, 0xFFFF };
+            Array.Copy(channels, 0, _slave.HoldingRegisters, 200, channels.Length);
+            var meter = AddMeter(
+                Service("Ea", "BCMSValueEa", "StartAddress='100' Len='2'", "IEaPInst") +
+                Service("Channels", "BCMSValueChannelActiveEnergies", "StartAddress='200' Len='6'", "IEnergyActivesInst"));
+
+            var energy = (CEa)meter.FindService("IEaPInst").ReadServiceForced("Meter", null, false).Value;
+            var list = (CValueList)meter.FindService("IEnergyActivesInst").ReadServiceForced("Meter", null, false).Value;
+
+            Assert.Equal(196613000UL, energy.Wh);
+            Assert.Equal(2, list.ValueList.Count);
+            Assert.Equal(65538000UL, ((CEa)list.ValueList[0]).Wh);
+            Assert.Equal(7000UL, ((CEa)list.ValueList[1]).Wh);
+        }
     }
 }
