@@ -1691,8 +1691,8 @@ namespace Rennetix.DirisDevice
         /// </summary>
         public static int SetTimeZoneValue(Services.DateTimeZone dateTimeZoneValue)
         {
-            // The inverse of GetTimeZoneValue. UTC13 is not listed, so it is written as 0 and
-            // reads back as UTC even though GetTimeZoneValue can read 46800.
+            // The inverse of GetTimeZoneValue. A zone that is not listed is written as 0 and
+            // reads back as UTC.
             int dtZone = 0;
             switch (dateTimeZoneValue)
             {
@@ -1794,6 +1794,9 @@ namespace Rennetix.DirisDevice
                     break;
                 case DateTimeZone.UTC12:
                     dtZone = 43200;
+                    break;
+                case DateTimeZone.UTC13:
+                    dtZone = 46800;
                     break;
             }
             return dtZone;
