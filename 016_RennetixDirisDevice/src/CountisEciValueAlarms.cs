@@ -121,7 +121,8 @@ namespace Rennetix.DirisDevice
                 //read all the array without the header size !
                 do
                 {
-
+                    // A failed read leaves readAck false, so the loop ends.
+                    readAck = false;
                     regsRecords = protocolModbus.ReadOperation(m_R2Area, ALARM_DATA_LEN, null);
 
                     if (regsRecords != null && regsRecords.Length >= HEADER_SIZE)
@@ -165,8 +166,8 @@ namespace Rennetix.DirisDevice
                             recordIndex += recSize;
                         }
 
-                        // The acknowledgement is written once only; after it succeeds the loop
-                        // ends.
+                        // The acknowledgement is written for every page read; the loop goes on
+                        // only while it succeeds and the page was full.
                         if (!readAck)   
                         {   
                             // acknowledge it
@@ -178,7 +179,7 @@ namespace Rennetix.DirisDevice
 
                     }
 
-                } while (!readAck && nbRecords == MAX_RECORD_COUNT);
+                } while (readAck && nbRecords == MAX_RECORD_COUNT);
 
                 
 
