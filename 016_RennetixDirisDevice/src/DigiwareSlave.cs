@@ -47,7 +47,7 @@ namespace Rennetix.DirisDevice
             if (!string.IsNullOrEmpty(jbusAddress))
             {
                 // Get first device sharing the same driver
-                masterDevice = deviceList.FirstOrDefault(d => this.IsSameDriver(d, slaveDevice) && (d.DeviceConfig.ProtoConfig as ProtocolModBusCfg).SlaveAddr.ToString() == jbusAddress);
+                masterDevice = deviceList.FirstOrDefault(d => this.IsSameDriver(d, slaveDevice) && (d.DeviceConfig.ProtoConfig as ProtocolModBusCfg)?.SlaveAddr.ToString() == jbusAddress);
             }
 
             return masterDevice;
@@ -91,7 +91,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         protected override bool IsSameDriver(BaseDevice device1, BaseDevice device2)
         {
-            return (device1.DeviceConfig.DriverConfig as DriverEtherCfg).IpEndPoint.Address.ToString() == (device2.DeviceConfig.DriverConfig as DriverEtherCfg).IpEndPoint.Address.ToString();
+            return (device1.DeviceConfig.DriverConfig as DriverEtherCfg)?.IpEndPoint.Address.ToString() == (device2.DeviceConfig.DriverConfig as DriverEtherCfg)?.IpEndPoint.Address.ToString();
         }
     }
 
@@ -100,7 +100,7 @@ namespace Rennetix.DirisDevice
         protected override bool IsSameDriver(BaseDevice device1, BaseDevice device2)
         {
             // Serial devices share a link when they use the same serial port.
-            return (device1.DeviceConfig.DriverConfig as DriverSerialCfg).Port == (device2.DeviceConfig.DriverConfig as DriverSerialCfg).Port;
+            return (device1.DeviceConfig.DriverConfig as DriverSerialCfg)?.Port == (device2.DeviceConfig.DriverConfig as DriverSerialCfg)?.Port;
         }
     }
 }
