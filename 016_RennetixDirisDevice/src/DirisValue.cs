@@ -324,6 +324,7 @@ namespace Rennetix.DirisDevice
             ModBusValue value = m_protoValue as ModBusValue;
             if (value.ValueAsRegisters != null)
             {
+                (m_serviceValue as CHistoricalOfCutOffMgr).HistoricalOfCutOff.Clear();
                 for (int i = 0; i < value.ValueAsRegisters.Count(); i += WORDS_SIZE_OF_CUT_OFF_DATE)
                 {
                     // The DateTime constructor throws on an out-of-range field, such as month 0. A
@@ -346,7 +347,6 @@ namespace Rennetix.DirisDevice
                     }
                     catch (Exception ex)
                     {
-                        (m_serviceValue as CDateTime).DateTimeValue = null;
                     }
 
 
@@ -361,7 +361,7 @@ namespace Rennetix.DirisDevice
             : base()
         {
             m_protoValue = new ModBusValue();
-            m_serviceValue = new CHistoricalOfCutOffMgr();
+            m_serviceValue = new CHistoricalOfCutOffMgr(new List<CDateTime>());
         }
         #endregion
     }
@@ -885,6 +885,7 @@ namespace Rennetix.DirisDevice
             ModBusValue value = m_protoValue as ModBusValue;
             if (value.ValueAsRegisters != null)
             {
+                (m_serviceValue as CHistoricalOfVoltageEventsMgr).HistoricalOfVoltageEvents.Clear();
                 for (int i = 0; i < value.ValueAsRegisters.Count(); i += WORDS_SIZE_OF_VOLTAGE_EVENTS)
                 {
                     CHistoricalOfVoltageEvents voltageEvent = new CHistoricalOfVoltageEvents();
@@ -922,7 +923,7 @@ namespace Rennetix.DirisDevice
             : base()
         {
             m_protoValue = new ModBusValue();
-            m_serviceValue = new CHistoricalOfVoltageEventsMgr();
+            m_serviceValue = new CHistoricalOfVoltageEventsMgr(new List<CHistoricalOfVoltageEvents>());
         }
         #endregion
     }

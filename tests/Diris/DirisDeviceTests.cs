@@ -155,5 +155,32 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(65538000UL, ((CEa)list.ValueList[0]).Wh);
             Assert.Equal(7000UL, ((CEa)list.ValueList[1]).Wh);
         }
+
+        // The outage history, six words a date (day, month, year after 2000, hour, minute,
+        // second): a record that is no date (month 0) is left out, and when the meter adds an
+        // outage the list is read anew, without the earlier dates twice.
+        [Fact]
+        public void TheOutageHistoryIsReadAnew()
+        {
+            ushort[] records = { 4, 3, 26, 5, 6, 7, 1, 0, 26, 0, 0, 0 };
+            Array.Copy(records, 0, _slave.HoldingRegisters, 400, records.Length);
+            var meter = AddMeter(Service("Outages", "DirisValueHistoricalOfCutOff", "StartAddress='400' Len='12'", "IHistoricalOfCutOff"));
+            IService history = meter.FindService("IHistoricalOfCutOff");
+
+            ICmdResult read = history.ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var date = Assert.Single(Assert.IsType<CHistoricalOfCutOffMgr>(read.Value).HistoricalOfCutOff);
+            Assert.Equal(new DateTime(2026, 3, 4, 5, 6, 7), date.DateTimeValue);
+
+            ushort[] added = { 9, 3, 26, 1, 2, 3 };
+            Array.Copy(added, 0, _slave.HoldingRegisters, 406, added.Length);
+            read = history.ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var dates = Assert.IsType<CHistoricalOfCutOffMgr>(read.Value).HistoricalOfCutOff;
+            Assert.Equal(2, dates.Count);
+            Assert.Equal(new DateTime(2026, 3, 9, 1, 2, 3), dates[1].DateTimeValue);
+        }
     }
 }
