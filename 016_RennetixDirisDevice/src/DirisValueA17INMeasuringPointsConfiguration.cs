@@ -106,7 +106,8 @@ namespace Rennetix.DirisDevice
                 if (serviceResult.Success)
                 {
                     // The points are only checked against the number of inputs, and a bad index is
-                    // just logged. The section that was read is returned unchanged.
+                    // just logged. The inputs at the indexes of the alarm points are set as
+                    // ConfigAlert.
                     var cfg = CreateInputConfigurationValueToWrite(s_dev_name, serviceResult, value);
                     writeResult = service.WriteServiceForced(s_dev_name, cfg, null);
 
@@ -133,9 +134,13 @@ namespace Rennetix.DirisDevice
             {
                 foreach (var p in points.Points)
                 {
-                    if (p.Index >= input.Inputs.Count)
+                    if (p.Index < 0 || p.Index >= input.Inputs.Count)
                     {
                         log.ErrorFormat("CreateInputConfigurationValueToWrite::Invalid index::Index={0}", p.Index);
+                    }
+                    else if (p.Type == MeasuringPointType.ALARM.ToString())
+                    {
+                        input.Inputs[p.Index].InputType = InputCfg.ConfigAlert;
                     }
                 }
             }
