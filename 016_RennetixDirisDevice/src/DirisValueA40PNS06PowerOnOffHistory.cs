@@ -113,13 +113,14 @@ namespace Rennetix.DirisDevice
                             }
                             else
                             {
-                                // Events are added whenever the date decodes, with no check
-                                // against the end date.
+                                // Events are added when the date decodes and the timestamp
+                                // lies within the requested range.
                                 dateTimeValue = date;
                                 histRet = new CHistoryEvent();
                                 histRet.HistoryDateTime = dateTimeValue;
                                 histRet.Event = new CPowerOffEvent();
-                                (m_serviceValue as CHistory).History.Add(histRet);
+                                if (IsDateTimeInRange(dateTimeValue))
+                                    (m_serviceValue as CHistory).History.Add(histRet);
                             }
                             h = h - 3;
                             isCompletePeriod = true;
@@ -138,7 +139,8 @@ namespace Rennetix.DirisDevice
                                 histRet = new CHistoryEvent();
                                 histRet.HistoryDateTime = dateTimeValue;
                                 histRet.Event = new CPowerOnEvent();
-                                (m_serviceValue as CHistory).History.Add(histRet);
+                                if (IsDateTimeInRange(dateTimeValue))
+                                    (m_serviceValue as CHistory).History.Add(histRet);
                             }
                             h = h - 3;
                             isCompletePeriod = false;
