@@ -184,6 +184,12 @@ namespace Rennetix.DirisDevice
                 dataToWrite[6] = (ushort)(generalSettigs.DelayOnIpeAlarmStart * 1000.0);
                 dataToWrite[7] = (ushort)generalSettigs.IpeMeasureActivation;
                 result = modbus.Write(s_dev_name, modBusCfg, this.m_Address, dataToWrite);
+                if (result is CmdResultOK)
+                {
+                    ICmdResult saveResult = SaveRegister(s_dev_name, service, value, protocol);
+                    if (!(saveResult is CmdResultOK))
+                        result = saveResult;
+                }
             }
             else
             {
@@ -270,6 +276,12 @@ namespace Rennetix.DirisDevice
                     arrayIndex++;
                 }
                 result = modbus.Write(s_dev_name, modBusCfg, this.m_Address, dataToWrite);
+                if (result is CmdResultOK)
+                {
+                    ICmdResult saveResult = SaveRegister(s_dev_name, service, value, protocol);
+                    if (!(saveResult is CmdResultOK))
+                        result = saveResult;
+                }
 
             }
             else
