@@ -79,8 +79,11 @@ namespace Rennetix.DirisDevice
                 // type is 0x68; any other type yields a single output.
                 if (GetRCMModuleType(Cfg, Protocol) == 0x68)
                 {
-                    // The result of this second read is used without a null check.
+                    // A failed second read is reported as a read error.
                     tb = protoModBus.ReadOperation(m_Address1, m_Length1);
+                    if (tb == null)
+                        return new CmdResult(s_dev_name, Cfg.ServiceName, (int)eCmdResult.DATA_NOT_READY,
+                            String.Format("Unable to read the data"));
                     itm = new CSectionContentRCMOutputA80();
                     itm.OutputType = (RCMOutputType)tb[0];
                     itm.OutputState = (OutputType)tb[1];
