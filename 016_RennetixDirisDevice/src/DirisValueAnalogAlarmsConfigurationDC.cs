@@ -117,8 +117,8 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// Each alarm is unlocked, written and saved on its own. ret holds only the last alarm's
-        /// result, and an alarm that fails to unlock is skipped.
+        /// Each alarm is unlocked, written and saved on its own. ret holds the first failed alarm's
+        /// result, or the last alarm's result when all succeed, and an alarm that fails to unlock is skipped.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, Protocol.ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -131,12 +131,13 @@ namespace Rennetix.DirisDevice
 
             if (content != null)
             {
-                // One buffer is reused for all alarms. When ServiceID is empty, words 5 to 7 keep
-                // the previous alarm's values.
-                ushort[] regs = new ushort[33];
+                ICmdResult firstFailure = null;
                 int i = 0;                
                 foreach (CAnalogAlarmB30 alarm in content.Alarms)
                 {   
+                    // A new buffer is used for each alarm. When ServiceID is empty, words 5 to 7
+                    // are written as 0.
+                    ushort[] regs = new ushort[33];
                     ret = UnlockRegister(s_dev_name, service, value, protocol);
                     if (ret != null && ret.Success)
                     {
@@ -207,10 +208,15 @@ namespace Rennetix.DirisDevice
                             ret = SaveRegister(s_dev_name, service, value, protocol);
                     }
 
+                    if (firstFailure == null && ret != null && !ret.Success)
+                        firstFailure = ret;
+
                     // Alarms beyond m_NumberofAlarms are ignored.
                     if (++i == m_NumberofAlarms)
                         break;
                 }
+                if (firstFailure != null)
+                    ret = firstFailure;
             }
             else
             {
