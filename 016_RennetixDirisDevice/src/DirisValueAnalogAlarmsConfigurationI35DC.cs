@@ -237,6 +237,7 @@ namespace Rennetix.DirisDevice
         override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
         {
             ICmdResult cmd_result = null;
+            ICmdResult failed_result = null;
             ushort[] data;
             ushort[] valueOfOneWord;
 
@@ -248,7 +249,7 @@ namespace Rennetix.DirisDevice
             if (alarmsData != null)
             {
                 // One 33-word buffer is reused for every alarm, so if ServiceID is empty, words 5
-                // to 7 keep the previous alarm's values (or 0 for the first).
+                // to 7 are cleared to 0.
                 data = new ushort[33];
                 int i = 0;
                 foreach (CAnalogAlarmB30 alarm in alarmsData.Alarms)
@@ -286,6 +287,10 @@ namespace Rennetix.DirisDevice
                             data[5] = valueOfOneWord[0];
                             data[6] = valueOfOneWord[1];
                         }
+                        else
+                        {
+                            data[5] = 0; data[6] = 0; data[7] = 0;
+                        }
                         data[8] = (ushort)alarm.InstanceType;
                         data[9] = SetVariableDataAccess(alarm.VariableDataAccess);
                         valueOfOneWord = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)alarm.HighThreshold);
@@ -322,8 +327,10 @@ namespace Rennetix.DirisDevice
                         if (cmd_result != null && cmd_result.Success)
                             cmd_result = SaveRegister(s_dev_name, service, value, protocol);
                     }
+                    if (cmd_result != null && !cmd_result.Success && failed_result == null)
+                        failed_result = cmd_result;
                     // Alarms beyond m_NumberofAlarms are ignored; the result returned is that of
-                    // the last alarm handled.
+                    // the first failed alarm, else of the last alarm handled.
                     if (++i == m_NumberofAlarms)
                         break;
                 }
@@ -331,6 +338,8 @@ namespace Rennetix.DirisDevice
             else
                 cmd_result = new CmdResult(s_dev_name, mb_cfg.ServiceName, -2);
 
+            if (failed_result != null)
+                cmd_result = failed_result;
             return cmd_result;
         }
 
