@@ -203,12 +203,13 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// For each alarm: unlock, write the 33-word block at m_Address plus counter times
-        /// m_OccurencesOffset, then save. The result returned is the one from the last alarm
-        /// handled. With an empty list, it is null.
+        /// m_OccurencesOffset, then save. The result returned is the first failed one, or else the
+        /// one from the last alarm handled. With an empty list, it is null.
         /// </summary>
         override public ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
+            ICmdResult failedResult = null;
             ushort[] valuesToWrite;
 
             ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
@@ -217,7 +218,7 @@ namespace Rennetix.DirisDevice
             if (alarmsSection != null)
             {
                 // One buffer is reused for all alarms. If an alarm has an empty ServiceID, words 5
-                // to 7 keep the previous alarm's values, or zeros for the first alarm.
+                // to 7 are written as zeros.
                 valuesToWrite = new ushort[33];
 
                 int counter = 0;
@@ -263,6 +264,12 @@ namespace Rennetix.DirisDevice
                             valuesToWrite[5] = wordArray[0];
                             valuesToWrite[6] = wordArray[1];
                         }
+                        else
+                        {
+                            valuesToWrite[5] = 0;
+                            valuesToWrite[6] = 0;
+                            valuesToWrite[7] = 0;
+                        }
                         valuesToWrite[8] = (UInt16)analogAlarm.InstanceType;
                         valuesToWrite[9] = SetVariableDataAccess(analogAlarm.VariableDataAccess);
 
@@ -301,12 +308,20 @@ namespace Rennetix.DirisDevice
                             result = SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
+                    if (failedResult == null && result != null && !result.Success)
+                    {
+                        failedResult = result;
+                    }
                     // Alarms beyond m_NumberofAlarms are never written, because they would go past
                     // the device's alarm blocks.
                     if ((++counter) == m_NumberofAlarms)
                     {
                         break;
                     }
+                }
+                if (failedResult != null)
+                {
+                    result = failedResult;
                 }
             }
             else
