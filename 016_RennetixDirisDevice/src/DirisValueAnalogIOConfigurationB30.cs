@@ -301,7 +301,7 @@ namespace Rennetix.DirisDevice
                         break;
 
                     case OptionModuleType.PulseOutputAlarmModule:
-                        serviceNames.Add(String.Format("{0}{1}", "IInstTemperature", index + 1));
+                        serviceNames.Add(String.Format("{0}{1}", "Itemperature", index + 1));
                         break;
                 }
 
@@ -489,9 +489,15 @@ namespace Rennetix.DirisDevice
                                         modbusData[13] = value4[0];
                                         modbusData[14] = value4[1];
                                     }
+                                    else
+                                    {
+                                        modbusData[13] = 0;
+                                        modbusData[14] = 0;
+                                        modbusData[15] = 0;
+                                    }
 
                                     // Written even when ServiceID is empty, in which case words 13
-                                    // to 15 keep values from the previous item or zero.
+                                    // to 15 are zero.
                                     cmdResult = modbus.Write(s_dev_name, modbusService, (ushort)(m_AddressOutputs + (item.SequenceNumber - 1) * m_OutputsOffset), modbusData);
 
                                     if (cmdResult != null && cmdResult.Success)
