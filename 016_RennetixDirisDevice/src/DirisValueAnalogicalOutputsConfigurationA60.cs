@@ -198,8 +198,8 @@ namespace Rennetix.DirisDevice
                                     // This is the inverse of the read scaling: 2.5 becomes 2500.
                                     // The ushort cast truncates, so values above 65.535 do not
                                     // round-trip.
-                                    writeValues[2 + count * 6] = (ushort)(channel.ValueAt0To20mA * 1000.0d);
-                                    writeValues[4 + count * 6] = (ushort)(channel.ValueAt4To20mA * 1000.0d);
+                                    writeValues[2 + count * 6] = (ushort)Math.Round(channel.ValueAt0To20mA * 1000.0d);
+                                    writeValues[4 + count * 6] = (ushort)Math.Round(channel.ValueAt4To20mA * 1000.0d);
                                     break;
                                 default:
                                     writeValues[2 + count * 6] = (ushort)(channel.ValueAt0To20mA);
