@@ -305,6 +305,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
+            ICmdResult failedResult = null;
             ushort[] writeData;
 
             ProtocolModBus.ProtocolModBus modBusProtocol = protocol as ProtocolModBus.ProtocolModBus;
@@ -318,7 +319,6 @@ namespace Rennetix.DirisDevice
                 // slots.
                 writeData = new ushort[15];
                 int alarmIndex = 0;
-                int alarmNameIndex = 0;
                 // The foreach casts each element to CBooleanAlarm, so a list with any other alarm
                 // type throws an InvalidCastException.
                 foreach (CBooleanAlarm alarm in alarmData.Alarms)
@@ -374,17 +374,15 @@ namespace Rennetix.DirisDevice
 
 
                         // Set the Alarm name
-                        SetAlarmName(alarm.BooleanAlarmName, (ushort)alarmNameIndex, s_dev_name, modBusProtocol, serviceModBus);
-
-                        // The name index grows only for alarms that were unlocked, so after a
-                        // failed unlock later names shift to an earlier slot than their data
-                        // blocks.
-                        alarmNameIndex++;
+                        SetAlarmName(alarm.BooleanAlarmName, (ushort)alarmIndex, s_dev_name, modBusProtocol, serviceModBus);
                     }
                     else
                     {
                         cmdResult = new CmdResult(s_dev_name, serviceModBus.ServiceName, ErrorCodes.WRITE_ERROR_WRONG_PARAMETER);
                     }
+
+                    if (cmdResult != null && !cmdResult.Success && failedResult == null)
+                        failedResult = cmdResult;
 
                     // configures the counter
                     alarmIndex++;
@@ -398,9 +396,9 @@ namespace Rennetix.DirisDevice
                 cmdResult = new CmdResult(s_dev_name, serviceModBus.ServiceName, ErrorCodes.WRITE_ERROR_WRONG_PARAMETER);
             }
 
-            // Only the result for the last alarm handled is returned; an empty alarm list returns
-            // null.
-            return cmdResult;
+            // The first failed result is returned if any, otherwise the result for the last alarm
+            // handled; an empty alarm list returns null.
+            return failedResult ?? cmdResult;
         }
 
         /// <summary>
