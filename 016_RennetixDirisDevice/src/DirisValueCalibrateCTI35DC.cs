@@ -42,10 +42,11 @@ namespace Rennetix.DirisDevice
                 XAttribute attrByaddress = xml_node_param.Attribute(XML_ATTR_CTCALIBRATE_ADDRESS);
                 if (attrByaddress != null)
                 {
-                    // Values are parsed as decimal. If parsing fails, TryParse sets the field to 0
-                    // rather than keeping the default.
-                    if (!ushort.TryParse(attrByaddress.Value, out m_ctCalibrate_Address))
+                    // Values are parsed as decimal. If parsing fails, the field keeps its default.
+                    ushort parsedAddress;
+                    if (ushort.TryParse(attrByaddress.Value, out parsedAddress))
                     {
+                        m_ctCalibrate_Address = parsedAddress;
                     }
                 }
                 else
