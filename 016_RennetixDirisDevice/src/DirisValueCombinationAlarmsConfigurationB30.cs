@@ -210,7 +210,7 @@ namespace Rennetix.DirisDevice
         /// <summary>
         /// Each alarm is written as unlock, ten-register block, name, then save, so a write stays
         /// unlocked no further than one alarm. A failure does not stop the loop, and the returned
-        /// result is that of the last alarm tried.
+        /// result is that of the first failed alarm, or of the last alarm tried when none failed.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Rennetix.Protocol.Protocol protocol)
         {
@@ -225,6 +225,7 @@ namespace Rennetix.DirisDevice
                 aryResult = new ushort[10];
 
                 int alarmCount = 0;
+                ICmdResult firstFailure = null;
                 // Every entry must be a CCombinationAlarmB30, or the foreach cast throws.
                 IList<CAlarmB30> alarams = pContent.Alarms;
                 double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
@@ -263,6 +264,10 @@ namespace Rennetix.DirisDevice
                                 result = SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
+                    if (firstFailure == null && result != null && !result.Success)
+                    {
+                        firstFailure = result;
+                    }
                     // Counted even when a write fails, so later alarms keep their own addresses.
                     alarmCount++;
 
@@ -271,6 +276,10 @@ namespace Rennetix.DirisDevice
                     {
                         break;
                     }
+                }
+                if (firstFailure != null)
+                {
+                    result = firstFailure;
                 }
             }
             else
