@@ -61,9 +61,8 @@ namespace Rennetix.DirisDevice
             // The list is rebuilt on every read, so alarms from an earlier read never carry over.
             alarms.Alarms = new List<CAlarmB30>();
             ushort occurenceAddress = m_Address;
-            // Stays 0 here, so the Wiring alarm type is never offered by this read path unless the
-            // extended threshold is also 0.
-            double jBusVersion = 0;
+            // The device version decides whether the Wiring alarm type is offered.
+            double jBusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
             for (int i = 0; i < m_NumberofAlarms; i++)
             {
                 regs = protocolModBus.ReadOperation(occurenceAddress, m_Length, null);
@@ -155,13 +154,14 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// Each alarm is unlocked, written and saved on its own. The returned result is that of the
-        /// last alarm attempted, so an earlier failure can be hidden by a later success.
+        /// Each alarm is unlocked, written and saved on its own. The returned result is the first
+        /// failure, or that of the last alarm attempted when none failed.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, Rennetix.Protocol.ServiceCfg service,
                                          CValue value, Rennetix.Protocol.Protocol protocol)
         {
             ICmdResult cmdResult = null;
+            ICmdResult firstFailure = null;
             ushort[] regs;
             Rennetix.ProtocolModBus.ProtocolModBus protocolModBus = protocol as Rennetix.ProtocolModBus.ProtocolModBus;
             Rennetix.ProtocolModBus.ServiceModBusCfg serviceModbusCfg = service as Rennetix.ProtocolModBus.ServiceModBusCfg;
@@ -200,6 +200,8 @@ namespace Rennetix.DirisDevice
                         if (cmdResult != null && cmdResult.Success == true)
                             cmdResult = SaveRegister(s_dev_name, service, value, protocol);
                     }
+                    if (firstFailure == null && cmdResult != null && cmdResult.Success != true)
+                        firstFailure = cmdResult;
                     // Extra alarms beyond the device count are ignored. The counter also advances
                     // when the unlock fails, so a failed alarm keeps its slot.
                     if (++i == m_NumberofAlarms)
@@ -210,7 +212,7 @@ namespace Rennetix.DirisDevice
             {
                 cmdResult = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, (int)eCmdRetCode.WRITE_OTHER_NOK);
             }
-            return cmdResult;
+            return firstFailure ?? cmdResult;
         }
 	}
 }
