@@ -196,6 +196,8 @@ namespace Rennetix.DirisDevice
                 // Shared buffer for all alarms; must be at least 26 registers long.
                 values = new UInt16[m_Length];
                 int alarmIndex = 0;
+                bool isErrorHit = false;
+                ICmdResult failedResult = null;
                 IList<CAlarmB30> alarms = servcieVal.Alarms;
                 double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, base.Protocol);
                 
@@ -243,11 +245,18 @@ namespace Rennetix.DirisDevice
                             result = SaveRegister(s_dev_name, service, value, protocol);
 
                     }
-                    // Writes at most m_NumberofAlarms alarms; only the last alarm's result is
-                    // returned.
+                    if (false == isErrorHit && (null == result || false == result.Success))
+                    {
+                        isErrorHit = true;
+                        failedResult = result;
+                    }
+                    // Writes at most m_NumberofAlarms alarms; the first failed result, else the
+                    // last alarm's result, is returned.
                     if (++alarmIndex == m_NumberofAlarms)
                         break;
                 }
+                if (isErrorHit)
+                    result = failedResult;
 
             }
             else
