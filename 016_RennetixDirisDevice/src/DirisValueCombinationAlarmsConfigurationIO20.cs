@@ -190,6 +190,8 @@ namespace Rennetix.DirisDevice
                 // each pass.
                 values = new UInt16[m_Length];
                 int alarmIndex = 0;
+                bool isFailed = false;
+                ICmdResult failedResult = null;
                 IList<CAlarmB30> alarms= servcieVal.Alarms;
                 double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, base.Protocol);
                 
@@ -239,11 +241,18 @@ namespace Rennetix.DirisDevice
                             result = SaveRegister(s_dev_name, service, value, protocol);
 
                     }
+                    if (false == isFailed && (null == result || false == result.Success))
+                    {
+                        isFailed = true;
+                        failedResult = result;
+                    }
                     // Stops after m_NumberofAlarms alarms even if the list holds more; the
-                    // returned result is that of the last alarm processed.
+                    // returned result is that of the first failed alarm, else of the last one.
                     if (++alarmIndex == m_NumberofAlarms)
                         break;
                 }
+                if (isFailed)
+                    result = failedResult;
 
             }
             else
