@@ -190,6 +190,8 @@ namespace Rennetix.DirisDevice
                 // One buffer is reused for every alarm; all 26 words are overwritten on each pass.
                 numArray = new ushort[this.m_Length];
                 int num = 0;
+                bool hasFailed = false;
+                ICmdResult failed = null;
                 IList<CAlarmB30> alarms = coc.Alarms;
                 // Read here but not used in this method.
                 double jbusVersionRawValue = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(base.Cfg, base.Protocol);
@@ -241,13 +243,21 @@ namespace Rennetix.DirisDevice
                             result = base.SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
-                    // Only the result of the last alarm is returned, so an earlier failure is
-                    // hidden if a later alarm succeeds.
+                    // The first failed alarm's result is kept, so a later success does not hide it.
+                    if (!hasFailed && ((result == null) || !result.Success))
+                    {
+                        hasFailed = true;
+                        failed = result;
+                    }
                     num++;
                     if (num == this.m_NumberofAlarms)
                     {
                         break;
                     }
+                }
+                if (hasFailed)
+                {
+                    result = failed;
                 }
             }
             else
