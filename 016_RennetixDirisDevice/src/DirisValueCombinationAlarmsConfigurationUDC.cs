@@ -78,8 +78,7 @@ namespace Rennetix.DirisDevice {
             // when a threshold is set and the device meets it.
             if (m_ExtendedAlarmTypeJbusVersion != 0 && jbusVersion >= m_ExtendedAlarmTypeJbusVersion)
             {
-                // GetAlarmType has no case for 4, so an alarm read back with this value shows as
-                // Unused.
+                // GetAlarmType decodes 4 back to ExtendedFundamental on read.
                 listAlarmTypes.Add(new EnumValue() { Value = 4, EnumStringId = AlarmTypeString + AlarmType.ExtendedFundamental.ToString() });
             }
 
@@ -105,9 +104,8 @@ namespace Rennetix.DirisDevice {
             // alongside the new ones.
             contentAlarms.Alarms = new List<CAlarmB30>();
 
-            // Stays 0 for the whole read, so GetAlarmTypes never adds the extended type here and
-            // each alarm gets only Unused and Outer.
-            double jbusVersion = 0;
+            // The device version decides whether the extended type is offered.
+            double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
 
             ushort startAddress = m_Address;
 
@@ -185,7 +183,7 @@ namespace Rennetix.DirisDevice {
         /// <returns></returns>
         private AlarmType GetAlarmType(ushort value)
         {
-            // Unknown codes, 4 included, fall back to Unused, so a failed match never throws.
+            // Unknown codes fall back to Unused, so a failed match never throws.
             AlarmType result = AlarmType.Unused;
 
             switch (value)
@@ -198,6 +196,9 @@ namespace Rennetix.DirisDevice {
                     break;
                 case 2:
                     result = AlarmType.Outer;
+                    break;
+                case 4:
+                    result = AlarmType.ExtendedFundamental;
                     break;
             }
 
@@ -254,6 +255,7 @@ namespace Rennetix.DirisDevice {
                 // so nothing carries over from the previous alarm.
                 ushort[] regs = new ushort[26];
                 int alarmLoop = 0;
+                ICmdResult firstFailure = null;
                 foreach (CCombinationAlarmB30 alarm in contentAlarms.Alarms)
                 {
                     //Unlock the register
@@ -290,6 +292,9 @@ namespace Rennetix.DirisDevice {
                             cmdResult = SaveRegister(s_dev_name, service, value, protocol);
                     }
 
+                    if (firstFailure == null && cmdResult != null && !cmdResult.Success)
+                        firstFailure = cmdResult;
+
                     // The counter goes up even for skipped alarms, so each alarm keeps its own
                     // address slot.
                     alarmLoop++;
@@ -298,6 +303,8 @@ namespace Rennetix.DirisDevice {
                     if (alarmLoop == m_NumberofAlarms)
                         break;
                 }
+                if (firstFailure != null)
+                    cmdResult = firstFailure;
             }
             else
             {
