@@ -224,14 +224,16 @@ namespace Rennetix.DirisDevice
 
                         if (result != null && result.Success)
                         {
-                            // The save result is overwritten, so OK is reported even when saving
-                            // fails.
+                            // OK is reported only when saving succeeds.
                             result = SaveRegister(s_dev_name, serviceCfg, value, protocol);
                             // The written value becomes the cached service value without reading
                             // it back.
                             m_serviceValue = pContent;
                             //Return result
-                            result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                            if (result != null && result.Success)
+                                result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                            else
+                                result = new CmdResult(s_dev_name, serviceCfg.ServiceName, ResultCode.PARAM_EXCEPTION);
                         }
                         else
                         {
