@@ -191,9 +191,10 @@ namespace Rennetix.DirisDevice
 
                         if (result != null && result.Success)
                         {
-                            // The save result is overwritten by the OK below, so a failed save is
-                            // still reported as success.
+                            // A failed save is reported as -2.
                             result = this.SaveRegister(s_dev_name, modBusServiceConfig, value, protocol);
+                            if (result == null || !result.Success)
+                                return new CmdResult(s_dev_name, modBusServiceConfig.ServiceName, -2);
 
                             // Caches the written settings so that ServiceValue reflects them
                             // without another read.
