@@ -122,8 +122,8 @@ namespace Rennetix.DirisDevice
         #region Protocol
 
         /// <summary>
-        /// Returns success even when a read fails; fields that could not be read keep their
-        /// previous values.
+        /// Returns FAILED when the main block read fails; if only the slave address read fails,
+        /// success is returned and that field keeps its previous value.
         /// </summary>
         public override ICmdResult ReadServiceForced(String s_dev_name, Object param)
         {         
@@ -136,6 +136,8 @@ namespace Rennetix.DirisDevice
             // settings.
             val.CommunicationMode = CommunicationType.SERIAL_PORT;
             data = proto.ReadOperation(m_Address, m_Length);
+            if (data == null)
+                return new CmdResult(s_dev_name, Cfg.ServiceName, (int)CmdResultGenericError.FAILED);
             if (data != null)
             {
 
@@ -206,13 +208,17 @@ namespace Rennetix.DirisDevice
                         }
                        if (res != null && res.Success)
                         { 
-                        // The save result is replaced by an OK result right after, so a failed
-                        // save is not reported to the caller.
+                        // On a successful save the result is replaced by an OK result.
                         res = SaveRegister(s_dev_name, serv, value, protocol);
+                            if (res != null && res.Success)
+                            {
                             // The cached service value becomes the written value, so the next
                             // ServiceValue reflects it without a read.
                             m_serviceValue = val;
                             res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                            }
+                            else if (res == null)
+                                res = new CmdResult(s_dev_name, serv.ServiceName, (int)CmdResultGenericError.FAILED);
                         }
                         else
                             res = new CmdResult(s_dev_name, serv.ServiceName, (int)CmdResultGenericError.FAILED);
