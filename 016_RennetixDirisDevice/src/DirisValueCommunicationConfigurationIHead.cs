@@ -47,11 +47,13 @@ namespace Rennetix.DirisDevice
                     res = prot.Write(s_dev_name, serv, m_SlaveAddress, data);
                     if (res != null && res.Success)
                     {
-                        // The save result is overwritten by an OK result, so a failed save still
-                        // reports success.
+                        // The save result decides whether OK or a failure is reported.
                         res = SaveRegister(s_dev_name, serv, value, protocol);
                         m_serviceValue = val;
-                        res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        if (res != null && res.Success)
+                            res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        else
+                            res = new CmdResult(s_dev_name, serv.ServiceName, (int)CmdResultGenericError.FAILED);
                     }
                     else
                         res = new CmdResult(s_dev_name, serv.ServiceName, (int)CmdResultGenericError.FAILED);
