@@ -142,11 +142,14 @@ namespace Rennetix.DirisDevice
                     if (null != result && result.Success)
                     {
                         result = SaveRegister(s_dev_name, moduleService, value, protocol);
-                        // Cache is updated even if the save failed, because the save result is
-                        // replaced by OK on the next line.
-                        m_serviceValue = servcieVal;
+                        // Cache is updated only when the save succeeded; otherwise the save
+                        // result is returned.
+                        if (null != result && result.Success)
+                        {
+                            m_serviceValue = servcieVal;
 
-                        result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                            result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        }
                     }
                     else
                     {
