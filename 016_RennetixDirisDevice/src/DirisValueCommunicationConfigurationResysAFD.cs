@@ -115,13 +115,16 @@ namespace Rennetix.DirisDevice
                     // earlier saved settings.
                     if (result != null && result.Success)
                     {
-                        // The result of the save is discarded; success is reported once the
-                        // register write succeeds, even if the save fails.
+                        // Success is reported only when both the register write and the save
+                        // succeed; a failed save is returned to the caller.
                         result = this.SaveRegister(s_dev_name, sv_cfg, value, protocol);
                         // The cache takes the caller's object itself, so later changes by the
                         // caller to that object show up in ServiceValue.
                         this.m_serviceValue = cs_comm_cfg;
-                        result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        if (result != null && result.Success)
+                            result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        else if (result == null)
+                            result = new CmdResult(s_dev_name, sv_cfg.ServiceName, AppErrorCode.INVALID_REQUEST);
 
                     }
                     else
