@@ -119,8 +119,7 @@ namespace Rennetix.DirisDevice
                 {
                     recordDatas = pModBus.ReadOperation(m_R2Area, ALARM_DATA_LEN);
 
-                    // A null or too-short page keeps the previous record count, so paging can
-                    // repeat while that count is 15.
+                    // A null or too-short page ends the paging.
                     if (recordDatas != null && recordDatas.Length >= HEADER_SIZE)
                     {
                         // Record layout from index: [0] event number, [1] type, [2] severity, [3]
@@ -173,6 +172,10 @@ namespace Rennetix.DirisDevice
                             modBusRes = pModBus.Write(s_dev_name, ModBusCfg, m_R1Area, registerValues);
                             readValuesAreFalse = (modBusRes == null || !modBusRes.Success);
                         }
+                    }
+                    else
+                    {
+                        readValuesAreFalse = true;
                     }
                 }
                 while (!readValuesAreFalse && currentRecordCount == MAX_RECORD_COUNT);
