@@ -232,6 +232,8 @@ namespace Rennetix.DirisDevice
 
                             }
                         }
+                        else
+                            noOfRecords = 0;
 
 
                     } while (!recordFilled && noOfRecords == maxRecords);
@@ -269,7 +271,7 @@ namespace Rennetix.DirisDevice
 
                             // A value of 65535 in either header word means the page is not ready
                             // yet. The read is retried up to 10 times, 5 seconds apart.
-                            while ((nbrOfEvent[0] == 65535 || nbrOfEvent[1] == 65535) && adjDuration > 0)
+                            while (nbrOfEvent != null && (nbrOfEvent[0] == 65535 || nbrOfEvent[1] == 65535) && adjDuration > 0)
                             {
                                 Thread.Sleep(5000);
                                 nbrOfEvent = protocolModBus.ReadOperation(R2Area, EVENT_DATA_LEN, null);
@@ -327,6 +329,8 @@ namespace Rennetix.DirisDevice
                             else
                                 cDiagEvents.IsMoreDataAvailable = false;
                         }
+                        else
+                            noOfRecords = 0;
 
                     } while (!recordFilled && noOfRecords == maxRecords);
 
