@@ -15,11 +15,11 @@ namespace Rennetix.DirisDevice
 
         protected override void UpdateServiceValue(object cacheParam = null)
         {
-            // The overflow table read also refreshes EnergyMaxValue, even though this total does
-            // not use it.
+            // The overflow table read also refreshes EnergyMaxValue, which this total uses as
+            // the wrap value.
             ReadAssociatedProperties();
 
-            (m_serviceValue as CEs).VAh = (ulong)(m_protoValue as TwoWordsModBusValue).UIntValue * 1000 + (ulong)NumberOfOverFlow * MAX_SIZE_OF_OVERFLOW;
+            (m_serviceValue as CEs).VAh = (ulong)(m_protoValue as TwoWordsModBusValue).UIntValue * 1000 + (ulong)NumberOfOverFlow * (ulong)EnergyMaxValue;
         }
 
         //******************************************************************

@@ -182,5 +182,43 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(2, dates.Count);
             Assert.Equal(new DateTime(2026, 3, 9, 1, 2, 3), dates[1].DateTimeValue);
         }
+
+        // Each option slot holding an input/output module (32 in registers 258 to 261) gives two
+        // pulse meters, read as consecutive register pairs; the driver reads six meters, so with
+        // four modules fitted the seventh and eighth are left out.
+        [Fact]
+        public void SixImpulseMetersAreReadWhenFourModulesAreFitted()
+        {
+            for (int slot = 0; slot < 4; slot++)
+                _slave.HoldingRegisters[258 + slot] = 32;
+            _slave.HoldingRegisters[2011] = 7;
+            var meter = AddMeter(Service("Impulses", "DirisValueImpulseMetersA40", "StartAddress='2000' Len='12'", "ITotalImpulseMeters",
+                "<Param StartAddressReset='3000'/>"));
+
+            ICmdResult read = meter.FindService("ITotalImpulseMeters").ReadServiceForced("Meter", null, false);
+
+            Assert.NotNull(read);
+            Assert.True(read.Success, read.ErrorInfo);
+            var meters = Assert.IsType<CMeters>(read.Value).Meters;
+            Assert.Equal(6, meters.Count);
+            Assert.Equal(7UL, meters[5].TotalValue);
+        }
+
+        // A Countis E53 apparent energy counter wraps at the value kept in the overflow table at
+        // 0x9000 (words 0-1, in Wh); word 2 counts the wraps, each adding that value to the total.
+        [Fact]
+        public void ApparentEnergyAddsTheWrapValueForEachOverflow()
+        {
+            _slave.HoldingRegisters[0x9000] = 0x000F;
+            _slave.HoldingRegisters[0x9001] = 0x4240;
+            _slave.HoldingRegisters[0x9002] = 2;
+            _slave.HoldingRegisters[701] = 1234;
+            var meter = AddMeter(Service("Es", "DirisValueE53Es", "StartAddress='700' Len='2'", "IEsInst"));
+
+            ICmdResult read = meter.FindService("IEsInst").ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            Assert.Equal(3234000UL, Assert.IsType<CEs>(read.Value).VAh);
+        }
     }
 }
