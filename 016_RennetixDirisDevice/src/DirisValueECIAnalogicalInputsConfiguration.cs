@@ -211,14 +211,18 @@ namespace Rennetix.DirisDevice
                         // = 2) starts at m_Address + 48, which matches the layout used when
                         // reading.
                         cmdRes = protocolModBus.Write(s_dev_name, modBusService, (ushort)(this.m_Address + objectOrderIndex * WORDSIZEOFANALOGICINPUTS), wordsToTransmit);
+                        if (cmdRes == null || !cmdRes.Success)
+                        {
+                            break;
+                        }
 
                         objectOrderIndex++;
 
                     } // FOR analInput
                 }
 
-                // Only the last write's result is checked here, so the save step depends on the
-                // final input succeeding.
+                // The loop stops at the first failed write, so the save step runs only when every
+                // input was written.
                 if (cmdRes != null && cmdRes.Success)
                 {
                     cmdRes = SaveRegister(s_dev_name, modBusService, value, protocol);
