@@ -123,7 +123,7 @@ public class DirisValueECIEventsConfiguration : DirisValueECIConfiguration
 
     /// <summary>
     /// Writes every rule in the list, one 17-register write per rule. Writes happen only after the
-    /// registers are unlocked, and a save is issued only if the last write succeeded.
+    /// registers are unlocked, and a save is issued only if every write succeeded.
     /// </summary>
     public override ICmdResult WriteServiceForced(string s_dev_name,ServiceCfg service,CValue value,Protocol.Protocol protocol)
     {
@@ -179,9 +179,10 @@ public class DirisValueECIEventsConfiguration : DirisValueECIConfiguration
                     // m_Address + 34. The list order therefore decides which device slot each rule
                     // lands in.
                     statusCode = protocolModBus.Write(s_dev_name, serviceModbus, (ushort)(m_Address + cpt2++ *WORDSIZEOFEVENTS), valueToWrite);
+                    if (statusCode == null || !statusCode.Success) break;
                 }
-                // Only the status of the last write is checked here. Each write overwrites
-                // statusCode inside the loop.
+                // The loop stops at the first failed write, so statusCode holds that failure or
+                // the status of the last successful write.
                 if (statusCode != null && statusCode.Success)
                     statusCode = SaveRegister(s_dev_name, serviceModbus, value, protocol);
             }
@@ -524,8 +525,8 @@ public class DirisValueECIHMIConfiguration : DirisValueECIConfiguration
                 {
                     case HMIDefaultScreen.Energy_Act_Energy: return 0;
                     case HMIDefaultScreen.Energy_App_Energy: return 1;
-                    case HMIDefaultScreen.Energy_Rcp_Energy: return 2;
-                    case HMIDefaultScreen.Energy_Rct_Energy: return 3;
+                    case HMIDefaultScreen.Energy_Rct_Energy: return 2;
+                    case HMIDefaultScreen.Energy_Rcp_Energy: return 3;
                     case HMIDefaultScreen.Energy_Tot_Sum_of_phases_P: return 4;
                     case HMIDefaultScreen.Energy_Tot_Sum_of_phases_Q: return 5;
                     case HMIDefaultScreen.Energy_Tot_Sum_of_phases_N: return 6;
