@@ -394,12 +394,14 @@ namespace Rennetix.DirisDevice
                         // Input n goes to m_Address + n*27. For example, index 4 lands at
                         // m_Address + 108, the start of the second read part.
                         cmdResult = protocolModBus.Write(s_dev_name, serviceCfg, (ushort)(m_Address + index * WORDSIZEOFINPUTS), values);
+                        if (cmdResult == null || !cmdResult.Success)
+                            break;
 
                         index++;
                     }
 
                     // Settings are saved only after the writes, and SaveRegister is skipped when
-                    // the last write failed.
+                    // a write failed.
                     if (cmdResult != null && cmdResult.Success)
                     {
                         cmdResult = SaveRegister(s_dev_name, serviceCfg, value, protocol);
