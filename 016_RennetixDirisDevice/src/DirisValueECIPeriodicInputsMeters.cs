@@ -159,7 +159,7 @@ namespace Rennetix.DirisDevice
                     periodicMeters.PeriodicMeters.Add(periodicMeter);
                 }
                 else
-                    resultat = new CmdResult(s_dev_name, Cfg.ServiceName, DeviceError.DEVICE_READ_ERROR, string.Format("Unable to read the data"));
+                    return new CmdResult(s_dev_name, Cfg.ServiceName, DeviceError.DEVICE_READ_ERROR, string.Format("Unable to read the data"));
             }
             resultat = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
             return resultat;
