@@ -277,6 +277,8 @@ namespace Rennetix.DirisDevice
                     modbusvalues = new ushort[8];
 
                     int i = 0;
+                    bool failed = false;
+                    ICmdResult firstFailure = null;
 
                     // The foreach casts each element to CEN50160AlarmB30, so an element of any
                     // other type throws InvalidCastException.
@@ -308,13 +310,24 @@ namespace Rennetix.DirisDevice
                                 result = SaveRegister(s_dev_name, service, value, protocol);
                         }
 
-                        // Extra alarms beyond m_NumberofAlarms are ignored. Only the last alarm's
-                        // result is returned, so an earlier failure can be hidden.
+                        if (!failed && (result == null || !result.Success))
+                        {
+                            failed = true;
+                            firstFailure = result;
+                        }
+
+                        // Extra alarms beyond m_NumberofAlarms are ignored. The first failing
+                        // alarm's result is returned, otherwise the last alarm's result.
                         i++;
                         if (i == m_NumberofAlarms)
                         {
                             break;
                         }
+                    }
+
+                    if (failed)
+                    {
+                        result = firstFailure;
                     }
                 }
                 else
