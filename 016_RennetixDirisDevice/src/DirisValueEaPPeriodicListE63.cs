@@ -48,7 +48,7 @@ namespace Rennetix.DirisDevice
             for (int i = values.Count() - 1 - m_energyIndex; i >= 0; i -= 2)
             {
                 // Each pair is scaled by 1000 to give Wh.
-                UInt64 tempValue = new TwoWordsModBusValue(values[i - 1], values[i]).UIntValue * 1000;
+                UInt64 tempValue = (UInt64)new TwoWordsModBusValue(values[i - 1], values[i]).UIntValue * 1000;
 
                 service_value.Indexs.Add(GetEnergyObject(tempValue));
             }
