@@ -290,8 +290,15 @@ namespace Rennetix.DirisDevice
                             if (result != null && result.Success)
                             {
                                 result = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
-                                m_serviceValue = sectionContent;
-                                result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                                if (result != null && result.Success)
+                                {
+                                    m_serviceValue = sectionContent;
+                                    result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                                }
+                                else
+                                {
+                                    result = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, CmdResult.ECmdResult.CMD_PROTOCOL_ERROR);
+                                }
                             }
                             else
                             {
