@@ -225,13 +225,19 @@ namespace Rennetix.DirisDevice
                             cmdResult = protocolModBus.Write(s_dev_name, modbusService, m_modbusSlaveAddress, regs);
                             if (cmdResult != null && cmdResult.Success)
                             {
-                                // The save result is replaced by an OK result, so a failed save is
-                                // not reported.
+                                // A failed save returns -2, like the earlier steps.
                                 cmdResult = SaveRegister(s_dev_name, modbusService, value, protocol);
                                 // The cached value becomes the written object itself, so later
                                 // reads return what was sent.
                                 m_serviceValue = ethernetConfig;
-                                cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                if (cmdResult != null && cmdResult.Success)
+                                {
+                                    cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                }
+                                else
+                                {
+                                    cmdResult = new CmdResult(s_dev_name, modbusService.ServiceName, -2);
+                                }
                             }
                             else
                             {
