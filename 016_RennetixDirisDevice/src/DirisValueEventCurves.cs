@@ -190,9 +190,13 @@ namespace Rennetix.DirisDevice
                                 curveRead[1] = nbCurve[1 + i * 4]; curveRead[2] = nbCurve[2 + i * 4]; curveRead[3] = nbCurve[3 + i * 4]; curveRead[4] = nbCurve[4 + i * 4];
                                 curveRead[9] = relStartAddress;
                                 cmd_result = proto.Write(s_dev_name, Cfg as ServiceModBusCfg, BeginEvtCriterionPtr, curveRead);
+                                if (cmd_result == null || !cmd_result.Success)
+                                    continue;
 
                                 var curveHeader = proto.ReadOperation(CurveHeaderPtr, CURVE_HEADER_LEN);
                                 var curvePoints = proto.ReadOperation(CurvePtr, CURVE_LEN);
+                                if (curveHeader == null || curvePoints == null)
+                                    continue;
                                 // The header is joined with only as many points as its size field
                                 // states. Take cannot exceed the 120 points read.
                                 var curveTotalFrame = curveHeader
