@@ -117,6 +117,7 @@ namespace Rennetix.DirisDevice
                         // If no date falls in range, the last returned date becomes the next
                         // start.
                         registerWithMaxDate = actualRet;
+                        var pageStart = lastDate;
                         for (int i = 0; i < actualRet; i++)
                         {
                             var currentDate = ProtocolModBus.ModBusVariableConversion.DateConversionTableToValue(
@@ -128,7 +129,7 @@ namespace Rennetix.DirisDevice
                             var currentDateMS = (ulong)currentDate.Subtract(new DateTime(2000, 1, 1)).TotalMilliseconds;
                             // The bounds are strict. A date equal to the new window start is not
                             // added twice across pages.
-                            if (currentDateMS > dateMin && currentDateMS < dateMax)
+                            if (currentDateMS > dateMin && currentDateMS > pageStart && currentDateMS < dateMax)
                             {
                                 nbCurveFiltered.Add(nbCurve
                                                     .Skip(1 + i * 4)
@@ -146,6 +147,10 @@ namespace Rennetix.DirisDevice
                         // DateMax shall be between 0x0001 and 0xFFFF FFFF FFFF and anyway casting to UInt16
                         result = nbCurve.Skip(1 + 4 * (registerWithMaxDate-1)).Take(4).ToArray();
                         result.CopyTo(dateCmd, 0);
+                    }
+                    else
+                    {
+                        cmd_result = null;
                     }
                 }
                 else
