@@ -203,7 +203,7 @@ namespace Rennetix.DirisDevice
 
             sectionContent.IsDoAutoDetection = false;
             regsRecords = protocolModBus.ReadOperation(this.m_ConflictDevice, (ushort)CONFLICTED_DEVICE_DATA_LEN); //96
-            if (regsRecords != null)
+            if (result != null && result.Success && regsRecords != null)
             {
                 GetConflictedDeviceList(regsRecords, sectionContent);
                 result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
@@ -317,11 +317,18 @@ namespace Rennetix.DirisDevice
                         Thread.Sleep(2000);
 
                         result = UnlockRegister(s_dev_name, serviceModbusCfg, m_serviceValue, protocolModBus);
-                        registers[0] = 0x2;
-                        result = protocolModBus.Write(s_dev_name, serviceModbusCfg, this.m_AutoDetectionCommand, registers);
-                        Thread.Sleep(2000);
-                        result = GetScanDeviceData(s_dev_name, protocolModBus, serviceModbusCfg, sectionContent);
-                        result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                        if (result != null && result.Success)
+                        {
+                            registers[0] = 0x2;
+                            result = protocolModBus.Write(s_dev_name, serviceModbusCfg, this.m_AutoDetectionCommand, registers);
+                            Thread.Sleep(2000);
+                        }
+                        if (result != null && result.Success)
+                            result = GetScanDeviceData(s_dev_name, protocolModBus, serviceModbusCfg, sectionContent);
+                        if (result != null && result.Success)
+                            result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                        else
+                            result = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, CmdResult.ECmdResult.CMD_PROTOCOL_ERROR);
                     }
                     else
                     {
@@ -366,6 +373,7 @@ namespace Rennetix.DirisDevice
                             if (result != null && result.Success)
                             {
                                 var listToUpdate = listOfDevices.Where(device => device.ToUpdate).ToList();
+                                bool allWritten = true;
                                 foreach (var item in listToUpdate)
                                 {
                                     regs = new ushort[3];
@@ -374,10 +382,12 @@ namespace Rennetix.DirisDevice
                                     regs[1] = temp[1];
                                     regs[2] = (ushort)item.DeviceAddress;
                                     result = protocolModBus.Write(s_dev_name, serviceModbusCfg, this.m_AddressSetAddress, regs);
+                                    if (result == null || !result.Success)
+                                        allWritten = false;
                                     Thread.Sleep(500);
                                 }
 
-                                result = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                                result = allWritten ? (ICmdResult)new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue) : new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, CmdResult.ECmdResult.CMD_PROTOCOL_ERROR);
 
                                 if (result != null && result.Success)
                                 {
