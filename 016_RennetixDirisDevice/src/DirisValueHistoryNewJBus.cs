@@ -88,16 +88,16 @@ namespace Rennetix.DirisDevice
                 ctSecondaryRating = new OneWordModBusValue(networkInfo[0x01]).SingleValue;
                 if ((ctSecondaryRating != 65535.0D) && (ctPrimaryRating != 65535.0D))
                 {
-                    // The ratio is secondary divided by primary, and 65535 in either word means
-                    // not set. For example, 5/100 gives 0.05. A primary of zero leaves the ratio
+                    // The ratio is primary divided by secondary, and 65535 in either word means
+                    // not set. For example, 100/5 gives 20. A secondary of zero leaves the ratio
                     // at 1.
-                    ctRatio = (ctPrimaryRating != 0.0D) ? (ctSecondaryRating / ctPrimaryRating) : 1.0D;
+                    ctRatio = (ctSecondaryRating != 0.0D) ? (ctPrimaryRating / ctSecondaryRating) : 1.0D;
                 }
                 //PT ConnNb 1-> PT Present
                 if (new OneWordModBusValue(networkInfo[0x05]).SingleValue == 1.0D)
                 {
                     ptSecondaryRating = new OneWordModBusValue(networkInfo[0x06]).SingleValue;
-                    // The PT ratio, unlike the CT ratio, is primary over secondary. For example,
+                    // The PT ratio, like the CT ratio, is primary over secondary. For example,
                     // 20000/100 gives 200.
                     ptPrimaryRating = new TwoWordsModBusValue(networkInfo[0x07], networkInfo[0x08]).DoubleValue;
                     ptRatio = (ptSecondaryRating != 0.0D) ? (ptPrimaryRating / ptSecondaryRating) : 1.0D;
@@ -165,8 +165,8 @@ namespace Rennetix.DirisDevice
                             stopReading = IsStopReading(s_dev_name, Cfg.FinalServiceName, inputNumber, dateTimeValue, history.History.LastOrDefault()?.HistoryDateTime);
                             if(inDateTimeRange)
                             {
-                                // For example, raw 10 with CT 0.05, PT 200 and a rate of 3/2 gives
-                                // 10*0.05*200*3/2 = 150. A denominator of zero yields infinity or
+                                // For example, raw 10 with CT 20, PT 200 and a rate of 3/2 gives
+                                // 10*20*200*3/2 = 60000. A denominator of zero yields infinity or
                                 // NaN.
                                 double currentPowerValue = recvData[i + 3] * this.ctRatio * this.ptRatio * rateNumerator / rateDenominator;
                                 IHistoryItem ret = GetHistoryObject(currentPowerValue, recvData[i + 2], dateTimeValue, typeInformation);
