@@ -311,6 +311,8 @@ namespace Rennetix.DirisDevice
             else
             {
                 noOfWordsToRead = pointerP;
+                if (pointerP == 0)
+                    addrToRead = finalAddress;
             }
           
         }
