@@ -187,6 +187,7 @@ namespace Rennetix.DirisDevice
                 // nothing older remains.
                 do
                 {
+                    stopFlag = true;
                     #region Header Controll
                     _logger.Debug(string.Format("Read history Header::Address={0}::Lenght={1}", HeaderArea, HEADER_SIZE));
                     // The header has to be read again after every command write, because it
@@ -289,6 +290,7 @@ namespace Rennetix.DirisDevice
                                 cmdHistoryData[1] = (ushort)LoadNumber;
                                 cmdHistoryData[2] = this.GetPowerType();
                                 cmdResult = protocolModBus.Write(s_dev_name, serviceModBusCfg, CommandArea, cmdHistoryData);
+                                stopFlag = cmdResult == null || !cmdResult.Success;
                                 #endregion
                             }
                             else

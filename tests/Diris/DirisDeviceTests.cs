@@ -220,5 +220,24 @@ namespace Rennetix.Tests.Diris
             Assert.True(read.Success, read.ErrorInfo);
             Assert.Equal(3234000UL, Assert.IsType<CEs>(read.Value).VAh);
         }
+
+        // A power history is read batch by batch: a command, an 8-word header (next record,
+        // record count, record size...) and the records. A full batch whose records cannot be
+        // read ends the read, reported as failed, instead of asking for them again and again.
+        [Fact]
+        public void APowerHistoryReadEndsWhenTheRecordsCannotBeRead()
+        {
+            _slave.HoldingRegisters[201] = 24;
+            _slave.HoldingRegisters[202] = 4;
+            _slave.HoldingRegisters[207] = 1;
+            var meter = AddMeter(Service("PHistory", "DirisValuePHistoryPMD", "StartAddress='200' Len='8'", "IPPositiveHistory",
+                "<Param AddressCommandArea='100' AddressHeaderArea='200' AddressDataArea='65500' AddressNetworkCnx='300' NetworkCnxLength='9'/>"));
+            IService history = meter.FindService("IPPositiveHistory");
+
+            var read = System.Threading.Tasks.Task.Run(() => history.ReadServiceForced("Meter", null, false));
+
+            Assert.True(read.Wait(TimeSpan.FromSeconds(60)), "The history read never ends.");
+            Assert.False(read.Result.Success);
+        }
     }
 }
