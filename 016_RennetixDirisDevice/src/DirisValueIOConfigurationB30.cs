@@ -201,7 +201,7 @@ namespace Rennetix.DirisDevice
 
             // The multi-fluid and extended-name attributes are read in the same way as the ones
             // above. A missing attribute or a failed parse leaves 0.
-            xml_attr_cfg_local = xml_node_param.Attribute(XML_ATTR_ADDRESS_MULTIFLUID);
+            xml_attr_cfg_local = xml_node_param?.Attribute(XML_ATTR_ADDRESS_MULTIFLUID);
             if (xml_attr_cfg_local != null)
             {
                 if (!UInt16.TryParse(xml_attr_cfg_local.Value, out m_AddressMultiFluid))
@@ -214,7 +214,7 @@ namespace Rennetix.DirisDevice
 
             }
 
-            xml_attr_cfg_local = xml_node_param.Attribute(XML_ATTR_LENGTH_MULTIFLUID);
+            xml_attr_cfg_local = xml_node_param?.Attribute(XML_ATTR_LENGTH_MULTIFLUID);
             if (xml_attr_cfg_local != null)
             {
                 if (!UInt16.TryParse(xml_attr_cfg_local.Value, out m_LenghtMultiFluid))
@@ -227,7 +227,7 @@ namespace Rennetix.DirisDevice
 
             }
 
-            xml_attr_cfg_local = xml_node_param.Attribute(XML_ATTR_OCCURANCE_OFFSET_MULTIFLUID);
+            xml_attr_cfg_local = xml_node_param?.Attribute(XML_ATTR_OCCURANCE_OFFSET_MULTIFLUID);
             if (xml_attr_cfg_local != null)
             {
                 if (!UInt16.TryParse(xml_attr_cfg_local.Value, out m_OccuranceOffsetMultiFluid))
@@ -240,7 +240,7 @@ namespace Rennetix.DirisDevice
 
             }
 
-            xml_attr_cfg_local = xml_node_param.Attribute(XML_ATTR_MULTIFLUID_NAME_ADDRESS);
+            xml_attr_cfg_local = xml_node_param?.Attribute(XML_ATTR_MULTIFLUID_NAME_ADDRESS);
             if (xml_attr_cfg_local != null)
             {
                 if (!UInt16.TryParse(xml_attr_cfg_local.Value, out m_AddressMultiFluidName32Byte))
@@ -253,7 +253,7 @@ namespace Rennetix.DirisDevice
 
             }
 
-            xml_attr_cfg_local = xml_node_param.Attribute(XML_ATTR_EXTENDEDNAME_JBUSVERSION);
+            xml_attr_cfg_local = xml_node_param?.Attribute(XML_ATTR_EXTENDEDNAME_JBUSVERSION);
             if (xml_attr_cfg_local != null)
             {
                 if (!UInt16.TryParse(xml_attr_cfg_local.Value, out m_ExtendedNameJBusVersion))
