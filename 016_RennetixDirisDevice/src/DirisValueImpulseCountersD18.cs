@@ -60,8 +60,9 @@ namespace Rennetix.DirisDevice
     
                 for (i = 0; i <= dbeginIndex - SIZE_OF_COUNTER_NAME; i += SIZE_OF_COUNTER_NAME)
                 {
-                    for (int index = i; index < SIZE_OF_COUNTER_NAME; index++)
-                        impulseCounter.Name += Convert.ToString(modbusValue.ValueAsRegisters[i]);
+                    impulseCounter.Name = string.Empty;
+                    for (int index = i; index < i + SIZE_OF_COUNTER_NAME; index++)
+                        impulseCounter.Name += Convert.ToString(modbusValue.ValueAsRegisters[NB_IMPULSE_COUNTERS * (SIZE_OF_AN_IMPULSE_VALUE + SIZE_OF_A_PARTIAL_IMPULSE_VALUE) + index]);
 
                     impulseCounterMgr.ImpulseCounters[j++].Name = impulseCounter.Name;
 
@@ -73,8 +74,9 @@ namespace Rennetix.DirisDevice
                 j = 0;
                 for (i = 0; i <= dbeginIndex - SIZE_OF_UNIT_NAME; i += SIZE_OF_UNIT_NAME)
                 {
-                    for (int index = i; index < SIZE_OF_UNIT_NAME; index++)
-                        impulseCounter.Unit += Convert.ToString(modbusValue.ValueAsRegisters[i]);
+                    impulseCounter.Unit = string.Empty;
+                    for (int index = i; index < i + SIZE_OF_UNIT_NAME; index++)
+                        impulseCounter.Unit += Convert.ToString(modbusValue.ValueAsRegisters[NB_IMPULSE_COUNTERS * (SIZE_OF_AN_IMPULSE_VALUE + SIZE_OF_A_PARTIAL_IMPULSE_VALUE + SIZE_OF_COUNTER_NAME) + index]);
 
                     impulseCounterMgr.ImpulseCounters[j++].Unit = impulseCounter.Unit;
                 }
@@ -83,9 +85,9 @@ namespace Rennetix.DirisDevice
 
                 /*** Activation ***/
                 enableSize = NB_IMPULSE_COUNTERS * SIZE_OF_ENABLE_VALUE;
-                // The 20 enable flags are read from registers 759 to 778, one register each; any
+                // The 20 enable flags are read from registers 760 to 779, one register each; any
                 // non-zero value counts as enabled.
-                dbeginIndex = 759;
+                dbeginIndex = NB_REGISTERS_READ - enableSize;
 
                 j = 0;
                 for (i = 0; i <= enableSize - 1; i++)
