@@ -138,10 +138,10 @@ namespace Rennetix.DirisDevice
 
                 foreach (bool available in m_MetersAvailabled)
                 {
-                    if (available == true)
+                    if (available == true && i_index < numberOfMeters)
                     {
-                        // Present meters use consecutive pairs from the start, so more than six
-                        // true flags would index past the twelve registers.
+                        // Present meters use consecutive pairs from the start; meters beyond the
+                        // sixth have no registers and are skipped.
                         intermediateValue.Init(Convert.ToUInt16(protoValueForced.ValueAsRegisters[i_index]), Convert.ToUInt16(protoValueForced.ValueAsRegisters[i_index + 1]));
                         meter = new CMeter();
                         meter.TotalValue = intermediateValue.UIntValue;
