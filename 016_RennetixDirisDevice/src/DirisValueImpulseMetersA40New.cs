@@ -106,7 +106,7 @@ namespace Rennetix.DirisDevice
                 // Handle of a counter
                 foreach (Boolean isAvailabled in m_MetersAvailabled)
                 {
-                    if (isAvailabled)
+                    if (isAvailabled && iIndexValue + 1 < nbRegisteredToRead)
                     {
                         twoWordsValue.Init(Convert.ToUInt16(modbus_value.ValueAsRegisters[iIndexValue]), Convert.ToUInt16(modbus_value.ValueAsRegisters[iIndexValue + 1]));
                         meter = new CImpulseMeter();
@@ -114,7 +114,7 @@ namespace Rennetix.DirisDevice
                         meter.Enable = true;
                         meter.MaxValue = GetMaxTotalValue();
                         (m_serviceValue as CImpulseMeters).Meters.Add(meter);
-                        // If more than six flags are set, the index goes past the 12 registers.
+                        // Set flags beyond the sixth are skipped, since only 12 registers are decoded.
                         iIndexValue += 2;
                     }
                 }
