@@ -311,7 +311,10 @@ namespace Rennetix.DirisDevice
                     result = DirisValueCommonUtilityFunctions.SaveRegister(s_dev_name, service, value, protocol);
                 }
 
-                result = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                if (result.Success)
+                {
+                    result = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                }
             }
             else
             {
