@@ -238,8 +238,11 @@ namespace Rennetix.DirisDevice
                     cmdResult = DirisValueCommonUtilityFunctions.SaveRegister(s_dev_name, service, value, protocol);
                 }
 
-                // This result replaces whatever the writes and the save returned.
-                cmdResult = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                // On success, this result replaces what the save returned.
+                if (cmdResult.Success)
+                {
+                    cmdResult = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                }
             }
             else
             {
