@@ -43,10 +43,9 @@ namespace Rennetix.DirisDevice
             XAttribute attrib = xml_node_param.Attribute(XML_ATTR_ALARMS_ADDRESSES_PER_OUTPUT_SETTING);
             if (attrib != null)
             {
-                // Fewer than six comma-separated numbers is read as one offset, so a short list
-                // such as "1,2" makes Convert.ToUInt16 throw. With six or more, for example
-                // "0,2,4,6,8,10", every entry becomes an offset.
-                if (!Regex.IsMatch(attrib.Value, @"(\d+,){5}\d+", RegexOptions.IgnorePatternWhitespace))
+                // A single number is read as one offset. With two or more comma-separated numbers,
+                // for example "0,2,4,6,8,10", every entry becomes an offset.
+                if (!Regex.IsMatch(attrib.Value, @"(\d+,)+\d+", RegexOptions.IgnorePatternWhitespace))
                 {
                     outputAddressPerOutputSettings[0] = Convert.ToUInt16(attrib.Value);
                 }
