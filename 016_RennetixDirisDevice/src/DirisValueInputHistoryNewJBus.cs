@@ -116,6 +116,9 @@ namespace Rennetix.DirisDevice
             ctRatio = ptRatio = 1;
             InputNumber = 1;
             GetHistoryParameters(param);
+            if ((InputNumber < 1) || (InputNumber > m_R1AreaArray.Length))
+                return new CmdResult(s_dev_name, Cfg.ServiceName, -1,
+                    string.Format("Invalid input number " + InputNumber.ToString()));
             // R1Area and R2Area must match the chosen input before ReadForced runs.
             R1Area = m_R1AreaArray[InputNumber - 1];
             R2Area = m_R2AreaArray[InputNumber - 1];
