@@ -310,14 +310,16 @@ namespace Rennetix.DirisDevice
                                         Array.Resize(ref interpretedBuffer, noOfWordsForNextRound);
                                         Array.Copy(unInterpretedBuffer, 0, interpretedBuffer, 0, noOfWordsForNextRound);
                                     }
+                                    else if (!isLastReading)
+                                        break;
 
                                     isFirstReading = false;
                                 }
                                 while ((!isLastReading) && (!isHistoryComleted));
 
-                                // Set even if some chunk reads returned null; those chunks are
-                                // skipped, not treated as failures.
-                                noError = true;
+                                // A null chunk other than the final zero-word read is treated as a
+                                // failure.
+                                noError = (unInterpretedBuffer != null) || isLastReading;
                             }
                         }
                     }
@@ -437,6 +439,8 @@ namespace Rennetix.DirisDevice
             else
             {
                 noOfWordsToRead = pointerP;
+                if (pointerP == 0)
+                    addrToRead = finalAddress;
             }
 
         }

@@ -1,5 +1,6 @@
 using System;
 using Rennetix.DCSDataAccessLayer.Model;
+using System.Linq;
 using Rennetix.Device;
 using Rennetix.DriverEther;
 using Rennetix.Modules;
@@ -238,6 +239,33 @@ namespace Rennetix.Tests.Diris
 
             Assert.True(read.Wait(TimeSpan.FromSeconds(60)), "The history read never ends.");
             Assert.False(read.Result.Success);
+        }
+
+        // The pulse input history walks its ring buffer (from 3000, 1203 words as the version
+        // register answers) back from the write pointer held in the word before it. Right after
+        // the buffer wraps that pointer is 0, so the newest records are the last words of the
+        // buffer. Input 1 counts energy (256), with scale 10 (263) and 15-minute periods (270);
+        // the meter's clock (1536-1541) dates the newest record.
+        [Fact]
+        public void AnInputHistoryIsReadRightAfterItsRingBufferWraps()
+        {
+            var newest = DateTime.Today.AddDays(-1).AddHours(10);
+            _slave.HoldingRegisters[256] = 1;
+            _slave.HoldingRegisters[270] = 2;
+            ushort[] clock = { (ushort)newest.Day, (ushort)newest.Month, (ushort)(newest.Year % 100), 10, 0, 0 };
+            Array.Copy(clock, 0, _slave.HoldingRegisters, 1536, clock.Length);
+            _slave.HoldingRegisters[4201] = 7;
+            _slave.HoldingRegisters[4202] = 5;
+            var meter = AddMeter(Service("History", "DirisValueInputHistoryOldCountisCi", "StartAddress='3000' Len='1'",
+                "IInputMeterValuesHistory", "<Param Address='3000'/>"));
+
+            ICmdResult read = meter.FindService("IInputMeterValuesHistory").ReadServiceForced("Meter",
+                new CInputMeterValuesHistoryParam { InputNumber = 1, StartDateTime = newest.AddMinutes(-20), EndDateTime = newest.AddMinutes(1) }, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var history = Assert.IsType<CHistory>(read.Value).History.Cast<CHistoryInputMeters>().ToList();
+            Assert.Equal(new DateTime?[] { newest, newest.AddMinutes(-15) }, history.Select(item => item.HistoryDateTime));
+            Assert.Equal(new[] { 200.0, 280.0 }, history.Select(item => item.MeterValue.MeterValue));
         }
     }
 }
