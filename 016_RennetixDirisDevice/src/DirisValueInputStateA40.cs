@@ -31,11 +31,11 @@ namespace Rennetix.DirisDevice
 
             TwoWordsModBusValue protoValue = m_protoValue as TwoWordsModBusValue;
 
-            // Register 0 holds the input count and register 2 the bit mask; the mask is read one
+            // Register 0 holds the input count and register 1 the bit mask; the mask is read one
             // bit per input, lowest bit first.
             ushort inputStateCount = protoValue.ValueAsRegisters[0];
             (m_serviceValue as CStates).States = new List<IState>();
-            ushort inputParameter = protoValue.ValueAsRegisters[2];
+            ushort inputParameter = protoValue.ValueAsRegisters[1];
 
             // States are built only when the count is between 1 and the number of declared states,
             // so the index into the declared list always stays in range.
