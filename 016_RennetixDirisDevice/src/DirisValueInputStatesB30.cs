@@ -55,11 +55,11 @@ namespace Rennetix.DirisDevice
                             {
                                 IState newState = new CState
                                 {
-                                    StateActivity = activatedState & 1,
+                                    StateActivity = (activatedState >> i) & 1,
                                     StateID = BaseDevice.StatesAvailable.DeviceStates[i].StateID,
-                                    InitialState = initialState & 1,
+                                    InitialState = (initialState >> i) & 1,
                                     Assignment = protoValue.ValueAsRegisters[inputFunctionOffset + i],
-                                    CurrentState = ((activatedState & 1) == (initialState & 1)) ? 0 : 1
+                                    CurrentState = (((activatedState >> i) & 1) == ((initialState >> i) & 1)) ? 0 : 1
                                 };
 
                                 serviceValue.States.Add(newState);
