@@ -51,8 +51,9 @@ namespace Rennetix.DirisDevice
 
             if (data != null)
             {
-                // Inputs are appended without clearing first, so each new read adds three more
-                // entries to serviceValue.Inputs.
+                // Inputs are cleared first, so each new read leaves exactly three entries in
+                // serviceValue.Inputs.
+                serviceValue.Inputs.Clear();
                 for (int index = 0; index < 3; index++)
                 {
                     cfgInput = new CfgInput();
