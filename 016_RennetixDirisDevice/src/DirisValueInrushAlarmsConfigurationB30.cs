@@ -278,6 +278,7 @@ namespace Rennetix.DirisDevice
                     modbusvalues = new ushort[8];
 
                     int i = 0;
+                    ICmdResult firstError = null;
 
                     // Each element must be a CInrushAlarmB30, or the cast in the foreach throws.
                     foreach (CInrushAlarmB30 alarm in alarmInstance.Alarms)
@@ -298,13 +299,16 @@ namespace Rennetix.DirisDevice
                             // Delays above 65535 are truncated to their low 16 bits.
                             modbusvalues[7] = (ushort)alarm.DropoutDelay;
 
-                            // The ushort cast wraps the address past 65535. Only the last alarm's
-                            // result survives.
+                            // The ushort cast wraps the address past 65535. The first failing
+                            // alarm's result is kept.
                             result = modRTU.Write(s_dev_name, serviceModBusCfg, (ushort)(m_Address + i * (10)), modbusvalues);
                             
                             if (result != null && result.Success)
                                 result = SaveRegister(s_dev_name, service, value, protocol);
                         }
+
+                        if (firstError == null && result != null && !result.Success)
+                            firstError = result;
 
                         i++;
                         // Alarms beyond m_NumberofAlarms are not written.
@@ -313,6 +317,9 @@ namespace Rennetix.DirisDevice
                             break;
                         }
                     }
+
+                    if (firstError != null)
+                        result = firstError;
 
                 }
                 else
