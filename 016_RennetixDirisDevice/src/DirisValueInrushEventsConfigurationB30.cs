@@ -100,8 +100,10 @@ namespace Rennetix.DirisDevice
                 // LoadNumber is 1-based, while the loop index starts at 0.
                 CInrushEvent aEvent = new CInrushEvent() { LoadNumber = i + 1};
 
-                // A failed read still adds the event with its default threshold and hysteresis,
-                // and the overall result stays OK.
+                // A failed read stops the loop and returns a failed result.
+                if (modbusvalues == null)
+                    return new CmdResult(s_dev_name, Cfg.ServiceName, -2);
+
                 if (modbusvalues != null)
                 {
                     aEvent.CurrentThreshold = modbusvalues[0];
@@ -160,10 +162,13 @@ namespace Rennetix.DirisDevice
                         // index 0 with no limit of m_NumberOfLoads.
                         result = modRTU.Write(s_dev_name, serviceModBusCfg, (ushort)(m_Address + 8 * i), modbusvalues);
 
-                        // A save follows each successful write. A failed write is overwritten by
-                        // the next iteration's result, and only the last result is returned.
+                        // A save follows each successful write. A failed write or save stops the
+                        // loop and its result is returned.
                         if (result != null && result.Success)
                             result = SaveRegister(s_dev_name, service, value, protocol);
+
+                        if (result == null || !result.Success)
+                            break;
 
                         i++;
                     }
