@@ -249,9 +249,8 @@ namespace Rennetix.DirisDevice
         sectionContentInsulationL60.IMDInjectionVoltage = (IMDInjectionVoltage)(byte)u16arr_read2[0];
         sectionContentInsulationL60.LCICurrentLimitation = (LCICurrentLimitation)(byte)u16arr_read2[1];
 
-        // Passes only the low byte, so a stored 300 (0x012C) arrives as 44 and a stored 1000
-        // (0x03E8) as 232; both fall to the default branch.
-        sectionContentInsulationL60.IMDMaxCf = SetIMDMaxCf((byte)u16arr_read2[2]);
+        // Passes the full register, so a stored 300 (0x012C) or 1000 (0x03E8) keeps its value.
+        sectionContentInsulationL60.IMDMaxCf = SetIMDMaxCf(u16arr_read2[2]);
 
         sectionContentInsulationL60.IMDFiltering = (IMDFiltering)(byte)u16arr_read2[3];
         sectionContentInsulationL60.InjectionMode = (IMDLCIMode)(byte)u16arr_read3[0];
@@ -387,9 +386,9 @@ namespace Rennetix.DirisDevice
             cmd_res = protocolModBus.Write(s_dev_name, modBusMeterServiceCfg, m_Address, u16arr_write1);
             if ((cmd_res != null) && cmd_res.Success)
             {
-              // The SaveRegister result is overwritten by the next write, so only the last block's
-              // save result reaches the caller.
+              // A failed SaveRegister returns at once, so later blocks are not sent.
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
@@ -406,6 +405,7 @@ namespace Rennetix.DirisDevice
             if ((cmd_res != null) && cmd_res.Success)
             {
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
@@ -426,6 +426,7 @@ namespace Rennetix.DirisDevice
             if ((cmd_res != null) && cmd_res.Success)
             {
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
@@ -440,6 +441,7 @@ namespace Rennetix.DirisDevice
             if ((cmd_res != null) && cmd_res.Success)
             {
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
@@ -454,6 +456,7 @@ namespace Rennetix.DirisDevice
             if ((cmd_res != null) && cmd_res.Success)
             {
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
@@ -469,6 +472,7 @@ namespace Rennetix.DirisDevice
             if ((cmd_res != null) && cmd_res.Success)
             {
               cmd_res = SaveRegister(s_dev_name, modBusMeterServiceCfg, value, protocol);
+              if ((cmd_res == null) || !cmd_res.Success) return cmd_res;
             }
             else
             {
