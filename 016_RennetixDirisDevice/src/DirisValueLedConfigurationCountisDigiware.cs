@@ -141,7 +141,7 @@ namespace Rennetix.DirisDevice
 
 
         /// <summary>
-        /// Always returns OK; if the read fails, the previous setting is returned unchanged.
+        /// Returns OK with the setting read; if the read fails, an error result is returned.
         /// </summary>
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
@@ -156,6 +156,10 @@ namespace Rennetix.DirisDevice
             {
                 serviceValueX.ledConfiguration = GetLedConfiguration(modbus_value[0]);
                 serviceValueX.AvailableLedConfigurationValues = GetAvailableLedConfigurationValues();
+            }
+            else
+            {
+                return new Rennetix.Protocol.CmdResult(s_dev_name, Cfg.ServiceName, (int)ErrorCode.PROTOCOL_READ_VALUE_ERROR);
             }
 
             var commandResult = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
