@@ -160,11 +160,10 @@ namespace Rennetix.DirisDevice
             if (availLoads != null)
             {
                 // Word 0 holds the number of loads and word 1 a bitmask with one bit per load.
-                // LoadNumber is zero-based here, so load index 0 is never reported available and
-                // index N tests bit N-1.
-                if (this.LoadNumber > 0 && this.LoadNumber <= availLoads[0])
+                // LoadNumber is zero-based here, so load index N tests bit N.
+                if (this.LoadNumber >= 0 && this.LoadNumber < availLoads[0])
                 {
-                    retVal = (availLoads[1] & this.AVAIL_VALUES[this.LoadNumber - 1]) == (this.AVAIL_VALUES[this.LoadNumber - 1]);
+                    retVal = (availLoads[1] & this.AVAIL_VALUES[this.LoadNumber]) == (this.AVAIL_VALUES[this.LoadNumber]);
                 }
             }
 
