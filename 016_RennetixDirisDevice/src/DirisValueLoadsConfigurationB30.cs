@@ -202,13 +202,15 @@ namespace Rennetix.DirisDevice
                                     string Name32Byte = DirisValueCommonUtilityFunctions.GetStringFromWordsReverseValue(result);
                                     l32ByteName.Add(Name32Byte);
                                     // Name blocks are 16 registers apart, so load 3 starts at
-                                    // m_Address32Byte + 32. If a read fails, the address does not
-                                    // advance, no name is added, and the loop keeps going.
+                                    // m_Address32Byte + 32. If a read fails, an empty name is kept
+                                    // and the loop moves on to the next block.
                                     address = (ushort)(address + 16);
                                 }
                                 else
                                 {
                                     ret_val = new CmdResult(s_dev_name, Cfg.ServiceName, ServiceCommandError.eREADCMD, string.Format("Unable to read the data"));
+                                    l32ByteName.Add(String.Empty);
+                                    address = (ushort)(address + 16);
                                 }
                             }
                         }
@@ -476,6 +478,7 @@ namespace Rennetix.DirisDevice
                             result = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
 
                         }
+                        ICmdResult ctWriteResult = result;
 
                         // One buffer is reused for every load. Registers that SetLoadValue does
                         // not set, such as 7, and name registers on the 32-byte path, carry over
@@ -505,6 +508,10 @@ namespace Rennetix.DirisDevice
                                     result = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
                                 }
                             }
+                        }
+                        if (ctWriteResult == null || !ctWriteResult.Success)
+                        {
+                            result = ctWriteResult ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, ServiceCommandError.eWRITECMD);
                         }
                     }
                     else
