@@ -357,6 +357,8 @@ namespace Rennetix.DirisDevice
                                               select item).ToList();
 
                         int c = 0, j = 0;
+                        bool bFailed = false;
+                        ICmdResult oFailure = null;
                         int countFeeders = lstFeederValue.Count();
                         int countLoads = lstLoadValue.Count();
 
@@ -370,13 +372,19 @@ namespace Rennetix.DirisDevice
                                 CFeederIsomDefinition feeder = lstFeederValue.ElementAt(occurence);
                                 SetFeederValue(oFeederDefinition, feeder, (ushort)occurence);
                                 ushort addressFeeder = (ushort)(m_FeederAddress + m_FeederOffset * c);
-                                // Every write overwrites oResult, so only the outcome of the last
-                                // write or save is returned.
+                                // Every write overwrites oResult; the first failed write or save
+                                // is kept and returned.
                                 oResult = oModbus.Write(s_dev_name, oServiceModbus, addressFeeder, oFeederDefinition);
 
                                 if (oResult != null && oResult.Success == true)
                                 {
                                     oResult = SaveRegister(s_dev_name, oServiceModbus, value, protocol);
+                                }
+
+                                if (!bFailed && (oResult == null || oResult.Success != true))
+                                {
+                                    bFailed = true;
+                                    oFailure = oResult;
                                 }
 
                                 countFeeders--;
@@ -395,10 +403,21 @@ namespace Rennetix.DirisDevice
                                     oResult = SaveRegister(s_dev_name, oServiceModbus, value, protocol);
                                 }
 
+                                if (!bFailed && (oResult == null || oResult.Success != true))
+                                {
+                                    bFailed = true;
+                                    oFailure = oResult;
+                                }
+
                                 countLoads--;
                                 j++;
                             }
                         }                       
+
+                        if (bFailed)
+                        {
+                            oResult = oFailure;
+                        }
                     }
                 }
                 else
