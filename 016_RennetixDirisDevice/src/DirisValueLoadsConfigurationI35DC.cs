@@ -125,11 +125,16 @@ namespace Rennetix.DirisDevice
                     }
 
                     // The load blocks below are written even if the CT write or save fails. The
-                    // final result reflects only the last load.
+                    // final result is the first failure, or the last load's result if none fails.
+                    ICmdResult firstFailure = null;
                     cmdResult = protocolModBus.Write(s_dev_name, serviceModbusCfg, m_Address, regs);
                     if (cmdResult != null && cmdResult.Success == true)
                     {
                         cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
+                    }
+                    if (cmdResult == null || cmdResult.Success != true)
+                    {
+                        firstFailure = cmdResult ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, (int)eCmdRetCode.WRITE_OTHER_NOK);
                     }
 
                     // The buffer is shared across loads. When a load entry is null, the previous
@@ -156,7 +161,15 @@ namespace Rennetix.DirisDevice
                             {
                                 cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
                             }
+                            if (firstFailure == null && (cmdResult == null || cmdResult.Success != true))
+                            {
+                                firstFailure = cmdResult ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, (int)eCmdRetCode.WRITE_OTHER_NOK);
+                            }
                         }
+                    }
+                    if (firstFailure != null)
+                    {
+                        cmdResult = firstFailure;
                     }
                 }
                 else
