@@ -289,14 +289,13 @@ namespace Rennetix.DirisDevice
                     {
                         // Only ISOM-mode feeders are written, in list order. The feeder at index k
                         // goes to slot k.
-                        List<CFeederIsomDefinition> feeders = feederSectionValue.LoadValues.Cast<CFeederIsomDefinition>().Where(item => item.FLMode == FeederLoadMode.ModeISOM).ToList();
+                        List<CFeederIsomDefinition> feeders = feederSectionValue.LoadValues.Cast<CFeederIsomDefinition>().ToList();
 
                         for (int feederCount = 0; feederCount < _numberOfFeeders; feederCount++)
                         {
-                            if (feeders.Count() != 0 || feeders.Any())
+                            if (feederCount < feeders.Count && feeders[feederCount].FLMode == FeederLoadMode.ModeISOM)
                             {
-                                // ElementAt throws if there are fewer ISOM feeders than
-                                // _numberOfFeeders.
+                                // Slots without an ISOM feeder in the value are skipped.
                                 CFeederIsomDefinition feeder = feeders.ElementAt(feederCount);
                                 SetFeederValue(tData, feeder);
                                 ushort address = (ushort)(_feederAddress + _feederOffset * feederCount);
