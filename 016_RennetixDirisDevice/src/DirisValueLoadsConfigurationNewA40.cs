@@ -288,8 +288,10 @@ namespace Rennetix.DirisDevice
 
                         r_ret = protocolModBus.Write(s_dev_name, serviceModbusCfg, m_Address, writeValuesRegs);
                         // The save runs only after a successful write. The load loop below still
-                        // runs even if this fails, and its results overwrite r_ret.
+                        // runs even if this fails, and the first failure is returned at the end.
                         if (r_ret != null && r_ret.Success) r_ret = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
+                        ICmdResult r_fail = null;
+                        if (r_ret == null || !r_ret.Success) r_fail = r_ret ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
 
                         // One buffer is reused for every load. A null entry re-sends the previous
                         // load's registers, and register 7 is always left at 0.
@@ -313,11 +315,17 @@ namespace Rennetix.DirisDevice
 
                                 ushort loadAddress = (ushort)(m_LoadDefAddress + 32 * i);
                                 r_ret = protocolModBus.Write(s_dev_name, serviceModbusCfg, loadAddress, writeValuesRegs);
-                                // Only the last load's result is returned, so an earlier failure
-                                // can be masked by a later success.
+                                // The first failure is kept so a later success cannot mask it.
                                 if (r_ret != null && r_ret.Success) r_ret = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
+                                if (r_fail == null && (r_ret == null || !r_ret.Success)) r_fail = r_ret ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
+                            }
+                            else if (r_fail == null)
+                            {
+                                r_fail = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -4, string.Format("Unable to read the data"));
                             }
                         }
+
+                        if (r_fail != null) r_ret = r_fail;
                     }
                     else
                     {
