@@ -236,8 +236,8 @@ namespace Rennetix.DirisDevice
                     break;
                 case LoadType.Tri4ph:
                     val.CT1 = CTUsed.ct1;
-                    val.CT2 = CTUsed.none;
-                    val.CT3 = CTUsed.none;
+                    val.CT2 = CTUsed.ct2;
+                    val.CT3 = CTUsed.ct3;
                     val.CT4 = CTUsed.none;
                     break;
                 case LoadType.Quad:
@@ -280,6 +280,26 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
+        /// Maps a voltage association back to its raw register value.
+        /// </summary>
+        private ushort GetVoltageAssociatedRegister(VoltageAssociation voltageAssociated)
+        {
+            switch (voltageAssociated)
+            {
+                case VoltageAssociation.V1N:
+                    return 0;
+                case VoltageAssociation.V2N:
+                    return 1;
+                case VoltageAssociation.V3N:
+                    return 2;
+                case VoltageAssociation.VND:
+                    return 3;
+                default:
+                    return 5;
+            }
+        }
+
+        /// <summary>
         /// Runs only after UnlockRegister succeeds. When IsApplyComputed is false, it writes the
         /// CTs and then each load. When it is true, it writes the apply command instead.
         /// </summary>
@@ -303,7 +323,7 @@ namespace Rennetix.DirisDevice
                     {
                         List<CCTDefinition> cCTDefinitions = new List<CCTDefinition>();
                         cCTDefinitions = jBusSetParam.CTValues;
-                        // Entries at 3*i + 2 (voltage) are never set and are written as 0.
+                        // Entries at 3*i + 2 (voltage) are written as 0 when a CT definition is missing.
                         ushort[] writeValuesRegs = new ushort[m_Length];
 
 
@@ -318,6 +338,8 @@ namespace Rennetix.DirisDevice
                                 //Set the CT Direction
                                 writeValuesRegs[3 * i + 1] =
                                     ctDefinition.Direction == CTDirection.send ? (ushort)0 : (ushort)1;  //if value if 0x0000 then "send" else "receive"
+                                //Set the Voltage Association
+                                writeValuesRegs[3 * i + 2] = GetVoltageAssociatedRegister(ctDefinition.VoltageAssociated);
                             }
                             else
                             {
@@ -333,6 +355,8 @@ namespace Rennetix.DirisDevice
                         {
                             ret = SaveRegister(s_dev_name, service, value, protocol);
                         }
+                        bool allSucceeded = ret != null && ret.Success;
+                        ICmdResult failedResult = ret;
 
                         // This single buffer is reused for every load. Fields SetLoadValue does
                         // not set, such as index 7, keep their zero or previous value, and a null
@@ -342,8 +366,8 @@ namespace Rennetix.DirisDevice
                         var loadList = jBusSetParam.LoadValues;
 
 
-                        // ret is overwritten on each pass, so only the outcome of the last load is
-                        // returned. Earlier failures are not reported.
+                        // ret is overwritten on each pass; the first failure is kept and returned
+                        // after the loop.
                         for (int i = 0; i < m_NumberOfLoads; i++)
                         {
                             // The version is read again for each load and passed to SetLoadValue.
@@ -368,7 +392,16 @@ namespace Rennetix.DirisDevice
                                 {
                                     ret = SaveRegister(s_dev_name, service, value, protocol);
                                 }
+                                if (allSucceeded && (ret == null || !ret.Success))
+                                {
+                                    allSucceeded = false;
+                                    failedResult = ret;
+                                }
                             }
+                        }
+                        if (!allSucceeded)
+                        {
+                            ret = failedResult;
                         }
                     }
                     else
