@@ -271,16 +271,13 @@ namespace Rennetix.DirisDevice
                             {
                                 string name32Byte = DirisValueCommonUtilityFunctions.GetStringFromWordsReverseValue(readValueRegisters);
                                 des.Add(name32Byte);
-                                // The address moves on only after a successful read, so after a
-                                // failure the next load rereads the same address and des holds
-                                // fewer names than loads.
+                                // The address moves on only after a successful read.
                                 device32ByteAddress += 16;
                             }
                             else
                             {
-                                // This error result is later overwritten by the success result at
-                                // the end of the method.
-                                result = new CmdResult(s_dev_name, Cfg.ServiceName, -4, String.Format("Unable to read the data"));
+                                // A failed name read stops the read with an error result.
+                                return new CmdResult(s_dev_name, Cfg.ServiceName, -4, String.Format("Unable to read the data"));
                             }
 
                         }
@@ -296,10 +293,13 @@ namespace Rennetix.DirisDevice
                             // the write path uses the same strides.
                             readValueRegisters = protocol.ReadOperation(device32ByteLoadAddress, m_LoadDefLength);
                             switchBreakerRegisters = protocol.ReadOperation(deviceSwitchBreakerAddress, m_SwitchBreakerLength);
+                            if (switchBreakerRegisters == null)
+                            {
+                                return new CmdResult(s_dev_name, Cfg.ServiceName, -4, String.Format("Unable to read the data"));
+                            }
 
-                            // des[i] assumes every name read succeeded, and
-                            // switchBreakerRegisters[0] assumes the read returned data; otherwise
-                            // this throws.
+                            // des[i] and switchBreakerRegisters[0] hold data here, since failed
+                            // reads return above.
                             CLoadDefinitionCountisDigiware cldigiware = GetLoadsValue(readValueRegisters, networkType, jbusVersion, des[i], switchBreakerRegisters[0]);
                             l_ld.Add(cldigiware);
 
@@ -387,6 +387,10 @@ namespace Rennetix.DirisDevice
 
                         //Write to the Device
                         result = protocolModBus.Write(s_dev_name, serviceModbusCfg, this.m_Address, writeValueRegisters);
+                        if (result == null || !result.Success)
+                        {
+                            return result ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
+                        }
 
                         //Write the Load Definitions
                         writeValueRegisters = new ushort[m_LoadDefLength];
@@ -411,9 +415,12 @@ namespace Rennetix.DirisDevice
 
                                 //Write to the Device
                                 ushort loadDevAddress = (ushort)(m_LoadDefAddress + (33 * i));
-                                // Only the result of the last write is kept, so a failed
-                                // load-definition write is hidden by the switching-kind write.
+                                // A failed load-definition write stops the write with its result.
                                 result = protocolModBus.Write(s_dev_name, serviceModbusCfg, loadDevAddress, writeValueRegisters);
+                                if (result == null || !result.Success)
+                                {
+                                    return result ?? new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
+                                }
 
                                 //Write the Switching Kind
                                 ushort switchBreakerAddress = (ushort)(m_SwitchBreakerAddress + (8 * i));
