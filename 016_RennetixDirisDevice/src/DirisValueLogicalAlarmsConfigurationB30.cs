@@ -89,6 +89,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
+            ICmdResult firstFailure = null;
             ushort[] register_value;
             ProtocolModBus.ProtocolModBus pModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg modbus_service_cfg = service as ServiceModBusCfg;
@@ -125,6 +126,8 @@ namespace Rennetix.DirisDevice
                                 result = SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
+                    if (firstFailure == null && result != null && !result.Success)
+                        firstFailure = result;
                     // The index advances even when the unlock fails, so each alarm keeps its own
                     // register slot, and at most m_NumberofAlarms alarms are written.
                     i++;
@@ -135,9 +138,9 @@ namespace Rennetix.DirisDevice
             }
             else
                 result = new CmdResult(s_dev_name, modbus_service_cfg.ServiceName, -2);
-            // Only the result of the last alarm attempted is returned, so a failure on an earlier
-            // alarm is not reported when a later one succeeds.
-            return result;
+            // The first failure among the alarms attempted is returned; otherwise the result of
+            // the last alarm attempted is returned.
+            return firstFailure ?? result;
         }
     }
 }
