@@ -36,7 +36,7 @@ namespace Rennetix.DirisDevice
 
 		/// <summary>
 		/// Reads m_NumberofAlarms blocks of m_Length words each and appends one alarm per block to
-		/// the cached section, so repeated calls keep adding to the same Alarms list.
+		/// the cached section, after clearing any alarms kept from an earlier read.
 		/// </summary>
 		public override ICmdResult ReadServiceForced(string s_dev_name, object param)
 		{
@@ -45,6 +45,7 @@ namespace Rennetix.DirisDevice
 			CSectionContentAlarmsB30 csectionContentAlarmsB = this.m_serviceValue as CSectionContentAlarmsB30;
 			ushort address = this.m_Address;
 			bool flag = false;
+			csectionContentAlarmsB.Alarms.Clear();
 			// With an offset of 20 and a base of 100, the blocks are read at 100, 120, 140 and so
 			// on; with an offset of 0, every read hits the base address.
 			for (int i = 0; i < (int)this.m_NumberofAlarms; i++)
@@ -110,6 +111,7 @@ namespace Rennetix.DirisDevice
 				// pass.
 				ushort[] array = new ushort[(int)this.m_Length];
 				int num = 0;
+				ICmdResult failure = null;
 				foreach (CLogicalAlarmB30 clogicalAlarmB in csectionContentAlarmsB.Alarms)
 				{
 					// The device is unlocked before every alarm block, and if the unlock fails
@@ -143,13 +145,16 @@ namespace Rennetix.DirisDevice
 						array[21] = wordsReverseValueFromString[13];
 						array[22] = wordsReverseValueFromString[14];
 						array[23] = wordsReverseValueFromString[15];
-						// The address step is a fixed 24 words here, while reading steps by
-						// m_OccurencesOffset.
-						cmdResult = protocolModBus.Write(s_dev_name, serviceModBusCfg, (ushort)((int)this.m_Address + num * 24), array);
+						// The address step is m_OccurencesOffset, the same step that reading uses.
+						cmdResult = protocolModBus.Write(s_dev_name, serviceModBusCfg, (ushort)((int)this.m_Address + num * (int)this.m_OccurencesOffset), array);
 						if (cmdResult != null && cmdResult.Success)
 						{
 							cmdResult = this.SaveRegister(s_dev_name, service, value, protocol);
 						}
+					}
+					if (failure == null && (cmdResult == null || !cmdResult.Success))
+					{
+						failure = cmdResult ?? new CmdResult(s_dev_name, serviceModBusCfg.ServiceName, -4, "Unable to write the data");
 					}
 					int num2 = num;
 					num = num2 + 1;
@@ -158,9 +163,9 @@ namespace Rennetix.DirisDevice
 						break;
 					}
 				}
-				// Only the result of the last alarm is returned, so an earlier failure is hidden
-				// if a later alarm succeeds; an empty list returns null.
-				return cmdResult;
+				// The first failure is returned if any alarm failed; otherwise the last result,
+				// or a success result for an empty list.
+				return failure ?? cmdResult ?? new CmdResultOK(s_dev_name, serviceModBusCfg.ServiceName, value);
 			}
 			return new CmdResult(s_dev_name, serviceModBusCfg.ServiceName, -2);
 		}
