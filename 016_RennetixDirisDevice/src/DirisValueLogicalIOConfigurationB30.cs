@@ -482,8 +482,8 @@ namespace Rennetix.DirisDevice
                     foreach (CfgLogicalInput input in inputs)
                     {
                         // Module number 0 skips the module type check. Any other value is a
-                        // one-based index into opModuleType.
-                        if (input.OptionModuleNumber == 0 || (opModuleType[input.OptionModuleNumber - 1] == OptionModuleType.LOG_IO))
+                        // zero-based index into opModuleType.
+                        if (input.OptionModuleNumber == 0 || (opModuleType[input.OptionModuleNumber] == OptionModuleType.LOG_IO))
                         {
                             ret = UnlockRegister(s_dev_name, service, value, protocol);
                             if (ret != null && ret.Success)
