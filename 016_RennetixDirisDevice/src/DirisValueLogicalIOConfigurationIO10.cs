@@ -522,6 +522,13 @@ namespace Rennetix.DirisDevice
                     HourAndTariffConfig[2] = (UInt16)_sectioncontent.HFInput;
 
                     ret = prot.Write(s_dev_name, modBusService, m_HourFractionAddress, HourAndTariffConfig);
+                    if (ret != null && ret.Success)
+                    {
+                        UInt16[] Tariffs = new UInt16[m_TariffsLength];
+                        Tariffs[0] = (UInt16)_sectioncontent.TSNumber;
+                        Tariffs[1] = (UInt16)_sectioncontent.TSSource;
+                        ret = prot.Write(s_dev_name, modBusService, m_TariffsAddress, Tariffs);
+                    }
                     #region Trip Breaker
                     if (ret != null && ret.Success)
                     {
@@ -559,8 +566,15 @@ namespace Rennetix.DirisDevice
                 data = new UInt16[m_Length];
                 UInt16[] multifluidset;
 
+                bool writeFailed = false;
+                ICmdResult failedResult = null;
                 foreach (CfgLogicalIO10Input input in logicalInputListIO10)
                 {
+                    if (!writeFailed && (ret == null || !ret.Success))
+                    {
+                        writeFailed = true;
+                        failedResult = ret;
+                    }
                     ret = base.UnlockRegister(s_dev_name, service, value, protocol);
 
                     if (ret != null && ret.Success)
@@ -631,11 +645,9 @@ namespace Rennetix.DirisDevice
                             ret = base.SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
-                    // This increments SequenceNumber on the caller's object, so writing the same
-                    // content again targets later register sets. Once it passes m_NumberofInputs,
-                    // the remaining list entries are not written.
-                    input.SequenceNumber++;
-                    if (((CfgLogicalIO10Input)input).SequenceNumber > m_NumberofInputs)   //COunt for the inputs registers
+                    // Once SequenceNumber reaches m_NumberofInputs, the remaining list entries are
+                    // not written.
+                    if (((CfgLogicalIO10Input)input).SequenceNumber >= m_NumberofInputs)   //COunt for the inputs registers
                     {
                         break;
                     }
@@ -647,6 +659,11 @@ namespace Rennetix.DirisDevice
 
                 foreach (CfgLogicalIO10Output output in logicalOutputListIO10)
                 {
+                    if (!writeFailed && (ret == null || !ret.Success))
+                    {
+                        writeFailed = true;
+                        failedResult = ret;
+                    }
                     ret = base.UnlockRegister(s_dev_name, service, value, protocol);
                     if (ret != null && ret.Success)
                     {
@@ -668,13 +685,16 @@ namespace Rennetix.DirisDevice
                         }
                     }
 
-                    // As with inputs, this changes the caller's output objects, and once it passes
-                    // the limit the remaining entries are skipped.
-                    output.SequenceNumber++;
-                    if (((CfgLogicalIO10Output)output).SequenceNumber > m_NumberofOutputs)  //Count for the outputs registers
+                    // As with inputs, once SequenceNumber reaches the limit the remaining entries
+                    // are skipped.
+                    if (((CfgLogicalIO10Output)output).SequenceNumber >= m_NumberofOutputs)  //Count for the outputs registers
                     {
                         break;
                     }
+                }
+                if (writeFailed)
+                {
+                    ret = failedResult;
                 }
                 #endregion Logical Outputs Total Sets
             }
