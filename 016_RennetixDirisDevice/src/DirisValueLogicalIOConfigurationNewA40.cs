@@ -97,7 +97,7 @@ namespace Rennetix.DirisDevice
             ushort addressOutput = m_AddressOutputs;
             ushort addressMultiFluid = m_AddressMultiFluid;
 
-            double jbusVersion = 0.0;
+            double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
             bool b_read_error = false;
             ProtocolModBus.ProtocolModBus protocolMB = Protocol as ProtocolModBus.ProtocolModBus;
             CSectionContentIOIO10 tempInput = m_serviceValue as CSectionContentIOIO10;
@@ -136,7 +136,7 @@ namespace Rennetix.DirisDevice
 
                 // Reading stops at the first failed input. Inputs read before it stay in the list
                 // and the result reports an error.
-                if (arrWReadAll != null && arrWMFReadAll != null && arrWReadAllInputFunctions != null)
+                if (arrWReadAll != null && arrWMFReadAll != null && arrWReadAllInputFunctions != null && arrWReadAllTripBreaker != null)
                 {
                     CfgLogicalIO10Input tempLogicalInput = new CfgLogicalIO10Input() { Index = i + 1 };
                     tempLogicalInput.IOType = arrWReadAll[0] == 0 ? InputType.Potential_Free : InputType.Voltage;
@@ -435,7 +435,7 @@ namespace Rennetix.DirisDevice
                     {
                         arrWriteAll[0] = (ushort)input.IOType;
                         // Scaled back to hundredths. A time of 0.35 becomes 35.
-                        arrWriteAll[1] = (ushort)(input.TimeOnOff * 100);
+                        arrWriteAll[1] = (ushort)Math.Round(input.TimeOnOff * 100);
                         wIndex = 2;
                         ushort[] arrWLabelName = input.Name.GetWordsReverseValueFromString(16);
                         for (int i = 0; i < arrWLabelName.Length; i++, wIndex++)
@@ -450,7 +450,7 @@ namespace Rennetix.DirisDevice
                             // Uses the inverted device encoding: Yes is 0 and No is 1.
                             mfArray[0] = input.MFStatus == YesNoStatus.Yes ? (ushort)0 : (ushort)1;
                             // Weight times 100, split into two words. A weight of 2.5 gives 250.
-                            arrWLabelName = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)(input.PulseMeterWeight * 100));
+                            arrWLabelName = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(input.PulseMeterWeight * 100));
                             mfArray[1] = arrWLabelName[0];
                             mfArray[2] = arrWLabelName[1];
                             mfArray[3] = (ushort)SetPulseMeterUnit(input.PulseMeterUnit);
@@ -490,9 +490,8 @@ namespace Rennetix.DirisDevice
                             cmdResult = this.SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
-                    // Increments SequenceNumber on the caller's object after writing. Once it
-                    // exceeds the input count, the loop stops.
-                    if (++input.SequenceNumber > m_NumberofInputs)
+                    // Once the last input is written, the loop stops.
+                    if (input.SequenceNumber >= m_NumberofInputs)
                         break;
                 }
 
@@ -666,9 +665,10 @@ namespace Rennetix.DirisDevice
                         {
                             cmdResult = this.SaveRegister(s_dev_name, service, value, protocol);
                         }
+                        ICmdResult outputResult = cmdResult;
 
-                        // The result of this write replaces the output-block result, so only the
-                        // last write's outcome is returned.
+                        // A failed output-block result is kept over the results of the shared
+                        // writes below.
                         cmdResult = protocolMB.Write(s_dev_name, serviceMB, m_EnergyPulseAddress, arrWriteAllEnergyPulse);
                         if (cmdResult != null && cmdResult.Success)
                         {
@@ -679,11 +679,13 @@ namespace Rennetix.DirisDevice
                         {
                             cmdResult = this.SaveRegister(s_dev_name, service, value, protocol);
                         }
+                        if (outputResult != null && !outputResult.Success)
+                            cmdResult = outputResult;
 
 
                     }
-                    // Increments SequenceNumber on the caller's object, as with the inputs.
-                    if (++Output.SequenceNumber > m_NumberofOutputs)
+                    // Once the last output is written, the loop stops, as with the inputs.
+                    if (Output.SequenceNumber >= m_NumberofOutputs)
                         break;
                 }
 
