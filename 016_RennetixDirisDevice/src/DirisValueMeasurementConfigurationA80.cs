@@ -9,7 +9,7 @@ namespace Rennetix.DirisDevice
 {
     public class DirisValueMeasurementConfigurationA80 : DirisValueA80Configuration
     {
-        const ushort m_addressSyncTops = 0xe03a;   //57354 sync powertops
+        const ushort m_addressSyncTops = 0xe00a;   //57354 sync powertops
         const ushort m_lengthSyncTops = 2;
         const ushort m_addressUVF = 0x23D;	//573
         const ushort m_lengthUVF = 2;

@@ -267,5 +267,29 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(new DateTime?[] { newest, newest.AddMinutes(-15) }, history.Select(item => item.HistoryDateTime));
             Assert.Equal(new[] { 200.0, 280.0 }, history.Select(item => item.MeterValue.MeterValue));
         }
+
+        // The mean power synchronisation of a Diris A80 (source and period in 57354-57355,
+        // 0xE00A), read after the current and PQS periods (at the Address parameter) and the
+        // voltage and frequency ones (573); a changed period is written back to the same register.
+        [Fact]
+        public void AnA80SynchronisationPeriodIsReadAndWrittenAtItsRegister()
+        {
+            _slave.HoldingRegisters[57355] = 900;
+            var meter = AddMeter(Service("Measurement", "DirisValueMeasurementConfigurationA80", "StartAddress='4000' Len='2'",
+                "ICfgSectionContentMeasurement", "<Param Address='4000' Length='2'/>"));
+            IService section = meter.FindService("ICfgSectionContentMeasurement");
+
+            ICmdResult read = section.ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var measurement = Assert.IsType<CSectionContentMeasurementA80>(read.Value);
+            Assert.Equal(IntegrationPeriod.PERIODE_15_MIN, measurement.SynchronizationPeriodP10);
+
+            measurement.SynchronizationPeriodP10 = IntegrationPeriod.PERIODE_30_MIN;
+            ICmdResult written = section.WriteServiceForced("Meter", measurement, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(1800, _slave.HoldingRegisters[57355]);
+        }
     }
 }
