@@ -288,9 +288,8 @@ namespace Rennetix.DirisDevice
                 double currentJbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(this.Cfg, this.Protocol);
                 if (res != null && res.Success)
                 {
-                    // The buffer holds 8 words but only the first 7 are filled, so the last one is
-                    // written as 0.
-                    vals = new ushort[8];
+                    // The buffer holds the 7 words of the main block.
+                    vals = new ushort[7];
 
                     vals[0] = (ushort)val.IntegrationPeriodInst;
                     // Converts the enum back to the device code, the reverse of
