@@ -89,10 +89,13 @@ namespace Rennetix.DirisDevice
                 // The history logger uses the SynchroSource list, whereas the measurement synchro
                 // uses the B30SynchroSource list. The two lists have different members.
                 serviceValue.AvailableSources = AssignAvailableSynchroSources();
-                // The result of the 38128 read is indexed with no null check. Both registers, the
+                // The result of the 38128 read is used only when it is not null. Both registers, the
                 // source and the period, must be returned.
-                serviceValue.ProductHistoLogger = GetSynchroSourceValue(pData[0]);
-                serviceValue.ProductHistoLoggerPeriod = (int)pData[1];
+                if (pData != null)
+                {
+                    serviceValue.ProductHistoLogger = GetSynchroSourceValue(pData[0]);
+                    serviceValue.ProductHistoLoggerPeriod = (int)pData[1];
+                }
                 result = new CmdResultOK(s_dev_name, base.Cfg.ServiceName, this.ServiceValue);
             }
             else
@@ -232,8 +235,7 @@ namespace Rennetix.DirisDevice
         /// <summary>
         /// Writes the registers in order: unlock, then the main block, the energy block, a save,
         /// the history block and a second save. Each later step runs only if the step before it
-        /// succeeded. The history write runs whether or not the first save succeeded, and the
-        /// result returned reflects only the last step.
+        /// succeeded. The history write runs only if the first save succeeded.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol protocol)
         {
@@ -276,14 +278,17 @@ namespace Rennetix.DirisDevice
                         {
                             result = this.SaveRegister(s_dev_name, cfg, value, protocol);
                         }
-                        pValues = new ushort[2];
-                        // Needs the code map because the device uses 3, not 2, for INPUT_I2.
-                        pValues[0] = this.GetSuitableSynchroSourceValueforEnum(content1.ProductHistoLogger);
-                        pValues[1] = (ushort)content1.ProductHistoLoggerPeriod;
-                        result = protocol2.Write(s_dev_name, cfg, 38128, pValues);
                         if ((result != null) && result.Success)
                         {
-                            result = this.SaveRegister(s_dev_name, cfg, value, protocol);
+                            pValues = new ushort[2];
+                            // Needs the code map because the device uses 3, not 2, for INPUT_I2.
+                            pValues[0] = this.GetSuitableSynchroSourceValueforEnum(content1.ProductHistoLogger);
+                            pValues[1] = (ushort)content1.ProductHistoLoggerPeriod;
+                            result = protocol2.Write(s_dev_name, cfg, 38128, pValues);
+                            if ((result != null) && result.Success)
+                            {
+                                result = this.SaveRegister(s_dev_name, cfg, value, protocol);
+                            }
                         }
                     }
                 }
