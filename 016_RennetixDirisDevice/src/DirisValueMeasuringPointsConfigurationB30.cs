@@ -265,22 +265,27 @@ namespace Rennetix.DirisDevice
         #region WriteService
         /// <summary>
         /// Points are written section by section, loads first. Input and feeder writes are
-        /// attempted only when the load step succeeded, and their own results are not checked. The
-        /// returned result comes from reading the touched sections back.
+        /// attempted only when the load step succeeded. The returned result comes from reading the
+        /// touched sections back, unless a write failed, in which case that write result is returned.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg serviceCfg, CValue value, Protocol.Protocol protocol)
         {
             ICmdResult result = null;
             var readWriteParams = CreateReadWriteParameters(value);
 
-            // This result is overwritten by the read-back below. It is used here only to decide
-            // whether the other sections are written.
+            // This result decides whether the other sections are written. The first failed write
+            // result is kept in writeResult and returned instead of the read-back.
             result = UpdateConfiguration(s_dev_name, value, readWriteParams, MeasuringPointType.Load, CreateLoadConfigurationValueToWrite);
+            ICmdResult writeResult = result;
 
             if (result.Success)
             {
-                UpdateConfiguration(s_dev_name, value, readWriteParams, MeasuringPointType.Input, CreateInputConfigurationValueToWrite);
-                UpdateConfiguration(s_dev_name, value, readWriteParams, MeasuringPointType.Feeder, CreateFeederConfigurationValueToWrite);
+                writeResult = UpdateConfiguration(s_dev_name, value, readWriteParams, MeasuringPointType.Input, CreateInputConfigurationValueToWrite);
+                ICmdResult feederWriteResult = UpdateConfiguration(s_dev_name, value, readWriteParams, MeasuringPointType.Feeder, CreateFeederConfigurationValueToWrite);
+                if (writeResult.Success)
+                {
+                    writeResult = feederWriteResult;
+                }
             }
 
             // The same index lists limit the read-back to the sections and points that were part
@@ -298,6 +303,11 @@ namespace Rennetix.DirisDevice
                 measuringPointsResult.Points = measuringPointsResult.Points.Where(point => measuringPointsToUpdate.Points.Any(pointToUpdate => pointToUpdate.Index == point.Index &&
                                                                                                                                                  pointToUpdate.Type == point.Type)).ToList();
 
+            }
+
+            if (!writeResult.Success)
+            {
+                result = writeResult;
             }
 
             return result;
@@ -437,7 +447,7 @@ namespace Rennetix.DirisDevice
             {
                 // Points whose Index is at or past the number of LoadValues are skipped without
                 // notice. Lower indexes are used directly as positions.
-                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points.Where(item => item.Index < loadSectionResult.LoadValues.Count))
+                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points.Where(item => item.Type == MeasuringPointType.Load.ToString() && item.Index < loadSectionResult.LoadValues.Count))
                 {
                     // Update Load Value to write
                     if (!string.IsNullOrEmpty(pointToUpdate.Name))
@@ -464,7 +474,7 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// Works the same way as the load writer, on the section read from the feeder service.
-        /// Index is used as a position in LoadValues.
+        /// Index is used as a position among the feeder entries of LoadValues.
         /// </summary>
         protected CValue CreateFeederConfigurationValueToWrite(string s_dev_name, ICmdResult readResult, CValue value)
         {
@@ -473,20 +483,21 @@ namespace Rennetix.DirisDevice
 
             if (feederSectionResult != null)
             {
-                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points.Where(item => item.Index < feederSectionResult.LoadValues.Count))
+                var feeders = feederSectionResult.LoadValues.OfType<CFeederIsomDefinition>().Where(item => item.FLMode == FeederLoadMode.Feeder).ToList();
+                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points.Where(item => item.Type == MeasuringPointType.Feeder.ToString() && item.Index < feeders.Count))
                 {
                     // Update Load Value to write
                     if (!string.IsNullOrEmpty(pointToUpdate.Name))
                     {
-                        feederSectionResult.LoadValues[pointToUpdate.Index].LoadName = pointToUpdate.Name;
+                        feeders[pointToUpdate.Index].LoadName = pointToUpdate.Name;
                     }
                     if (pointToUpdate.Fluid != null)
                     {
-                        feederSectionResult.LoadValues[pointToUpdate.Index].Nature = pointToUpdate.Fluid.Value;
+                        feeders[pointToUpdate.Index].Nature = pointToUpdate.Fluid.Value;
                     }
                     if (pointToUpdate.Use != null)
                     {
-                        feederSectionResult.LoadValues[pointToUpdate.Index].Usage = pointToUpdate.Use.Value;
+                        feeders[pointToUpdate.Index].Usage = pointToUpdate.Use.Value;
                     }
                 }
             }
@@ -512,7 +523,7 @@ namespace Rennetix.DirisDevice
             if (i40Section != null)
             {
                 // Get the inputs of one kind : Meter|Max|..
-                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points)
+                foreach (CMeasuringPoint pointToUpdate in measuringPointsToUpdate.Points.Where(item => item.Type == MeasuringPointType.Input.ToString()))
                 {
                     // Device inputs are matched by their 1-based Index, not by their position in
                     // the list.
