@@ -49,10 +49,11 @@ namespace Rennetix.DirisDevice
             var readWriteParameters = CreateReadWriteParameters(value);
             // Load
             result = UpdateConfiguration(s_dev_name, value, readWriteParameters, MeasuringPointType.LOAD, CreateLoadConfigurationValueToWrite);
-            // SOURCE points are written only if the LOAD write succeeded. The result of the SOURCE
-            // write is discarded, because the read-back result replaces it.
+            // SOURCE points are written only if the LOAD write succeeded. A failed write result is
+            // returned instead of the read-back result.
             if (result.Success) // SOURCE
-                UpdateConfiguration(s_dev_name, value, readWriteParameters, MeasuringPointType.SOURCE, CreateLoadConfigurationValueToWrite);
+                result = UpdateConfiguration(s_dev_name, value, readWriteParameters, MeasuringPointType.SOURCE, CreateLoadConfigurationValueToWrite);
+            var writeResult = result;
 
             // Read to update
             result =  ReadServiceForced(s_dev_name, readWriteParameters);
@@ -65,7 +66,7 @@ namespace Rennetix.DirisDevice
                 currentSMCfgMsurMts.Points = currentSMCfgMsurMts.Points.Where( point => msurToUpdt.Points.Any(pointToUpdate => pointToUpdate.Index == point.Index && pointToUpdate.Type == point.Type)).ToList();
             }
             
-            return result;
+            return writeResult.Success ? result : writeResult;
         }
         private ICmdResult UpdateConfiguration(string s_dev_name, CValue value, object param, MeasuringPointType pointType, Func<string, ICmdResult, CValue, CValue> createConfigurationValue)
         {
@@ -87,7 +88,7 @@ namespace Rennetix.DirisDevice
                     {
                         // The callback builds the full value to write from the read result. If it
                         // returns null, the write fails.
-                        CValue loadValueToWrite = createConfigurationValue(s_dev_name, loadReadResult, value);
+                        CValue loadValueToWrite = createConfigurationValue(s_dev_name, loadReadResult, new CCfgMeasuringPoints { Points = loadDefinitionToUpdt });
                         if (loadValueToWrite != null)
                         {
                             result = loadService.WriteServiceForced(s_dev_name, loadValueToWrite, null);
@@ -126,25 +127,26 @@ namespace Rennetix.DirisDevice
             var loadMode = measuringPointsToUpdate.Points[0].Type == "LOAD" ? FeederLoadMode.Load : FeederLoadMode.Source;
             if (measuringPoints != null)
             {
-                // Definitions of the other mode are removed, so the list indices match the point
-                // indices for this mode.
+                // Definitions of the other mode are left out of a working list, so the list indices
+                // match the point indices for this mode.
                 var loadDefinitionsToRemove = measuringPoints.LoadValues.Cast<CFeederIsomDefinition>().Where(item => item.FLMode != loadMode).ToList();
+                var modeDefinitions = measuringPoints.LoadValues.Cast<CFeederIsomDefinition>().ToList();
                 foreach (var load in loadDefinitionsToRemove)
                 {
-                    measuringPoints.LoadValues.Remove(load);
+                    modeDefinitions.Remove(load);
                 }
                 // Points whose Index is beyond the number of definitions read are skipped without
                 // notice.
-                foreach (var loadToUpdt in measuringPointsToUpdate.Points.Where(item => item.Index < measuringPoints.LoadValues.Count))
+                foreach (var loadToUpdt in measuringPointsToUpdate.Points.Where(item => item.Index < modeDefinitions.Count))
                 {
                     // Fields left null or empty in the request keep the value read from the
                     // device.
                     if (!string.IsNullOrEmpty(loadToUpdt.Name))
-                        measuringPoints.LoadValues[loadToUpdt.Index].LoadName = loadToUpdt.Name;
+                        modeDefinitions[loadToUpdt.Index].LoadName = loadToUpdt.Name;
                     if(loadToUpdt.Fluid.HasValue)
-                        measuringPoints.LoadValues[loadToUpdt.Index].Nature = loadToUpdt.Fluid.Value;
+                        modeDefinitions[loadToUpdt.Index].Nature = loadToUpdt.Fluid.Value;
                     if(loadToUpdt.Use.HasValue)
-                        measuringPoints.LoadValues[loadToUpdt.Index].Usage = loadToUpdt.Use.Value;
+                        modeDefinitions[loadToUpdt.Index].Usage = loadToUpdt.Use.Value;
                     
 
                 }                
