@@ -200,12 +200,13 @@ namespace Rennetix.DirisDevice
             //We want to try to update all the parameters
             if (commandResult.Success)
             {
-                UpdateConfiguration(s_dev_name, value, readWriteParameters, MeasuringPointType.INPUT,
+                commandResult = UpdateConfiguration(s_dev_name, value, readWriteParameters, MeasuringPointType.INPUT,
                                     (devName, readResult, toUpdate) => CreateInputConfigurationValueToWrite(devName, readResult, toUpdate));
             }
 
             //We launch a read at the end even if one of the write failed
             //We want to make sure we won't send partial answer         
+            ICmdResult writeResult = commandResult;
             commandResult = ReadServiceForced(s_dev_name, readWriteParameters);
             if (commandResult.Success)
             {
@@ -217,7 +218,7 @@ namespace Rennetix.DirisDevice
                 result.Points = result.Points.Where(point => measuringPointsToUpdate.Points.Any(pointToUpdate => pointToUpdate.Index == point.Index && pointToUpdate.Type == point.Type)).ToList();
             }
 
-            return commandResult;
+            return writeResult.Success ? commandResult : writeResult;
         }
 
         /// <summary>
@@ -331,9 +332,8 @@ namespace Rennetix.DirisDevice
             if (loadConfigurationSection != null)
             {
                 // Points with an index past the end of LoadValues are ignored without a log entry;
-                // the filter does not check the point Type, so input points within range also edit
-                // loads.
-                foreach (var pointToUpdate in measuringPointsValue.Points.Where(item => item.Index < loadConfigurationSection.LoadValues.Count))
+                // only load points are considered.
+                foreach (var pointToUpdate in measuringPointsValue.Points.Where(item => item.Type == MeasuringPointType.LOAD.ToString() && item.Index < loadConfigurationSection.LoadValues.Count))
                 {
                     // An empty name, or a Fluid or Use without a value, leaves that field as read.
                     if (!string.IsNullOrEmpty(pointToUpdate.Name))
@@ -370,13 +370,13 @@ namespace Rennetix.DirisDevice
         private CValue CreateInputConfigurationValueToWrite(string s_dev_name, ICmdResult readResult, CValue value)
         {
             var measuringPointsValue = value as CCfgMeasuringPoints;
-            var diristLogicalInputSection = readResult.Value as CSectionContentIOB30;
+            var diristLogicalInputSection = readResult.Value as CSectionContentIOIO10;
             if (diristLogicalInputSection != null)
             {
-                foreach (var pointToUpdate in measuringPointsValue.Points)
+                foreach (var pointToUpdate in measuringPointsValue.Points.Where(item => item.Type == MeasuringPointType.INPUT.ToString()))
                 {
                     // Matches the device input number, which is the point index plus 1.
-                    var configurationInput = diristLogicalInputSection.Inputs.FirstOrDefault(input => input.Index == pointToUpdate.Index + 1) as CfgLogicalInput;
+                    var configurationInput = diristLogicalInputSection.InputsList.OfType<CfgLogicalIO10Input>().FirstOrDefault(input => input.Index == pointToUpdate.Index + 1);
                     if (configurationInput != null)
                     {
                         if (!string.IsNullOrEmpty(pointToUpdate.Name))
