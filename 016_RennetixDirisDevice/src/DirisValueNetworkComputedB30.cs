@@ -59,8 +59,8 @@ namespace Rennetix.DirisDevice
                         // value, 3 frequency, 4 phase rotation. The read needs at least five
                         // registers.
                         regs = protocolModBus.ReadOperation(this.m_Address, this.m_Length);
-                        // When the read returns null, cmdResult still holds the successful save
-                        // result, so the caller sees success without any new values.
+                        // When the read returns null, an error result replaces the successful
+                        // save result.
                         if (regs != null)
                         {
                             nwk.B30NetworkType = (NetworkB30Type)(byte)regs[0];
@@ -71,6 +71,10 @@ namespace Rennetix.DirisDevice
                                 nwk.B30NominalFrequency = (NominalB30Frequency)(byte)regs[3];
                             nwk.PhaseRotationNWK = (PhaseRotation)(byte)regs[4];
                             cmdResult = new CmdResultOK(s_dev_name, this.Cfg.ServiceName, this.ServiceValue);
+                        }
+                        else
+                        {
+                            cmdResult = new CmdResult(s_dev_name, this.Cfg.ServiceName, CmdResult.RES_ERROR_RECEIVED_UNEXPECTED_PDU, string.Format("Unable to read the data"));
                         }
                     }
                     else
