@@ -126,14 +126,20 @@ namespace Rennetix.DirisDevice
             {
                 regArray = new ushort[1];
                 regArray[0] = GetNetworkTypeValue(val.DeviceNetwork);
-                // Each write replaces result, so only the last write's outcome decides whether
-                // SaveRegister runs and what is returned.
+                // Each write runs only after the previous one succeeded, so the first failure is
+                // returned and SaveRegister runs only when all three writes succeed.
                 result = proto.Write(s_dev_name, serv, m_Address, regArray);
-                regArray[0] = GetValueFromCTSecondary(val.CTSecondary);
-                // Convert.ToUInt16 throws OverflowException if m_Address + 1 passes 65535.
-                result = proto.Write(s_dev_name, serv, Convert.ToUInt16(m_Address + 1), regArray);
-                regArray[0] = GetValueFromCTPrimary(val.CTPrimary);
-                result = proto.Write(s_dev_name, serv, Convert.ToUInt16(m_Address + 2), regArray);
+                if (result != null && result.Success)
+                {
+                    regArray[0] = GetValueFromCTSecondary(val.CTSecondary);
+                    // Convert.ToUInt16 throws OverflowException if m_Address + 1 passes 65535.
+                    result = proto.Write(s_dev_name, serv, Convert.ToUInt16(m_Address + 1), regArray);
+                }
+                if (result != null && result.Success)
+                {
+                    regArray[0] = GetValueFromCTPrimary(val.CTPrimary);
+                    result = proto.Write(s_dev_name, serv, Convert.ToUInt16(m_Address + 2), regArray);
+                }
                 if (result != null && result.Success)
                 {
                     // The settings are saved only after the CT primary write succeeds.
