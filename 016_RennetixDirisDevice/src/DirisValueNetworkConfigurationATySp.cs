@@ -84,7 +84,7 @@ namespace Rennetix.DirisDevice
         /// <summary>
         /// Writes the three register groups in order and stops at the first group that fails, but
         /// only when an unlock is required. With REQUIRED_NO every group is sent even if an earlier
-        /// one failed, and only the outcome of the last write decides whether SaveRegister runs.
+        /// one failed, and SaveRegister runs only if none of the writes failed.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -134,7 +134,11 @@ namespace Rennetix.DirisDevice
                         // Offsets 8 to 11 hold source priority, test-on-load priority,
                         // external-on-load priority and manual retransfer, in the same order as
                         // values[8] to values[11] in the read.
-                        result = m.Write(s_dev_name, cfgSMB, (ushort)(m_Address + 8), data);
+                        ICmdResult groupResult = m.Write(s_dev_name, cfgSMB, (ushort)(m_Address + 8), data);
+                        if (null != result && result.Success)
+                        {
+                            result = groupResult;
+                        }
                     }
 
                     if (m_IsUnlockRequired == (int)DriverFormat.REQUIRED_NO
@@ -148,7 +152,11 @@ namespace Rennetix.DirisDevice
                             };
                         // Offsets 15 to 18 hold backlight, CT primary, CT secondary and source 1
                         // inversion, in the same order as values[15] to values[18] in the read.
-                        result = m.Write(s_dev_name, cfgSMB, (ushort)(m_Address + 15), data);
+                        ICmdResult groupResult = m.Write(s_dev_name, cfgSMB, (ushort)(m_Address + 15), data);
+                        if (null != result && result.Success)
+                        {
+                            result = groupResult;
+                        }
                     }
                 }
                 // Only a fully successful write is followed by SaveRegister. Any failure,
