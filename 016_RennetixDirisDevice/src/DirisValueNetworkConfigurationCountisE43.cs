@@ -85,8 +85,8 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// Writes the network type and the CT primary as two single-register writes and leaves the
-        /// CT secondary at offset 1 untouched. Only the result of the second write decides whether
-        /// the settings are saved.
+        /// CT secondary at offset 1 untouched. Both writes must succeed before the settings are
+        /// saved.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -105,9 +105,12 @@ namespace Rennetix.DirisDevice
 
                 // Address 0x9034 : Primary CT Rating;
                 write_value[0] = (ushort)cSectionContentCountis.CTPrimary;
-                // This overwrites the result of the first write, so a failed network-type write
-                // does not stop the save.
-                result = protocolModBus.Write(s_dev_name, modBusServiceConfig, (ushort)(m_Address+2), write_value);
+                // The CT primary is only written once the network-type write has succeeded, so a
+                // failed network-type write stops the save.
+                if (result != null && result.Success)
+                {
+                    result = protocolModBus.Write(s_dev_name, modBusServiceConfig, (ushort)(m_Address+2), write_value);
+                }
 
                 if (result != null && result.Success)
                 {
