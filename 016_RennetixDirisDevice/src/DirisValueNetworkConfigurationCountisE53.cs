@@ -22,7 +22,7 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// Same order as for the E43: the network type at m_Address, then the CT primary at
-        /// m_Address + 2, with the CT secondary skipped. The save depends only on the second write.
+        /// m_Address + 2, with the CT secondary skipped. The save runs only if both writes succeed.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -38,10 +38,14 @@ namespace Rennetix.DirisDevice
                 write_value = new ushort[] { 0 };
                 write_value[0] = (ushort)(cSectionContentCountis.DeviceNetwork);
                 result = protocolModBus.Write(s_dev_name, modBusServiceConfig, m_Address, write_value);
+                if (result == null || !result.Success)
+                {
+                    return result;
+                }
 
                 // Address 0x9034 : CT Rating;
                 write_value[0] = (ushort)cSectionContentCountis.CTPrimary;
-                // The first write's result is replaced here, so only this write's success decides
+                // Reached only after the first write succeeded, so this write's success decides
                 // whether SaveRegister runs.
                 result = protocolModBus.Write(s_dev_name, modBusServiceConfig, (ushort)(m_Address + 2), write_value);
 
