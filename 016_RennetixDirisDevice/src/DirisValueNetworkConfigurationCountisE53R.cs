@@ -70,9 +70,12 @@ namespace Rennetix.DirisDevice
                 write_value[0] = (ushort)(cSectionContentCountis.DeviceNetwork);
                 result = protocolModBus.Write(s_dev_name, modBusServiceConfig, m_Address, write_value);
 
-                // Address 0x9034 : CT Rating;
-                write_value[0] = CommonConfigEnum.GetValueFromRetrofitCTPrimary(cSectionContentCountis.CTPrimary);
-                result = protocolModBus.Write(s_dev_name, modBusServiceConfig, (ushort)(m_Address + 2), write_value);
+                if (result != null && result.Success)
+                {
+                    // Address 0x9034 : CT Rating;
+                    write_value[0] = CommonConfigEnum.GetValueFromRetrofitCTPrimary(cSectionContentCountis.CTPrimary);
+                    result = protocolModBus.Write(s_dev_name, modBusServiceConfig, (ushort)(m_Address + 2), write_value);
+                }
 
                 if (result != null && result.Success)
                 {
