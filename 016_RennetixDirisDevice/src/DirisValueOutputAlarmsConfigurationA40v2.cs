@@ -90,9 +90,10 @@ namespace Rennetix.DirisDevice
                     result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdVal.CMD_ERROR_TIMEOUT, String.Format("Unable to read the data"));
                 }
             }
+            else
+                result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdVal.CMD_ERROR_BAD_PARAMETER);
             // Each module after the first adds 16 registers, which is two outputs. For example, 3
-            // modules give 32 registers and 4 more alarms. The result of this read replaces the
-            // result of the first read.
+            // modules give 32 registers and 4 more alarms. A failure of the first read is kept.
             if (isAvailable && AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)
             {
                 regs = modBusProtocol.ReadOperation(m_Address2, (ushort)((AvailableOutputs - 1) * 16));
@@ -105,7 +106,8 @@ namespace Rennetix.DirisDevice
                         cfg = GetOutputAlarm(regs, regivx);
                         serviceValue.OutputAlarms.Add(cfg);
                     }
-                    result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                    if (result is CmdResultOK)
+                        result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
                 }
                 else
                 {
@@ -191,7 +193,7 @@ namespace Rennetix.DirisDevice
                     result = modBusProtocol.Write(s_dev_name, serviceModBusCfg, m_Address, writeValueRegs);
                     // This write result replaces the first one, so a failure of the first write is
                     // not reported when both are performed.
-                    if (AvailableOutputs > 1)
+                    if (AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)
                         result = modBusProtocol.Write(s_dev_name, serviceModBusCfg, m_Address2, writeValueRegs1);
                 }   
                 else
@@ -206,11 +208,11 @@ namespace Rennetix.DirisDevice
         private void AddWriteRegistersOneOutput(CfgOutputAlarmA40v2 outcfg, int regidx, ref ushort[] writeValueRegs)
         {
             writeValueRegs[(regidx * 8) + 0] = CommonConfigEnum.GetOutputAllocationSuitableValue(outcfg.OutputAllocation);
-            // The cast truncates toward zero. For example, 50.05 Hz times 10 gives 500.5, which is
-            // written as 500.
-            writeValueRegs[(regidx * 8) + 1] = (ushort)(outcfg.LowerThresholdValue * GetMultiplier(outcfg.OutputAllocation));
+            // The scaled value is rounded before the cast, so a THD of 0.29, which scales to
+            // 28.999..., is written as 29.
+            writeValueRegs[(regidx * 8) + 1] = (ushort)Math.Round(outcfg.LowerThresholdValue * GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[(regidx * 8) + 2] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.LowerThresholdUnit);
-            writeValueRegs[(regidx * 8) + 3] = (ushort)(outcfg.UpperThresholdValue * GetMultiplier(outcfg.OutputAllocation));
+            writeValueRegs[(regidx * 8) + 3] = (ushort)Math.Round(outcfg.UpperThresholdValue * GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[(regidx * 8) + 4] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.UpperThresholdUnit);
             writeValueRegs[(regidx * 8) + 5] = (ushort)outcfg.Hysteresis;
             writeValueRegs[(regidx * 8) + 6] = (ushort)outcfg.SpecifiedTime;
