@@ -132,6 +132,8 @@ namespace Rennetix.DirisDevice
                 else 
                     res = new CmdResult(s_dev_name, Cfg.ServiceName, -4, "Unable to read the data");
             }
+            else
+                res = new CmdResult(s_dev_name, Cfg.ServiceName, -1);
 
             // The second block only exists when more than one input/output module is fitted and
             // both XML values are non-zero.
@@ -149,16 +151,15 @@ namespace Rennetix.DirisDevice
                         outputAlarms.OutputAlarms.Add(cfgOutAlarm);
                     }
 
-                    // Overwrites the result of the first block, so a failure on the first block is
-                    // hidden when the second read succeeds.
-                    res = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
+                    // Keeps a failure of the first block; otherwise a failure in the second block
+                    // is what gets reported.
+                    if (res is CmdResultOK)
+                        res = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
                 }
                 else
                     res = new CmdResult(s_dev_name, Cfg.ServiceName, -4, "Unable to read the data");
                 
             }
-            // Returns null when the module is absent, because neither branch sets a result in that
-            // case.
             return res;
         }
 
@@ -392,9 +393,9 @@ namespace Rennetix.DirisDevice
                 if (availablity)
                 {
                     res = protocolModBus.Write(s_dev_name, serviceModBusCfg, m_Address, regVals);
-                    // Skips the extra module's Address2 and Length2 check used above, and replaces
+                    // Uses the extra module's Address2 and Length2 check used above, and replaces
                     // the result of the first write.
-                    if (AvailableOutputs > 1) res = protocolModBus.Write(s_dev_name, serviceModBusCfg, m_Address2, regVals2);
+                    if (AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0) res = protocolModBus.Write(s_dev_name, serviceModBusCfg, m_Address2, regVals2);
                 }
                 else
                     res = new CmdResult(s_dev_name, service.ServiceName, -2);
@@ -422,11 +423,11 @@ namespace Rennetix.DirisDevice
                 writeValueRegs[(regidx * 8) + 0] = CommonConfigEnum.GetOutputAllocationSuitableValue(outcfg.OutputAllocation);
             }
 
-            // The cast truncates toward zero and wraps outside 0..65535, so a scaled threshold has
-            // to stay within one register.
-            writeValueRegs[(regidx * 8) + 1] = (UInt16)(outcfg.LowerThresholdValue * this.GetMultiplier(outcfg.OutputAllocation));
+            // The scaled value is rounded before the cast, which wraps outside 0..65535, so a
+            // scaled threshold has to stay within one register.
+            writeValueRegs[(regidx * 8) + 1] = (UInt16)Math.Round(outcfg.LowerThresholdValue * this.GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[(regidx * 8) + 2] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.LowerThresholdUnit);
-            writeValueRegs[(regidx * 8) + 3] = (UInt16)(outcfg.UpperThresholdValue * this.GetMultiplier(outcfg.OutputAllocation));
+            writeValueRegs[(regidx * 8) + 3] = (UInt16)Math.Round(outcfg.UpperThresholdValue * this.GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[(regidx * 8) + 4] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.UpperThresholdUnit);
             writeValueRegs[(regidx * 8) + 5] = (UInt16)outcfg.Hysteresis;
             writeValueRegs[(regidx * 8) + 6] = (UInt16)outcfg.SpecifiedTime;
