@@ -115,6 +115,8 @@ namespace Rennetix.DirisDevice
                                            CmdResult.S_FAIL_PROTOCOL,
                                            string.Format($"Unable to read the data"));
             }
+            else
+                cmd_result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdResult.ERROR_CONFIG);
             // The configured Length2 only acts as an on/off switch here. The real read length is
             // replaced on the next line.
             if (bModuleExists && AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)
@@ -132,9 +134,10 @@ namespace Rennetix.DirisDevice
                         serviceValue.OutputAlarms.Add(alarm);
                     }
 
-                    // Replaces the result of the first block, so a failure in the second block is
-                    // what gets reported.
-                    cmd_result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                    // Keeps a failure of the first block; otherwise a failure in the second block
+                    // is what gets reported.
+                    if (cmd_result is CmdResultOK)
+                        cmd_result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
                 }
                 else
                     cmd_result = new CmdResult(s_dev_name,
@@ -142,8 +145,6 @@ namespace Rennetix.DirisDevice
                                                CmdResult.S_FAIL_PROTOCOL,
                                                string.Format($"Unable to read the data"));
             }
-            // Stays null when the module is absent, because no failure result is built on that
-            // path.
             return cmd_result;
     }
 
@@ -415,9 +416,9 @@ namespace Rennetix.DirisDevice
                 {
                     cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address, regValues);
                     // The second write replaces the first result, so a failure of the first write
-                    // is lost when the second runs. This second write is not gated on Address2 or
-                    // Length2.
-                    if( AvailableOutputs > 1)cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address2, regValues2);
+                    // is lost when the second runs. This second write is gated on Address2 and
+                    // Length2 like the read.
+                    if( AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address2, regValues2);
                 }
                 else
                     cmd_result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.WRITE_FAIL);
@@ -444,11 +445,11 @@ namespace Rennetix.DirisDevice
             {
                 writeValueRegs[regidx * 8 + 0] = CommonConfigEnum.GetOutputAllocationSuitableValue(outcfg.OutputAllocation);
             }
-            // The cast truncates instead of rounding. A scaled value outside the ushort range does
-            // not survive the cast.
-            writeValueRegs[regidx * 8 + 1] = (ushort)(outcfg.LowerThresholdValue * GetMultiplier(outcfg.OutputAllocation));
+            // The scaled value is rounded before the cast. A scaled value outside the ushort range
+            // does not survive the cast.
+            writeValueRegs[regidx * 8 + 1] = (ushort)Math.Round(outcfg.LowerThresholdValue * GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[regidx * 8 + 2] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.LowerThresholdUnit);
-            writeValueRegs[regidx * 8 + 3] = (ushort)(outcfg.UpperThresholdValue * GetMultiplier(outcfg.OutputAllocation));
+            writeValueRegs[regidx * 8 + 3] = (ushort)Math.Round(outcfg.UpperThresholdValue * GetMultiplier(outcfg.OutputAllocation));
             writeValueRegs[regidx * 8 + 4] = CommonConfigEnum.GetSuitableUnitValueOutputAlarm(outcfg.UpperThresholdUnit);
             writeValueRegs[regidx * 8 + 5] = (ushort)outcfg.Hysteresis;
             writeValueRegs[regidx * 8 + 6] = (ushort)outcfg.SpecifiedTime;

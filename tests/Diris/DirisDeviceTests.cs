@@ -291,5 +291,29 @@ namespace Rennetix.Tests.Diris
             Assert.True(written.Success, written.ErrorInfo);
             Assert.Equal(1800, _slave.HoldingRegisters[57355]);
         }
+
+        // An output alarm of a Diris A60 (JBUS 2.00, one input/output module) allocated to energy
+        // selection 16 holds its thresholds in hundredths: 29 reads 0.29. The alarms written back
+        // as read leave the thresholds as they were.
+        [Fact]
+        public void OutputAlarmThresholdsWrittenBackAsReadStayUnchanged()
+        {
+            _slave.HoldingRegisters[50006] = 200;
+            _slave.HoldingRegisters[0x0102] = 0x20;
+            _slave.HoldingRegisters[4000] = 7;
+            _slave.HoldingRegisters[4001] = 29;
+            _slave.HoldingRegisters[4003] = 57;
+            var meter = AddMeter(Service("Alarms", "DirisValueOutputAlarmsConfigurationA60", "StartAddress='4000' Len='16'",
+                "ICfgSectionOutputAlarms", "<Param Address='4000' Length='16' Address2='0' Length2='0'/>"));
+            IService section = meter.FindService("ICfgSectionOutputAlarms");
+
+            ICmdResult read = section.ReadServiceForced("Meter", null, false);
+            Assert.True(read.Success, read.ErrorInfo);
+            ICmdResult written = section.WriteServiceForced("Meter", read.Value, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(29, _slave.HoldingRegisters[4001]);
+            Assert.Equal(57, _slave.HoldingRegisters[4003]);
+        }
     }
 }
