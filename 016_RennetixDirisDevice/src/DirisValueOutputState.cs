@@ -89,11 +89,14 @@ namespace Rennetix.DirisDevice
                 XAttribute att = xml_node_param.Attribute(XML_ATTR_ADDRESSR2AREA);
                 if (att != null)
                 {
-                    // The value is parsed as decimal only. On failure m_R2Area stays 0 and nothing
-                    // is logged.
+                    // The value is parsed as decimal, then as hex (optionally 0x-prefixed). On failure
+                    // m_R2Area stays 0 and an error is logged.
                     if (!UInt16.TryParse(att.Value, out m_R2Area))
                     {
-                        //Error: need to be able to scan hex values!
+                        string hexValue = att.Value.Trim();
+                        if (hexValue.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) hexValue = hexValue.Substring(2);
+                        if (!UInt16.TryParse(hexValue, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out m_R2Area))
+                            m_Log.Error(String.Format("Error in parameter {0} for service Threshold Alarm", XML_ATTR_ADDRESSR2AREA));
                     }
                 }
                 else
@@ -159,9 +162,11 @@ namespace Rennetix.DirisDevice
                 m_ProtocolModBus = Protocol as ProtocolModBus.ProtocolModBus;
                 var serviceConfig = Cfg as ServiceModBusCfg;
                 UInt16[] readValues = m_ProtocolModBus.ReadOperation(serviceConfig.StartAddress, serviceConfig.Len);
+                if (readValues == null)
+                    return new CmdResult(s_dev_name, Cfg.ServiceName, -4, String.Format("Unable to read the data for slave {0}", m_ProtocolModBus.SlaveAddress));
 
                 // Register 0 holds the output count and register 1 the active bitfield, so the
-                // configured read must be at least 2 registers long. A null read throws here.
+                // configured read must be at least 2 registers long.
                 UInt16 iterOutputs = readValues[0];
                 (m_serviceValue as COutputStates).States = new List<IOutputState>();
 
@@ -230,6 +235,7 @@ namespace Rennetix.DirisDevice
 
             //Unlock
             returnCmd = this.UnlockSettings(s_dev_name, service, value, protocol);
+            if (returnCmd == null || !returnCmd.Success) return returnCmd;
 
             //Write
             UInt16[] writeValue = new UInt16[1];
@@ -244,12 +250,14 @@ namespace Rennetix.DirisDevice
                     {
                         writeValue[0] = Convert.ToUInt16(outState.CurrentState);
                         returnCmd = modBusProtocol.Write(s_dev_name, serviceModBusCfg, address, writeValue);
+                        if (returnCmd == null || !returnCmd.Success) return returnCmd;
                     }
                 }
             }
 
             //Save
             returnCmd = SaveRegister(s_dev_name, serviceModBusCfg, value, protocol);
+            if (returnCmd == null || !returnCmd.Success) return returnCmd;
 
             returnCmd = new CmdResultOK(s_dev_name, service.ServiceName, outputStates);
             return returnCmd;
