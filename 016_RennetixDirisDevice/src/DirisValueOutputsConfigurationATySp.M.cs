@@ -57,8 +57,9 @@ namespace Rennetix.DirisDevice
 
             if (regVal != null)
             {
-                // Outputs are added to the section, not replacing it, so each successful read
-                // appends three more entries to cSect.Outputs.
+                // The section's outputs are replaced on each successful read, so cSect.Outputs
+                // holds the three entries from the latest read.
+                cSect.Outputs.Clear();
                 for(int i = 0;i<3; i++)
                 {
                     var temp = new CfgOutput();
