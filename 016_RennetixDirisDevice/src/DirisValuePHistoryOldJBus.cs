@@ -60,11 +60,14 @@ namespace Rennetix.DirisDevice
                     (negPowerEnabled && !posPowerEnabled))
                 {
                     bufferSize *= 2;
-                    useWholeBuffer = false;
+                    useWholeBuffer = true;
                 }
 
+                // The start address moves only when the buffer size changes, so a later read
+                // does not move it again.
+                if (HistoryDataLen != bufferSize)
+                    AdjustStartAddress(useWholeBuffer);
                 HistoryDataLen = bufferSize;
-                AdjustStartAddress(useWholeBuffer);
 
                 success = true;
             }
