@@ -126,14 +126,14 @@ namespace Rennetix.DirisDevice
                     // not occurred.
                     eventOccurance = regs[0]==1 ? EN50160EventStatus.Occured : EN50160EventStatus.NotOccured;
                     (this.m_serviceValue as CEN50160EventsStatus).EN50160EventsStatus.Add(new CEN50160EventStatus(eventOccurance));
-                    // The result reflects only the last iteration, so one failed read is
-                    // overwritten by a later success, and the reverse.
+                    // The result is OK only while every read so far has succeeded; a failed
+                    // read returns its failure at once.
                     Result = new CmdResultOK(s_dev_name,
                         this.Cfg.ServiceName, this.ServiceValue);
 
                 }
                 else
-                    Result = new CmdResult(s_dev_name, this.Cfg.ServiceName, -4, string.Format("Unable to read the data"));
+                    return new CmdResult(s_dev_name, this.Cfg.ServiceName, -4, string.Format("Unable to read the data"));
                 count++;
             }
 
