@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
@@ -33,7 +34,7 @@ namespace Rennetix.DirisDevice
             ModBusValue protoValue = m_protoValue as ModBusValue;
 
             // récupération des bits correspondant à l'état des loads (0:Non disponible, 1:Disponible)
-            ushort usLoadsAvailable = protoValue.ValueAsRegisters[0];
+            ushort usLoadsAvailable = (protoValue != null && protoValue.ValueAsRegisters != null) ? protoValue.ValueAsRegisters.FirstOrDefault() : (ushort)0;
 
             // liste CValue IloadsAvailable associée à CLoadsAvailable
             (m_serviceValue as CLoadsAvailable).LoadsAvailable = new List<ILoadAvailable>();
