@@ -66,21 +66,20 @@ namespace Rennetix.DirisDevice
                         bResult = true;
                     }
                     break;
-                // Three phases without neutral exposes channels 1, 2 and the neutral channel, but
-                // not channel 3.
+                // Three phases without neutral exposes channels 1 to 3, with no neutral channel.
                 case LoadType.T3P:
                     if ((serviceType == typeof(ITHDI1MaxInst)) ||
                         (serviceType == typeof(ITHDI2MaxInst)) ||
-                        (serviceType == typeof(ITHDInMaxInst)) ||
+                        (serviceType == typeof(ITHDI3MaxInst)) ||
                         (serviceType == typeof(ITHDI1DateMaxInst)) ||
                         (serviceType == typeof(ITHDI2DateMaxInst)) ||
-                        (serviceType == typeof(ITHDInDateMaxInst)) ||
+                        (serviceType == typeof(ITHDI3DateMaxInst)) ||
                         (serviceType == typeof(ITHDI1MinInst)) ||
                         (serviceType == typeof(ITHDI2MinInst)) ||
-                        (serviceType == typeof(ITHDInMinInst)) ||
+                        (serviceType == typeof(ITHDI3MinInst)) ||
                         (serviceType == typeof(ITHDI1DateMinInst)) ||
                         (serviceType == typeof(ITHDI2DateMinInst)) ||
-                        (serviceType == typeof(ITHDInDateMinInst)))
+                        (serviceType == typeof(ITHDI3DateMinInst)))
                     {
                         bResult = true;
                     }
