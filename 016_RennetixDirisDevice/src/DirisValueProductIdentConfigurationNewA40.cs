@@ -16,9 +16,8 @@ namespace Rennetix.DirisDevice
     public class DirisValueProductIdentConfigurationNewA40 : DirisValueProductIdentConfigurationG50
     {
         /// <summary>
-        /// The attribute for the NET ID length is declared here but the constructor below reads
-        /// XML_ATTR_MAC_LENGTH into m_productMACLength, so m_productNETIDLength stays 0 unless set
-        /// elsewhere.
+        /// The attributes for the NET ID address and length are declared here; the constructor below
+        /// reads them into m_productNETIDAddress and m_productNETIDLength.
         /// </summary>
         protected const string XML_ATTR_NETID_ADDRESS = "AddressNetID";
         protected const string XML_ATTR_NETID_LENGTH = "LengthNetID";
@@ -58,11 +57,11 @@ namespace Rennetix.DirisDevice
                     ushort.TryParse(attr.Value, out m_productNETIDAddress);
                 }
 
-                attr = xml_node_param.Attribute(XML_ATTR_MAC_LENGTH);
+                attr = xml_node_param.Attribute(XML_ATTR_NETID_LENGTH);
 
                 if (attr != null)
                 {
-                    ushort.TryParse(attr.Value, out m_productMACLength);
+                    ushort.TryParse(attr.Value, out m_productNETIDLength);
                 }
             }
         }

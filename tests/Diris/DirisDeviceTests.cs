@@ -315,5 +315,22 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(29, _slave.HoldingRegisters[4001]);
             Assert.Equal(57, _slave.HoldingRegisters[4003]);
         }
+
+        // The product identification of an A40 shows the NET ID, read from the address and length
+        // that the definition gives for it ("NET-01", two characters a word, high byte first).
+        [Fact]
+        public void TheNetIdIsReadAsTheIdentification()
+        {
+            _slave.HoldingRegisters[3000] = 0x4E45;
+            _slave.HoldingRegisters[3001] = 0x542D;
+            _slave.HoldingRegisters[3002] = 0x3031;
+            var meter = AddMeter(Service("Ident", "DirisValueProductIdentConfigurationNewA40", "StartAddress='100' Len='70'",
+                "ICfgSectionContentProductIdent", "<Param Address='200' Length='4' AddressDesc='300' LengthDesc='4' AddressNetID='3000' LengthNetID='3'/>"));
+
+            ICmdResult read = meter.FindService("ICfgSectionContentProductIdent").ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            Assert.Equal("NET-01", Assert.IsType<CSectionContentProductIdentB30>(read.Value).Identification);
+        }
     }
 }
