@@ -136,7 +136,7 @@ namespace Rennetix.DirisDevice
             var sModBuscfg = (service as ProtocolModBus.ServiceModBusCfg);
             var section_content = (value as CSectionContentProfibus);
 
-            if (section_content == null)
+            if (section_content == null || section_content.Modules.Count * 2 > m_LengthProfibusModules)
             {
                 result = new Rennetix.Protocol.CmdResult(s_dev_name, sModBuscfg.ServiceName, -2);
                 return result;
@@ -161,8 +161,8 @@ namespace Rennetix.DirisDevice
                         result = objprotoval.Write(s_dev_name, sModBuscfg, m_AddressProfibusAddress, regsaddress);
                         if (result != null && result.Success)
                         {
-                            // Unused module slots stay zero, and more than
-                            // m_LengthProfibusModules/2 modules would overflow the array.
+                            // Unused module slots stay zero; more than
+                            // m_LengthProfibusModules/2 modules are rejected before any write.
                             regsmodules = new ushort[m_LengthProfibusModules];
                             int index = 0;
 
@@ -176,11 +176,14 @@ namespace Rennetix.DirisDevice
                             result = objprotoval.Write(s_dev_name, sModBuscfg, m_AddressProfibusModules, regsmodules);
                             if (result != null && result.Success)
                             {
-                                // The SaveRegister result is discarded and OK is returned in its
-                                // place.
+                                // OK is returned only when SaveRegister succeeds; otherwise its
+                                // result is returned.
                                 result = SaveRegister(s_dev_name, sModBuscfg, value, protocol);
-                                this.m_serviceValue = section_content;
-                                result = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                if (result != null && result.Success)
+                                {
+                                    this.m_serviceValue = section_content;
+                                    result = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                }
                             }
                             else
                             {
