@@ -154,7 +154,7 @@ namespace Rennetix.DirisDevice
             if (pulseSection != null)
             {
                 //As of now ignoring multi instances
-                CfgPulseOutputNewA10A20 outputConfiguration = pulseSection.PulseOutputs[0] as CfgPulseOutputNewA10A20;
+                CfgPulseOutputNewA10A20 outputConfiguration = pulseSection.PulseOutputs.Count > 0 ? pulseSection.PulseOutputs[0] as CfgPulseOutputNewA10A20 : null;
                 if (outputConfiguration != null)
 	            {                    
                     valuesToWrite[0] = CommonConfigEnum.GetValueFromPulseOutputAllocationNewA10A20(outputConfiguration.PulseAllocation);
@@ -168,8 +168,8 @@ namespace Rennetix.DirisDevice
                         valuesToWrite[0] = CommonConfigEnum.GetValueFromPulseAlarmTypeA10A20(outputConfiguration.AlarmType);
                         valuesToWrite[1] = (ushort)outputConfiguration.AlarmSpecifiedTime;
                         //Multiplying with the multiplier
-                        valuesToWrite[2] = (ushort)(outputConfiguration.AlarmUpperThreshold * GetMultiplier(outputConfiguration.AlarmType));
-                        valuesToWrite[3] = (ushort)(outputConfiguration.AlarmLowerThreshold * GetMultiplier(outputConfiguration.AlarmType));
+                        valuesToWrite[2] = (ushort)Math.Round(outputConfiguration.AlarmUpperThreshold * GetMultiplier(outputConfiguration.AlarmType));
+                        valuesToWrite[3] = (ushort)Math.Round(outputConfiguration.AlarmLowerThreshold * GetMultiplier(outputConfiguration.AlarmType));
                         valuesToWrite[4] = (ushort)outputConfiguration.AlarmHysteresis;
                         valuesToWrite[5] = CommonConfigEnum.GetValueFromRelayState(outputConfiguration.RelayState);
                         result = protocolModBus.Write(s_dev_name, modbusService, m_Address_AlarmType, valuesToWrite);
