@@ -120,6 +120,7 @@ namespace Rennetix.DirisDevice
                     {
                         data[0] = NEXT_DATA_VALUE;
                         cmdResultRcm = proto.Write(s_dev_name, Cfg as ServiceModBusCfg, RESET_READER_PTR, data);
+                        if (cmdResultRcm == null || !cmdResultRcm.Success) break;
                     }
 
                     // Register 0 of the reply holds the record count and register 1 the record
