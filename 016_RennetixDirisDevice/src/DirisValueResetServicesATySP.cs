@@ -205,19 +205,19 @@ namespace Rennetix.DirisDevice
                     if (source1EnergyRegValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5552, source1EnergyRegValue);
 
-                    if (source2EnergyRegValue[0] != 0)
+                    if (res != null && res.Success && source2EnergyRegValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5553, source2EnergyRegValue);
 
-                    if (gensetCounterRegValue[0] != 0)
+                    if (res != null && res.Success && gensetCounterRegValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5554, gensetCounterRegValue);
                     
-                    if (cyclesCounterRegValue[0] != 0)
+                    if (res != null && res.Success && cyclesCounterRegValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5B50, cyclesCounterRegValue);
                     
-                    if (eventsMaxSensRegValue[0] != 0)
+                    if (res != null && res.Success && eventsMaxSensRegValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5B51, eventsMaxSensRegValue);
 
-                    if (factoryResetValue[0] != 0)
+                    if (res != null && res.Success && factoryResetValue[0] != 0)
                         res = protModBus.Write(s_dev_name, serviceModBus, (ushort)0x5B52, factoryResetValue);
                 }                                    
                 
