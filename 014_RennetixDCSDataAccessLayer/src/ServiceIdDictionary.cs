@@ -12,6 +12,7 @@ namespace Rennetix.DCSDataAccessLayer
     public class ServiceIdDictionary
     {
         private static ServiceIdDictionary _Instance = null;
+        private static readonly object _InstanceLock = new object ();
 
         private string m_xmlRepositoryPath;
 
@@ -30,14 +31,17 @@ namespace Rennetix.DCSDataAccessLayer
         public static ServiceIdDictionary GetInstance(string xmlRepositoryPath)
         {
             // The first path given wins, as in the other singletons.
-            if (_Instance == null)
+            lock (_InstanceLock)
             {
-                _Instance = new ServiceIdDictionary ();
-                _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                _Instance.LoadServiceIdDictionary ();
-            }
+                if (_Instance == null)
+                {
+                    _Instance = new ServiceIdDictionary ();
+                    _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    _Instance.LoadServiceIdDictionary ();
+                }
 
-            return _Instance;
+                return _Instance;
+            }
         }
 
         public ServiceDictionary GetDico()
