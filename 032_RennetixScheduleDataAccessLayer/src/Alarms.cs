@@ -29,13 +29,16 @@ namespace Rennetix.ScheduleDataAccessLayer
         /// </summary>
         public static Alarms GetInstance(string xmlRepositoryPath)
         {
-            if (m_Instance == null)
+            lock (s_instanceLock)
             {
-                m_Instance = new Alarms();
-                m_Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                m_Instance.LoadAlarmsConfiguration();
+                if (m_Instance == null)
+                {
+                    m_Instance = new Alarms();
+                    m_Instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    m_Instance.LoadAlarmsConfiguration();
+                }
+                return m_Instance;
             }
-            return m_Instance;
         }
         private AlarmDefinitions m_AlarmsDefinitions = null;
 
@@ -80,5 +83,6 @@ namespace Rennetix.ScheduleDataAccessLayer
         }
 
         private static Alarms m_Instance = null;
+        private static readonly Object s_instanceLock = new Object();
     }
 }
