@@ -17,6 +17,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
         #region Private Fields
         private string m_xmlRepositoryPath;
         private static ServiceIdDictionary _Instance = null;
+        private static readonly object _InstanceLock = new object();
         private object thislock = new object();
         private ServiceDictionary m_serviceDictionary = null;
         #endregion
@@ -39,19 +40,21 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
 
         /// <summary>
         /// The path is used only by the first call; later calls return the existing instance and
-        /// ignore their argument. The null check is not locked, so two threads calling at the same
-        /// time can each build an instance.
+        /// ignore their argument.
         /// </summary>
         public static ServiceIdDictionary GetInstance(string xmlRepositoryPath)
         {
-            if (_Instance == null)
+            lock (_InstanceLock)
             {
-                _Instance = new ServiceIdDictionary();
-                _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                _Instance.LoadServiceIdDictionary();
-            }
+                if (_Instance == null)
+                {
+                    _Instance = new ServiceIdDictionary();
+                    _Instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    _Instance.LoadServiceIdDictionary();
+                }
 
-            return _Instance;
+                return _Instance;
+            }
         }
 
         public ServiceDictionary GetDico()
