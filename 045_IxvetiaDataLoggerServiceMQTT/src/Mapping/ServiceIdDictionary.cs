@@ -126,20 +126,17 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
 
         private ServiceDictionary Deserialize(StreamReader fs)
         {
-            ServiceDictionary _serviceDictionary = new ServiceDictionary();
+            ServiceDictionary _serviceDictionary = null;
             try
             {
                 JsonSerializer serializer = new JsonSerializer();
-                // On failure the empty dictionary built above is returned, and its two maps stay
-                // null.
+                // On failure null is returned, which the lookups take as not loaded.
                 _serviceDictionary = (ServiceDictionary)serializer.Deserialize(fs, typeof(ServiceDictionary));
                 fs.Close();
             }
             catch(Exception e)
             {
-                // InnerException may be null, and in that case this line throws a new exception
-                // from inside the catch.
-                Console.WriteLine("Impossible to Deserialize this configuration: " + e.InnerException.ToString());
+                Console.WriteLine("Impossible to Deserialize this configuration: " + (e.InnerException ?? e).ToString());
                 if (fs != null)
                 {
                     fs.Close();
