@@ -23,7 +23,7 @@ namespace Rennetix.ScheduleDataAccessLayer.Serialization
             }
             catch (Exception e)
             {
-                Console.WriteLine("Impossible to Deserialize this configuration: " + e.InnerException.ToString());
+                Console.WriteLine("Impossible to Deserialize this configuration: " + (e.InnerException ?? e).ToString());
             }
             finally
             {
