@@ -45,9 +45,8 @@ namespace Rennetix.Config.BrowseElt
                     query = query.Where(row => row.SiteId == AttachDeviceCfg.SiteId);
                 }
 
-                // The result stays lazy, so it is built only when the caller enumerates it, after
-                // this try block. Database errors raised then are not caught here.
-                response = query.Select(row => new AttachDeviceModelBase { ClientId = row.ClientId, DeviceId = row.DeviceId, SiteId = row.SiteId }).AsEnumerable().Cast<ModelBase>();
+                // The query runs here, so a database error is caught below.
+                response = query.Select(row => new AttachDeviceModelBase { ClientId = row.ClientId, DeviceId = row.DeviceId, SiteId = row.SiteId }).AsEnumerable().Cast<ModelBase>().ToList();
             }
             catch (Exception ex)
             {
