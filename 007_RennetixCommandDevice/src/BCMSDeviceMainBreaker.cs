@@ -114,10 +114,9 @@ namespace Rennetix.CommandDevice
                         }
                     }
                 }
+                else return retResult ?? new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
                 Thread.Sleep(200);
 
-                // The second and third reads are sent even if the first failed; a failed write
-                // leaves that field at its earlier value.
                 strCommand = string.Format("{0}","m1_468");
                 retResult = protocol.Write(s_dev_name, commandCfg, strCommand);
                 Thread.Sleep(200);
@@ -133,6 +132,7 @@ namespace Rennetix.CommandDevice
                         sectionContent.PB1FullLoad = Convert.ToInt32(strFindSec.Substring(lIndex + 1, rIndex - lIndex - 1).Trim());
                     }
                 }
+                else return retResult ?? new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
                 Thread.Sleep(200);
 
                 strCommand = string.Format("{0}", "m2_468");
@@ -152,9 +152,8 @@ namespace Rennetix.CommandDevice
                     else
                         sectionContent.PB2FullLoad = 180; // default setting
                 }
+                else return retResult ?? new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
 
-                // Success is reported whenever a protocol exists, even if every write or parse
-                // failed; callers get whatever the section content holds.
                 retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
             }
             else
@@ -184,18 +183,18 @@ namespace Rennetix.CommandDevice
             if (sectionContent.IsCheckCurrentLoss) arg1 |= 0x8000;
 
             string sendCommand = string.Format("{0}_{1}", m_Command, arg1.ToString());
-            // Each write overwrites result, so only the status of the last write is returned.
+            // The sequence stops at the first failed write, and that result is returned.
             result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
 
             Thread.Sleep(200);
 
             sendCommand = string.Format("{0}_{1}", "M1_468_468", sectionContent.PB1FullLoad.ToString());
-            result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
+            if (result != null && result.Success) result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
 
             Thread.Sleep(200);
 
             sendCommand = string.Format("{0}_{1}", "M2_468_468", sectionContent.PB2FullLoad.ToString());
-            result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
+            if (result != null && result.Success) result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
 
             Thread.Sleep(200);
 
