@@ -100,6 +100,7 @@ namespace Rennetix.CommandDevice
                             sectionContent.PBTwoAddress = 0;
                     }
                 }
+                else return retResult ?? new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
 
                 Thread.Sleep(200);
 
@@ -119,6 +120,7 @@ namespace Rennetix.CommandDevice
                     else
                         sectionContent.Parity = ModbusParity.None;
                 }
+                else return retResult ?? new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
 
                 retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
             }
@@ -148,7 +150,7 @@ namespace Rennetix.CommandDevice
                 Thread.Sleep(200);
 
                 sendCommand = string.Format("{0}{1} {2}", m_a_Command, "2", sectionContent.PBTwoAddress);
-                result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
+                if (result != null && result.Success) result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
 
                 Thread.Sleep(200);
 
@@ -163,7 +165,7 @@ namespace Rennetix.CommandDevice
                 }
                 else
                     sendCommand = string.Format("{0} {1}", m_p_Command, "n");
-                result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
+                if (result != null && result.Success) result = protocolCmd.Write(s_dev_name, cmdCfg, sendCommand);
             }
             else
             {
