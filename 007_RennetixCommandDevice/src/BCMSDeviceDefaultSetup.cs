@@ -62,9 +62,8 @@ namespace Rennetix.CommandDevice
                     commandResponse = protocolCommand.ReadOperation();
                     var response = commandResponse.Split('\n');
                 }
-                // Success is reported even when the write fails, as long as the protocol is a
-                // command protocol.
-                ret = new Protocol.CmdResultOK(s_dev_name,
+                if (ret != null && ret.Success)
+                    ret = new Protocol.CmdResultOK(s_dev_name,
                      servicCfg.ServiceName,
                      m_serviceValue);
             }
