@@ -154,10 +154,9 @@ namespace Rennetix.CommandDevice
                     else
                         tmp_value.IsSNMPAvailable = false;
                 }
+                else return res ?? new CmdResult(s_dev_name, tmp_config.ServiceName, CmdResult.ERROR_IMPLEMENT);
 
 
-                // Returns OK whenever the protocol exists, even if the write failed; tmp_value
-                // then keeps whatever values it held before.
                 res = new CmdResultOK(s_dev_name, tmp_config.ServiceName, m_serviceValue); return res;
             }
             else
@@ -167,8 +166,8 @@ namespace Rennetix.CommandDevice
         }
 
         /// <summary>
-        /// Sends one command per setting in a fixed order, with a 200 ms pause between them; only
-        /// the result of the last write is returned.
+        /// Sends one command per setting in a fixed order, with a 200 ms pause between them; the
+        /// sequence stops at the first failed write, and that result is returned.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, global::Rennetix.Protocol.Protocol protocol)
         {
@@ -189,25 +188,25 @@ namespace Rennetix.CommandDevice
                     System.Threading.Thread.Sleep(200);
                     //SubnetMask
                     strCommand = string.Format("{0}{1}", "JM_", tmp_value.SubnetMask);
-                    res = commandProto.Write(s_dev_name, commandCfg, strCommand);
+                    if (res != null && res.Success) res = commandProto.Write(s_dev_name, commandCfg, strCommand);
                     System.Threading.Thread.Sleep(200);
                     //DefaultGateway
                     strCommand = string.Format("{0}{1}", "JG_", tmp_value.DefaultGateWay);
-                    res = commandProto.Write(s_dev_name, commandCfg, strCommand);
+                    if (res != null && res.Success) res = commandProto.Write(s_dev_name, commandCfg, strCommand);
                     System.Threading.Thread.Sleep(200);
                     //DNSServer
                     strCommand = string.Format("{0}{1}", "JD_", tmp_value.DNSServer);
-                    res = commandProto.Write(s_dev_name, commandCfg, strCommand);
+                    if (res != null && res.Success) res = commandProto.Write(s_dev_name, commandCfg, strCommand);
                     System.Threading.Thread.Sleep(200);
                     //TrapDestination
                     strCommand = string.Format("{0}{1}", "JT_", tmp_value.TrapDestination);
-                    res = commandProto.Write(s_dev_name, commandCfg, strCommand);
+                    if (res != null && res.Success) res = commandProto.Write(s_dev_name, commandCfg, strCommand);
                     System.Threading.Thread.Sleep(200);
                     //TrapEnable
                     strCommand = string.Format("{0}{1},{2}", "JE_",
                         tmp_value.TrapEnablePB1 == true ? 1 : 0,
                         tmp_value.TrapEnablePB2 == true ? 1 : 0);
-                    res = commandProto.Write(s_dev_name, commandCfg, strCommand);
+                    if (res != null && res.Success) res = commandProto.Write(s_dev_name, commandCfg, strCommand);
                 }
             }
             else
