@@ -97,13 +97,15 @@ namespace Rennetix.CommandDevice
                 }
 
 
-                // With no selection, no command is sent and OK is returned; otherwise only the
-                // last write's status is returned.
+                // With no selection, no command is sent and OK is returned; otherwise the
+                // sequence stops at the first failed write, and that result is returned.
                 result = new CmdResultOK(s_dev_name, cmdCfg.ServiceName);
                 foreach (string command in commandList)
                 {
                     Thread.Sleep(250);
                     result = protocolCmd.Write(s_dev_name, cmdCfg, command);
+                    if (result == null || !result.Success)
+                        break;
                 }
 
             }
