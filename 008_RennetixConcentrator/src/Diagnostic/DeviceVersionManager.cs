@@ -112,8 +112,7 @@ namespace Rennetix.Concentrator.Diagnostic
             m_Log.DebugFormat("Product Compatibility::Before reading version of Device={0}::IProductCompatibility Service={0}", device.Name, productVersionService);
             var result = Concentrator.Instance.ReadServiceForced(device.Name, productVersionService);
 
-            // result is used without a null check, unlike the checks on results elsewhere.
-            if (result.Value != null)
+            if (result?.Value != null)
             {
                 deviceVersion = result.Value;
                 m_Log.InfoFormat("IProductCompatibility::{0}::Success={1}::Version={2}", device, result.Success, deviceVersion);
@@ -122,7 +121,7 @@ namespace Rennetix.Concentrator.Diagnostic
             }
             else
             {
-                m_Log.WarnFormat("Unable to read the product version::Device={0}::Success={1}", device, result.Success);
+                m_Log.WarnFormat("Unable to read the product version::Device={0}::Success={1}", device, result?.Success);
             }
             return deviceVersion;
         }
