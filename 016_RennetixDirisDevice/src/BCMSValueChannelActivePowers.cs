@@ -31,9 +31,9 @@ namespace Rennetix.DirisDevice
             var listTmp = this.GetOrCreateServiceValue(cacheParam, typeof(Services.CValueList)) as Services.CValueList;
             listTmp.ValueList.Clear();
 
-            // The channel count includes every non-0xFFFF register in the block, even ones that
-            // come after an 0xFFFF.
-            var channelCount = modBusValue.ValueAsRegisters.Where(x => x != 0xffff).Count();
+            // The channel count is the number of registers in the block; a register of 0xFFFF
+            // marks an unused channel.
+            var channelCount = modBusValue.ValueAsRegisters.Count();
 
             // 读取是否下置发送10W，还是100W
             ushort receive = 0;
@@ -53,9 +53,9 @@ namespace Rennetix.DirisDevice
             {
                 foreach (var item in pList.ChannelNumberList)
                 {
-                    // Requested channel numbers are 1-based. A channel beyond the count adds null,
-                    // so list positions still match the requested list.
-                    if (item <= channelCount)
+                    // Requested channel numbers are 1-based. A channel beyond the count or unused
+                    // adds null, so list positions still match the requested list.
+                    if (item <= channelCount && modBusValue.ValueAsRegisters[item - 1] != 0xffff)
                     {
                         if (sendTenPower)
                             tmp = new Services.CP((modBusValue.ValueAsRegisters[item - 1]) * 10);
