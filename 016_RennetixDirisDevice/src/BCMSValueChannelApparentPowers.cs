@@ -36,9 +36,9 @@ namespace Rennetix.DirisDevice
             // Clear list of channel values
             serviceValue.ValueList.Clear();
 
-            // Registers equal to 0xffff count as unused channels. This is a count, so requested
-            // channel numbers are checked against it, not against position.
-            int nbChannels = protoValue.ValueAsRegisters.Where(x => x != 0xffff).Count(); // Channels value end with 0xffff if they are not all necessary : First correction to manage this anomalie of device
+            // Registers equal to 0xffff are unused channels. Requested channel numbers are
+            // checked against the count of registers and against their own register value.
+            int nbChannels = protoValue.ValueAsRegisters.Count(); // Channels value end with 0xffff if they are not all necessary : First correction to manage this anomalie of device
             
             // Depends of Nominal current value of sensor -> x10 or x100
             ushort[] modBusResult = null;
@@ -60,9 +60,9 @@ namespace Rennetix.DirisDevice
                 // One service value is requested
                 foreach (int channelNumber in channelNumberList.ChannelNumberList)
                 {
-                    // Channel numbers are 1-based. A channel above the count gets a null entry, so
-                    // the output list keeps one entry per requested channel.
-                    if (channelNumber <= nbChannels)
+                    // Channel numbers are 1-based. A channel above the count or unused gets a null
+                    // entry, so the output list keeps one entry per requested channel.
+                    if (channelNumber <= nbChannels && protoValue.ValueAsRegisters[channelNumber - 1] != 0xffff)
                     {
                         if (c20a_5a) // Invert flag?
                             sValue = new CS((double)(protoValue.ValueAsRegisters[channelNumber - 1] * 10)); // x10
