@@ -33,16 +33,16 @@ namespace Rennetix.DirisDevice
             var valueList = GetOrCreateServiceValue(cacheParam, typeof(CValueList)) as CValueList;
             valueList.ValueList.Clear();
 
-            // This counts every non-0xFFFF register, not just those before the first gap, so
-            // channel numbers are taken as 1-based positions within that count.
-            int existingChannels = protoValue.ValueAsRegisters.Where(x => x != 0xFFFF).Count();
+            // This counts every register; channel numbers are 1-based positions, and a register
+            // of 0xFFFF marks a missing channel.
+            int existingChannels = protoValue.ValueAsRegisters.Count();
             if (chNumberList != null)
             {
                 foreach (int nChannelNumber in chNumberList.ChannelNumberList)
                 {
                     // A channel number of zero or less would index before the array. Only numbers
-                    // from 1 to existingChannels are read.
-                    if (nChannelNumber <= existingChannels)
+                    // from 1 to existingChannels are read, and only when the channel exists.
+                    if (nChannelNumber <= existingChannels && protoValue.ValueAsRegisters[nChannelNumber - 1] != 0xFFFF)
                     {
                         // Example: a raw value of 52 with multiplier 100 gives 5200 mA.
                         value = new CI(protoValue.ValueAsRegisters[nChannelNumber - 1] * GetMultiplier());
