@@ -46,9 +46,9 @@ namespace Rennetix.DirisDevice
 
             if (modbusPFValues != null)
             {
-                // Counts the valid channels; requested channel numbers above this count are
-                // treated as absent.
-                int nbChannelOk = modbusPFValues.Where(x => x != (ushort)0xFFFF).Count();
+                // Counts the channels; requested channel numbers above this count, or whose
+                // register is 0xFFFF, are treated as absent.
+                int nbChannelOk = modbusPFValues.Count();
                 //Statuses
                 var modbusPFStatus = modbus_protocol.ReadOperation((ushort)1000, (ushort)72, null);
                 if (modbusPFStatus != null && modbusPFValues != null)
@@ -59,7 +59,7 @@ namespace Rennetix.DirisDevice
                         {
                             // Channel numbers are 1-based; a number of 0 or less indexes before
                             // the array and throws.
-                            if (index <= nbChannelOk)
+                            if (index <= nbChannelOk && modbusPFValues[index - 1] != (ushort)0xFFFF)
                             {
                                 // Example: raw 850 with status 1 gives -0.850.
                                 var valueFormed = (modbusPFValues[index - 1] / 1000d) * (modbusPFStatus[index - 1] == 0 ? 1 : -1);
