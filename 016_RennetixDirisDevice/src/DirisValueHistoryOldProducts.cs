@@ -385,8 +385,8 @@ namespace Rennetix.DirisDevice
 
                 ctPrimary = new OneWordModBusValue(networkInfo[0]).SingleValue;
                 ctSecondary = new OneWordModBusValue(networkInfo[1]).SingleValue;
-                // A zero primary falls back to 1 instead of dividing by zero.
-                ctRatio = ctPrimary != 0 ? ctSecondary / ctPrimary : 1;
+                // A zero secondary falls back to 1 instead of dividing by zero.
+                ctRatio = ctSecondary != 0 ? ctPrimary / ctSecondary : 1;
 
                 bool is3PhNeutral = new OneWordModBusValue(networkInfo[2]).SingleValue == 1 ? true : false;
 
