@@ -56,7 +56,7 @@ namespace Rennetix.DirisDevice
             for (int i = values.Count() - 1 - m_energyIndex; i >= 0; i -= 4)
             {
                 // As we already lead in the previous step the whole packet we go inside the values array starting with the highest to the lowest
-                UInt64 tempValue = new TwoWordsModBusValue(values[i - 1], values[i]).UIntValue * 1000;
+                UInt64 tempValue = (UInt64)new TwoWordsModBusValue(values[i - 1], values[i]).UIntValue * 1000;
                 service_value.Indexs.Add(GetEnergyObject(tempValue));
             }
         }
