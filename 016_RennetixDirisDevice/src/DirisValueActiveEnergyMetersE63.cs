@@ -82,10 +82,10 @@ namespace Rennetix.DirisDevice
                 var activeEnergyMeter = new CActiveEnergyMeter();
 
                 // Get value of type "meterValue"
-                activeEnergyMeter.TotalActiveEnergy.Wh = new TwoWordsModBusValue(proto_value.ValueAsRegisters[j], proto_value.ValueAsRegisters[j + 1]).UIntValue * 1000;
+                activeEnergyMeter.TotalActiveEnergy.Wh = (ulong)new TwoWordsModBusValue(proto_value.ValueAsRegisters[j], proto_value.ValueAsRegisters[j + 1]).UIntValue * 1000;
 
                 // Get value of type "periodicValue"
-                activeEnergyMeter.ActiveEnergy.Wh = new TwoWordsModBusValue(proto_value.ValueAsRegisters[j + 2], proto_value.ValueAsRegisters[j + 3]).UIntValue * 1000;
+                activeEnergyMeter.ActiveEnergy.Wh = (ulong)new TwoWordsModBusValue(proto_value.ValueAsRegisters[j + 2], proto_value.ValueAsRegisters[j + 3]).UIntValue * 1000;
 
                 (this.m_serviceValue as CActiveEnergyMeters).ActiveEnergyMeters.Add(activeEnergyMeter);
 
