@@ -156,11 +156,13 @@ namespace Rennetix.DirisDevice
                     result = objprotoval.Write(s_dev_name, sModBuscfg, m_Address, regs);
                     if (result != null && result.Success)
                     {
-                        // The SaveRegister result is overwritten, so a failed save still returns
-                        // an OK result.
+                        // A failed save is reported as -2.
                         result = SaveRegister(s_dev_name, sModBuscfg, value, protocol);
                         this.m_serviceValue = section_content;
-                        result = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        if (result != null && result.Success)
+                            result = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        else
+                            result = new Rennetix.Protocol.CmdResult(s_dev_name, sModBuscfg.ServiceName, -2);
                     }
                     else
                     {
