@@ -84,12 +84,14 @@ namespace Rennetix.DirisDevice
                     cmdResult = proto.Write(s_dev_name, serviceModbusCfg, m_Address, writeValuesRegs);
                     if (cmdResult != null && cmdResult.Success)
                     {
-                        // The result of SaveRegister is overwritten on the next line, so a failed
-                        // save still reports success. The cached value is replaced only after the
-                        // block write succeeded.
+                        // A failed save is reported as -2. The cached value is replaced only
+                        // after the block write succeeded.
                         cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
                         m_serviceValue = sectioncontent;
-                        cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        if (cmdResult != null && cmdResult.Success)
+                            cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        else
+                            cmdResult = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
                     }
                     else
                     {
