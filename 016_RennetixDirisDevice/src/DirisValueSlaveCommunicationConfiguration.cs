@@ -169,14 +169,16 @@ namespace Rennetix.DirisDevice
                     res = prot.Write(s_dev_name, serv, m_Address, writeValues);
                     if (res != null && res.Success)
                     {
-                        // The result of SaveRegister is overwritten just below, so a save failure
-                        // still ends in an OK result.
+                        // A failed save is reported as -2.
                         res = SaveRegister(s_dev_name, serv, value, protocol);
                         //update the new service data
                         m_serviceValue = newConfig;
                         // The cached value now points at the caller's object, so later changes the
                         // caller makes to it show through.
-                        res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        if (res != null && res.Success)
+                            res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                        else
+                            res = new CmdResult(s_dev_name, serv.ServiceName, -2);
                     }
                     else
                         res = new CmdResult(s_dev_name, serv.ServiceName, -2);
