@@ -216,7 +216,10 @@ namespace Rennetix.DirisDevice
                                 // cached value is then updated.
                                 cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
                                 m_serviceValue = sectioncontent;
-                                cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                if (cmdResult != null && cmdResult.Success)
+                                    cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                                else
+                                    cmdResult = new CmdResult(s_dev_name, serviceModbusCfg.ServiceName, -2);
                             }
                             else
                             {
