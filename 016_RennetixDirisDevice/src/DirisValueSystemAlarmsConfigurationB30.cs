@@ -212,6 +212,8 @@ namespace Rennetix.DirisDevice
                     // before each write.
                     buf = new ushort[8];
                     int i = 0;
+                    bool failed = false;
+                    ICmdResult firstFailure = null;
 
                     foreach (CSystemAlarmB30 a in cvalue.Alarms)
                     {
@@ -234,6 +236,11 @@ namespace Rennetix.DirisDevice
                             if ((res != null) && (res.Success))
                                 res = SaveRegister(s_dev_name, service, value, protocol);
                         }
+                        if (!failed && ((res == null) || (!res.Success)))
+                        {
+                            failed = true;
+                            firstFailure = res;
+                        }
                         //Only "MaxNumberOfSystemAlarms" can be configured
                         //even though the IO module supports more system alarms
                         //to write. Befor writing  no need to push more register value.
@@ -242,6 +249,10 @@ namespace Rennetix.DirisDevice
                             break;
                         }
 
+                    }
+                    if (failed)
+                    {
+                        res = firstFailure;
                     }
                 }
                 else
@@ -253,7 +264,7 @@ namespace Rennetix.DirisDevice
             {
                 res = new CmdResult(s_dev_name, service_c.ServiceName, -2);
             }
-            // Only the result of the last alarm is returned, so an earlier failure can be masked.
+            // The first failing alarm's result is returned, otherwise the last alarm's result.
             return res;
         }
     }
