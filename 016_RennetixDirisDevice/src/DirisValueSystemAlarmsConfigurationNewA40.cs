@@ -205,6 +205,8 @@ namespace Rennetix.DirisDevice
                     datawrite = new ushort[8];
 
                     int count = 0;
+                    bool failed = false;
+                    ICmdResult firstFailure = null;
 
                     foreach (CSystemAlarmB30 alarm in serviceValue.Alarms)
                     {
@@ -228,9 +230,15 @@ namespace Rennetix.DirisDevice
                             cmdResult = protocolModbus.Write(s_dev_name, serviceModbus, (ushort)(m_Address + count * 8), datawrite);
 
                             // The save only runs after a successful write. The final result
-                            // reflects the last alarm processed.
+                            // reflects the first failing alarm, otherwise the last alarm processed.
                             if (cmdResult != null && cmdResult.Success)
                                 cmdResult = SaveRegister(s_dev_name, service, value, protocol);
+                        }
+
+                        if (!failed && (cmdResult == null || !cmdResult.Success))
+                        {
+                            failed = true;
+                            firstFailure = cmdResult;
                         }
 
                         // The loop stops after m_NumberofAlarms entries, however long the list is.
@@ -238,6 +246,11 @@ namespace Rennetix.DirisDevice
                         {
                             break;
                         }
+                    }
+
+                    if (failed)
+                    {
+                        cmdResult = firstFailure;
                     }
                 }
                 else
