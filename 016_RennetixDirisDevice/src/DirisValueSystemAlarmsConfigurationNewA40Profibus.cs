@@ -252,8 +252,7 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// Writes the alarms one at a time as unlock, write 8 registers, then save. The returned
-        /// result belongs to the last alarm processed, so a failure on an earlier alarm is
-        /// overwritten by later ones.
+        /// result belongs to the first failing alarm, otherwise to the last alarm processed.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -274,6 +273,8 @@ namespace Rennetix.DirisDevice
                     datawrite = new ushort[8];
 
                     int count = 0;
+                    bool failed = false;
+                    ICmdResult firstFailure = null;
 
                     foreach (CSystemAlarmB30 alarm in serviceValue.Alarms)
                     {
@@ -305,12 +306,23 @@ namespace Rennetix.DirisDevice
                                 cmdResult = SaveRegister(s_dev_name, service, value, protocol);
                         }
 
+                        if (!failed && (cmdResult == null || !cmdResult.Success))
+                        {
+                            failed = true;
+                            firstFailure = cmdResult;
+                        }
+
                         // At most m_NumberofAlarms entries are handled. Extra entries in
                         // serviceValue.Alarms are ignored.
                         if (++count == m_NumberofAlarms) //no more availables systemalarmtypes for Diris A40 new
                         {
                             break;
                         }
+                    }
+
+                    if (failed)
+                    {
+                        cmdResult = firstFailure;
                     }
                 }
                 else
