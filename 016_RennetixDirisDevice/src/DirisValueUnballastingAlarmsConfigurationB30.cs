@@ -171,9 +171,10 @@ namespace Rennetix.DirisDevice
                 // before each write.
                 write_vals = new ushort[5];
                 int i = 0;
-                // Only the last load's outcome is returned, because res is overwritten on every
-                // pass, so an earlier failure is hidden by a later success. If the list is empty,
-                // res stays null.
+                bool failed = false;
+                Services.ICmdResult firstFailure = null;
+                // The first failing load's outcome is returned, otherwise the last load's. If the
+                // list is empty, res stays null.
                 foreach (Services.CUnballastingAlarmB30 alarm in cont_alarms.Alarms)
                 {
                     // The unlock is repeated before each load's write, and the save follows only a
@@ -193,11 +194,18 @@ namespace Rennetix.DirisDevice
                         if (res != null && res.Success)
                             res = SaveRegister(s_dev_name, service, value, protocol);
                     }
+                    if (!failed && (res == null || !res.Success))
+                    {
+                        failed = true;
+                        firstFailure = res;
+                    }
                     i++;
                     // Alarms beyond the configured load count are ignored.
                     if (i == m_NumberOfLoads)
                         break;
                 }
+                if (failed)
+                    res = firstFailure;
             }
             else
             {
