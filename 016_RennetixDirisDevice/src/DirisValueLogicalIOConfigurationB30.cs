@@ -501,8 +501,7 @@ namespace Rennetix.DirisDevice
                                 // Hundredths, truncated. 1.505 gives 150.
                                 inputReg[5] = (UInt16)(input.TimeOnOff * 100);
 
-                                // The address uses SequenceNumber, not Index, so it depends on the
-                                // increment made at the end of each iteration.
+                                // The address uses SequenceNumber, not Index.
                                 ret = protocol_mb.Write(s_dev_name, service_mb, (UInt16)(m_Address + ((input.SequenceNumber - 1) * m_InputOffset)), inputReg);
 
                                 if (ret != null && ret.Success)
@@ -559,10 +558,9 @@ namespace Rennetix.DirisDevice
                                 }
                             }
 
-                            // SequenceNumber on the passed-in object is incremented even when
-                            // unlock or a write failed. Once it passes m_NumberofInputs, the
-                            // remaining inputs are not written.
-                            if (++input.SequenceNumber > m_NumberofInputs)
+                            // Once SequenceNumber reaches m_NumberofInputs, the remaining inputs
+                            // are not written.
+                            if (input.SequenceNumber >= m_NumberofInputs)
                             {
                                 break;
                             }
@@ -594,9 +592,9 @@ namespace Rennetix.DirisDevice
                                 }
                             }
 
-                            // Same rule as for inputs: the caller's SequenceNumber is advanced,
-                            // and writing stops past m_NumberofOutputs.
-                            if (++output.SequenceNumber > m_NumberofOutputs)
+                            // Same rule as for inputs: writing stops once SequenceNumber
+                            // reaches m_NumberofOutputs.
+                            if (output.SequenceNumber >= m_NumberofOutputs)
                             {
                                 break;
                             }
