@@ -230,10 +230,8 @@ namespace Rennetix.DirisDevice
                             }
                         }
 
-                        // This increments the caller's SequenceNumber as a side effect, so the
-                        // input objects change after a write. The loop stops once a sequence
-                        // number goes past m_NumberofInputs.
-                        if (++input.SequenceNumber > m_NumberofInputs)
+                        // The loop stops once SequenceNumber reaches m_NumberofInputs.
+                        if (input.SequenceNumber >= m_NumberofInputs)
                         {
                             break;
                         }
