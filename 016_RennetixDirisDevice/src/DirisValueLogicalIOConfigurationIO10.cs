@@ -581,9 +581,9 @@ namespace Rennetix.DirisDevice
                     {
                         #region Offset 0
                         data[0] = (UInt16)input.IOType;
-                        // This reverses the read scaling: 2.5 seconds is written as 250. The cast
-                        // truncates any fraction below one hundredth.
-                        data[1] = (UInt16)(input.TimeOnOff * 100);
+                        // This reverses the read scaling: 2.5 seconds is written as 250, rounded to
+                        // the nearest hundredth.
+                        data[1] = (UInt16)Math.Round(input.TimeOnOff * 100);
                         offset = 2;
                         UInt16[] lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(input.Name, 16);
                         for (int lin16 = 0; lin16 < lt16.Length; lin16++)
@@ -604,7 +604,7 @@ namespace Rennetix.DirisDevice
                             // Inverts the read mapping: Yes is written as 0.
                             multifluidset[0] = (((CfgLogicalIO10Input)input).MFStatus == YesNoStatus.Yes) ? (UInt16)0 : (UInt16)1;
                             // Example: a weight of 12.34 is sent as 1234 split across two words.
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)(((CfgLogicalIO10Input)input).PulseMeterWeight * 100));
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(((CfgLogicalIO10Input)input).PulseMeterWeight * 100));
                             multifluidset[1] = lt16[0];
                             multifluidset[2] = lt16[1];
                             multifluidset[3] = SetPulseMeterUnit(((CfgLogicalIO10Input)input).PulseMeterUnit);
@@ -669,7 +669,7 @@ namespace Rennetix.DirisDevice
                     {
                         data[0] = (UInt16)output.IOType;
                         data[1] = (UInt16)output.OutputMode;
-                        data[2] = (UInt16)(output.PulseLength * 100);
+                        data[2] = (UInt16)Math.Round(output.PulseLength * 100);
                         offset = 3;
                         UInt16[] lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(output.Name, 16);
                         for (int lin16 = 0; lin16 < lt16.Length; lin16++)
