@@ -492,14 +492,13 @@ namespace Rennetix.DirisDevice
                                 // words, unit, and on/off time.
                                 inputReg[0] = SetMode(input.Mode);
                                 inputReg[1] = (UInt16)((input.IOType == InputType.CONTACT_INPUT) ? 0 : 1);
-                                // The weight is scaled to hundredths and truncated toward zero by
-                                // the int cast. 2.567 gives 256.
-                                UInt16[] weight = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)(input.PulseMeterWeight * 100));
+                                // The weight is scaled to hundredths and rounded. 2.567 gives 257.
+                                UInt16[] weight = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(input.PulseMeterWeight * 100));
                                 inputReg[2] = weight[0];
                                 inputReg[3] = weight[1];
                                 inputReg[4] = SetPulseMeterUnit(input.PulseMeterUnit);
-                                // Hundredths, truncated. 1.505 gives 150.
-                                inputReg[5] = (UInt16)(input.TimeOnOff * 100);
+                                // Hundredths, rounded. 0.29 gives 29.
+                                inputReg[5] = (UInt16)Math.Round(input.TimeOnOff * 100);
 
                                 // The address uses SequenceNumber, not Index.
                                 ret = protocol_mb.Write(s_dev_name, service_mb, (UInt16)(m_Address + ((input.SequenceNumber - 1) * m_InputOffset)), inputReg);
