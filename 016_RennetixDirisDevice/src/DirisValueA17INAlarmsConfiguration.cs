@@ -95,8 +95,7 @@ namespace Rennetix.DirisDevice
             return val.AvailableAlarmTypes;
         }
         /// <summary>
-        /// Writes only the first entry of PulseOutputs; an empty list throws instead of returning
-        /// an error result.
+        /// Writes only the first entry of PulseOutputs; an empty list returns an error result.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -108,7 +107,7 @@ namespace Rennetix.DirisDevice
             if (val != null)
             {
                 regArray = new ushort[6];
-                var cfgPulseOuput = val.PulseOutputs[0] as CfgPulseOutputA17;
+                var cfgPulseOuput = val.PulseOutputs.Count > 0 ? val.PulseOutputs[0] as CfgPulseOutputA17 : null;
                 if (cfgPulseOuput != null)
                 {
                     regArray[0] = CommonConfigEnum.GetValueFromPulseAlarmTypeA17(cfgPulseOuput.AlarmType);
