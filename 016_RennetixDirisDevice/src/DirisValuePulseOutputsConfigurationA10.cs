@@ -108,8 +108,7 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// Writes only the first pulse output in the list; an empty list throws instead of
-        /// returning an error result.
+        /// Writes only the first pulse output in the list; an empty list returns an error result.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -122,7 +121,7 @@ namespace Rennetix.DirisDevice
             if (val != null)
             {
                 regArray = new ushort[3];
-                var cfgPulseOuput = val.PulseOutputs[0] as CfgPulseOutputA10A20;
+                var cfgPulseOuput = val.PulseOutputs.Count > 0 ? val.PulseOutputs[0] as CfgPulseOutputA10A20 : null;
                 if (cfgPulseOuput != null)
                 {
 
