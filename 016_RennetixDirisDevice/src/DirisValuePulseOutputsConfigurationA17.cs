@@ -110,9 +110,9 @@ namespace Rennetix.DirisDevice
             {
                 data = new ushort[9];
 
-                // Only the first pulse output is written. An empty list throws here rather than
-                // returning an invalid parameter result.
-                CfgPulseOutputA17 pulseOutputCfg = configValue.PulseOutputs[0] as CfgPulseOutputA17;
+                // Only the first pulse output is written. An empty list returns an invalid
+                // parameter result.
+                CfgPulseOutputA17 pulseOutputCfg = configValue.PulseOutputs.Count > 0 ? configValue.PulseOutputs[0] as CfgPulseOutputA17 : null;
 
                 if (pulseOutputCfg != null)
                 {
