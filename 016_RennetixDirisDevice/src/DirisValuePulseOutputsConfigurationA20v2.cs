@@ -116,8 +116,8 @@ namespace Rennetix.DirisDevice
             {
                 data = new ushort[3];
 
-                // Only the first entry is used, and an empty list throws.
-                CfgPulseOutputA20v2 pulseOutputCfg = configValue.PulseOutputs[0] as CfgPulseOutputA20v2;
+                // Only the first entry is used; an empty list returns an invalid parameter result.
+                CfgPulseOutputA20v2 pulseOutputCfg = configValue.PulseOutputs.Count > 0 ? configValue.PulseOutputs[0] as CfgPulseOutputA20v2 : null;
 
                 if (pulseOutputCfg != null)
                 {
