@@ -153,7 +153,7 @@ namespace Rennetix.DirisDevice
 
             if (configValue != null)
             {
-                CfgPulseOutputA20v3 pulseOutputCfg = configValue.PulseOutputs[0] as CfgPulseOutputA20v3;
+                CfgPulseOutputA20v3 pulseOutputCfg = configValue.PulseOutputs.Count > 0 ? configValue.PulseOutputs[0] as CfgPulseOutputA20v3 : null;
 
                 if (pulseOutputCfg != null)
                 {
