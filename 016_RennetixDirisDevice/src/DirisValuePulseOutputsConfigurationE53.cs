@@ -138,9 +138,8 @@ namespace Rennetix.DirisDevice
             if (csectionContentPulseOutputE53 != null)
             {
                 write_value = new ushort[] { 0, 0, 0 };
-                // Throws if PulseOutputs is empty; an entry that is not CfgPulseOutputE53 gives
-                // result -2.
-                CfgPulseOutputE53 pulseOut = csectionContentPulseOutputE53.PulseOutputs[0] as CfgPulseOutputE53;
+                // An empty PulseOutputs or an entry that is not CfgPulseOutputE53 gives result -2.
+                CfgPulseOutputE53 pulseOut = csectionContentPulseOutputE53.PulseOutputs.Count > 0 ? csectionContentPulseOutputE53.PulseOutputs[0] as CfgPulseOutputE53 : null;
                 
                 if (pulseOut != null)
                 {
