@@ -123,9 +123,9 @@ namespace Rennetix.DirisDevice
         // writing all setting at once
         UInt16[] u16arr_write = new UInt16[3];
 
-        // Assumes at least one pulse output in the list; an empty list throws
-        // ArgumentOutOfRangeException, and any further outputs are ignored.
-        CfgPulseOutputNewA10A20 cfgPulse1 = sectionContentPulseOutputsA10.PulseOutputs[0] as CfgPulseOutputNewA10A20;
+        // Only the first pulse output is written; an empty list returns an error result, and any
+        // further outputs are ignored.
+        CfgPulseOutputNewA10A20 cfgPulse1 = sectionContentPulseOutputsA10.PulseOutputs.Count > 0 ? sectionContentPulseOutputsA10.PulseOutputs[0] as CfgPulseOutputNewA10A20 : null;
 
         if (cfgPulse1 != null)
         {
