@@ -114,10 +114,10 @@ namespace Rennetix.DirisDevice
                     // Stored in tenths to match the read, so 2.5 becomes 25; the cast drops
                     // anything past one decimal.
                     regArray[1] = (ushort)(cfgPulseOuput.SpecifiedTime * 10);
-                    // Scaled by the same factor the read divides by; the cast drops fractions and
-                    // wraps values outside 0 to 65535.
-                    regArray[2] = (ushort)(cfgPulseOuput.AlarmUpperThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
-                    regArray[3] = (ushort)(cfgPulseOuput.AlarmLowerThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
+                    // Scaled by the same factor the read divides by and rounded; the cast wraps
+                    // values outside 0 to 65535.
+                    regArray[2] = (ushort)Math.Round(cfgPulseOuput.AlarmUpperThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
+                    regArray[3] = (ushort)Math.Round(cfgPulseOuput.AlarmLowerThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
                     regArray[4] = (ushort)cfgPulseOuput.AlarmHysteresis;
                     regArray[5] = SetStatus(cfgPulseOuput.AlarmEnable);
                     result = proto.Write(s_dev_name, serv, m_Address, regArray);
