@@ -139,10 +139,10 @@ namespace Rennetix.DirisDevice
                         regArray[0] = CommonConfigEnum.GetValueFromPulseAlarmTypeA10A20(cfgPulseOuput.AlarmType);
                         regArray[1] = (ushort)cfgPulseOuput.AlarmSpecifiedTime;
                         // Multiplies by the same factor the read divides by, so PhaseCurrentHigh
-                        // 2.5 is written as 2500; the cast drops fractions and wraps values
+                        // 2.5 is written as 2500; the product is rounded and the cast wraps values
                         // outside 0 to 65535.
-                        regArray[2] = (ushort)(cfgPulseOuput.AlarmUpperThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
-                        regArray[3] = (ushort)(cfgPulseOuput.AlarmLowerThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
+                        regArray[2] = (ushort)Math.Round(cfgPulseOuput.AlarmUpperThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
+                        regArray[3] = (ushort)Math.Round(cfgPulseOuput.AlarmLowerThreshold * GetMultiplier(cfgPulseOuput.AlarmType));
                         regArray[4] = (ushort)cfgPulseOuput.AlarmHysteresis;
                         regArray[5] = CommonConfigEnum.GetValueFromRelayState(cfgPulseOuput.RelayState);
                         result = proto.Write(s_dev_name, serv, m_Address_AlarmType, regArray);
