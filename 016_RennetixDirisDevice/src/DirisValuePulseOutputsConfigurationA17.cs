@@ -123,9 +123,9 @@ namespace Rennetix.DirisDevice
                     // The cast truncates, so 2.55 becomes 25. Values outside 0 to 65535 wrap
                     // around.
                     data[4] = (ushort)(pulseOutputCfg.SpecifiedTime * 10);
-                    // The cast truncates after scaling, so 0.0259 becomes 25 for unbalance types.
-                    data[5] = (ushort)(pulseOutputCfg.AlarmUpperThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
-                    data[6] = (ushort)(pulseOutputCfg.AlarmLowerThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
+                    // The product is rounded after scaling, so 0.0259 becomes 26 for unbalance types.
+                    data[5] = (ushort)Math.Round(pulseOutputCfg.AlarmUpperThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
+                    data[6] = (ushort)Math.Round(pulseOutputCfg.AlarmLowerThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
                     data[7] = (ushort)pulseOutputCfg.AlarmHysteresis;
                     data[8] = CommonConfigEnum.GetValueFromRelayState(pulseOutputCfg.RelayState);
 
