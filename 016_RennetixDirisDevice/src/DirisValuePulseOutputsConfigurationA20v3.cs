@@ -171,10 +171,10 @@ namespace Rennetix.DirisDevice
 
                         data[0] = CommonConfigEnum.GetValueFromPulseAlarmTypeA10A20(pulseOutputCfg.AlarmType);
                         data[1] = (ushort)pulseOutputCfg.AlarmSpecifiedTime;
-                        // The cast truncates after scaling, and values outside the ushort range
+                        // The product is rounded after scaling, and values outside the ushort range
                         // wrap.
-                        data[2] = (ushort)(pulseOutputCfg.AlarmUpperThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
-                        data[3] = (ushort)(pulseOutputCfg.AlarmLowerThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
+                        data[2] = (ushort)Math.Round(pulseOutputCfg.AlarmUpperThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
+                        data[3] = (ushort)Math.Round(pulseOutputCfg.AlarmLowerThreshold * GetMultiplier(pulseOutputCfg.AlarmType));
                         data[4] = (ushort)pulseOutputCfg.AlarmHysteresis;
                         data[5] = CommonConfigEnum.GetValueFromRelayState(pulseOutputCfg.RelayState);
 
