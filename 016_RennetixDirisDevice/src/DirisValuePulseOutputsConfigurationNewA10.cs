@@ -142,10 +142,10 @@ namespace Rennetix.DirisDevice
 
             u16arr_write[0] = CommonConfigEnum.GetValueFromPulseAlarmTypeA10A20(cfgPulse1.AlarmType);
             u16arr_write[1] = (UInt16)cfgPulse1.AlarmSpecifiedTime;
-            // Threshold times multiplier, truncated on the cast; 1.5 at 1000 becomes 1500, and a
+            // Threshold times multiplier, rounded before the cast; 1.5 at 1000 becomes 1500, and a
             // product above 65535 wraps.
-            u16arr_write[2] = (UInt16)(cfgPulse1.AlarmUpperThreshold * GetMultiplier(cfgPulse1.AlarmType));
-            u16arr_write[3] = (UInt16)(cfgPulse1.AlarmLowerThreshold * GetMultiplier(cfgPulse1.AlarmType));
+            u16arr_write[2] = (UInt16)Math.Round(cfgPulse1.AlarmUpperThreshold * GetMultiplier(cfgPulse1.AlarmType));
+            u16arr_write[3] = (UInt16)Math.Round(cfgPulse1.AlarmLowerThreshold * GetMultiplier(cfgPulse1.AlarmType));
             u16arr_write[4] = (UInt16)cfgPulse1.AlarmHysteresis;
             u16arr_write[5] = CommonConfigEnum.GetValueFromRelayState(cfgPulse1.RelayState);
             // A failure of this second write is returned as is, leaving the pulse settings already
