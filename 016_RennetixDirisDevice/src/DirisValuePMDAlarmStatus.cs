@@ -94,13 +94,13 @@ namespace Rennetix.DirisDevice
                 {
                     AlarmStatus alarmStatus = GetAlarmStatusType(regs_values[0]);
                     (m_serviceValue as CAlarmsStatus).AlarmsStatus.Add(new CAlarmStatus(alarmStatus));
-                    // Result reflects only the last slot read. An earlier failure is overwritten
-                    // by a later success, and with no slots the result is null.
+                    // The result is OK only while every slot read so far has succeeded; a failed
+                    // read returns its failure at once. With no slots the result is null.
                     result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
                 }
                 else
                 {
-                    result = new CmdResult(s_dev_name,
+                    return new CmdResult(s_dev_name,
                         Cfg.ServiceName,
                         -4,
                         string.Format(@"Unable to read the data", Array.Empty<object>()));
