@@ -481,17 +481,18 @@ namespace Rennetix.DirisDevice
 
                     // Both words are always written together, even when only one is non-zero. The
                     // zero word carries no reset bits.
-                    if (registerValueMinMax[0] != 0x0 || registerValueMinMax[1] != 0x0)
+                    if (retVal != null && retVal.Success == true && (registerValueMinMax[0] != 0x0 || registerValueMinMax[1] != 0x0))
                         retVal = prot.Write(s_dev_name, serviceModBus, PARTIAL_ENERGIES_METERS_RESET_ADDR + 1, registerValueMinMax);
 
                     // The network min/max mask goes to its own register, apart from the reset
                     // block above.
-                    if (registerValueMetroNetMinMax[0] != 0x0)
+                    if (retVal != null && retVal.Success == true && registerValueMetroNetMinMax[0] != 0x0)
                         retVal = prot.Write(s_dev_name, serviceModBus, 0x9370, registerValueMetroNetMinMax);
                 }
 
-                // retVal here is the result of the last write performed, or the unlock result when
-                // no mask was written. Save and restart only follow when that result succeeded.
+                // A mask is written only after the writes before it succeeded, so retVal here is the
+                // first failure, or success when the unlock and every write succeeded. Save and
+                // restart only follow when that result succeeded.
                 if (retVal != null && retVal.Success == true)
                 {
                     retVal = SaveRegister(s_dev_name, service, value, protocol);
