@@ -161,10 +161,10 @@ namespace Rennetix.DirisDevice
                             {
                                 case OutputAllocationType.THDI:
                                 case OutputAllocationType.THDV:
-                                    // Inverse of the read scaling: 1.5 becomes 1500. Values above
-                                    // 65.535 overflow the ushort cast.
-                                    analogOutPutValues[2 + (i * 6)] = (ushort)(analogOutput.ValueAt0To20mA * 1000);
-                                    analogOutPutValues[4 + (i * 6)] = (ushort)(analogOutput.ValueAt4To20mA * 1000);
+                                    // Inverse of the read scaling, rounded: 1.5 becomes 1500. Values
+                                    // above 65.535 overflow the ushort cast.
+                                    analogOutPutValues[2 + (i * 6)] = (ushort)Math.Round(analogOutput.ValueAt0To20mA * 1000);
+                                    analogOutPutValues[4 + (i * 6)] = (ushort)Math.Round(analogOutput.ValueAt4To20mA * 1000);
                                     break;
                                 default:
                                     // Fractional parts are truncated, not rounded.
