@@ -132,10 +132,10 @@ namespace Rennetix.DirisDevice
                             {
                                 case OutputAllocationType.THD:
                                 case OutputAllocationType.Unbalance:
-                                    // The cast truncates. For example, 2.5005 times 1000 gives
-                                    // 2500.5, which is written as 2500.
-                                    writeValueRegs[2 + (idx * 6)] = (ushort)(item.ValueAt0To20mA * 1000);
-                                    writeValueRegs[4 + (idx * 6)] = (ushort)(item.ValueAt4To20mA * 1000);
+                                    // The product is rounded before the cast, so a value read back
+                                    // keeps its register value.
+                                    writeValueRegs[2 + (idx * 6)] = (ushort)Math.Round(item.ValueAt0To20mA * 1000);
+                                    writeValueRegs[4 + (idx * 6)] = (ushort)Math.Round(item.ValueAt4To20mA * 1000);
                                     break;
                                 default:
                                     writeValueRegs[2 + (idx * 6)] = (ushort)(item.ValueAt0To20mA);
