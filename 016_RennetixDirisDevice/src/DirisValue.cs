@@ -724,6 +724,7 @@ namespace Rennetix.DirisDevice
                     {
                         values[0] = NEXT_DATA_VALUE;
                         result = TCP.Write(s_dev_name, Cfg as ServiceModBusCfg, RESET_READER_PTR, values);//Read next internal value
+                        if (result == null || !result.Success) break;
                     }
                     EventsData = TCP.ReadOperation(EN50160_DATA_PTR, EN50160_DATA_LEN);
                     
