@@ -412,12 +412,8 @@ namespace Rennetix.DirisDevice
                                     }
                                 }
 
-                                // Mutates the caller's item after the write, so its sequence
-                                // number no longer matches what was written; the loop stops once
-                                // it passes the configured input count.
-                                item.SequenceNumber++;
-
-                                if (item.SequenceNumber > m_NumberofInputs)
+                                // The loop stops once SequenceNumber reaches the configured input count.
+                                if (item.SequenceNumber >= m_NumberofInputs)
                                     break;
                             }
                         }
@@ -507,9 +503,7 @@ namespace Rennetix.DirisDevice
                                     }
                                 }
 
-                                item.SequenceNumber++;
-
-                                if (item.SequenceNumber > m_NumberofOutputs)
+                                if (item.SequenceNumber >= m_NumberofOutputs)
                                     break;
                             }
                         }
