@@ -103,14 +103,7 @@ namespace Rennetix.DCSDataAccessLayer
             {
                 if (serviceDefinitions != null)
                 {
-                    try
-                    {
-                        Serialize(fs, serviceDefinitions);
-                    }
-                    catch (Exception)
-                    {
-                        throw;
-                    }
+                    Serialize(fs, serviceDefinitions);
                 }
             }
         }
