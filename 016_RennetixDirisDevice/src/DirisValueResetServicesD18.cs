@@ -89,26 +89,26 @@ namespace Rennetix.DirisDevice
             (m_serviceValue as CResetServices).AvailableValues.Add(reset9);
 
 
-            // Each energy counter is a separate reset. The third-register table matches the
-            // Partial types, not these Inst types.
+            // Each energy counter is a separate reset. The third-register table matches these
+            // Partial types.
             IResetService reset11 = new CResetService();
-            reset11.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
+            reset11.ResetParameters.Add(typeof(IEaPPartialInst).FullName.ToString());
             (m_serviceValue as CResetServices).AvailableValues.Add(reset11);
 
             IResetService reset12 = new CResetService();
-            reset12.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
+            reset12.ResetParameters.Add(typeof(IErPPartialInst).FullName.ToString());
             (m_serviceValue as CResetServices).AvailableValues.Add(reset12);
 
             IResetService reset13 = new CResetService();
-            reset13.ResetParameters.Add(typeof(IEsInst).FullName.ToString());
+            reset13.ResetParameters.Add(typeof(IEsPartialInst).FullName.ToString());
             (m_serviceValue as CResetServices).AvailableValues.Add(reset13);
 
             IResetService reset14 = new CResetService();
-            reset14.ResetParameters.Add(typeof(IEaNInst).FullName.ToString());
+            reset14.ResetParameters.Add(typeof(IEaNPartialInst).FullName.ToString());
             (m_serviceValue as CResetServices).AvailableValues.Add(reset14);
 
             IResetService reset15 = new CResetService();
-            reset15.ResetParameters.Add(typeof(IErNInst).FullName.ToString());
+            reset15.ResetParameters.Add(typeof(IErNPartialInst).FullName.ToString());
             (m_serviceValue as CResetServices).AvailableValues.Add(reset15);
 
             IResetService reset16 = new CResetService();
