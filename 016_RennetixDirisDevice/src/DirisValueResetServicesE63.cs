@@ -111,6 +111,13 @@ namespace Rennetix.DirisDevice
                 m_IsReset_Power_History = true;
         }
 
+        private static ICmdResult FirstFailure(ICmdResult failure, ICmdResult result)
+        {
+            if (failure != null)
+                return failure;
+            return (result != null && !result.Success) ? result : null;
+        }
+
         /// <summary>
         /// WriteService
         /// </summary>
@@ -150,7 +157,9 @@ namespace Rennetix.DirisDevice
 
                             // Set integration period to temporary value.
                             intPeriodValues[0] = tempVal;
+                            ICmdResult failure = null;
                             result = protocolModBus.Write(s_dev_name, modBuscfg, REGISTER_57355_INTEGRATION_PERIOD, intPeriodValues);
+                            failure = FirstFailure(failure, result);
                             // Command 161 is sent after each period change, once with the
                             // temporary value and once with the restored one.
                             ushort[] CmdValues = new ushort[] { 161 };
@@ -158,16 +167,20 @@ namespace Rennetix.DirisDevice
                             // Command to reset peak power.
                             // As integration period is set to temporary value peak power is deleted.
                             result = protocolModBus.Write(s_dev_name, modBuscfg, REGISTER_57856_COMMAND, CmdValues);
+                            failure = FirstFailure(failure, result);
 
                             //Set integration period to original value.
                             intPeriodValues[0] = currentIntPeriod;
-                            // Only the result of the final command write is returned; failures of
-                            // the earlier steps are overwritten.
+                            // The first failed step, if any, is returned; otherwise the result of
+                            // the final command write.
                             result = protocolModBus.Write(s_dev_name, modBuscfg, REGISTER_57355_INTEGRATION_PERIOD, intPeriodValues);
+                            failure = FirstFailure(failure, result);
 
                             // Command to reset peak power.
                             // As integration period is set back to original peak power is deleted.
                             result = protocolModBus.Write(s_dev_name, modBuscfg, REGISTER_57856_COMMAND, CmdValues);
+                            if (failure != null)
+                                result = failure;
                         }
                     }
                 }
