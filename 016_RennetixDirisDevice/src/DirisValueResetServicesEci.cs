@@ -105,6 +105,10 @@ namespace Rennetix.DirisDevice
                                 {
                                     result = StoreReset(s_dev_name, service, value, protocol);
                                 }
+                                if (result == null || !result.Success)
+                                {
+                                    break;
+                                }
                                 result = new CmdResultOK(s_dev_name, service.ServiceName, value);
                             }
                             else
@@ -153,16 +157,16 @@ namespace Rennetix.DirisDevice
       
         #region SERVICE PARAMETERS METHODS
         /// <summary>
-        /// Compares against the short type name, while the available list holds full names; names
+        /// Compares against the full type name, as held in the available list; names
         /// that match none of the three give null.
         /// </summary>
         private WriteParameter GetServiceWriteParameter(string deviceServiceName)
         {
-            WriteParameter param = deviceServiceName == typeof(ITotalImpulseMeters).Name ? 
+            WriteParameter param = deviceServiceName == typeof(ITotalImpulseMeters).FullName ? 
                 new WriteParameter(RESET_PARTIAL_AND_CUSTOM_METER_ADDRESS, PARTIAL_AND_CUSTOM_METER_RESET_VAL) :
-                deviceServiceName == typeof(IPartialImpulseMeters).Name ? 
+                deviceServiceName == typeof(IPartialImpulseMeters).FullName ? 
                 new WriteParameter(RESET_PARTIAL_AND_CUSTOM_METER_ADDRESS, PARTIAL_METER_RESET_VAL) :
-                deviceServiceName == typeof(ICustomImpulseMeters).Name ? 
+                deviceServiceName == typeof(ICustomImpulseMeters).FullName ? 
                 new WriteParameter(RESET_PARTIAL_AND_CUSTOM_METER_ADDRESS, CUSTOM_RESET_VAL) : null;
             return param;
         }
