@@ -21,8 +21,8 @@ namespace Rennetix.DirisDevice
         private const ushort REGISTER_57355_INTEGRATION_PERIOD = 57355;
 
         /// <summary>
-        /// Set while encoding and read by WriteServiceForced. It is never cleared here, so once it
-        /// is set it stays set for later writes on this instance.
+        /// Set while encoding and read by WriteServiceForced. It is cleared at the start of each
+        /// encoding, so it reflects only the latest selection.
         /// </summary>
         bool m_IsReset_Power_History = false;
 
@@ -84,6 +84,7 @@ namespace Rennetix.DirisDevice
         protected override ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             ushort[] combination = new ushort[1];
+            m_IsReset_Power_History = false;
             foreach (IResetService resetService in (writeValue as CResetServices).SelectedValues)
             {
                 foreach (string resetparamTypestr in resetService.ResetParameters)
