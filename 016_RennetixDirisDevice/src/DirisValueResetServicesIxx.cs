@@ -538,16 +538,18 @@ namespace Rennetix.DirisDevice
                 cmdRes = UnlockRegister(s_dev_name, service, value, protocol);
                 if (cmdRes != null && cmdRes.Success)
                 {
+                    ICmdResult failedRes = null;
 
                     foreach (WriteParameter parameter in parameters)
                     {
                         // Each parameter is written in list order; a failing write replaces cmdRes
                         // with the -2 result but the loop goes on, so later registers are still
-                        // written and a later success overwrites the failure code.
+                        // written and the failure code is still returned at the end.
                         cmdRes = protocolCfg.Write(s_dev_name, serviceCfg, parameter.Address, parameter.Values);
                         if (cmdRes == null || !cmdRes.Success)
                         {
-                            cmdRes = new CmdResult(s_dev_name, service.ServiceName, -2);
+                            failedRes = new CmdResult(s_dev_name, service.ServiceName, -2);
+                            cmdRes = failedRes;
                         }
                     }
                     // Factory restore is itself written to the save register, so the trailing save
@@ -563,6 +565,10 @@ namespace Rennetix.DirisDevice
                         {
                             cmdRes = SaveRegister(s_dev_name, service, value, protocol);
                         }
+                    }
+                    if (failedRes != null)
+                    {
+                        cmdRes = failedRes;
                     }
                 }
                 else
