@@ -3,6 +3,7 @@ using Rennetix.Protocol;
 using Rennetix.ProtocolModBus;
 using Rennetix.Services;
 using System;
+using System.Net;
 using System.Xml.Linq;
 
 namespace Rennetix.DirisDevice
@@ -73,8 +74,17 @@ namespace Rennetix.DirisDevice
         protected override void AssignEmailSenderSettingsRegs(CSectionContentSMTPClientG50 sectioncontent, ref ushort[] writeValuesRegs)
         {
             writeValuesRegs[0] = GetSuitableEnableOrDisbaleValueforEnum(sectioncontent.Activation);
-            // The server IP words, 26 and 27, are not filled here, so they stay as whatever the
-            // caller placed in writeValuesRegs.
+            // The server IP words, 26 and 27, hold the four address bytes, high byte first.
+            IPAddress ipAddress;
+            if (IPAddress.TryParse(sectioncontent.SMTPServerIPAddress, out ipAddress))
+            {
+                byte[] ipBytes = ipAddress.GetAddressBytes();
+                if (ipBytes.Length == 4)
+                {
+                    writeValuesRegs[26] = (ushort)((ipBytes[0] << 8) | ipBytes[1]);
+                    writeValuesRegs[27] = (ushort)((ipBytes[2] << 8) | ipBytes[3]);
+                }
+            }
             ushort[] dataRegs = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString((sectioncontent as CSectionContentSMTPClientD70).SMTPServerName, 25);
             Array.Copy(dataRegs, 0, writeValuesRegs, 1, 25);
             writeValuesRegs[28] = (ushort)sectioncontent.Port;
