@@ -77,9 +77,8 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// A null from the sender block, the table version or the language list fails with -4, but
-        /// a null from the e-mail block skips those steps and still returns OK with only the sender
-        /// settings refreshed.
+        /// A null from the sender block, the e-mail block, the table version or the language list
+        /// fails with -4.
         /// </summary>
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
@@ -127,6 +126,11 @@ namespace Rennetix.DirisDevice
                         e_result = new CmdResult(s_dev_name, Cfg.ServiceName, -4, string.Format("Unable to read the data"));
                         return e_result;
                     }
+                }
+                else
+                {
+                    e_result = new CmdResult(s_dev_name, Cfg.ServiceName, -4, string.Format("Unable to read the data"));
+                    return e_result;
                 }
 
                 e_result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
