@@ -186,7 +186,10 @@ namespace Rennetix.DirisDevice
                 {
                     sectioncontent.PropertyDependencyDictionary.Add("DayLightSavingTime", new CPropertyDependencyItem() { MinJbusVersion = m_SupportedJbusVersion, IsSupportedInCurrentVersion = isDST });
                 }
-                result = new CmdResultOK(s_dev_name, this.Cfg.ServiceName, this.ServiceValue);
+                if (result == null)
+                {
+                    result = new CmdResultOK(s_dev_name, this.Cfg.ServiceName, this.ServiceValue);
+                }
             } // if (regs != null)
             else
             {
@@ -850,6 +853,9 @@ namespace Rennetix.DirisDevice
                     break;
                 case DateTimeZone.GMT_Plus_12_00:
                     result = 43200;
+                    break;
+                case DateTimeZone.GMT_Plus_13_00:
+                    result = 46800;
                     break;
                 default:
                     break;
