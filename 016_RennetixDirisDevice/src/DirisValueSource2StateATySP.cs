@@ -59,6 +59,7 @@ namespace Rennetix.DirisDevice
             ushort[] dataArray = protocol.ReadOperation(this.m_Address, this.m_Length);
             // A failed read falls back to 0 so the remaining reads still run.
             ushort source2state = dataArray != null ? dataArray[0] : (ushort)0;
+            bool source2stateRead = dataArray != null;
 
             dataArray = protocol.ReadOperation((ushort)0x5004, (ushort)1);
             ushort qhlc = dataArray != null ? dataArray[0] : (ushort)0;
@@ -72,9 +73,9 @@ namespace Rennetix.DirisDevice
             dataArray = protocol.ReadOperation(this.m_Address_Applicaion_Type, (ushort)1);
             ushort applicationType = dataArray != null ? dataArray[0] : (ushort)0; 
 
-            // Only the last read, the application type, decides between success and a read error;
-            // earlier failures are silently replaced by 0.
-            if (dataArray != null)
+            // The source state read and the last read, the application type, decide between success and a read error;
+            // other failures are silently replaced by 0.
+            if (source2stateRead && dataArray != null)
             {
                 source2Value.Source2State = GetSource2states(source2state);
                 source2Value.RealTimeState = GetSource2RealTimeSate(source2state, qhlc, test3pTr, applicationType, test3pQr);
