@@ -97,7 +97,7 @@ namespace Rennetix.DirisDevice
             // Both registers are read here; a short or failed read leaves the mask at 0, so every
             // sensor stays out of range.
             readResult = oProtocol.ReadOperation(m_TemperatureAvailabilityAddress, m_LenOfAvailability);
-            if (readResult != null && readResult.Length >= m_LenOfAvailability)
+            if (readResult != null && readResult.Length >= m_LenOfAvailability && readResult.Length > 1)
             {
                 availability = readResult[0];
                 // The second register is the bit mask of present sensors, bit 0 for the first
@@ -206,7 +206,7 @@ namespace Rennetix.DirisDevice
             var oProtocol = protocol as ProtocolModBus.ProtocolModBus;
             // Needs the protocol to be ProtocolModBus; any other protocol leaves oProtocol null.
             readResult = oProtocol.ReadOperation(m_TemperatureAvailabilityAddress, m_LenOfAvailability);
-            if (readResult != null && readResult.Length >= m_LenOfAvailability)
+            if (readResult != null && readResult.Length >= m_LenOfAvailability && readResult.Length > 1)
             {
                 availability = readResult[0];
                 temperatureupdaterate = readResult[1];
