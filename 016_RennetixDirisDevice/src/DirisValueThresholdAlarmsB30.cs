@@ -134,8 +134,8 @@ namespace Rennetix.DirisDevice
         /// <summary>
         /// Reads every configured alarm slot from the device and returns the collected alarms in a
         /// CmdResultOK. A slot whose status read or settings read does not return exactly the
-        /// requested register count is left out. The list can therefore hold fewer entries than
-        /// there are slots.
+        /// requested register count is left out, and a failure result is returned instead of the
+        /// CmdResultOK.
         /// </summary>
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
@@ -231,8 +231,7 @@ namespace Rennetix.DirisDevice
                             }
                             else
                             {
-                                // This failure result is only kept if a later assignment does not
-                                // replace it.
+                                // This failure result is kept and returned to the caller.
                                 Result = new CmdResult(s_dev_name, Cfg.ServiceName, -1, string.Format("Unable to read the data"));
                             }
                         }
@@ -242,9 +241,9 @@ namespace Rennetix.DirisDevice
                         }
                     }
 
-                    // This is reached after the loop whatever happened to individual slots. The
-                    // returned service value holds only the slots that were read successfully.
-                    Result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
+                    // Success is returned only when no slot read failed in the loop.
+                    if (Result == null)
+                        Result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
                 }
                 else
                 {
