@@ -174,14 +174,16 @@ namespace Rennetix.DirisDevice
                                 string measurementValueName = valueLoad.MeasurementValues[valueIndex];
                                 if (!string.IsNullOrEmpty(measurementValueName))
                                 {
+                                    if (measCounter + 2 >= writeValue.Length)
+                                    {
+                                        return new Protocol.CmdResult(s_dev_name, modbusCfg.ServiceName, (int)EnumGenMessageCode.ERROR_METHODPARAM);
+                                    }
                                     int measurementValueId = ServiceIdDictionary.GetInstance().GetIdFromName(measurementValueName);
                                     ushort[] valueWords = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(measurementValueId);
                                     writeValue[measCounter] = valueWords[0];
                                     writeValue[measCounter + 1] = valueWords[1];
                                     // Stored zero-based, the reverse of the read path.
                                     writeValue[measCounter + 2] = (ushort)(valueLoad.LoadNumber - 1);
-                                    // More than m_MaxPoints measurements across all loads would
-                                    // overrun the table.
                                     measCounter += 3;
                                 }
                             }
