@@ -92,8 +92,8 @@ namespace Rennetix.DirisDevice
             CSectionContentValuesRecording serviceValue = m_serviceValue as CSectionContentValuesRecording;
 
             serviceValue.MaxPoints = m_MaxPoints;
-            // Only this first read decides success; later read failures still produce an OK result
-            // with partial data.
+            // The network and per-load reads decide success; a failed log size read still produces
+            // an OK result with partial data.
             ushort[] regs = protoColModBus.ReadOperation(this.m_AddressNetwork, this.m_LengthNetwork);
             if (regs != null)
             {
@@ -148,6 +148,10 @@ namespace Rennetix.DirisDevice
                             loadValueRec.IsLoadUsed = true;
                         }
                     }
+                }
+                else
+                {
+                    return new CmdResult(s_dev_name, this.Cfg.ServiceName, -4, "Unable to read the data");
                 }
 
 
@@ -207,6 +211,10 @@ namespace Rennetix.DirisDevice
                         string readVal = valueRec.MeasurementValues[i];
                         if (!string.IsNullOrEmpty(readVal))
                         {
+                            if (indexOfSendArr + 3 > sendArr.Length)
+                            {
+                                return new CmdResult(s_dev_name, serviceModBus.ServiceName, -2);
+                            }
                             int idVal = ServiceIdDictionary.GetInstance().GetIdFromName(readVal);
                             ushort[] array = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(idVal);
                             sendArr[indexOfSendArr] = array[0];
@@ -242,6 +250,10 @@ namespace Rennetix.DirisDevice
                                 string readVal = loadValeval.MeasurementValues[i];
                                 if (!string.IsNullOrEmpty(readVal))
                                 {
+                                    if (indexOfSendArr + 3 > sendArr.Length)
+                                    {
+                                        return new CmdResult(s_dev_name, serviceModBus.ServiceName, -2);
+                                    }
                                     int idVal = ServiceIdDictionary.GetInstance().GetIdFromName(readVal);
                                     ushort[] array = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(idVal);
                                     sendArr[indexOfSendArr] = array[0];
