@@ -106,14 +106,14 @@ namespace Rennetix.DirisDevice
                     for (int k = 0; k < networkedPage.MeasurementValues.Count; k++)
                     {
                         string stringUid = networkedPage.MeasurementValues[k];
-                        if (!string.IsNullOrEmpty(stringUid))
+                        if (!string.IsNullOrEmpty(stringUid) && networkIndex + nbWordPerLine <= data.Length)
                         {
 
                             int uid = ServiceIdDictionary.GetInstance().GetIdFromName(stringUid);
 
                             arr_val = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(uid);
-                            // With more than m_LengthNetwork/3 non-empty values this goes past the
-                            // array. For example, a length of 30 holds 10 values.
+                            // Non-empty values beyond m_LengthNetwork/3 are not written. For
+                            // example, a length of 30 holds 10 values.
                             data[networkIndex] = arr_val[0];
                             data[networkIndex + 1] = arr_val[1];
                             // Network values use load index 0.
@@ -144,7 +144,7 @@ namespace Rennetix.DirisDevice
                             for (int k = 0; k < currentPage.MeasurementValues.Count; k++)
                             {
                                 string stringUid = currentPage.MeasurementValues[k];
-                                if (!string.IsNullOrEmpty(stringUid))
+                                if (!string.IsNullOrEmpty(stringUid) && networkIndex + nbWordPerLine <= data.Length)
                                 {
                                     int uid = ServiceIdDictionary.GetInstance().GetIdFromName(stringUid);
 
