@@ -140,18 +140,18 @@ namespace Rennetix.DirisDevice
                         tmpValue[10] = (ushort)source2.UnbalancedVoltageThreshold;
                         tmpValue[11] = (ushort)source2.UnbalancedVoltageHystersis;
                         // Calculate value of registers to be saved in frequencies
-                        tmpValue[12] = (ushort)(source1.OverFrequencyThreshold / GetMultiplier());
-                        // Division then cast truncates toward zero; for example 50.9 with a
-                        // multiplier of 0.1 becomes 509, but 50.95 also becomes 509.
-                        tmpValue[13] = (ushort)(source1.OverFrequencyHystersis / GetMultiplier());
-                        tmpValue[14] = (ushort)(source1.UnderFrequencyThreshold / GetMultiplier());
-                        tmpValue[15] = (ushort)(source1.UnderFrequencyHystersis / GetMultiplier());
+                        tmpValue[12] = (ushort)System.Math.Round(source1.OverFrequencyThreshold / GetMultiplier());
+                        // Division is rounded to the nearest step before the cast; for example
+                        // 50.9 with a multiplier of 0.1 becomes 509.
+                        tmpValue[13] = (ushort)System.Math.Round(source1.OverFrequencyHystersis / GetMultiplier());
+                        tmpValue[14] = (ushort)System.Math.Round(source1.UnderFrequencyThreshold / GetMultiplier());
+                        tmpValue[15] = (ushort)System.Math.Round(source1.UnderFrequencyHystersis / GetMultiplier());
 
 
-                        tmpValue[16] = (ushort)(source2.OverFrequencyThreshold / GetMultiplier());
-                        tmpValue[17] = (ushort)(source2.OverFrequencyHystersis / GetMultiplier());
-                        tmpValue[18] = (ushort)(source2.UnderFrequencyThreshold / GetMultiplier());
-                        tmpValue[19] = (ushort)(source2.UnderFrequencyHystersis / GetMultiplier());
+                        tmpValue[16] = (ushort)System.Math.Round(source2.OverFrequencyThreshold / GetMultiplier());
+                        tmpValue[17] = (ushort)System.Math.Round(source2.OverFrequencyHystersis / GetMultiplier());
+                        tmpValue[18] = (ushort)System.Math.Round(source2.UnderFrequencyThreshold / GetMultiplier());
+                        tmpValue[19] = (ushort)System.Math.Round(source2.UnderFrequencyHystersis / GetMultiplier());
 
                         // The whole block of 20 registers is written at once to m_Address, the
                         // same address used for reading.
