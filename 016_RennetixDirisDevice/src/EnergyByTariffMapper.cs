@@ -79,11 +79,13 @@ namespace Rennetix.DirisDevice
                 // The tariff count is the total registers divided by the item size, rounded down.
                 // For example, 16 registers with an item size of 2 gives 8 tariffs.
                 val1.TariffCount = val.ValueAsRegisters.Length / this.m_itemSize;
-                // Each tariff takes two consecutive registers from the start of the block, as a
-                // high word and a low word.
-                for (int i = 0; i < val1.TariffCount * 2; i += 2)
+                // Each tariff starts at a multiple of the item size, its first two registers read as
+                // a high word and a low word (a single register when the item size is 1).
+                for (int i = 0; i < val1.TariffCount * this.m_itemSize; i += this.m_itemSize)
                 {
-                    TwoWordsModBusValue tempVal = new TwoWordsModBusValue(val.ValueAsRegisters[i], val.ValueAsRegisters[i + 1]);
+                    TwoWordsModBusValue tempVal = this.m_itemSize >= 2
+                        ? new TwoWordsModBusValue(val.ValueAsRegisters[i], val.ValueAsRegisters[i + 1])
+                        : new TwoWordsModBusValue(0, val.ValueAsRegisters[i]);
                     // The raw value is multiplied by 1000, so a raw value of 1234 becomes 1234000.
                     ulong intValue = tempVal.UIntValue * (ulong)SCALE;
                     val1.TariffList.Add(GetEnergyMethod(intValue));
