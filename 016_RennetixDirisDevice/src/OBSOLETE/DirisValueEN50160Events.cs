@@ -343,6 +343,10 @@ namespace Rennetix.DirisDevice.OBSOLETE
                         // reset the reader Ptr
                         data_values[0] = NEXT_DATA_VALUE;
                         result_value = protocol.Write(s_dev_name, Cfg as ServiceModBusCfg, RESET_READER_PTR, data_values);
+                        if (result_value == null || result_value.Success == false)
+                        {
+                            break;
+                        }
                     }
 
                     // Read the value
