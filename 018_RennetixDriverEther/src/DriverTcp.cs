@@ -138,6 +138,8 @@ namespace Rennetix.DriverEther
         public override bool Connect()
         {
             bool result = false;
+            if (!GetProtection())
+                return result;
             try
             {
                 // close a previous connexion (shouldn't exist)
@@ -186,6 +188,7 @@ namespace Rennetix.DriverEther
             finally
             {
                 m_Log.InfoFormat("Connect::Driver={0}::Result = {1}", this, result);
+                ReleaseProtection();
        }
             return result;
         }
@@ -253,6 +256,8 @@ namespace Rennetix.DriverEther
 
         public override void Disconnect()
         {
+            if (!GetProtection())
+                return;
             try
             {
                 if (m_tcpClient != null)
@@ -266,6 +271,10 @@ namespace Rennetix.DriverEther
             catch (Exception error)
             {
                 m_Log.Error(String.Format("Problem during the TCP Disconnect::Driver={0}", this), error);
+            }
+            finally
+            {
+                ReleaseProtection();
             }
         }
 
