@@ -68,7 +68,7 @@ namespace System.Collections.Generic
             // Removes only the first match. No match, or a match that is null, leaves the list
             // unchanged. For a value type T a match equal to default(T) is still removed.
             T item = source.FirstOrDefault(predicate);
-            if (item != null)
+            if (item != null && source.Any(predicate))
             {
                 // Removes by equality, so an earlier equal item may be removed rather than the one
                 // the predicate found.
