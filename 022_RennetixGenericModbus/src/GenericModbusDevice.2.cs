@@ -120,11 +120,11 @@ namespace Rennetix.GenericModbus
                         // from the low byte, so 0xAB00 and 0x00AB both give 0xAB.
                         if (bytesValue[1] == 0)
                         {
-                            (cObject as CSByte).TypedValue = Convert.ToSByte(bytesValue[0]);
+                            (cObject as CSByte).TypedValue = unchecked((sbyte)bytesValue[0]);
                         }
                         else
                         {
-                            (cObject as CSByte).TypedValue = Convert.ToSByte(bytesValue[1]);
+                            (cObject as CSByte).TypedValue = unchecked((sbyte)bytesValue[1]);
                         }
                     }
                     else
