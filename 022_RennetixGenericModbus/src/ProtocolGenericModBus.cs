@@ -161,7 +161,8 @@ namespace Rennetix.GenericModbus
         private void CheckConfigParameters(ServiceModBusCfg modbus_serv_cfg, ParameterCfg configParameter)
         {
             // Check received type:
-            CheckDataType(configParameter.DataType, modbus_serv_cfg);
+            if (configParameter != null)
+                CheckDataType(configParameter.DataType, modbus_serv_cfg);
         }
 
         private void CheckDataType(DataType type, ServiceModBusCfg serv_cfg)
