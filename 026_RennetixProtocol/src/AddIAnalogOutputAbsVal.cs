@@ -79,10 +79,16 @@ namespace Rennetix.Protocol
                 lock(DynamicService)
                 {
 					DynamicService.AddSubService(varIndex);
-					// Index must parse as Int32, for example "3" gives 3; other text throws and is
-					// logged by SetValue.
-					result = DynamicService.ReadServiceForced(DynamicService.DeviceName, new CLoadNumberParam(Convert.ToInt32(DynamicServiceIndex)), false);
-					DynamicService.RemoveSubService(varIndex);
+					try
+					{
+						// Index must parse as Int32, for example "3" gives 3; other text throws and is
+						// logged by SetValue.
+						result = DynamicService.ReadServiceForced(DynamicService.DeviceName, new CLoadNumberParam(Convert.ToInt32(DynamicServiceIndex)), false);
+					}
+					finally
+					{
+						DynamicService.RemoveSubService(varIndex);
+					}
 				}
 				// On failure or null result no output value is added.
 				if (result?.Success == true)
