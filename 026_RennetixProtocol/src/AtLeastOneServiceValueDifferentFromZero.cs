@@ -43,10 +43,17 @@ namespace Rennetix.Protocol
 				{
 					(valueToUpdate as CBool).TypedValue = true;
 				}
+				else
+				{
+					(valueToUpdate as CBool).TypedValue = false;
+				}
 				// Date and unit always come from the first service, whichever service set the
 				// flag.
-				valueToUpdate.LastUpdateDate = valueListToUpdate.LastUpdateDate;
-				valueToUpdate.DefaultUnit = valueListToUpdate.DefaultUnit;
+				if (valueListToUpdate != null)
+				{
+					valueToUpdate.LastUpdateDate = valueListToUpdate.LastUpdateDate;
+					valueToUpdate.DefaultUnit = valueListToUpdate.DefaultUnit;
+				}
 			}
 		}
 
