@@ -35,8 +35,11 @@ namespace Rennetix.Protocol
                 // Time and unit always come from the first service, and this runs even when no
                 // service matched.
                 CValue val = serviceList[0].GetServiceValue(param);
-                valueToUpdate.LastUpdateDate = val.LastUpdateDate;
-                valueToUpdate.DefaultUnit = val.DefaultUnit;
+                if (val != null)
+                {
+                    valueToUpdate.LastUpdateDate = val.LastUpdateDate;
+                    valueToUpdate.DefaultUnit = val.DefaultUnit;
+                }
             }
         }
     }
