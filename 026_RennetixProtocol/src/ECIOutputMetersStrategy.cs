@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Rennetix.Services;
 using Rennetix.Modules;
@@ -31,9 +32,9 @@ namespace Rennetix.Protocol
 				var svrOutputList = (firstValue as CValueList).ValueList;
 				// Element 0 is the output count, element 1 the allowed-source mask.
 				int NbOutput = int.Parse(svrOutputList[0].Value);
-				// The first two characters are dropped before parsing, so "0x05" parses as decimal
-				// 5, not hex.
-				int AllowedSource = int.Parse(svrOutputList[1].Value.Substring(2));
+				// The first two characters (the prefix) are dropped and the remaining digits are
+				// parsed as hex.
+				int AllowedSource = int.Parse(svrOutputList[1].Value.Substring(2), NumberStyles.HexNumber);
 				var source = serviceList[1].GetServiceValue(param);
 				var sourceName = serviceList[2].GetServiceValue(param);
 				var FailSafeMode = serviceList[3].GetServiceValue(param);
