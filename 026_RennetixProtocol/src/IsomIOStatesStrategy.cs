@@ -52,7 +52,7 @@ namespace Rennetix.Protocol
                 // get high alarm mask
                 var highMaskValue = serviceList[4].GetServiceValue(param);
                 // Get state name (optional)
-                var stateNameValue = serviceList[5].GetServiceValue(param);
+                var stateNameValue = serviceList.Count() > 5 ? serviceList[5].GetServiceValue(param) : null;
                 // Indexed by state position, so only four states can carry an assignment; a fifth
                 // state would read past this array.
                 var assignment = new[] { assignmentValue, polarityValue, maskValue, highMaskValue };
@@ -79,7 +79,7 @@ namespace Rennetix.Protocol
                         InitialState = masque & 1,
                         Assignment = int.Parse(assignment[i]?.Value),
                         StateActivity = (current & 0x1),
-                        ServiceName = values.Count() > 4 ? values[4+i].ServiceName : "",
+                        ServiceName = values.Count() > 4 + i ? values[4+i].ServiceName : "",
                     });
 
                     availableIOs >>= 1;
