@@ -54,7 +54,7 @@ namespace Rennetix.Protocol
 
             System.Reflection.Assembly assembly = null;
             // Defaults apply only when both Assembly and Class are missing; a node with just one
-            // of them uses it as given.
+            // of them uses it as given, a Class without Assembly from the default assembly.
             if (assemblyAttribute == null && classAttribute == null)
             {
                 // it could be a complex service
@@ -71,7 +71,7 @@ namespace Rennetix.Protocol
                 }
             }
             // The configuration is built from the Config child, not the Service node itself.
-            assembly = AssemblyManager.Instance.GetAssembly(assemblyAttribute.Value);
+            assembly = AssemblyManager.Instance.GetAssembly(assemblyAttribute?.Value ?? (elt.Attribute(@"Complex") != null ? COMPLEX_SERVICE_CFG_AG_ASSEMBLY : SINGLE_SERVICE_CFG_AG_ASSEMBLY));
 
             if (assembly != null)
             {
