@@ -56,8 +56,11 @@ namespace Rennetix.Protocol
                 // Timestamp and unit are copied from the first service.
                 var previousServiceValue = serviceList[0].GetServiceValue(param);
                 valueToUpdate.Value = valueToAdd.ToString(CultureInfo.InvariantCulture);
-                valueToUpdate.LastUpdateDate = previousServiceValue.LastUpdateDate;
-                valueToUpdate.DefaultUnit = previousServiceValue.DefaultUnit;
+                if (previousServiceValue != null)
+                {
+                    valueToUpdate.LastUpdateDate = previousServiceValue.LastUpdateDate;
+                    valueToUpdate.DefaultUnit = previousServiceValue.DefaultUnit;
+                }
 
             }
 
