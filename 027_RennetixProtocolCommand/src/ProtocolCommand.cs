@@ -435,9 +435,15 @@ namespace Rennetix.ProtocolCommand
                 // false is returned without trying.
                 if (Driver.GetProtection())
                 {
-                    Driver.Connect();
-                    result = Driver.IsConnected;
-                    Driver.ReleaseProtection();
+                    try
+                    {
+                        Driver.Connect();
+                        result = Driver.IsConnected;
+                    }
+                    finally
+                    {
+                        Driver.ReleaseProtection();
+                    }
                 }
             }
 
