@@ -61,7 +61,7 @@ namespace Rennetix.ProtocolModBus
             var xmlRootAttribute = new XmlSerializer( typeof( List<Frame> ) );
 
             XElement framesElt = root.Element( XML_NODE_FRAMES );
-            if( framesElt != null )
+            if( framesElt != null && framesElt.FirstNode != null )
             {
                 using( XmlReader reader = framesElt.FirstNode.CreateReader() )
                 {
