@@ -43,6 +43,8 @@ namespace Rennetix.ProtocolModBus
         {
             bool hasChanged = false;
 			List<ushort[]>  m_NextPNewInfo = new_info as List<ushort[]>;
+			if (m_NextPNewInfo == null)
+				return false;
 			//Compare old and new value
             if (ValueAsRegisters.Equals(m_NextPNewInfo) == false)
             {
