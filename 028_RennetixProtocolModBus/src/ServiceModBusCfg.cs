@@ -80,8 +80,8 @@ namespace Rennetix.ProtocolModBus
 			: base(elt_cfg)
 		{
 
-			// Only this constructor creates the occurrence address cache.
-			// GetStartAddressByOccurency needs it.
+			// This constructor creates the occurrence address cache.
+			// GetStartAddressByOccurency creates it when it is missing.
 			StartAddressByOccurency = new ConcurrentDictionary<int, ushort>();
 
 			XAttribute StartAddressAtt = elt_cfg.Attribute(XML_ATTR_START_ADR);
@@ -129,6 +129,11 @@ namespace Rennetix.ProtocolModBus
 				m_Log.DebugFormat("CLoadNumberParam is null => this service doesn't manage the start address by occurency. service={0}.", FinalServiceName);
 			}
 
+
+			if (StartAddressByOccurency == null)
+			{
+				StartAddressByOccurency = new ConcurrentDictionary<int, ushort>();
+			}
 
 			if (StartAddressByOccurency.TryGetValue(loadParam.LoadNumber, out ushort startAddrByOccurency))
 			{
