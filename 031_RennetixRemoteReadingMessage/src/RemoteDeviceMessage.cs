@@ -28,9 +28,9 @@ namespace Rennetix.RemoteReading.Message
 	public class ResultAddDevice : ResultMessage
 	{
 		/// <summary>
-		/// Not marked DataMember, so this value is not serialized and arrives unset on the
-		/// receiving side.
+		/// The id of the added device, serialized so it arrives on the receiving side.
 		/// </summary>
+		[DataMember]
 		public string DeviceID { get; set; }
 
 		public override object Accept(IMessageVisitor visitor, object param)
