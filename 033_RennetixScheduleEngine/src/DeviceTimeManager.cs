@@ -49,11 +49,12 @@ namespace Rennetix.ScheduleEngine
 
         private void Synchronize(SM.DeviceModelBase device, Type updateTimeService)
         {
+            W.ConcWCFClientTCP conc = null;
             try
             {
                 // A new connection is opened per device on its site's address, so one unreachable
                 // site only loses that device's update.
-                W.ConcWCFClientTCP conc = new W.ConcWCFClientTCP(device.Site.IpAddress);
+                conc = new W.ConcWCFClientTCP(device.Site.IpAddress);
                 SCd.IConcWCFService concWCF = conc.InitService() as SCd.IConcWCFService;
 
                 List<string> servicesName = concWCF.BrowseServicesNames(device.DeviceId, updateTimeService.Name);
@@ -76,6 +77,13 @@ namespace Rennetix.ScheduleEngine
             catch (Exception ex)
             {
                 s_log.Error(string.Format("An error occured while trying to set DateTime for the device {0}", device.DeviceId), ex);
+            }
+            finally
+            {
+                if (conc != null)
+                {
+                    conc.Dispose();
+                }
             }
         }
 
