@@ -604,9 +604,9 @@ namespace Rennetix.ScheduleEngine
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                m_Log.ErrorFormat(CultureInfo.InvariantCulture, "Impossible to BrowseTasksByDevices. Problem to get the mutex");
+                m_Log.ErrorFormat(CultureInfo.InvariantCulture, "An error occured while trying to load schedule tasks from {0} : {1}", new object[] { CONFIGNAME, e.ToString() });
             }
 
             // If loading failed and left no list, an empty list is created and saved at once, so
