@@ -318,9 +318,10 @@ namespace Rennetix.ScheduleWCFSidesItf
             m_StopEvt = new ManualResetEvent(false);
             m_UpdateEvt = new AutoResetEvent(false);
             m_actionThreads = new List<ActionThread>();
-            // ThreadTreatment runs on this thread. It is created without IsBackground, so it is a
-            // foreground thread and keeps the process alive until m_StopEvt is signalled.
+            // ThreadTreatment runs on this thread. It is a background thread, so it does not keep
+            // the process alive while it waits for m_StopEvt or an update.
             actionThreadManager = new Thread(ThreadTreatment);
+            actionThreadManager.IsBackground = true;
 
 
             actionThreadManager.Start();
@@ -916,9 +917,8 @@ namespace Rennetix.ScheduleWCFSidesItf
                     {
 
                         // In sequential mode only one action runs at a time. Nothing new starts
-                        // while any entry reports exactly Running, WaitSleepJoin or Background.
-                        var runningOrWait = m_actionThreads.FirstOrDefault(at => { return ((at.ActThread.ThreadState == ThreadState.Running
-                            || at.ActThread.ThreadState == ThreadState.WaitSleepJoin) || at.ActThread.ThreadState == ThreadState.Background); });
+                        // while any entry's thread is alive, whatever its combined state flags.
+                        var runningOrWait = m_actionThreads.FirstOrDefault(at => { return at.ActThread.IsAlive; });
 
                         // if there is no action already
                         if (runningOrWait == null)
