@@ -179,11 +179,16 @@ namespace Rennetix.ScheduleWCFSidesItf
 			get
 			{
 				// A past due time is clamped to zero so that Timer.Change never receives a
-				// negative span. Example: 5 seconds overdue gives 0 ms.
+				// negative span. Example: 5 seconds overdue gives 0 ms. A far due time is
+				// clamped to Int32.MaxValue ms; the timer then wakes early and re-arms.
 				TimeSpan next = NextSupposedOccurrency - DateTime.Now;
 				if (next.TotalMilliseconds < 0)
 				{
 					next = TimeSpan.FromMilliseconds(0);
+				}
+				else if (next.TotalMilliseconds > int.MaxValue)
+				{
+					next = TimeSpan.FromMilliseconds(int.MaxValue);
 				}
 				return next;
 			}
