@@ -167,8 +167,7 @@ namespace Rennetix.ScheduleWCFSidesItf
 		}
 
         /// <summary>
-        /// Returns 0 when the list is null or the lock is not obtained. On an empty list, Max()
-        /// throws InvalidOperationException.
+        /// Returns 0 when the list is null or empty, or when the lock is not obtained.
         /// </summary>
         public ulong GetMaxId()
         {
@@ -179,7 +178,7 @@ namespace Rennetix.ScheduleWCFSidesItf
                 {
                     try
                     {
-                        id = m_taskList.Select(t => t.Id).Max();
+                        id = m_taskList.Select(t => t.Id).DefaultIfEmpty().Max();
                     }
                     finally
                     {
