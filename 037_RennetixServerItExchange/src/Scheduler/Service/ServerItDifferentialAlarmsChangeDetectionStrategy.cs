@@ -190,9 +190,8 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
                 else
                 {
                     // A meter without TotalValue also yields an empty string and so null. The
-                    // value goes through ToString without the invariant culture, so a culture with
-                    // a decimal comma can fail the invariant parse below.
-                    valStr = (value as IMeters).Meters[index].TotalValue.HasValue ? (value as IMeters).Meters[index].TotalValue.Value.ToString() : string.Empty;
+                    // value is formatted with the invariant culture to match the parse below.
+                    valStr = (value as IMeters).Meters[index].TotalValue.HasValue ? (value as IMeters).Meters[index].TotalValue.Value.ToString(CultureInfo.InvariantCulture) : string.Empty;
                 }
             }
             else if (typeof(ITempratures).IsAssignableFrom(svcType))
