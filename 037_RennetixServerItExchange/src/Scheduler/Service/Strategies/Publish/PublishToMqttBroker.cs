@@ -71,15 +71,20 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
                     {
                         Watch(ref duration, () => {
 
-                            this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
-
-                            // Blocks the calling thread for up to 30 seconds waiting for the
-                            // matching reply; a timeout surfaces as an exception and is handled by
-                            // the catch below.
-                            var ev = _mqttClient.OnMessage
+                            var reply = _mqttClient.OnMessage
                             .Where(receivedMessage => receivedMessage.Topic == Topic.InsertReply(sendTopic))
                             .Timeout(TimeSpan.FromSeconds(30))
-                            .FirstOrDefault();
+                            .Replay();
+
+                            using (reply.Connect())
+                            {
+                                this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
+
+                                // Blocks the calling thread for up to 30 seconds waiting for the
+                                // matching reply; a timeout surfaces as an exception and is handled by
+                                // the catch below.
+                                var ev = reply.FirstOrDefault();
+                            }
 
                             // Success here only means a reply arrived in time; the reply content
                             // is not inspected.
@@ -95,7 +100,6 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
                         TreatEndDataInsert(e.Message, startUtc, duration, records);
                         _logger.Error("Unable to send the message", e);
                     }
-                    TreatEndDataInsert(null, startUtc, duration, records);
                 }
             }
             catch(Exception e)
@@ -131,16 +135,21 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
                 {
                     result = Watch<bool?>(ref duration, () => {
 
-                        this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
-
-                        var ev = _mqttClient.OnMessage
+                        var reply = _mqttClient.OnMessage
                         .Where(receivedMessage => receivedMessage.Topic == Topic.InsertReply(sendTopic))
                         .Timeout(TimeSpan.FromSeconds(30))
-                        .FirstOrDefault();
+                        .Replay();
 
-                        // A missing reply or a reply without a Success value yields null, which
-                        // the final return turns into false.
-                        return ev?.MessageAs<ResponseDto>()?.Success;
+                        using (reply.Connect())
+                        {
+                            this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
+
+                            var ev = reply.FirstOrDefault();
+
+                            // A missing reply or a reply without a Success value yields null, which
+                            // the final return turns into false.
+                            return ev?.MessageAs<ResponseDto>()?.Success;
+                        }
 
                     });
                     
