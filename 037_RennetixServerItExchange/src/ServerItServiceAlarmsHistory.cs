@@ -129,7 +129,7 @@ namespace Rennetix.ServerItExchange
                         StatusChanged(serverItConfElt, alarm.AlarmID, historyValue);
 
                         dataRecord = BuildDataRecordByRef(serverItConfElt, historyValue, result);
-                        dataToSend.Add(dataRecord);
+                        dataToSend.Insert(0, dataRecord);
                     }
                     // find last timestamp updated if new
                     var list = new List<System.DateTime?>(alarm.History.Select(history => history.HistoryDateTime));
