@@ -68,7 +68,7 @@ namespace Rennetix.ServerItExchange
             DateTime localDateTime = System.DateTime.Now;
             // When the read already failed, the original result and its error code are kept for
             // the record's reason.
-            if (result.ErrorCode == 0)
+            if (result != null && result.ErrorCode == 0)
             {
                 if (analogicMeters != null)
                 {
@@ -120,7 +120,7 @@ namespace Rennetix.ServerItExchange
             {
                 double valDouble;
                 // modifier is in the UnitMultiplier. Devices send kWatt, we display Kilowatt. with the unitMultiplier (1000) we get the value in Watt
-                if(Double.TryParse(val.AbsoluteValue.ToString(), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out valDouble))
+                if(Double.TryParse(Convert.ToString(val.AbsoluteValue, CultureInfo.InvariantCulture), NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowExponent, CultureInfo.InvariantCulture, out valDouble))
                     dataRecord.AnalogValue = valDouble * item.UnitMultiplier;
                 else
                 {
