@@ -73,9 +73,9 @@ namespace Rennetix.ServerItExchange
             IInputMeters inputMeters = result.Maybe(res => res.Value) as IInputMeters;
             DateTime localDateTime = DateTime.Now;
 
-            // When ErrorCode is not zero, record stays null and a null entry is still added to the
-            // list that is returned.
-            if (result.ErrorCode == 0)
+            // When the result is null or ErrorCode is not zero, a record without a value is built so
+            // the failure is still published.
+            if (result != null && result.ErrorCode == 0)
             {
                 if (meters is not null)
                 {
@@ -125,6 +125,10 @@ namespace Rennetix.ServerItExchange
                     result = new Rennetix.Protocol.CmdResult(result.DeviceName, result.ServiceName, -1, "Service value type is not IMeters or IInputMeters");
                     record = BuildDataRecordByRef(item, null, result.MaybeValue(res => res.Success), localDateTime, result);
                 }
+            }
+            else
+            {
+                record = BuildDataRecordByRef(item, null, result.MaybeValue(res => res.Success), localDateTime, result);
             }
 
             records.Add(record);
