@@ -159,7 +159,7 @@ namespace Rennetix.ServerItExchange
 
             result = ReadService(dcsService, deviceId, serviceType.ToString(), dcs => dcs.ReadServiceForced(deviceId, serviceType.ToString(), histoParam), label);
 
-            var history = result.Value as IHistory;
+            var history = result?.Value as IHistory;
             if (history != null)
             {
                 s_loggerDcsReadService.DebugFormat("ReadDeviceFromTimeStamp {0} StartDate {1} Count {2} First {3} Last {4} ", 
@@ -170,7 +170,7 @@ namespace Rennetix.ServerItExchange
             }
             else
             {
-                s_loggerDcsReadService.ErrorFormat("ReadDeviceFromTimeStamp Unable to read the service {0}. Error : {1} ", label, result.ErrorInfo);
+                s_loggerDcsReadService.ErrorFormat("ReadDeviceFromTimeStamp Unable to read the service {0}. Error : {1} ", label, result?.ErrorInfo);
             }
 
             return result;
