@@ -81,8 +81,8 @@ namespace Rennetix.ServerItExchange
 
                     List<DataRecordByRef> dataRecord = records.GetRange(startIndex, remainigRecord);
 
-                    // Only the result of the last block decides whether timestamps are advanced.
-                    updateLastSampleTime = SendDataToServerIt(dataRecord, serverItConf);
+                    // Timestamps are advanced only if every block is sent successfully.
+                    updateLastSampleTime = SendDataToServerIt(dataRecord, serverItConf) && (startIndex == 0 || updateLastSampleTime);
                     startIndex = startIndex + remainigRecord;
 
                 } while (gobackLoop);
