@@ -101,9 +101,9 @@ namespace Rennetix.ServerItExchange
             }
             else
             {
-                // result.Success is read here without a null check, although result can be null at
+                // The success flag computed above is logged here, since result can be null at
                 // this point.
-                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", result.Success, item.Index.ToString(), item.ServiceTypeName, deviceID);
+                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", success, item.Index.ToString(), item.ServiceTypeName, deviceID);
             }
             return record;
         }
