@@ -166,8 +166,8 @@ namespace Rennetix.ServerItExchange
             }
             else
             {
-                // result.Success throws here when result is null.
-                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", result.Success, stateId, item.ServiceTypeName, deviceID);
+                // The success flag is empty here when result is null.
+                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", success, stateId, item.ServiceTypeName, deviceID);
             }
 
             return record; // return null if not found
