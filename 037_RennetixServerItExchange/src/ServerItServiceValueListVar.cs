@@ -124,15 +124,14 @@ namespace Rennetix.ServerItExchange
                     }
                     else
                     {
-                        // The bool fallback parses result.Value.Value, the whole service value,
-                        // not the list entry val.
-                        if (Boolean.TryParse(result.Value.Value, out Boolean boolVal))
+                        // The bool fallback parses the list entry val.
+                        if (Boolean.TryParse(val.Value, out Boolean boolVal))
                         {
                             record.BoolValue = boolVal;
                         }
                         else
                         {
-                            s_logger.ErrorFormat("Unable to parse the value::Variable={0}::Service={1}::Value={2}", item.ServerITReference, item.ServiceTypeName, result.Value.Value);
+                            s_logger.ErrorFormat("Unable to parse the value::Variable={0}::Service={1}::Value={2}", item.ServerITReference, item.ServiceTypeName, val.Value);
                             record.Quality = (byte)(0);
                         }
                     }
@@ -145,8 +144,8 @@ namespace Rennetix.ServerItExchange
             }
             else
             {
-                // result.Success throws here when result is null.
-                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", result.Success, item.Index.ToString(), item.ServiceTypeName, deviceID);
+                // success is false here when result is null.
+                s_logger.ErrorFormat("statesList is empty. DCS Result success:{0},Device communication problem or this StateID {1} isn't managed by this device. Service={2}, DeviceID={3}", success, item.Index.ToString(), item.ServiceTypeName, deviceID);
             }
 
             // A record is returned in every case, so the caller's null branch never fires for this
