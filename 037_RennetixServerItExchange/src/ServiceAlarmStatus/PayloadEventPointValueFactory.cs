@@ -170,8 +170,8 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
 
                 result.Cause = s.Split('.').LastOrDefault();
                 result.SubCause = properties.ConvertToEnum(EventProperties.Type, EN50160EventLogData.PhaseSagL1).ToString();
-                // A Present status maps to Closed; every other status maps to In_Progress.
-                result.Status = status == EN50160EventStatus.Present ? EventPointStatus.Closed : EventPointStatus.In_Progress;
+                // A Gone status maps to Closed; every other status maps to In_Progress.
+                result.Status = status == EN50160EventStatus.Gone ? EventPointStatus.Closed : EventPointStatus.In_Progress;
 
                 var mapper = new SpecificDataLogBaseMapper();
                 result.Details = mapper.CreateEventDetails(result, properties);
