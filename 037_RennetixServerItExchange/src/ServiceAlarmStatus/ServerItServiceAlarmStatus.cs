@@ -133,12 +133,12 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
             var alarmNameStock = new Dictionary<string, string>();
             foreach (var item in alarmToRead)
             {
-                item.Alarm.Name = alarmNameStock.GetValue(item.Alarm.EventPointId);
-                if (item.Alarm.Name.IsNullOrEmpty())
+                if (!alarmNameStock.TryGetValue(item.Alarm.EventPointId, out string name))
                 {
-                    item.Alarm.Name = ReadAlarmName(dcsItf, deviceId, item.AlarmNameService, item.Alarm);
-                    alarmNameStock.Add(item.Alarm.EventPointId, item.Alarm.Name);
+                    name = ReadAlarmName(dcsItf, deviceId, item.AlarmNameService, item.Alarm);
+                    alarmNameStock.Add(item.Alarm.EventPointId, name);
                 }
+                item.Alarm.Name = name;
             }
         }
 
