@@ -66,7 +66,7 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
                             // 230. The unit is then taken from the scale property, not the scaled
                             // one. Both strings must parse with the invariant culture or this
                             // throws.
-                            v = (double.Parse(scaleProperty.Value, CultureInfo.InvariantCulture)*double.Parse(v, CultureInfo.InvariantCulture)).ToString();
+                            v = (double.Parse(scaleProperty.Value, CultureInfo.InvariantCulture)*double.Parse(v, CultureInfo.InvariantCulture)).ToString(CultureInfo.InvariantCulture);
                             u = scaleProperty.DefaultUnit;
                         }
                     }
