@@ -121,10 +121,10 @@ namespace Rennetix.Services
             this.ValidationManager.SetRuleFor(() => this.Hysteresis, new RangeValidator<double>(0, 100), "DirisDeviceAlarmHysteresisRangeValidation", new List<string> { 0.ToString(), 100.ToString() });
             // The startup delay is validated against the range passed to RangeValidator, in
             // seconds.
-            this.ValidationManager.SetRuleFor(() => this.StartupDelay, new RangeValidator<double>(0, 20000), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string> { 0.ToString(), 10000.ToString() });
+            this.ValidationManager.SetRuleFor(() => this.StartupDelay, new RangeValidator<double>(0, 20000), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string> { 0.ToString(), 20000.ToString() });
             // The dropout delay is validated against the range passed to RangeValidator, in
             // seconds.
-            this.ValidationManager.SetRuleFor(() => this.DropoutDelay, new RangeValidator<double>(0, 20000), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string> { 0.ToString(), 10000.ToString() });
+            this.ValidationManager.SetRuleFor(() => this.DropoutDelay, new RangeValidator<double>(0, 20000), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string> { 0.ToString(), 20000.ToString() });
         }
     }
 }
