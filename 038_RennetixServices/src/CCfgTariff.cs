@@ -39,7 +39,7 @@ namespace Rennetix.Services
         /// This method always builds a new ValidationManager, replacing any earlier one, so earlier
         /// rules are dropped.
         /// </summary>
-        public void InitializeValidation()
+        public override void InitializeValidation()
         {
             this.ValidationManager = new ValidationManager();
             // The name must be 1 to 32 characters long, so an empty name fails.
