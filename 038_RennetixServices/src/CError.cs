@@ -30,11 +30,11 @@ namespace Rennetix.Services
 
         /// <summary>
         /// float.Parse throws on null, unlike the Convert-based constructors in the sibling
-        /// classes, and uses the current culture.
+        /// classes, and uses the invariant culture.
         /// </summary>
         public CError(string error_perc)
         {
-            m_errorPerc = float.Parse(error_perc);
+            m_errorPerc = float.Parse(error_perc, CultureInfo.InvariantCulture);
         }
         #endregion
 
@@ -42,8 +42,8 @@ namespace Rennetix.Services
 
         public override string Value
         {
-            // Uses the invariant culture, so the output may not round-trip through the
-            // culture-dependent parse.
+            // Uses the invariant culture, matching the parse in the string
+            // constructor.
             get { return m_errorPerc.ToString(System.Globalization.CultureInfo.InvariantCulture); }
         }
 
