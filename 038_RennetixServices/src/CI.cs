@@ -20,7 +20,7 @@ namespace Rennetix.Services
 		/// </summary>
 		public CI(string A)
 		{
-			m_mA = System.Convert.ToDouble(A)*1000;
+			m_mA = System.Convert.ToDouble(A, CultureInfo.InvariantCulture)*1000;
 		}
         
 		public CI(double mA)
