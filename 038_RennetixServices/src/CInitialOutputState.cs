@@ -14,7 +14,7 @@ namespace Rennetix.Services
         public CInitialOutputState(bool state,bool Reset)
         {
             this.InitialOutputState = state;
-            Reset = false;
+            this.Reset = Reset;
            
         }
 
