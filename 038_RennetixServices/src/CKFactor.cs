@@ -30,7 +30,7 @@ namespace Rennetix.Services
         /// <param name="kFactor">The  k factor.</param>
         public CKFactor(string kFactor)
         {
-            this.m_kFactor = Convert.ToDouble(kFactor);
+            this.m_kFactor = Convert.ToDouble(kFactor, CultureInfo.InvariantCulture);
         }
 
         public CKFactor(double kFactor)
