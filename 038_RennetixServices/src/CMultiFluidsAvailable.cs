@@ -35,7 +35,7 @@ namespace Rennetix.Services
         /// </value>
         public override string Value
         {
-            get { return this.MultiFluidsAvailable.ToString(); }
+            get { return string.Join(", ", this.MultiFluidsAvailable.ConvertAll(f => f.Value)); }
         }
 
 
