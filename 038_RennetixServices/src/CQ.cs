@@ -27,9 +27,9 @@ namespace Rennetix.Services
         /// <param name="var"></param>
         public CQ(string var)
         {
-            // Uses the current thread culture, so the decimal separator depends on locale; null
+            // Uses the invariant culture, matching the text produced by Value; null
             // yields 0 and non-numeric text throws FormatException.
-            m_var = System.Convert.ToDouble(var);
+            m_var = System.Convert.ToDouble(var, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
