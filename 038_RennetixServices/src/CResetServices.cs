@@ -37,9 +37,9 @@ namespace Rennetix.Services
         #region Implementation of CValue
         public override string Value
         {
-            // Only the available list feeds Value, and List.ToString gives the type name, not the
-            // contents.
-            get { return m_AvailableServices.ToString(); }
+            // Only the available list feeds Value: each service's parameters joined by "+",
+            // the services joined by commas.
+            get { return string.Join(", ", m_AvailableServices.ConvertAll(s => string.Join("+", s.ResetParameters))); }
         }
         public override string ToFormattedString(string format, IFormatProvider provider)
         {
