@@ -11,6 +11,7 @@ namespace Rennetix.Services
     /// Each bar (rectangle) corresponds to one interval. 
     /// Available intervals are 15’, 30’, 60’, 6h.
     /// </summary>
+    [DataContract]
     public class CSectionContentValuesRecordingI35 : CSectionContentValuesRecording
     {
 
