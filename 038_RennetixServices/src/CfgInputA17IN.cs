@@ -157,13 +157,13 @@ namespace Rennetix.Services
 
         /// <summary>
         /// Creates a new manager, which replaces any rules added before. AlarmSpecifiedTime is
-        /// accepted from 1 to 999 inclusive, and the bound text given to the message is 1 and 99.9.
+        /// accepted from 1 to 99.9 inclusive, and the bound text given to the message is 1 and 99.9.
         /// </summary>
         public void InitializeValidation()
         {
             ValidationManager = new ValidationManager();
 
-            ValidationManager.SetRuleFor(() => AlarmSpecifiedTime, new RangeValidator<double>(1, 999), "DirisDeviceAlarmSpecifiedTimeRangeValidation", new List<string>() { 1.ToString(), 99.9.ToString() });
+            ValidationManager.SetRuleFor(() => AlarmSpecifiedTime, new RangeValidator<double>(1, 99.9), "DirisDeviceAlarmSpecifiedTimeRangeValidation", new List<string>() { 1.ToString(), 99.9.ToString() });
         }
     }
 }
