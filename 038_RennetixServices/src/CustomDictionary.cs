@@ -51,9 +51,9 @@ namespace Rennetix.Services
         /// <returns></returns>
         public bool TryGetValue(TKey key, out TValue value)
         {
-            // If no key matches, value is default(TValue) and the method still returns true.
+            // If no key matches, value is default(TValue) and the method returns false.
             TValue temp = default(TValue);
-            bool flag = true;
+            bool flag = false;
 
             try
             {
@@ -62,7 +62,10 @@ namespace Rennetix.Services
                 customerDictList.ForEach((x) =>
                 {
                     if (x.Key.ToString() == key.ToString())
+                    {
                         temp = x.Value;
+                        flag = true;
+                    }
                 });
             }
             catch (Exception)
