@@ -415,9 +415,9 @@ namespace Rennetix.Services.PowerQuality
         [XmlIgnore]
         public override string DefaultUnit
         {
-            // Throws IndexOutOfRangeException on the empty default array and
+            // Returns an empty string for the empty default array and throws
             // NullReferenceException when it is null.
-            get { return InterHarmoValues[0].DefaultUnit; }
+            get { return InterHarmoValues.Length > 0 ? InterHarmoValues[0].DefaultUnit : string.Empty; }
         }
 
         [DataMember]
