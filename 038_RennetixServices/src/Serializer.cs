@@ -19,7 +19,7 @@ namespace Rennetix.Services
             using (MemoryStream ms = new MemoryStream())
             {
                 serializer.WriteObject(ms, toSerialize);
-                result = Encoding.Default.GetString(ms.ToArray());
+                result = Encoding.UTF8.GetString(ms.ToArray());
             }
 
             return result;
