@@ -87,9 +87,9 @@ namespace Rennetix.Services
             // The message arguments are set separately from the validator bounds. Change both
             // together when adjusting the range.
             ValidationManager.SetRuleFor(() => this.StartupDelay,
-                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
             ValidationManager.SetRuleFor(() => this.DropoutDelay,
-                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
         
         }
     }
