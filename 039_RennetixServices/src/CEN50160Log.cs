@@ -42,8 +42,8 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Compares element by element over this LogValue's length. The other log must be at least
-        /// as long, or indexing throws. Elements of this log must not be null. GetHashCode is not
+        /// Compares element by element over this LogValue's length. Logs whose LogValue lengths
+        /// differ are not equal. Elements of this log must not be null. GetHashCode is not
         /// overridden to match.
         /// </summary>
         public override bool Equals(object obj)
@@ -54,10 +54,10 @@ namespace Rennetix.Services
 
             if (cEN50160LogObj != null)
             {
-                isEqual = true;
+                isEqual = this.LogValue.Length == cEN50160LogObj.LogValue.Length;
 
                 // compare all values
-                for (int i = 0; i < this.LogValue.Length; i++)
+                for (int i = 0; isEqual && i < this.LogValue.Length; i++)
                 {
                     isEqual &= this.LogValue[i].Equals(cEN50160LogObj.LogValue[i]);
                 }
