@@ -52,12 +52,12 @@ namespace Rennetix.Services
 
         #region Implémentation de IValue
         /// <summary>
-        /// Returns the list type's ToString, not the tariff values; the format and provider passed
+        /// Returns the tariff values joined in list order; the format and provider passed
         /// below are ignored.
         /// </summary>
         public override string Value
         {
-            get { return TariffList.ToString(); }
+            get { return string.Join(", ", TariffList.ConvertAll(t => t.Value)); }
         }
 
         public override string ToFormattedString(string format, IFormatProvider provider)
