@@ -22,8 +22,8 @@ namespace Rennetix.Services
         public CError(string error_perc)
         {
             // Single.Parse throws on null, unlike the Convert-based string constructors elsewhere,
-            // and it uses the current culture.
-            this.m_errorPerc = Single.Parse(error_perc);
+            // and it uses the invariant culture.
+            this.m_errorPerc = Single.Parse(error_perc, CultureInfo.InvariantCulture);
         }
 
         public override string Value
