@@ -21,9 +21,9 @@ namespace Rennetix.Services
         }
         public CFreq(string hz)
         {
-            // Parses with the current culture, so "50.02" can fail or misread where the comma is
-            // the decimal separator.
-            m_Hz = Convert.ToDouble(hz);
+            // Parses with the invariant culture, so "50.02" reads the same whatever the machine's
+            // decimal separator.
+            m_Hz = Convert.ToDouble(hz, CultureInfo.InvariantCulture);
         }
 
         public CFreq(double hz)
