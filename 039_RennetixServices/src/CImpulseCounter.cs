@@ -21,12 +21,14 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Copy constructor takes only TotalValue and Enable; Name and Unit stay null here because
-        /// the field initializers in the default constructor do not run. Throws on a null argument.
+        /// Copy constructor takes TotalValue, Name, Unit and Enable from the given counter.
+        /// Throws on a null argument.
         /// </summary>
         public CImpulseCounter(CImpulseCounter cIC)
         {
             TotalValue      = cIC.TotalValue;
+            Name            = cIC.Name;
+            Unit            = cIC.Unit;
             Enable          = cIC.Enable;
         }
 
