@@ -20,7 +20,7 @@ namespace Rennetix.Services
         public CInitialOutputState(Boolean state, Boolean Reset) 
         {
             InitialOutputState = state;
-            Reset = false;
+            this.Reset = Reset;
         }
 
         [DataMember]
