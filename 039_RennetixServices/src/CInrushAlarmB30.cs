@@ -93,9 +93,9 @@ namespace Rennetix.Services
             // Rules are added after the base call, so they survive if the base replaces the
             // manager.
             ValidationManager.SetRuleFor(() => this.StartupDelay,
-              new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+              new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
             ValidationManager.SetRuleFor(() => this.DropoutDelay,
-                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
         }
         
         #endregion
