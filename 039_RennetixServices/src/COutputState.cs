@@ -15,15 +15,14 @@ namespace Rennetix.Services
         { }
 
         /// <summary>
-        /// The IsReset and IsCommandable parameters hide the properties of the same name, so these
-        /// assignments only overwrite the arguments; both properties stay false, and only state is
-        /// kept.
+        /// The IsReset and IsCommandable parameters hide the properties of the same name, so their
+        /// values are stored directly in the backing fields.
         /// </summary>
         public COutputState(bool state,bool IsReset,bool IsCommandable)
         {
             m_state = state;
-            IsReset = false;
-            IsCommandable = false;
+            m_isReset = IsReset;
+            m_iscommandable = IsCommandable;
         }
 
         /// <summary>
