@@ -16,7 +16,7 @@ namespace Rennetix.Services
 
         public CS(string va)
         {
-            this.m_va = Convert.ToDouble(va);
+            this.m_va = Convert.ToDouble(va, CultureInfo.InvariantCulture);
         }
 
         public CS(double va)
