@@ -6,6 +6,7 @@ namespace Rennetix.Services
     /// <summary>
     /// Adds device-specific settings to the values-recording section.
     /// </summary>
+    [DataContract]
     public class CSectionContentValuesRecordingI35:CSectionContentValuesRecording
     {
         /// <summary>
