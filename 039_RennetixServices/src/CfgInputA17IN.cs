@@ -137,9 +137,8 @@ namespace Rennetix.Services
         public void InitializeValidation()
         {
             ValidationManager = new ValidationManager();
-            // The validator accepts 1 to 999, while the message arguments show 1 and 99.9, so the
-            // displayed bounds differ from the checked range.
-            ValidationManager.SetRuleFor(() => AlarmSpecifiedTime, new RangeValidator<double>(1, 999), "DirisDeviceAlarmSpecifiedTimeRangeValidation", new List<string>() { 1.ToString(), 99.9.ToString() });
+            // The validator accepts 1 to 99.9, matching the bounds shown in the message arguments.
+            ValidationManager.SetRuleFor(() => AlarmSpecifiedTime, new RangeValidator<double>(1, 99.9), "DirisDeviceAlarmSpecifiedTimeRangeValidation", new List<string>() { 1.ToString(), 99.9.ToString() });
         }
         #endregion
     }
