@@ -20,7 +20,7 @@ namespace Rennetix.Services
     {
         public CfgEngineExerciser()
         {
-            ValidationManager validationManager = new ValidationManager();
+            m_validationManager = new ValidationManager();
         }
 
         // Attributes.
