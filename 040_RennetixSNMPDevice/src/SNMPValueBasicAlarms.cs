@@ -64,7 +64,7 @@ namespace Rennetix.SNMPDevice
             string uniqueTrapIdentifier;
             ProtocolSNMP.Device.SNMPDevice SNMPDev = this.BaseDevice as ProtocolSNMP.Device.SNMPDevice;
             DetermineTrapOid(receivedMessage, out trapOid, out uniqueTrapIdentifier);            
-            DeviceAlarmAvailable deviceAlarm = SNMPDev.AlarmsAvailable.DeviceAlarms.FirstOrDefault(i => (i as IDeviceTrapAlarm).IsThisDeviceAlarm(trapOid));
+            DeviceAlarmAvailable deviceAlarm = SNMPDev.AlarmsAvailable.DeviceAlarms.FirstOrDefault(i => i is IDeviceTrapAlarm && (i as IDeviceTrapAlarm).IsThisDeviceAlarm(trapOid));
             if (deviceAlarm == null)
             {
                 _log.WarnFormat("No alarm corresponds to this trapOid::{0}",trapOid);
