@@ -68,19 +68,22 @@ namespace Rennetix.SNMPDevice
             CHistoryParamIdentifier historyParam = param as CHistoryParamIdentifier;
             if (historyParam != null)
             {                
-                CListBasicAlarmsHistory cListAlarms = m_serviceValue as CListBasicAlarmsHistory;
-                CBasicAlarmsHistory basicAlarmHistory = cListAlarms.ListAlarmsHistory.FirstOrDefault(alarmsHistory => alarmsHistory.AlarmID == historyParam.Identifier) as CBasicAlarmsHistory;
-                if (basicAlarmHistory != null)
+                lock (_thisLock)
                 {
-                    // Builds a fresh object so the caller gets a filtered copy and never the
-                    // stored list, which traps keep appending to.
-                    alarmHistory = new CBasicAlarmsHistory { AlarmID = basicAlarmHistory.AlarmID };
-                    // The start time is exclusive: an entry stamped exactly at StartDateTime is
-                    // left out.
-                    alarmHistory.History.AddRange(basicAlarmHistory.History.Where(historyItem => historyItem.HistoryDateTime.Value > historyParam.StartDateTime));
-                    if (alarmHistory != null)
+                    CListBasicAlarmsHistory cListAlarms = m_serviceValue as CListBasicAlarmsHistory;
+                    CBasicAlarmsHistory basicAlarmHistory = cListAlarms.ListAlarmsHistory.FirstOrDefault(alarmsHistory => alarmsHistory.AlarmID == historyParam.Identifier) as CBasicAlarmsHistory;
+                    if (basicAlarmHistory != null)
                     {
-                        result = new CmdResultOK(s_dev_name, Cfg.ServiceName, alarmHistory);
+                        // Builds a fresh object so the caller gets a filtered copy and never the
+                        // stored list, which traps keep appending to.
+                        alarmHistory = new CBasicAlarmsHistory { AlarmID = basicAlarmHistory.AlarmID };
+                        // The start time is exclusive: an entry stamped exactly at StartDateTime is
+                        // left out.
+                        alarmHistory.History.AddRange(basicAlarmHistory.History.Where(historyItem => historyItem.HistoryDateTime.Value > historyParam.StartDateTime));
+                        if (alarmHistory != null)
+                        {
+                            result = new CmdResultOK(s_dev_name, Cfg.ServiceName, alarmHistory);
+                        }
                     }
                 }
             }            
@@ -99,9 +102,9 @@ namespace Rennetix.SNMPDevice
             string uniqueTrapIdentifier;
             ProtocolSNMP.Device.SNMPDevice SNMPDev = this.BaseDevice as ProtocolSNMP.Device.SNMPDevice;
             DetermineTrapOid(receivedMessage, out trapOid, out uniqueTrapIdentifier);
-            // Every listed alarm is cast to IDeviceTrapAlarm, so each entry in DeviceAlarms is
-            // expected to implement it.
-            DeviceAlarmAvailable deviceAlarm = SNMPDev.AlarmsAvailable.DeviceAlarms.FirstOrDefault(i => (i as IDeviceTrapAlarm).IsThisDeviceAlarm(trapOid));
+            // Only listed alarms that implement IDeviceTrapAlarm are matched against the trap
+            // OID; other entries in DeviceAlarms are skipped.
+            DeviceAlarmAvailable deviceAlarm = SNMPDev.AlarmsAvailable.DeviceAlarms.FirstOrDefault(i => i is IDeviceTrapAlarm && (i as IDeviceTrapAlarm).IsThisDeviceAlarm(trapOid));
             if (deviceAlarm == null)
             {
                 _log.WarnFormat("No alarm corresponds to this trapOid::{0}", trapOid);
