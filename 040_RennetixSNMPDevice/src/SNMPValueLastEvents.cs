@@ -56,14 +56,17 @@ namespace Rennetix.SNMPDevice
                 {
                     oids = param as List<string>;
                 }
-                foreach (string oid in oids)
+                lock (_thisLock)
                 {
-                    CBaseEvent serviceEvent = (this.m_serviceValue as CEvents).Events.FirstOrDefault(e => string.Compare(e.Id,oid) == 0);
-                    if (serviceEvent != null)
+                    foreach (string oid in oids)
                     {
-                        // The filtered result holds the same event objects as the store, not
-                        // copies.
-                        newCEventsService.Events.Add(serviceEvent);
+                        CBaseEvent serviceEvent = (this.m_serviceValue as CEvents).Events.FirstOrDefault(e => string.Compare(e.Id,oid) == 0);
+                        if (serviceEvent != null)
+                        {
+                            // The filtered result holds the same event objects as the store, not
+                            // copies.
+                            newCEventsService.Events.Add(serviceEvent);
+                        }
                     }
                 }
                 result = new CmdResultOK(s_dev_name, Cfg.ServiceName, newCEventsService);
