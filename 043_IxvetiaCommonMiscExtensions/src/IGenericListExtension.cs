@@ -15,12 +15,21 @@ namespace Ixvetia.Common.Misc.Extensions {
         public static bool Remove<T>( this IList<T> source, Func<T, bool> predicate )
         {
             bool bool_ok = false;
-            var item = source.FirstOrDefault(predicate);
-            // For value types the default is never null, so a first match equal to default(T) is
-            // still removed.
-            if( item != null )
+            int index = -1;
+            for( int i = 0; i < source.Count; i++ )
             {
-                bool_ok = source.Remove(item);
+                if( predicate(source[i]) )
+                {
+                    index = i;
+                    break;
+                }
+            }
+            // The position of the first match is used, so a first match equal to default(T) is
+            // still removed.
+            if( index >= 0 )
+            {
+                source.RemoveAt(index);
+                bool_ok = true;
             }
             return bool_ok;
         }
