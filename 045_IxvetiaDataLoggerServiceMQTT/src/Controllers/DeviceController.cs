@@ -48,9 +48,9 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
             if (this.MqttClient != null)
             {
                 _logger.Info("Stop DeviceController");
-                this.MqttClient.Unsubscribe(Topics.DeviceAdd);
-                this.MqttClient.Unsubscribe(Topics.DeviceDelete);
-                this.MqttClient.Unsubscribe(Topics.DeviceUpdate);
+                this.MqttClient.Unsubscribe(Topic.AddSingleLevel(Topics.DeviceAdd));
+                this.MqttClient.Unsubscribe(Topic.AddSingleLevel(Topics.DeviceDelete));
+                this.MqttClient.Unsubscribe(Topic.AddSingleLevel(Topics.DeviceUpdate));
             }
         }
 
@@ -114,8 +114,8 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
             _logger.Info(string.Format("{0}::Request={1}", "RemoveDevice", requestMessage.Message));
 
             var request = requestMessage.MessageAs<RequestMessageMQTT>();
-            // Unlike the other replies, this response carries no request key.
-            var response = new ResponseMessageMQTT(this.MqttClient.ClientId);
+            // Like the other replies, this response carries the request key.
+            var response = new ResponseMessageMQTT(this.MqttClient.ClientId) { Key = request.Key };
 
             var deviceId = request.Payload as DeviceIdentifier;
             EnergyServer.Model.Device item;
