@@ -27,7 +27,10 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers.Mapping
         {
             // Both arguments are dynamic, so the concrete overload below is chosen at runtime; a
             // mismatched pair such as an IP DTO with a serial target throws.
-            this.Map((dynamic)source, (dynamic)target);
+            if ((source is EndPointIPDto && target is IPEndPoint) || (source is EndPointSerialDto && target is SerialEndPoint))
+                this.Map((dynamic)source, (dynamic)target);
+            else
+                throw new ArgumentException("Endpoint DTO type does not match the endpoint type.", nameof(source));
         }
 
         private IPEndPoint Create(EndPointIPDto source)
