@@ -260,7 +260,7 @@ namespace Ixvetia.DiscoveryService
 
                             if (supervisorGateway == null)
                             {
-                                AddChildToGateway(deviceParentGateway, device, "\t\t");
+                                AddChildToGateway(gatewayModel, device, "\t\t");
                             }
                             else
                             {
