@@ -44,7 +44,7 @@ namespace Ixvetia.DiscoveryService
 		public void Start()
 		{
 			// Startup runs on a background task so the service host's start call returns at once;
-			// errors in this task are not seen by the host.
+			// errors in this task are logged and end the process so service recovery can restart it.
 			Task.Run(() =>
 			{
 				LoggerClient.Instance.Sender = "auto-discovery";
@@ -59,7 +59,11 @@ namespace Ixvetia.DiscoveryService
 				AutoDiscoveryManager.Instance.Start();
 
 				DiscoveryServiceLogger.Instance.Info("AutoDiscovery services started.");
-			});
+			}).ContinueWith(t =>
+			{
+				DiscoveryServiceLogger.Instance.Error("AutoDiscovery services start error", t.Exception);
+				Environment.Exit(1);
+			}, TaskContinuationOptions.OnlyOnFaulted);
 		}
 
 		public void Stop()
