@@ -56,9 +56,10 @@ namespace Ixvetia.EnergyServer.Alarm
             }
             catch (Exception ex)
             {
-                // _dataCollectorActor is never assigned here, so this call itself fails with a
-                // null reference.
-                _dataCollectorActor.Tell(new Failure { Exception = ex }, _dataCollectorActor);
+                // _dataCollectorActor is never assigned here, so the error is logged when it is null.
+                _logger.Error("Failed to forward energy data collection to the collector actor", ex);
+                if (_dataCollectorActor != null)
+                    _dataCollectorActor.Tell(new Failure { Exception = ex }, _dataCollectorActor);
             }
         }
 
