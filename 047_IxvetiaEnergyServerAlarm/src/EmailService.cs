@@ -40,7 +40,7 @@ namespace Ixvetia.EnergyServer.Alarm
     }
 
     /// <summary>
-    /// The oldest files by creation time are counted first; the newest MinBackupReports are kept.
+    /// Files are ordered newest first by creation time; the newest MinBackupReports are kept.
     /// Example: 10 files, MinBackupReports 3, so up to 7 oldest are candidates, deleted only if
     /// last written before now minus BackupTime.
     /// </summary>
@@ -49,7 +49,7 @@ namespace Ixvetia.EnergyServer.Alarm
       var removeDate = DateTime.Now - value.BackupTime;
       RetrievesBackupEmails()
         .Select(fileName => new FileInfo(fileName))
-        .OrderBy(item => item.CreationTime)
+        .OrderByDescending(item => item.CreationTime)
         .Skip(value.MinBackupReports)
         .Where(fileInfo => fileInfo.LastWriteTime < removeDate)
         .ToList()
@@ -76,7 +76,7 @@ namespace Ixvetia.EnergyServer.Alarm
         // A file that deserializes to null, or JSON null, makes the send fail and the file is
         // kept.
         var mailContent = DeserializeEmailContentMessage(backupFileName);
-        result = Send(mailContent, true);
+        result = mailContent != null ? Send(mailContent, true) : false;
         if (result == true)
         {
           DeleteFile(backupFileName);
