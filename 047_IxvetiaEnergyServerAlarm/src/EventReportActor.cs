@@ -144,13 +144,15 @@ namespace Ixvetia.EnergyServer.Alarm
         }
 
         /// <summary>
-        /// If the running trigger has the same model it is not stopped, yet a new trigger still
-        /// replaces the reference, so the old one keeps running with the handler attached.
+        /// If the running trigger has the same model it is kept running as it is; otherwise it is
+        /// stopped and a new trigger replaces the reference.
         /// </summary>
         private void StartCronTrigger(Trigger triggerModel, ref ITrigger trigger, EventHandler evenHandler)
         {
             if (trigger != null)
             {
+                if (trigger.Model == triggerModel)
+                    return;
                 StopCronTrigger(triggerModel, ref trigger, evenHandler);
             }
 
