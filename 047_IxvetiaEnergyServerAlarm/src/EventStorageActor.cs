@@ -180,8 +180,8 @@ namespace Ixvetia.EnergyServer.Alarm
                 this.Stash.UnstashAll();
             });
 
-            // ReadAll gets no reply here, so an Ask waiting on it times out.
-            Receive<ActionCommand>(command => command == ActionCommand.ReadAll, e => { });
+            // ReadAll still replies here, with the events held after the stop.
+            Receive<ActionCommand>(command => command == ActionCommand.ReadAll, e => this.HandleCommandReadAll());
             Receive<ActionCommand>(command => command == ActionCommand.ReadInProgress, e => this.HandleCommandReadInProgress());
             Receive<ActionCommand>(command => command == ActionCommand.SaveFile, e => { });
             Receive<ActionCommand>(command => command == ActionCommand.Clean, e => { });
