@@ -8,6 +8,7 @@ namespace Ixvetia.EnergyServer.CEP.Core
         protected TypedEvent(EventKind eventKind)
         {
             this.EventKind = eventKind;
+            base.EventKind = eventKind;
         }
 
         public EventKind EventKind { get; protected set; }
