@@ -33,7 +33,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             {
                 try
                 {
-                    valid = certificate.Verify();
+                    valid = certificate.Verify() && sslPolicyErrors == SslPolicyErrors.None;
                     if (!valid)
                     {
                         IsStoredInCA(certificate);
