@@ -222,6 +222,8 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             // The FTP request
             FtpWebRequest request = null;
             string fileNameExtensionPartial = string.Empty;
+            FileStream sourceStream = null;
+            Stream requestStream = null;
 
             Stopwatch watch = Stopwatch.StartNew();
 
@@ -250,9 +252,9 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                 request = this.CreateRequest(WebRequestMethods.Ftp.UploadFile, remoteFilePath);
 
                 // Read the file and trace as the number a byte read
-                FileStream sourceStream = new FileStream(fileNameExtensionPartial, FileMode.Open, FileAccess.Read);
+                sourceStream = new FileStream(fileNameExtensionPartial, FileMode.Open, FileAccess.Read);
 
-                Stream requestStream = request.GetRequestStream();
+                requestStream = request.GetRequestStream();
                 if (requestStream != null)
                 {
                     // Send the file in chunk
@@ -304,6 +306,18 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                 this.Log(request, ex, watch);
 
                 this.SendMessage(true, RemoteServerType.FTP, _host, GetExceptionEventReason(RemoteServerCommand.PUT, ex), ex.Message, RemoteServerCommand.PUT, Path.GetFileName(fileName));
+            }
+            finally
+            {
+                if (requestStream != null)
+                {
+                    this.DisposeStream(requestStream, "RequestStream");
+                }
+
+                if (sourceStream != null)
+                {
+                    sourceStream.Dispose();
+                }
             }
 
             return isSuccedded;
@@ -509,24 +523,25 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             var buffer = new Byte[2048];
 
             // The stream to write file
-            FileStream fileStream = new FileStream(localFile, FileMode.Create);
-
-            // Write and read file
-            while (true)
+            using (FileStream fileStream = new FileStream(localFile, FileMode.Create))
             {
-                byteRead = reader.Read(buffer, 0, buffer.Length);
-
-                if (byteRead == 0)
+                // Write and read file
+                while (true)
                 {
-                    break;
+                    byteRead = reader.Read(buffer, 0, buffer.Length);
+
+                    if (byteRead == 0)
+                    {
+                        break;
+                    }
+
+                    // Send the answer in the file
+                    fileStream.Write(buffer, 0, byteRead);
                 }
 
-                // Send the answer in the file
-                fileStream.Write(buffer, 0, byteRead);
+                // Close the filestream
+                fileStream.Close();
             }
-
-            // Close the filestream
-            fileStream.Close();
         }
 
         private bool RenameFileExtension(string filename, string remoteFilePath, string originalFilenameExtension)
