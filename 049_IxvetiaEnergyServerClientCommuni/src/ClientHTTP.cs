@@ -146,9 +146,8 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                     else
                     {
                         EnergyServerLogger.Instance.Error(LogSubjects.HttpFileGet, string.Format("Unable to download the file '{0}'. Elapsed time '{1}'.", address, watch.Elapsed), _logger);
-                        // A failed or empty download is reported with the error flag set to false,
-                        // like a success.
-                        SendMessage(false, RemoteServerType.Http, this._host, EventReason.Upload, string.Empty, RemoteServerCommand.Get, Path.GetFileName(localFile));                    
+                        // A failed or empty download is reported with the error flag set to true.
+                        SendMessage(true, RemoteServerType.Http, this._host, EventReason.Upload, string.Empty, RemoteServerCommand.Get, Path.GetFileName(localFile));                    
                     }
                 }
                 catch(WebException wex)
