@@ -25,6 +25,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
         /// remotely.
         /// </summary>
         private string _remoteDirectory = string.Empty;
+        private string _configuredRemoteDirectory = string.Empty;
         /// <summary>
         /// Built eagerly on first use of the type, so the actor system must exist before anything
         /// touches this class.
@@ -147,6 +148,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
         private void CreateSite(string remoteDirectory)
         {
             EnergyServerLogger.Instance.Info(LogSubjects.FtpDirCreate, string.Format("Remote FTP directory '{0}'.", remoteDirectory), _logger); 
+            this._configuredRemoteDirectory = remoteDirectory;
 
             using(ClientFTP ftp = new ClientFTP(this._server, this._port, remoteDirectory, this._userName, this._password, this._secure, this._usePassive, _remoteActorRef))
             {                       
@@ -180,10 +182,15 @@ namespace Ixvetia.EnergyServer.ClientCommunication
 
             if(files.Any())
             {
-                using(ClientFTP ftp = new ClientFTP(this._server, this._port, this._remoteDirectory, this._userName, this._password, this._secure, this._usePassive, this._remoteActorRef))                                                     
+                using(ClientFTP ftp = new ClientFTP(this._server, this._port, this._configuredRemoteDirectory, this._userName, this._password, this._secure, this._usePassive, this._remoteActorRef))                                                     
                 {
                     if(ftp.Login())                                       
                     {
+                        if(this._remoteDirectory != this._configuredRemoteDirectory)
+                        {
+                            this._remoteDirectory = this._configuredRemoteDirectory;
+                            ftp.CreateDirectory(this._configuredRemoteDirectory);
+                        }
                         IEnumerable<IGrouping<string, string>> filesByDir = files.GroupBy(file => Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault());
 
                         foreach(IGrouping<string, string> folderFiles in filesByDir)
