@@ -93,7 +93,7 @@ namespace Ixvetia.EnergyServer.DataLogger
             }
             else
             {
-                timespan = DaysOfWeek == "*" ? TimeSpan.FromDays(7) : TimeSpan.FromDays(1);
+                timespan = DaysOfWeek == "*" ? TimeSpan.FromDays(1) : TimeSpan.FromDays(7);
             }
             return timespan;
         }
