@@ -295,6 +295,10 @@ namespace Ixvetia.EnergyServer.DataLogger
                     var data = enumerator.Current;
                     //There is one item per device (not supported as Yet)
                     var firstItem = items.FirstOrDefault(item => item.Item1.Index == data.Index);
+                    if (firstItem == null)
+                    {
+                        continue;
+                    }
 
                     var  deviceId = firstItem.Item1.DeviceId;
                     // Throws if the value's device has no open file, because the dictionary
