@@ -99,6 +99,7 @@ namespace Ixvetia.EnergyServer.DataLogger
                     if (_writer != null)
                     {
                         _writer.Close();
+                        _writer = null;
                     }
                 }
                 catch (Exception e)
