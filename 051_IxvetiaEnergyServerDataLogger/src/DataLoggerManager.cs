@@ -113,7 +113,10 @@ namespace Ixvetia.EnergyServer.DataLogger
                             dataLoggerFileTrigger.DataLogger.Initialize(localServer);
                             if (!scheduler.Trigger.IsActive)
                             {
-                                RemoveDataLoggerAndTrigger(dataLoggerFileTrigger);
+                                lock (_tuplesDataLoggerFileTrigger)
+                                {
+                                    RemoveDataLoggerAndTrigger(dataLoggerFileTrigger);
+                                }
                             }
                             else
                             {
@@ -278,7 +281,10 @@ namespace Ixvetia.EnergyServer.DataLogger
 
             // Backup closes the current file; the logger then raises OnBackupFile, which builds
             // the export files and sends them.
-            dataLogger.Backup();
+            if (dataLogger != null)
+            {
+                dataLogger.Backup();
+            }
         }
 
         public void OnDataEvent(EventEnergyDataCollection dataCollection)
