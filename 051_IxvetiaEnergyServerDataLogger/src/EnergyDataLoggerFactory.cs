@@ -26,8 +26,12 @@ namespace Ixvetia.EnergyServer.DataLogger
         private static FileEnergyDataLogger InternalCreateDataLogger(JobRemoteServerPublicationDataType job, TriggerCron trigger)
         {
             FileEnergyDataLogger dataLogger = null;
-            // A non-cron trigger becomes null here, and reading trigger.Expression then throws
-            // NullReferenceException.
+            // A non-cron trigger becomes null here; it is logged and no logger is created.
+            if (trigger == null)
+            {
+                EnergyDataLoggerFactory._logger.ErrorFormat("Unable to create the DataLogger for the Job '{0}' without a cron trigger", job.GetType());
+                return null;
+            }
             var cronExpression = new CronExpression(trigger.Expression);
             var cycle = cronExpression.ToTimeSpan();
             switch (job.DataPublication)
