@@ -37,7 +37,7 @@ namespace Ixvetia.EnergyServer.Infrastructure
             // Akka config
             Config config = ConfigurationFactory.ParseString($@"
     akka.suppress-json-serializer-warning = on
-}}");
+");
             ESActorSystem = ActorSystem.Create(EnergyServerActorSystemName, config);
         }
 
