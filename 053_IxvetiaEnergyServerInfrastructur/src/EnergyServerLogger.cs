@@ -137,17 +137,20 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         #region Private
         /// <summary>
-        /// Caches loggers by full name. The dictionary has no locking, so concurrent first use of a
-        /// subject from several threads can collide.
+        /// Caches loggers by full name. Access to the dictionary is serialized by a lock, so
+        /// concurrent first use of a subject from several threads is safe.
         /// </summary>
         private ILog GetSubjectLogger(string subject)
         {
             var logName = string.Format(@"{0}.{1}", EnergyServerRemoteLoggersRoot, subject);
-            if (!_energyServerLoggers.ContainsKey(logName))
+            lock (_energyServerLoggers)
             {
-                _energyServerLoggers[logName] = LogManager.GetLogger(logName);
+                if (!_energyServerLoggers.ContainsKey(logName))
+                {
+                    _energyServerLoggers[logName] = LogManager.GetLogger(logName);
+                }
+                return _energyServerLoggers[logName];
             }
-            return _energyServerLoggers[logName];
         }
         #endregion
     }
