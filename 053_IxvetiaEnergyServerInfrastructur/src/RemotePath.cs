@@ -34,7 +34,7 @@ namespace Ixvetia.EnergyServer.Infrastructure
                 }
                 else if (path2.IsNullOrEmpty())
                 {
-                    combined = '/' + path1;
+                    combined = path1.Contains(@"://") ? path1 : '/' + path1;
                 }
                 else
                 {
