@@ -99,12 +99,15 @@ namespace Ixvetia.EnergyServer.Infrastructure
         }
 
         /// <summary>
-        /// Returns the live dictionary without taking the lock, so a caller reading it can see it
-        /// change underneath.
+        /// Returns a copy of the dictionary taken under the lock, so a caller reading it does not
+        /// see it change underneath.
         /// </summary>
         public IReadOnlyDictionary<string, DateTime> ReadAll()
         {
-            return _samples;
+            lock (this)
+            {
+                return new Dictionary<string, DateTime>(_samples);
+            }
         }
 
         /// <summary>
@@ -135,7 +138,15 @@ namespace Ixvetia.EnergyServer.Infrastructure
             {
                 if (_timer != null)
                 {
+                    _timer.Stop();
                     _timer.Dispose();
+                }
+                lock (this)
+                {
+                    if (_nextBackup.HasValue)
+                    {
+                        BackupFile();
+                    }
                 }
             }
         }
