@@ -13,9 +13,9 @@ namespace Ixvetia.EnergyServer.Infrastructure
         private string _message;
 
         /// <summary>
-        /// Static, so it is shared by all instances; each Begin restarts it for every Watch.
+        /// Held per instance, so each Watch times only its own block.
         /// </summary>
-        private static Stopwatch _stopwatch;
+        private Stopwatch _stopwatch;
 
         public Watch(Action<string> log, string format, object[] arg)
         {
@@ -28,7 +28,7 @@ namespace Ixvetia.EnergyServer.Infrastructure
         {
             var result = new Watch(log, format, arg);
             result.Begin();
-            _stopwatch = Stopwatch.StartNew();
+            result._stopwatch = Stopwatch.StartNew();
             return result;
         }
 
