@@ -14,11 +14,11 @@ namespace Ixvetia.EnergyServer.Model
     }
 
     /// <summary>
-    /// Returns true for any argument, including null and objects of other types.
+    /// Returns true for any other trigger of the same type, as it carries no settings.
     /// </summary>
     public override bool Equals(object obj)
     {
-      return true;
+      return obj != null && obj.GetType() == GetType();
     }
   }
 }
