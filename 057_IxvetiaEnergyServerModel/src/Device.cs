@@ -27,6 +27,11 @@ namespace Ixvetia.EnergyServer.Model
       : base(model)
     {
       Localization = model.Localization;
+      Key = model.Key;
+      DeviceType = model.DeviceType;
+      ProtocolType = model.ProtocolType;
+      Protocol = model.Protocol;
+      Disconnected = model.Disconnected;
       if (model.EndPoint != null)
       {
         // The cast gives null if Copy returns something other than an EndPoint.
