@@ -21,6 +21,7 @@ namespace Ixvetia.EnergyServer.Model
     /// Copy constructor
     /// </summary>
     public Job(Job model)
+      : base(model)
     {
     }
  
