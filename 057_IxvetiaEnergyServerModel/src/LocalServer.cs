@@ -41,11 +41,11 @@ namespace Ixvetia.EnergyServer.Model
     #region Public method
 
     /// <summary>
-    /// Returns a new LocalServer built by the parameterless constructor.
+    /// Returns a new LocalServer built by the copy constructor.
     /// </summary>
     public override object Copy()
     {
-      return new LocalServer();
+      return new LocalServer(this);
     }
 
     public override string ToString()
