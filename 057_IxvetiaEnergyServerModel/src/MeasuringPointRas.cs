@@ -34,6 +34,8 @@ namespace Ixvetia.EnergyServer.Model
             TreatBehavior = model.TreatBehavior;
             IdDevice = model.IdDevice;
             Service = model.Service;
+            ServiceFullName = model.ServiceFullName;
+            IdService = model.IdService;
             IdProfil = model.IdProfil;
             UnitMultiplier = model.UnitMultiplier;
             Index = model.Index;
