@@ -6,7 +6,7 @@ namespace Ixvetia.EnergyServer.Model
     public class MeasuringPointRasModbusGeneric : MeasuringPointRas
     {
         /// <summary>
-        /// Default Modbus function for a new point; the parameterless constructor does not assign
+        /// Default Modbus function for a new point; the parameterless constructor assigns
         /// it to Function.
         /// </summary>
         public readonly FunctionType DefaultFunctionCode = FunctionType.ReadHoldingRegisters;
@@ -16,7 +16,11 @@ namespace Ixvetia.EnergyServer.Model
         /// Parameterless constructor used by the DataContract serializer and for new points; the
         /// base sets the shared defaults.
         /// </summary>
-        public MeasuringPointRasModbusGeneric() { }
+        public MeasuringPointRasModbusGeneric()
+        {
+            Function = DefaultFunctionCode;
+            DataType = DefaultDataType;
+        }
 
         /// <summary>
         /// Copy constructor; the base copies the common polling and device settings, then the
