@@ -22,9 +22,10 @@ namespace Ixvetia.EnergyServer.Model
     /// </summary>
     public NetworkCredential(NetworkCredential model)
     {
-      // Copies user name and password; AuthentificationPolicy is left at its default.
+      // Copies user name, password and AuthentificationPolicy.
       Password = model.Password;
       UserName = model.UserName;
+      AuthentificationPolicy = model.AuthentificationPolicy;
     }
     #endregion
 
