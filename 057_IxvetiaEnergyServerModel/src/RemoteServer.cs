@@ -37,6 +37,10 @@ namespace Ixvetia.EnergyServer.Model
       Credentials = model.Credentials.Copy() as Credential;
       // Cast throws if any folder copy is not a RemoteFolder.
       Folders = model.Folders.Select(item => item.Copy()).Cast<RemoteFolder>().ToList();
+      ServerType = model.ServerType;
+      SecureCommunication = model.SecureCommunication;
+      UsePassive = model.UsePassive;
+      TransfertLogFile = model.TransfertLogFile;
     }
 
     public RemoteServer(RemoteServerType serverType) 
@@ -85,11 +89,11 @@ namespace Ixvetia.EnergyServer.Model
     #region Public method
 
     /// <summary>
-    /// Returns a new RemoteServer built by the parameterless constructor.
+    /// Returns a new RemoteServer built by the copy constructor.
     /// </summary>
     public override object Copy()
     {
-      return new RemoteServer();
+      return new RemoteServer(this);
     }
     #endregion
   }
