@@ -62,11 +62,11 @@ namespace Ixvetia.EnergyServer.Model
     #region Public method
 
     /// <summary>
-    /// Returns a new SMTPServer built by the parameterless constructor.
+    /// Returns a new SMTPServer built by the copy constructor.
     /// </summary>
     public override object Copy()
     {
-      return new SMTPServer();
+      return new SMTPServer(this);
     }
     #endregion
   }
