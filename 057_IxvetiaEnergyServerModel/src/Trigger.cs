@@ -36,6 +36,7 @@ namespace Ixvetia.EnergyServer.Model
     public Trigger(Trigger model)
       : base(model)
     {
+      IsActive = model.IsActive;
     }
 
     #endregion
