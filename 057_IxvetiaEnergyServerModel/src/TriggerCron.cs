@@ -32,6 +32,7 @@ namespace Ixvetia.EnergyServer.Model
     public TriggerCron(TriggerCron model)
       : base(model)
     {
+      Expression = model.Expression;
     }
     #endregion
 
