@@ -23,7 +23,11 @@ namespace Ixvetia.EnergyServer.Model
         {
             if(model != null)
             { 
+                Key = model.Key;
+                Type = model.Type;
                 Unit = model.Unit;
+                Use = model.Use;
+                Fluid = model.Fluid;
                 Disabled = model.Disabled;
                 ShortLabel = model.ShortLabel;
                 // Deep copy of the provider; a provider that is not a MeasuringPointRas becomes
