@@ -20,7 +20,7 @@ namespace Ixvetia.Framework.Communities
 
         public CommunityMember(String community) : base(community)
         {
-
+            this.WatchOperatorsHeartbeats();
         }
 
         #endregion Public_Constructors
