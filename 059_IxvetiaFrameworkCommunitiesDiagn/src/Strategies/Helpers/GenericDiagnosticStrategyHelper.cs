@@ -84,6 +84,8 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
             // Prepare task
             Task.Run(() =>
             {
+                try
+                {
                 // Get informations via Diagnostics and WMI
                 WmiSystemDiagnostic   wmiInfo  = GenericDiagnosticStrategyHelperUtils.GetWmiSystemDiagnostic();
                 // Both sources are read on each call. Nothing is cached, so every report is a
@@ -138,6 +140,11 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
 
                 // Promise Result
                 promise.SetResult(system);
+                }
+                catch (Exception e)
+                {
+                    promise.SetException(e);
+                }
             });
 
             // Return the Task promise
@@ -158,6 +165,8 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
             // Prepare task
             Task.Run(() =>
             {
+                try
+                {
                 // The id is read once and reused, so the WMI query and the start-time lookup both
                 // refer to this process.
                 int processId = System.Diagnostics.Process.GetCurrentProcess().Id;
@@ -216,6 +225,11 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
 
                 // Promise Result
                 promise.SetResult(process);
+                }
+                catch (Exception e)
+                {
+                    promise.SetException(e);
+                }
             });
 
             // Return the Task promise
@@ -270,6 +284,8 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
             // Prepare task
             Task.Run(() =>
             {
+                try
+                {
                 // Get informations via WMI
                 WmiDiskDiagnostic wmiInfo       = GenericDiagnosticStrategyHelperUtils.GetWmiDiskDiagnostic();
                 DriveInfo[]       drives        = DriveInfo.GetDrives();
@@ -339,6 +355,11 @@ namespace Ixvetia.Framework.Communities.Diagnostic.Strategies.Helpers
 
                 // Promise Result
                 promise.SetResult(disk);
+                }
+                catch (Exception e)
+                {
+                    promise.SetException(e);
+                }
             });
 
             // Return the Task promise
