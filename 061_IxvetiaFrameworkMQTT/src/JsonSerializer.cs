@@ -30,6 +30,7 @@ namespace Ixvetia.Framework.MQTT
                 {
                     ContractResolver = new CamelCasePropertyNamesContractResolver(),
                     TypeNameHandling = TypeNameHandling.Auto,
+                    SerializationBinder = new KnownTypesBinder(),
                     NullValueHandling = NullValueHandling.Ignore,
                 };
             }
@@ -80,6 +81,44 @@ namespace Ixvetia.Framework.MQTT
                 _logger.Error($"Unable to deserialize to the object '{typeof(T)}'", ex);
             }
             return item;
+        }
+
+        private sealed class KnownTypesBinder : DefaultSerializationBinder
+        {
+            private static readonly string _root = typeof(JsonSerializer).Namespace.Split('.')[0] + ".";
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = base.BindToType(assemblyName, typeName);
+                if (!IsKnown(type))
+                {
+                    throw new JsonSerializationException($"Type '{typeName}' is not allowed.");
+                }
+                return type;
+            }
+
+            private static bool IsKnown(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return IsKnown(type.GetElementType());
+                }
+                if (type.IsGenericType)
+                {
+                    foreach (Type argument in type.GetGenericArguments())
+                    {
+                        if (!IsKnown(argument))
+                        {
+                            return false;
+                        }
+                    }
+                    if (type.GetGenericTypeDefinition().Namespace == "System.Collections.Generic")
+                    {
+                        return true;
+                    }
+                }
+                return type.Namespace != null && (type.Namespace + ".").StartsWith(_root, StringComparison.Ordinal);
+            }
         }
 
         public static T DeserializeFile<T>(String file)
