@@ -18,6 +18,7 @@ namespace Ixvetia.Framework.MQTT
         private MqttClient _mqttClient;
         private Dictionary<string, QoSLevel> _topics = new Dictionary<string, QoSLevel>();
         private Timer _connectionTimer = new Timer(TimeSpan.FromSeconds(10).TotalMilliseconds);
+        private volatile bool _disconnectRequested;
 
         private Subject<BrokerConnectionEvent> _onBrokerEventSubject = new Subject<BrokerConnectionEvent>();
         public IObservable<BrokerConnectionEvent> OnBrokerEvent;
@@ -40,6 +41,8 @@ namespace Ixvetia.Framework.MQTT
 
             lock (this)
             {
+                bool resume = _disconnectRequested;
+                _disconnectRequested = false;
                 if (_logger == null)
                 {
                     if (String.IsNullOrEmpty(clientId))
@@ -61,6 +64,10 @@ namespace Ixvetia.Framework.MQTT
                     _onBrokerEventSubject.OnNext(BrokerConnectionEvent.Initialize);
                     result = ConnectToBroker();
                 }
+                else if (resume)
+                {
+                    result = ConnectToBroker();
+                }
             }
             return result;
         }
@@ -73,6 +80,7 @@ namespace Ixvetia.Framework.MQTT
             {
                 try
                 {
+                    _disconnectRequested = true;
                     _connectionTimer?.Stop();
                     _onBrokerEventSubject.OnNext(BrokerConnectionEvent.Offline);
                     if (_mqttClient.IsConnected)
@@ -210,7 +218,8 @@ namespace Ixvetia.Framework.MQTT
         {
             _logger.ErrorFormat("Connection to the MQTT broker lost::Server='{0}'", BrokerConfiguration.HostName);
             _onBrokerEventSubject.OnNext(BrokerConnectionEvent.Close);
-            _connectionTimer.Start();
+            if (!_disconnectRequested)
+                _connectionTimer.Start();
         }
 
 
