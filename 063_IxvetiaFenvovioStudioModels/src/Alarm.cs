@@ -134,14 +134,21 @@ namespace Ixvetia.FenvovioStudio.Models
         }
 
         /// <summary>
-        /// Runs the base fix-ups first, then always resets EventTrigger to All, overriding whatever
-        /// value was read.
+        /// Defaults EventTrigger to All before reading, so data without it still triggers on all events.
+        /// </summary>
+        [OnDeserializing()]
+        private void OnDeserializingAlarm(StreamingContext context)
+        {
+            _eventTrigger = EventTriggerType.All;
+        }
+
+        /// <summary>
+        /// Runs the base fix-ups.
         /// </summary>
         [OnDeserialized()]
         internal new void OnDeserialized(StreamingContext context)
         {
             base.OnDeserialized(context);
-            EventTrigger = EventTriggerType.All;
         }
     }
 }
