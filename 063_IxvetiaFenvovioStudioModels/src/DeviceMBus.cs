@@ -54,6 +54,7 @@ namespace Ixvetia.FenvovioStudio.Models
             // editing a service changes both devices.
             PollingPeriod = model.PollingPeriod;
             PrimaryAddress = model.PrimaryAddress;
+            SecondaryAddress = model.SecondaryAddress;
 
             // Adding or removing services on the copy leaves the source list unchanged.
             IoServices = new List<DeviceServiceMBus>(model.IoServices);
