@@ -33,6 +33,8 @@ namespace Ixvetia.FenvovioStudio.Models
         public DeviceServiceOPC(DeviceServiceOPC deviceServiceOpc)
             : base(deviceServiceOpc)
         {
+            opcItemType = deviceServiceOpc.opcItemType;
+            opcNodeType = deviceServiceOpc.opcNodeType;
         }
 
         #endregion
@@ -69,8 +71,8 @@ namespace Ixvetia.FenvovioStudio.Models
         /// <returns>The copy of the model.</returns>
         public override object Copy()
         {
-            // The copy constructor only chains to the base, so the copy gets the service's Name,
-            // Nature and Category.
+            // The copy constructor chains to the base and copies the OPC item and node types, so the
+            // copy gets the service's Name, Nature, Category, OPCItemType and OPCNodeType.
             return new DeviceServiceOPC(this);
         }
 
