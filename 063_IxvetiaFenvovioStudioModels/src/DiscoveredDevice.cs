@@ -41,8 +41,9 @@ namespace Ixvetia.FenvovioStudio.Models
         /// <param name="model">The model to be copied.</param>
         public DiscoveredDevice(DiscoveredDevice model)
         {
-            // NetID is not among the values assigned here.
+            // NetID is among the values assigned here.
             Uuid = model.Uuid;
+            NetID = model.NetID;
             FriendlyName = model.FriendlyName;
             DeviceType = model.DeviceType;
             AddressIP = model.AddressIP;
@@ -52,7 +53,7 @@ namespace Ixvetia.FenvovioStudio.Models
 
             // The copy gets a new list, but the child DiscoveredDevice objects are shared with the
             // source.
-            Child = new List<DiscoveredDevice>(model.Child);
+            Child = model.Child == null ? new List<DiscoveredDevice>() : new List<DiscoveredDevice>(model.Child);
         }
 
         #endregion
