@@ -82,7 +82,8 @@ namespace Ixvetia.FenvovioStudio.Models {
         /// </summary>
         /// <param name="model">model</param>
         protected MeasuringPoint(MeasuringPoint model) {
-            // The pooling intervals and treatment behavior are assigned here from the model.
+            // The pooling intervals, treatment behavior and profil id are assigned here from the model.
+            IdProfil = model.IdProfil;
             PoolingRealTime = model.PoolingRealTime;
             PoolingHistoricalTime = model.PoolingHistoricalTime;
             TreatBehavior = model.TreatBehavior;
