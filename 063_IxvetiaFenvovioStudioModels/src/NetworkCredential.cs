@@ -23,6 +23,7 @@ namespace Ixvetia.FenvovioStudio.Models
         {
             Password = model.Password;
             UserName = model.UserName;
+            AuthentificationPolicy = model.AuthentificationPolicy;
         }
         #endregion
 
