@@ -61,6 +61,7 @@ namespace Ixvetia.FenvovioStudio.Models
             // shared with the source.
             Properties = new List<PropertyDescriptor>(model.Properties);
             Translations = new List<Translation>(model.Translations);
+            Validator = model.Validator == null ? null : new List<Validator>(model.Validator);
         }
 
         #endregion
@@ -103,8 +104,8 @@ namespace Ixvetia.FenvovioStudio.Models
         [DataMember]
         public List<Validator> Validator
         {
-            // Neither constructor assigns Validator, so it is null until deserialization or
-            // internal code sets it.
+            // The default constructor does not assign Validator, so it is null until
+            // deserialization, copying or internal code sets it.
             get { return validator; }
             internal set { validator = value; }
         }
