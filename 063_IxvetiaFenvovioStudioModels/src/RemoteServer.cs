@@ -29,13 +29,15 @@ namespace Ixvetia.FenvovioStudio.Models
         {
             IsActive = model.IsActive;
             // Endpoint, credentials and trigger are copied through their own Copy methods, so the
-            // model must have all three set.
+            // model must have the first two set; a server built without a trigger keeps none.
             EndPoint = model.EndPoint.Copy() as IPEndPoint;
             Credentials = model.Credentials.Copy() as Credential;
             Folders = model.Folders.Select(item => item.Copy()).Cast<RemoteFolder>().ToList();
             SecureCommunication = model.SecureCommunication;
             UsePassive = model.UsePassive;
-            ReadConfigurationTrigger = model.ReadConfigurationTrigger.Copy() as Trigger;
+            ServerType = model.ServerType;
+            TransfertLogFile = model.TransfertLogFile;
+            ReadConfigurationTrigger = model.ReadConfigurationTrigger?.Copy() as Trigger;
         }
 
         /// <summary>
@@ -99,7 +101,7 @@ namespace Ixvetia.FenvovioStudio.Models
 
         public override object Copy()
         {
-            return new RemoteServer();
+            return new RemoteServer(this);
         }
 
         #endregion
