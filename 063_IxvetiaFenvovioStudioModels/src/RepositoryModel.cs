@@ -116,9 +116,8 @@ namespace Ixvetia.FenvovioStudio.Models
             HierarchyNodes = new List<HierarchyNode>(repositoryModel.HierarchyNodes);
             FunctionalNodes = new List<FunctionalNode>(repositoryModel.FunctionalNodes);
             Alerts = new List<AlertRule>(repositoryModel.Alerts);
-            // Template is not copied and is left null, unlike the empty list the default
-            // constructor sets, so code using a copied model must allow for a null Template.
-            Template = null;
+            // Template is copied into a new list, like the other lists.
+            Template = new List<Template>(repositoryModel.Template);
             Roles = new List<Role>(repositoryModel.Roles);
             Dimensions = new List<Dimension>(repositoryModel.Dimensions);
             TemplatesDimensionals = new List<TemplateDimensional>(repositoryModel.TemplatesDimensionals);
