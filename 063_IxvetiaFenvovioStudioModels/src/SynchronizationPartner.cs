@@ -34,7 +34,8 @@ namespace Ixvetia.FenvovioStudio.Models
             Prefix = model.Prefix;
             Operation = model.Operation;
             PhoneNumber = model.PhoneNumber;
-            VPNAddress = model.HostAddress;
+            VPNAddress = model.VPNAddress;
+            HostAddress = model.HostAddress;
             HostRoot = model.HostRoot;
 
             // The external key is not copied; it is always reset to empty.
