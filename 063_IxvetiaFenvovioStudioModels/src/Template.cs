@@ -44,11 +44,12 @@ namespace Ixvetia.FenvovioStudio.Models {
         /// </summary>
         /// <param name="model">model</param>
         public Template(Template model) {
-            // Only the flags and Name are assigned here. ResourceTemplate is not assigned in this
-            // constructor.
+            // The flags and Name are assigned here. ResourceTemplate gets a new list holding the
+            // same items as the model's list.
             IsSystem = model.IsSystem;
             IsDefaultTemplate = model.IsDefaultTemplate;
             Name = model.Name;
+            ResourceTemplate = model.ResourceTemplate != null ? new List<ResourceTemplate>(model.ResourceTemplate) : new List<ResourceTemplate>();
         }
 
         /// <summary>
