@@ -89,6 +89,7 @@ namespace Ixvetia.FenvovioStudio.Models
                 }
 
                 IdTemplateDimensionalVariable = model.IdTemplateDimensionalVariable;
+                IdAlertRule = model.IdAlertRule;
 
                 // Node links are never copied; the copy starts with an empty list.
                 VariableNodeLinks = new List<VariableNodeLink>();
