@@ -67,10 +67,10 @@ namespace Ixvetia.RemoteReading.Message
         /// </summary>
         public override string ToString()
         {
-            // This throws NullReferenceException when ServicesValue is null, for example after the
-            // client constructor or after a payload that omitted the member. List<T>.ToString
-            // returns the type name, not the items.
-            return string.Format("{0}::Device={1}::ServiceValue=[{2}]", base.ToString(), DeviceID, ServicesValue.ToString());
+            // ServicesValue may be null, for example after the client constructor or after a
+            // payload that omitted the member; the list is then printed as empty. Items are
+            // joined so that their values appear rather than the list type name.
+            return string.Format("{0}::Device={1}::ServiceValue=[{2}]", base.ToString(), DeviceID, ServicesValue == null ? string.Empty : string.Join(", ", ServicesValue));
         }
 
         /// <summary>
