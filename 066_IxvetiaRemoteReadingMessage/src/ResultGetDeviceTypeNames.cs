@@ -34,7 +34,7 @@ namespace Ixvetia.RemoteReading.Message
             // empty text. The label says DeviceProtocols, but the values are type names.
             return string.Format("{0}::DeviceProtocols=[{1}]", 
                 base.ToString(), 
-                this.DeviceTypeNames == null ? "" : this.DeviceTypeNames.Select(s => s).Aggregate((s, t) => s + ";" + t));
+                this.DeviceTypeNames == null ? "" : string.Join(";", this.DeviceTypeNames.Select(s => s)));
         }
         /// <summary>
         /// Dispatches to VisitResultGetDeviceTypeNames on the device-management result visitor.
