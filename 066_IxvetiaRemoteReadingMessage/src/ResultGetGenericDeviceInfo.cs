@@ -33,7 +33,7 @@ namespace Ixvetia.RemoteReading.Message
             // Entries are joined with ";". A null list prints as empty text.
             return string.Format("{0}::GenericDevices={1}",
                 base.ToString(),
-                this.GenericDevices == null ? "" : this.GenericDevices.Select(s => s.ToString()).Aggregate((s, t) => s + ";" + t));
+                this.GenericDevices == null ? "" : string.Join(";", this.GenericDevices.Select(s => s.ToString())));
         }
 
         /// <summary>
