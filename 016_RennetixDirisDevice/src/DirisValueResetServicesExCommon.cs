@@ -158,18 +158,23 @@ namespace Rennetix.DirisDevice
 
                             //ecriture d'une autre période d'intégration
                             integrationPeriodBuffer[0] = (ushort)defaultIntegrationTime;                        
-                            // Each write overwrites ret_code, so only the outcome of the last
-                            // write in this sequence is returned.
+                            // Every write of this sequence runs, and the first failed one is
+                            // returned; otherwise the outcome of the last write.
+                            ICmdResult failure = null;
                             ret_code = proto.Write(s_dev_name, cfg, REGISTER_57355_INTEGRATION_PERIOD, integrationPeriodBuffer);
+                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
 
                             ushort[] timeChange = new ushort[1];
                             timeChange[0] = 0x00A1;
                             ret_code = proto.Write(s_dev_name, cfg, 0xE200, timeChange);
+                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
 
                             //retour à la période d'origine
                             integrationPeriodBuffer[0] =currentIntegrationPeriod;
                             ret_code = proto.Write(s_dev_name, cfg, REGISTER_57355_INTEGRATION_PERIOD, integrationPeriodBuffer);
+                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
                             ret_code = proto.Write(s_dev_name, cfg, 0xE200, timeChange);
+                            if (failure != null) ret_code = failure;
                         }
                     }
                 }
