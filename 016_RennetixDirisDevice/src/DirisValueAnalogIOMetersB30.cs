@@ -192,7 +192,7 @@ namespace Rennetix.DirisDevice
 
             // Register 0 holds the channel count and register 1 the bit mask. On a null or short
             // reply both stay 0, so the check below is false.
-            if (data != null && data.Length >= AvailablityLength)
+            if (data != null && data.Length >= AvailablityLength && data.Length > 1)
             {
                 nbrAvailAnalog = data[0];
                 availableAnalogs = data[1];
@@ -230,7 +230,7 @@ namespace Rennetix.DirisDevice
             AssignAvaliblityStartAddressLength();
             var data = protocolModBus.ReadOperation(AvailablityAddress, AvailablityLength);
 
-            if (data != null && data.Length >= AvailablityLength)
+            if (data != null && data.Length >= AvailablityLength && data.Length > 1)
             {
                 availability.MaxAnalogCount = data[0];
                 availability.AvailableAnalogs = data[1];
