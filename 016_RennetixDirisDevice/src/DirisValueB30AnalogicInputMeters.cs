@@ -79,10 +79,8 @@ namespace Rennetix.DirisDevice
 
             int regAvailLow = 0;
             int regAvailHight = 0;
-            if ((regAvail != null) && (regAvail.Length >= m_LenOfAvailability))
+            if ((regAvail != null) && (regAvail.Length >= m_LenOfAvailability) && (regAvail.Length > 1))
             {
-                // Index 1 is read, so this relies on LenOfAvailability being at least 2 whenever
-                // the reply is long enough.
                 regAvailLow = regAvail[0];
                 regAvailHight = regAvail[1];
             }
