@@ -180,10 +180,11 @@ namespace Rennetix.DirisDevice
                     writeValuesRegs[82] = dataRegs[0];
                     writeValuesRegs[83] = dataRegs[1];
 
-                    // The result of Write is discarded, so only the SaveRegister outcome decides
+                    // The save follows only a successful Write, and the outcome of both decides
                     // whether the password writes go ahead.
                     cmdResult = proto.Write(s_dev_name, serviceModbusCfg, m_Address, writeValuesRegs);
-                    cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
+                    if (cmdResult != null && cmdResult.Success)
+                        cmdResult = SaveRegister(s_dev_name, serviceModbusCfg, value, protocol);
 
                     if (cmdResult != null && cmdResult.Success)
                     {
