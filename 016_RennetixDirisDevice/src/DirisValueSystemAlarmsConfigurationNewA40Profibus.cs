@@ -278,6 +278,17 @@ namespace Rennetix.DirisDevice
 
                     foreach (CSystemAlarmB30 alarm in serviceValue.Alarms)
                     {
+                        int slot = GetSystemAlarmsHelper(alarm.AlarmType);
+
+                        // An alarm type with no slot of its own, noSystemAlarm included, is not
+                        // written.
+                        if (slot < 0)
+                        {
+                            if (++count == m_NumberofAlarms)
+                                break;
+                            continue;
+                        }
+
                         // The unlock is repeated for each alarm. If it fails, that alarm is
                         // skipped without writing, and the next alarm is still attempted.
                         cmdResult = UnlockRegister(s_dev_name, service, value, protocol);
@@ -298,7 +309,7 @@ namespace Rennetix.DirisDevice
                             // The target slot comes from the alarm type, not from the list
                             // position. For example, reversePowerFlow with m_Address 100 is
                             // written at 100 + 6*8 = 148.
-                            cmdResult = protocolModbus.Write(s_dev_name, serviceModbus, (ushort)(m_Address + GetSystemAlarmsHelper(alarm.AlarmType)*8), datawrite);
+                            cmdResult = protocolModbus.Write(s_dev_name, serviceModbus, (ushort)(m_Address + slot*8), datawrite);
 
                             // The save only runs after a successful write, and its result replaces
                             // the write result.
@@ -324,6 +335,11 @@ namespace Rennetix.DirisDevice
                     {
                         cmdResult = firstFailure;
                     }
+                    else if (cmdResult == null)
+                    {
+                        // No alarm had a slot, so nothing was written.
+                        cmdResult = new CmdResultOK(s_dev_name, serviceModbus.ServiceName, value);
+                    }
                 }
                 else
                 {
@@ -339,12 +355,12 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// Maps an alarm type to its slot index. Any type not listed, noSystemAlarm included, falls
-        /// back to slot 0, the same slot as phaseOverloadL1.
+        /// Maps an alarm type to its slot index. Any type not listed, noSystemAlarm included, gives
+        /// -1.
         /// </summary>
         private int GetSystemAlarmsHelper(SystemAlarmType alarmType)
         {
-            int indexAux = 0;
+            int indexAux = -1;
 
             switch (alarmType)
             {
