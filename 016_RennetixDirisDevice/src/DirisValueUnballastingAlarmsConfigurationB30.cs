@@ -174,7 +174,7 @@ namespace Rennetix.DirisDevice
                 bool failed = false;
                 Services.ICmdResult firstFailure = null;
                 // The first failing load's outcome is returned, otherwise the last load's. If the
-                // list is empty, res stays null.
+                // list is empty, nothing is written and OK is returned.
                 foreach (Services.CUnballastingAlarmB30 alarm in cont_alarms.Alarms)
                 {
                     // The unlock is repeated before each load's write, and the save follows only a
@@ -206,6 +206,8 @@ namespace Rennetix.DirisDevice
                 }
                 if (failed)
                     res = firstFailure;
+                else if (i == 0)
+                    res = new Rennetix.Protocol.CmdResultOK(s_dev_name, jbus_serv.ServiceName, value);
             }
             else
             {
