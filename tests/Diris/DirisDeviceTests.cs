@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Rennetix.DCSDataAccessLayer.Model;
 using System.Linq;
 using Rennetix.Device;
@@ -332,5 +333,32 @@ namespace Rennetix.Tests.Diris
             Assert.True(read.Success, read.ErrorInfo);
             Assert.Equal("NET-01", Assert.IsType<CSectionContentProductIdentB30>(read.Value).Identification);
         }
-    }
+
+        private static ICmdResult Reset(IService reset, Type chosen, object param = null)
+        {
+            var offered = (CResetServices)reset.ReadServiceForced("Meter", null, false).Value;
+            var choice = offered.AvailableValues.First(s => s.ResetParameters.Contains(chosen.FullName));
+            return reset.WriteServiceForced("Meter", new CResetServices(offered.AvailableValues, new List<IResetService> { choice }), param);
+        }
+        // An Ex meter resets its partial energies and positive power peak with 33 in 40512; a
+        // power history reset changes the integration period (57355) and back, each change saved
+        // (0xA1 to 0xE200). A partial energy reset after a power history reset leaves the history.
+        [Fact]
+        public void APartialEnergyResetAfterAPowerHistoryResetKeepsTheHistory()
+        {
+            _slave.HoldingRegisters[57355] = 900;
+            var meter = AddMeter(Service("Reset", "DirisValueResetServicesExCommon", "StartAddress='40512' Len='1'", "IResetServices"));
+            IService reset = meter.FindService("IResetServices");
+            ICmdResult written = Reset(reset, typeof(Rennetix.Services.Energy.IPPositiveHistory));
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0xA1, _slave.HoldingRegisters[0xE200]);
+            _slave.HoldingRegisters[0xE200] = 0;
+
+            written = Reset(reset, typeof(Rennetix.Services.Energy.IEaPPartialInst));
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(33, _slave.HoldingRegisters[40512]);
+            Assert.Equal(0, _slave.HoldingRegisters[0xE200]);
+            Assert.Equal(900, _slave.HoldingRegisters[57355]);
+        }    }
 }
