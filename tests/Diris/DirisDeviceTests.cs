@@ -340,6 +340,18 @@ namespace Rennetix.Tests.Diris
             var choice = offered.AvailableValues.First(s => s.ResetParameters.Contains(chosen.FullName));
             return reset.WriteServiceForced("Meter", new CResetServices(offered.AvailableValues, new List<IResetService> { choice }), param);
         }
+        // A D18 writes its resets as flags in five registers from the service's address; each
+        // partial energy counter has its own flag in the third (active energy 0x0001).
+        [Fact]
+        public void AD18EnergyResetSetsItsFlag()
+        {
+            var meter = AddMeter(Service("Reset", "DirisValueResetServicesD18", "StartAddress='3000' Len='5'", "IResetServices"));
+
+            ICmdResult written = Reset(meter.FindService("IResetServices"), typeof(Rennetix.Services.Energy.IEaPPartialInst));
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0x0001, _slave.HoldingRegisters[3002]);
+        }
         // An Ex meter resets its partial energies and positive power peak with 33 in 40512; a
         // power history reset changes the integration period (57355) and back, each change saved
         // (0xA1 to 0xE200). A partial energy reset after a power history reset leaves the history.
