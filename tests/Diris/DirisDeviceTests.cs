@@ -372,5 +372,20 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(33, _slave.HoldingRegisters[40512]);
             Assert.Equal(0, _slave.HoldingRegisters[0xE200]);
             Assert.Equal(900, _slave.HoldingRegisters[57355]);
+        }
+        // The one reset of an Eci clears the total, partial and custom pulse meters of an input in
+        // turn: each after the unlock (0x1AA9 to 0xE300), a mask in the input's word from 0x9F00
+        // (3, 1, then 2), stored with 0xD4 to 0xE200.
+        [Fact]
+        public void AnInputsImpulseMetersAreReset()
+        {
+            var meter = AddMeter(Service("Reset", "DirisValueResetServicesEci", "StartAddress='0' Len='1'", "IResetServices"));
+
+            ICmdResult written = Reset(meter.FindService("IResetServices"), typeof(Rennetix.Services.Energy.IPartialImpulseMeters), new CLoadNumberParam(3));
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0x1AA9, _slave.HoldingRegisters[0xE300]);
+            Assert.Equal(0x0002, _slave.HoldingRegisters[0x9F02]);
+            Assert.Equal(0xD4, _slave.HoldingRegisters[0xE200]);
         }    }
 }
