@@ -387,5 +387,25 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(0x1AA9, _slave.HoldingRegisters[0xE300]);
             Assert.Equal(0x0002, _slave.HoldingRegisters[0x9F02]);
             Assert.Equal(0xD4, _slave.HoldingRegisters[0xE200]);
+        }
+        // A D70's SMTP sender block: activation, the server name in words 1-25, the server IP in
+        // words 26-27 (high byte first) and the port in 28; the password and e-mail blocks follow,
+        // then the save. A server IP changed by the user reaches the meter.
+        [Fact]
+        public void AnSmtpServerIpIsWrittenToTheMeter()
+        {
+            var meter = AddMeter(Service("Smtp", "DirisValueSMTPClientConfigurationD70", "StartAddress='4000' Len='57'", "ICfgSectionContentSMTPClient",
+                "<Param Address='4000' Length='57' AddressEmail='5000' LengthEmail='103' AddressPassword='6000' LengthPassword='10'/>"));
+            IService section = meter.FindService("ICfgSectionContentSMTPClient");
+            ICmdResult read = section.ReadServiceForced("Meter", null, false);
+            Assert.True(read.Success, read.ErrorInfo);
+            var smtp = Assert.IsType<CSectionContentSMTPClientD70>(read.Value);
+
+            smtp.SMTPServerIPAddress = "192.168.1.25";
+            ICmdResult written = section.WriteServiceForced("Meter", smtp, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0xC0A8, _slave.HoldingRegisters[4026]);
+            Assert.Equal(0x0119, _slave.HoldingRegisters[4027]);
         }    }
 }
