@@ -407,5 +407,27 @@ namespace Rennetix.Tests.Diris
             Assert.True(written.Success, written.ErrorInfo);
             Assert.Equal(0xC0A8, _slave.HoldingRegisters[4026]);
             Assert.Equal(0x0119, _slave.HoldingRegisters[4027]);
+        }
+        // The system alarms of a Profibus A40 sit eight registers a slot, the slot fixed by the
+        // alarm's type (word 5; phase overload L1 in slot 0). An unused slot reads as an alarm of
+        // no type; the list written back as read leaves the phase overload L1 alarm as it was.
+        [Fact]
+        public void SystemAlarmsWrittenBackAsReadKeepThePhaseOverloadAlarm()
+        {
+            _slave.HoldingRegisters[50006] = 200;
+            _slave.HoldingRegisters[4001] = 2;
+            _slave.HoldingRegisters[4005] = (ushort)SystemAlarmType.phaseOverloadL1;
+            _slave.HoldingRegisters[4013] = (ushort)SystemAlarmType.noSystemAlarm;
+            var meter = AddMeter(Service("Alarms", "DirisValueSystemAlarmsConfigurationNewA40Profibus", "StartAddress='4000' Len='8'", "ICfgSectionSystemAlarms",
+                "<Param Address='4000' Length='8' NumberofAlarms='2' SupportedJBusVersion='200'/>"));
+            IService section = meter.FindService("ICfgSectionSystemAlarms");
+
+            ICmdResult read = section.ReadServiceForced("Meter", null, false);
+            Assert.True(read.Success, read.ErrorInfo);
+            ICmdResult written = section.WriteServiceForced("Meter", read.Value, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(2, _slave.HoldingRegisters[4001]);
+            Assert.Equal((ushort)SystemAlarmType.phaseOverloadL1, _slave.HoldingRegisters[4005]);
         }    }
 }
