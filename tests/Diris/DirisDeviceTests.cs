@@ -340,6 +340,7 @@ namespace Rennetix.Tests.Diris
             var choice = offered.AvailableValues.First(s => s.ResetParameters.Contains(chosen.FullName));
             return reset.WriteServiceForced("Meter", new CResetServices(offered.AvailableValues, new List<IResetService> { choice }), param);
         }
+
         // A D18 writes its resets as flags in five registers from the service's address; each
         // partial energy counter has its own flag in the third (active energy 0x0001).
         [Fact]
@@ -352,6 +353,7 @@ namespace Rennetix.Tests.Diris
             Assert.True(written.Success, written.ErrorInfo);
             Assert.Equal(0x0001, _slave.HoldingRegisters[3002]);
         }
+
         // An Ex meter resets its partial energies and positive power peak with 33 in 40512; a
         // power history reset changes the integration period (57355) and back, each change saved
         // (0xA1 to 0xE200). A partial energy reset after a power history reset leaves the history.
@@ -373,6 +375,7 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(0, _slave.HoldingRegisters[0xE200]);
             Assert.Equal(900, _slave.HoldingRegisters[57355]);
         }
+
         // The one reset of an Eci clears the total, partial and custom pulse meters of an input in
         // turn: each after the unlock (0x1AA9 to 0xE300), a mask in the input's word from 0x9F00
         // (3, 1, then 2), stored with 0xD4 to 0xE200.
@@ -388,6 +391,7 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(0x0002, _slave.HoldingRegisters[0x9F02]);
             Assert.Equal(0xD4, _slave.HoldingRegisters[0xE200]);
         }
+
         // A D70's SMTP sender block: activation, the server name in words 1-25, the server IP in
         // words 26-27 (high byte first) and the port in 28; the password and e-mail blocks follow,
         // then the save. A server IP changed by the user reaches the meter.
@@ -408,6 +412,7 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(0xC0A8, _slave.HoldingRegisters[4026]);
             Assert.Equal(0x0119, _slave.HoldingRegisters[4027]);
         }
+
         // The system alarms of a Profibus A40 sit eight registers a slot, the slot fixed by the
         // alarm's type (word 5; phase overload L1 in slot 0). An unused slot reads as an alarm of
         // no type; the list written back as read leaves the phase overload L1 alarm as it was.
@@ -429,5 +434,20 @@ namespace Rennetix.Tests.Diris
             Assert.True(written.Success, written.ErrorInfo);
             Assert.Equal(2, _slave.HoldingRegisters[4001]);
             Assert.Equal((ushort)SystemAlarmType.phaseOverloadL1, _slave.HoldingRegisters[4005]);
-        }    }
+        }
+
+        // A U30's recorded values: the network entries (AddressNetwork) and the loads' entries
+        // (Address), three words an entry. When the loads' block cannot be read, the read fails
+        // rather than answering every load empty.
+        [Fact]
+        public void AValuesRecordingReadFailsWhenTheLoadsCannotBeRead()
+        {
+            var meter = AddMeter(Service("Recording", "DirisValueValuesRecordingConfigurationU30", "StartAddress='65520' Len='30'", "ICfgSectionContentValuesRecording",
+                "<Param Address='65520' Length='30' NumberOfLoads='2' MaxPoint='10' AddressNetwork='4000' LengthNetwork='30' MaxPointNetwork='10' AddressLogSize='5000' LengthLogSize='2'/>"));
+
+            ICmdResult read = meter.FindService("ICfgSectionContentValuesRecording").ReadServiceForced("Meter", null, false);
+
+            Assert.False(read.Success);
+        }
+    }
 }
