@@ -24,13 +24,15 @@ namespace Rennetix.Protocol
             // A null or empty list leaves the value, time and unit unchanged.
             if (valueToUpdate is CBool && serviceList != null && serviceList.Count() > 0)
             {
-                // TypedValue is only ever set to true here, so a value that is already true stays
-                // true on later updates. The count check throws if any Value does not parse as an
-                // int.
+                // The count check throws if any Value does not parse as an int.
                 if (serviceList.Any(s => s.GetServiceValue(param) is IStatesAvailable && (s.GetServiceValue(param) as IStatesAvailable).StatesAvailable.Any(sa => sa.IsAvailable)) ||
                     serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0))
                 {
                     (valueToUpdate as CBool).TypedValue = true;
+                }
+                else
+                {
+                    (valueToUpdate as CBool).TypedValue = false;
                 }
                 // Time and unit always come from the first service, and this runs even when no
                 // service matched.
