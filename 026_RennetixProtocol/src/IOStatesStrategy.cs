@@ -64,9 +64,9 @@ namespace Rennetix.Protocol
                         CurrentState = (current & 0x1) == (masque & 0x1) ? (int)StateValues.State0 : (int)StateValues.State1,
                         StateID = (i + 1).ToString(),
                         InitialState = masque & 1,
-                        Assignment = values.Count() > 4 ? (int)MapIOFunction(int.Parse(values[4 + i]?.Value)) : -1,
+                        Assignment = values.Count() > 4 + i ? (int)MapIOFunction(int.Parse(values[4 + i]?.Value)) : -1,
                         StateActivity = (current & 0x1),
-                        ServiceName = values.Count() > 4 ? values[4 + i].ServiceName : "",
+                        ServiceName = values.Count() > 4 + i ? values[4 + i].ServiceName : "",
                     });
 
                     availableIOs >>= 1;
