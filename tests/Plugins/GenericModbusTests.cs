@@ -42,6 +42,24 @@ namespace Rennetix.Tests.Plugins
             }
         }
 
+        // A signed byte keeps its sign: 0xF6 in the register reads as -10.
+        [Fact]
+        public void ANegativeSignedByteIsRead()
+        {
+            using (var slave = new ModbusSlave().Start())
+            {
+                slave.HoldingRegisters[30] = 0x00F6;
+                var service = GenericService(slave, "Generic4");
+
+                var request = new CReadModbusGenericParam { FunctionCode = 3, StartAddress = 30, Len = 1, DataType = DataType.SignedByte };
+                var result = service.ReadServiceForced("Generic4", request, true);
+
+                Assert.True(result.Success, result.ToString());
+                var value = Assert.IsType<CReadProtocol>(result.Value);
+                Assert.Equal(-10, Assert.IsType<CSByte>(value.CObjectValue).TypedValue);
+            }
+        }
+
         // An address past the slave's table gets exception reply 2; the read ends in the
         // no-connection error and the reply is logged as an illegal data address.
         [Fact]
