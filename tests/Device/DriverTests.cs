@@ -1,4 +1,7 @@
+using System;
+using System.Threading.Tasks;
 using Rennetix.DriverSerial;
+using Rennetix.ProtocolCommand;
 using Xunit;
 
 namespace Rennetix.Tests.Device
@@ -23,6 +26,35 @@ namespace Rennetix.Tests.Device
             driver.OneLessDeviceForThisDriver();
             Assert.NotSame(driver, DriverSerialMgr.Instance.GetDriver(first, typeof(Rennetix.DriverSerial.DriverSerial)));
             DriverSerialMgr.Instance.OneLessDeviceForThisDriver(first);
+        }
+
+        // A command device whose serial port cannot be opened (an adapter unplugged) leaves the
+        // line free for the other devices on it.
+        [Fact]
+        public void AConnectThatFailsLeavesTheSerialLineFree()
+        {
+            var cfg = new DriverSerialCfg { Port = "/dev/ttyTEST1", BaudRate = 9600 };
+            var driver = DriverSerialMgr.Instance.GetDriver(cfg, typeof(CommandSerialDriver));
+            try
+            {
+                var protocol = new Rennetix.ProtocolCommand.ProtocolCommand(driver, new ProtocolCommandCfg());
+                Assert.ThrowsAny<Exception>(() => protocol.Connect());
+
+                var other = Task.Run(() =>
+                {
+                    var taken = driver.GetProtection();
+                    if (taken)
+                    {
+                        driver.ReleaseProtection();
+                    }
+                    return taken;
+                });
+                Assert.True(other.Result);
+            }
+            finally
+            {
+                DriverSerialMgr.Instance.OneLessDeviceForThisDriver(cfg);
+            }
         }
     }
 }
