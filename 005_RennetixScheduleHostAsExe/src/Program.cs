@@ -55,8 +55,7 @@ namespace Rennetix.ScheduleHostAsExe
 
             // Turns the exit code enum into its underlying integer so the process reports it.
             int exitCodeValue = (int)Convert.ChangeType(exitCode, exitCode.GetTypeCode());
-            // Exits rather than returning: each action code's thread manager (034) is a foreground
-            // thread that nothing stops, so the process would stay alive after the service stopped.
+            // Exits rather than returning, so that the process reports the exit code.
             Environment.Exit(exitCodeValue);
         }
     }
