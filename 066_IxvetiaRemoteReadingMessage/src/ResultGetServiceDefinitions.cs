@@ -35,7 +35,7 @@ namespace Ixvetia.RemoteReading.Message
             // Each entry's ToString output is joined with ";". A null list prints as empty text.
             return string.Format("{0}::Devices={1}",
                 base.ToString(),
-                this.Devices == null ? "" : this.Devices.Select(s => s.ToString()).Aggregate((s, t) => s + ";" + t));
+                this.Devices == null ? "" : string.Join(";", this.Devices.Select(s => s.ToString())));
         }
 
         /// <summary>
