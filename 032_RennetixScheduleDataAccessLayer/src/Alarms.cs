@@ -33,9 +33,10 @@ namespace Rennetix.ScheduleDataAccessLayer
             {
                 if (m_Instance == null)
                 {
-                    m_Instance = new Alarms();
-                    m_Instance.m_xmlRepositoryPath = xmlRepositoryPath;
-                    m_Instance.LoadAlarmsConfiguration();
+                    Alarms instance = new Alarms();
+                    instance.m_xmlRepositoryPath = xmlRepositoryPath;
+                    instance.LoadAlarmsConfiguration();
+                    m_Instance = instance;
                 }
                 return m_Instance;
             }
@@ -63,7 +64,7 @@ namespace Rennetix.ScheduleDataAccessLayer
                     }
                     catch (Exception)
                     {
-                        return;
+                        throw;
                     }
                 }
             }
