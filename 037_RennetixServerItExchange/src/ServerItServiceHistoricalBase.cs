@@ -178,12 +178,11 @@ namespace Rennetix.ServerItExchange
 
             //Number Of Indexes
             DataRecordByRef dataRecord = null;
-            // Maybe yields null when the result is null, but the Success check below still
-            // dereferences it.
+            // Maybe yields null when the result is null, and the read then counts as failed.
             IHistory history = result.Maybe(res => res.Value) as IHistory;
 
             // Drv successfully read the capture
-            if (result.Success == true)
+            if (result?.Success == true)
             {
                 if (history != null)
                 {
@@ -208,7 +207,7 @@ namespace Rennetix.ServerItExchange
             else
             {
                 //read failed
-                s_logger.ErrorFormat("Unable to read this Service::service={0}::errorInfo={1}", item.ServerITReference, result.ErrorInfo);
+                s_logger.ErrorFormat("Unable to read this Service::service={0}::errorInfo={1}", item.ServerITReference, result?.ErrorInfo);
             }
 
             // Records come newest first and are reversed so callers get them oldest first.
