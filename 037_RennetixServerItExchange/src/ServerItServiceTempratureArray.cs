@@ -90,8 +90,7 @@ namespace Rennetix.ServerItExchange
             // date.
             DateTime localDateTime = DateTime.Now;
 
-            // A null result throws here, because only Value is read with a null-conditional.
-            if (result.ErrorCode == 0)
+            if (result != null && result.ErrorCode == 0)
             {
                 if (temperatures != null)
                 {
