@@ -105,6 +105,21 @@ namespace Rennetix.Tests.Schedule
             }
         }
 
+        // A trigger two months ahead, past the longest wait a timer takes at once (about 49.7 days).
+        [Fact]
+        public void ATaskCanBeGivenATriggerMonthsAhead()
+        {
+            using (var client = _service.Client())
+            {
+                var id = client.Contract.AddTask(new CyclicFreqTrigger(TimeSpan.FromHours(1)), Instantaneous("Meter19", "Meter19.U12", "IU12"));
+                var start = DateTime.Now.AddDays(60);
+
+                Assert.True(client.Contract.UpdateTask(id, new ManualTrigger(start)));
+
+                Assert.Equal(start, Assert.IsType<ManualTrigger>(client.Contract.BrowseTasks().Single(t => t.Id == id).Condition).StartDate);
+            }
+        }
+
         // Tasks read from the list, changed and sent back: the trigger and the elements' unit multiplier.
         [Fact]
         public void TasksSentBackChangedAreUpdated()
