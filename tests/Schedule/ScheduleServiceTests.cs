@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using Ixvetia.Framework.MQTT;
+using Ixvetia.Scheduler.MQTT.Message;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.ServerItExchange;
 using Xunit;
@@ -211,6 +215,45 @@ namespace Rennetix.Tests.Schedule
                 while (ran().Count < 2 && DateTime.Now < until) Thread.Sleep(500);
                 Assert.Equal(2, ran().Count);
                 Assert.All(ran(), s => Assert.InRange(s.AvgTimeWaitedForCompleteExecution, s.MinTimeWaitedForCompleteExecution, s.MaxTimeWaitedForCompleteExecution));
+            }
+        }
+
+        // An array task run while its Device Communication service does not answer (none listens
+        // here) still publishes its element, with bad quality.
+        [Fact]
+        public void AnArrayTaskPublishesItsElementWithBadQualityWhenTheDeviceCommunicationServiceIsDown()
+        {
+            var receiver = new MQTTClient();
+            Assert.True(receiver.Connect("test-schedule-receiver-" + Guid.NewGuid()));
+            try
+            {
+                var published = new TaskCompletionSource<ResponseMessageMQTT>();
+                receiver.OnMessage.Where(m => m.Topic.StartsWith("ras/schedule/data/publish/tests/") && !m.Topic.Contains("/reply")).Subscribe(m =>
+                {
+                    published.TrySetResult(m.MessageAs<ResponseMessageMQTT>());
+                    receiver.Publish(Topic.InsertReply(m.Topic), new ResponseMessageMQTT(receiver.ClientId));
+                });
+                receiver.Subscribe("ras/schedule/data/publish/tests/+", QoSLevel.AtLeastOnce);
+
+                var action = new ActionConfigServerItArrayVar { DeviceId = "Meter20", ClientId = "tests", DcsIpAddress = "127.0.0.1", ServerItAddress = "mqtt" };
+                var element = action.CreateServerItConfElt();
+                element.ServerITReference = "Meter20.E1";
+                element.ServiceTypeName = "IMeters";
+                element.Index = 1;
+                action.ConfEltList.Add(element);
+                using (var client = _service.Client())
+                {
+                    Assert.NotEqual(0UL, client.Contract.AddTask(new ManualTrigger(DateTime.Now), action));
+                }
+
+                Assert.True(published.Task.Wait(TimeSpan.FromSeconds(60)), "nothing was published");
+                var point = Assert.IsType<DataPointValuePayload>(published.Task.Result.Payload).DataPoints.Single();
+                Assert.Equal("Meter20.E1", point.DataPointId);
+                Assert.Equal(0, point.Quality);
+            }
+            finally
+            {
+                receiver.Disconnect();
             }
         }
     }
