@@ -63,14 +63,14 @@ namespace Rennetix.Services
             validationManager.SetRuleFor<double>(() => this.StartupDelay,
                                                  new Ixvetia.Validation.RangeValidator<double>(0, 20 * 1000),
                                                  "DirisDeviceAlarmStartupDelayRangeValidation",
-                                                 new List<string>() { 0.ToString(), (10*1000).ToString() });
+                                                 new List<string>() { 0.ToString(), (20*1000).ToString() });
 
             // Uses the same 0 to 20000 range check as StartupDelay, with the message arguments
             // built separately in the same way.
             validationManager.SetRuleFor<double>(() => this.DropoutDelay,
                                                  new Ixvetia.Validation.RangeValidator<double>(0, 20 * 1000),
                                                  "DirisDeviceAlarmDropoutDelayRangeValidation",
-                                                 new List<string>() { 0.ToString(), (10 * 1000).ToString() });
+                                                 new List<string>() { 0.ToString(), (20 * 1000).ToString() });
             #endregion
         }
         #endregion
