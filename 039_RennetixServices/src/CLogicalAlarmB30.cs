@@ -85,9 +85,9 @@ namespace Rennetix.Services
             // The range check applies to the double delay values through the same message keys the
             // inrush and EN 50160 alarms use.
             ValidationManager.SetRuleFor(() => this.StartupDelay,
-              new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+              new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
             ValidationManager.SetRuleFor(() => this.DropoutDelay,
-                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+                new RangeValidator<double>(0f, 20000f), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
         }
         
         
