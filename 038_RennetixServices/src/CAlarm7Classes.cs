@@ -52,8 +52,8 @@ namespace Rennetix.Services
             // Startup delay is checked against the closed range 0.0 to 20000.0; the string list
             // supplies the arguments inserted into the localized message named by the resource
             // key.
-            ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
-            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+            ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
+            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
 
            }
         /// <summary>
