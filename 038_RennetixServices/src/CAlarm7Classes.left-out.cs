@@ -92,8 +92,8 @@ namespace Rennetix.Services
         public override void InitializeValidation()
         {
             base.InitializeValidation();
- 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
-            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+ 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
+            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
 
           }
     }
@@ -123,8 +123,8 @@ namespace Rennetix.Services
         public override void InitializeValidation()
         {
             base.InitializeValidation();
- 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
-            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+ 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
+            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
 
         }
 
@@ -167,8 +167,8 @@ namespace Rennetix.Services
         public override void InitializeValidation()
         {
             base.InitializeValidation();
- 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
-            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 10000.ToString() });
+ 			ValidationManager.SetRuleFor(() => StartupDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmStartupDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
+            ValidationManager.SetRuleFor(() => DropoutDelay, new RangeValidator<double>(0.0, 20000.0), "DirisDeviceAlarmDropoutDelayRangeValidation", new List<string>() { 0.ToString(), 20000.ToString() });
 
         }
 
