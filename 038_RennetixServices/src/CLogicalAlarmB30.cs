@@ -42,19 +42,18 @@ namespace Rennetix.Services
         {
             base.InitializeValidation();
 
-            // The validator accepts 0 to 20000, but the message arguments show 0 and 10000, so the
-            // shown bounds and the checked bounds differ.
+            // The validator accepts 0 to 20000, and the message arguments show the same bounds.
             ValidationManager.SetRuleFor(
                     () => this.StartupDelay,
                     new RangeValidator<double>(0, 20000),
                     "DirisDeviceAlarmStartupDelayRangeValidation",
-                    new List<string>() { 0.ToString(), 10000.ToString() });
+                    new List<string>() { 0.ToString(), 20000.ToString() });
     
             ValidationManager.SetRuleFor(
                     () => this.DropoutDelay,
                     new RangeValidator<double>(0, 20000),
                     "DirisDeviceAlarmDropoutDelayRangeValidation",
-                    new List<string>() { 0.ToString(), 10000.ToString() });
+                    new List<string>() { 0.ToString(), 20000.ToString() });
         }
     }
 }
