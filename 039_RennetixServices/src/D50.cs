@@ -69,7 +69,7 @@ namespace Rennetix.Services
         /// Builds a new ValidationManager instead of extending an existing one, so any earlier
         /// rules on this instance are dropped.
         /// </summary>
-        public void InitializeValidation()
+        public override void InitializeValidation()
         {
             ValidationManager = new ValidationManager();
             //Validation rules of the D50 section
