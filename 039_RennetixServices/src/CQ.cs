@@ -41,9 +41,9 @@ namespace Rennetix.Services
         /// <param name="Var"></param>
         public CQ(string Var)
         {
-            // Parses with the current culture and throws if the text is not a number; a null
+            // Parses with the invariant culture and throws if the text is not a number; a null
             // string gives 0.
-            this.m_var = System.Convert.ToDouble(Var);
+            this.m_var = System.Convert.ToDouble(Var, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <param name="Var"></param>
