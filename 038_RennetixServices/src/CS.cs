@@ -28,9 +28,9 @@ namespace Rennetix.Services
         /// <param name="va"></param>
         public CS(string va)
         {
-            // Parsed with the current thread culture; null gives 0 and unparsable text throws
+            // Parsed with the invariant culture; null gives 0 and unparsable text throws
             // FormatException.
-            m_va = System.Convert.ToDouble(va);
+            m_va = System.Convert.ToDouble(va, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
