@@ -19,11 +19,11 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Parsed with the current culture, so the decimal separator depends on the thread culture.
+        /// Parsed with the invariant culture, so the decimal separator is a point whatever the thread culture.
         /// </summary>
         public CFreq(string hz)
         {
-            m_Hz = System.Convert.ToDouble(hz);
+            m_Hz = System.Convert.ToDouble(hz, CultureInfo.InvariantCulture);
         }
 
         public CFreq(double hz)
