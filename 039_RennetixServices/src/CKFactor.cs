@@ -20,8 +20,8 @@ namespace Rennetix.Services
 
         public CKFactor(string kFactor)
         {
-            // Parsed with the current culture, and text that is not a number throws.
-            m_kFactor = Convert.ToDouble(kFactor);
+            // Parsed with the invariant culture, and text that is not a number throws.
+            m_kFactor = Convert.ToDouble(kFactor, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public CKFactor(double kFactor)
