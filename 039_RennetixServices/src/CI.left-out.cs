@@ -22,9 +22,9 @@ namespace Rennetix.Services
         /// <param name="A">string</param>
         public CI(string A)
         {
-            // The text is parsed with the current culture and given in amps. For example, "1.5" is
+            // The text is parsed with the invariant culture and given in amps. For example, "1.5" is
             // stored as 1500 mA, and invalid text throws.
-            m_mA = Convert.ToDouble(A) * 1000;
+            m_mA = Convert.ToDouble(A, CultureInfo.InvariantCulture) * 1000;
         }
 
         /// <summary>
