@@ -18,11 +18,11 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Culture-dependent parse; null text gives 0.
+        /// Invariant-culture parse; null text gives 0.
         /// </summary>
         public CTHD(string percent)
         {
-            m_percent = System.Convert.ToDouble(percent);
+            m_percent = System.Convert.ToDouble(percent, CultureInfo.InvariantCulture);
         }
 
         public CTHD(double percent)
