@@ -28,8 +28,8 @@ namespace Rennetix.Services
         public CU(System.String V)
         {
             // This string constructor takes volts and stores millivolts, so "230" becomes 230000
-            // mV. The number is parsed with the current culture.
-            m_milliVolts = System.Convert.ToDouble(V) * 1000.0;
+            // mV. The number is parsed with the invariant culture.
+            m_milliVolts = System.Convert.ToDouble(V, CultureInfo.InvariantCulture) * 1000.0;
         }
 
         /// <summary>
