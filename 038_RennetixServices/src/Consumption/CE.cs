@@ -17,8 +17,8 @@ namespace Rennetix.Services.Consumption
 
         public CE(string energy)
         {
-            // Convert.ToSingle parses with the current culture and gives 0 for null.
-            this.m_energy = Convert.ToSingle(energy);
+            // Convert.ToSingle parses with the invariant culture and gives 0 for null.
+            this.m_energy = Convert.ToSingle(energy, CultureInfo.InvariantCulture);
         }
 
         public CE(float energy)
