@@ -18,12 +18,12 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Parsed with the current culture, so "1.5" can fail or misread under a culture that uses
+        /// Parsed with the invariant culture, so "1.5" reads the same under a culture that uses
         /// a comma as the decimal separator.
         /// </summary>
         public CTestInputMeasureRef(string measure_ref)
         {
-            m_measureRef = System.Convert.ToSingle(measure_ref);
+            m_measureRef = System.Convert.ToSingle(measure_ref, CultureInfo.InvariantCulture);
         }
 
         public CTestInputMeasureRef(float measure_ref)
