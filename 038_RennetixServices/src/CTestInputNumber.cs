@@ -18,11 +18,11 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Convert.ToSingle uses the current culture and returns 0 for null text.
+        /// Convert.ToSingle uses the invariant culture and returns 0 for null text.
         /// </summary>
         public CTestInputNumber(string str_imp)
         {
-            m_imp = System.Convert.ToSingle(str_imp);
+            m_imp = System.Convert.ToSingle(str_imp, CultureInfo.InvariantCulture);
         }
 
         public CTestInputNumber(float imp)
