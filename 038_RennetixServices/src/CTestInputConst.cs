@@ -18,12 +18,12 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Culture-dependent parse; null text yields 0 through Convert.ToSingle rather than
+        /// Invariant-culture parse; null text yields 0 through Convert.ToSingle rather than
         /// throwing.
         /// </summary>
         public CTestInputConst(string str_const)
         {
-            m_const = System.Convert.ToSingle(str_const);
+            m_const = System.Convert.ToSingle(str_const, CultureInfo.InvariantCulture);
         }
 
         public CTestInputConst(float s_const)
