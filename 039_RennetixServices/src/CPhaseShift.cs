@@ -12,10 +12,10 @@ namespace Rennetix.Services
 
         public CPhaseShift() { }
         /// <summary>
-        /// Parses with the current culture, so "12.5" and "12,5" are read differently depending on
+        /// Parses with the invariant culture, so "12.5" is read the same whatever the
         /// locale; invalid text throws FormatException.
         /// </summary>
-        public CPhaseShift(string phase) { m_Degree = Convert.ToDouble(phase); }
+        public CPhaseShift(string phase) { m_Degree = Convert.ToDouble(phase, CultureInfo.InvariantCulture); }
         public CPhaseShift(double phase) { m_Degree = phase; }
 
         /// <summary>
