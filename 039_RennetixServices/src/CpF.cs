@@ -19,9 +19,9 @@ namespace Rennetix.Services
 
 		public CpF(string cosphi)
 		{
-			// Parses with the current culture, so "0,95" or "0.95" read differently by locale. A
+			// Parses with the invariant culture, so "0.95" reads the same by any locale. A
 			// non-numeric string throws, and null gives 0.
-			this.m_cosPhi = Convert.ToDouble(cosphi);
+			this.m_cosPhi = Convert.ToDouble(cosphi, CultureInfo.InvariantCulture);
 		}
 
 		public CpF(double cosphi)
