@@ -19,8 +19,8 @@ namespace Rennetix.Services
 
 		public CP(string watts)
 		{
-			// Locale-dependent parse. A malformed string throws, and null gives 0.
-			this.m_watts = Convert.ToDouble(watts);
+			// Invariant-culture parse. A malformed string throws, and null gives 0.
+			this.m_watts = Convert.ToDouble(watts, CultureInfo.InvariantCulture);
 		}
 
 		public CP(double watts)
