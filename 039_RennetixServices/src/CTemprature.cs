@@ -17,9 +17,9 @@ namespace Rennetix.Services
 
         public CTemprature(string temp)
         {
-            // Parsing uses the current culture; null gives 0, and text that is not a number
+            // Parsing uses the invariant culture; null gives 0, and text that is not a number
             // throws.
-            this.m_DegreeCentiGrade = Convert.ToDouble(temp);
+            this.m_DegreeCentiGrade = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
         }
 
         public CTemprature(double temp)
