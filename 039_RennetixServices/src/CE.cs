@@ -23,9 +23,9 @@ namespace Rennetix.Services
 
         public CE(string energy)
         {
-            // Parses with the current culture, so the decimal separator in the text must match the
-            // local settings.
-            m_energy = (float)Convert.ToSingle(energy);
+            // Parses with the invariant culture, so the decimal separator in the text must be a point,
+            // whatever the local settings.
+            m_energy = (float)Convert.ToSingle(energy, CultureInfo.InvariantCulture);
         }
 
         public CE(float energy)
