@@ -19,8 +19,8 @@ namespace Rennetix.Services
 
 		public CPhi(string degree)
 		{
-			// Culture-dependent parse. A bad string throws and null gives 0.
-			this.m_degree = Convert.ToSingle(degree);
+			// Invariant-culture parse. A bad string throws and null gives 0.
+			this.m_degree = Convert.ToSingle(degree, CultureInfo.InvariantCulture);
 		}
 
 		public CPhi(float degree)
