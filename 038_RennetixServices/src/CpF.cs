@@ -18,11 +18,11 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Culture-dependent parse; null text gives 0.
+        /// Invariant-culture parse; null text gives 0.
         /// </summary>
         public CpF(string cosphi)
         {
-            m_cosPhi = System.Convert.ToDouble(cosphi);
+            m_cosPhi = System.Convert.ToDouble(cosphi, CultureInfo.InvariantCulture);
         }
 
         public CpF(double cosphi)
