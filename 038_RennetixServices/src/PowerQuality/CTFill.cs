@@ -553,7 +553,7 @@ namespace Rennetix.Services.PowerQuality
 
         public CTemprature(string temp)
         {
-            m_DegreeCentiGrade = Convert.ToDouble(temp);
+            m_DegreeCentiGrade = Convert.ToDouble(temp, CultureInfo.InvariantCulture);
         }
 
         public CTemprature(double temp)
