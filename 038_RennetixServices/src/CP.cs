@@ -24,9 +24,9 @@ namespace Rennetix.Services
         /// <param name="watts"></param>
         public CP(string watts)
         {
-            // Parsed with the current thread culture, so "1.5" and "1,5" read differently by
+            // Parsed with the invariant culture, so "1.5" reads the same by any
             // locale; a null string gives 0 and text that is not a number throws FormatException.
-            m_watts = System.Convert.ToDouble(watts);
+            m_watts = System.Convert.ToDouble(watts, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
