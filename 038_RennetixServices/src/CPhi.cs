@@ -19,11 +19,11 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Parsed with the current culture; a malformed or null-like text throws at construction.
+        /// Parsed with the invariant culture; a malformed or null-like text throws at construction.
         /// </summary>
         public CPhi(string degree)
         {
-            m_degree = System.Convert.ToSingle(degree);
+            m_degree = System.Convert.ToSingle(degree, CultureInfo.InvariantCulture);
         }
 
         public CPhi(float degree)
