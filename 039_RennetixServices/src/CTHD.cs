@@ -16,8 +16,8 @@ namespace Rennetix.Services
 
         public CTHD(string percent)
         {
-            // Parsing uses the current culture; null gives 0.
-            this.m_percent = Convert.ToDouble(percent);
+            // Parsing uses the invariant culture; null gives 0.
+            this.m_percent = Convert.ToDouble(percent, CultureInfo.InvariantCulture);
         }
 
         public CTHD(double percent)
