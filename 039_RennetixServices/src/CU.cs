@@ -15,8 +15,8 @@ namespace Rennetix.Services
 
         public CU(string V)
         {
-            // The text is in volts, e.g. "230" stores 230000 mV; parsing uses the current culture.
-            this.m_milliVolts = Convert.ToDouble(V) * 1000;
+            // The text is in volts, e.g. "230" stores 230000 mV; parsing uses the invariant culture.
+            this.m_milliVolts = Convert.ToDouble(V, CultureInfo.InvariantCulture) * 1000;
         }
 
         /// <summary>
