@@ -15,9 +15,9 @@ namespace Rennetix.Services
 
         public CTestInputMeasureRef(string measure_ref)
         {
-            // Parsing uses the current culture, so the decimal separator depends on the client
+            // Parsing uses the invariant culture, so the decimal separator does not depend on the client
             // locale.
-            this.m_measureRef = Convert.ToSingle(measure_ref);
+            this.m_measureRef = Convert.ToSingle(measure_ref, CultureInfo.InvariantCulture);
         }
 
         public CTestInputMeasureRef(float measure_ref)
