@@ -15,8 +15,8 @@ namespace Rennetix.Services
 
         public CTestInputNumber(string str_imp)
         {
-            // Parsing uses the current culture; null gives 0.
-            this.m_imp = Convert.ToSingle(str_imp);
+            // Parsing uses the invariant culture; null gives 0.
+            this.m_imp = Convert.ToSingle(str_imp, CultureInfo.InvariantCulture);
         }
 
         public CTestInputNumber(float imp)
