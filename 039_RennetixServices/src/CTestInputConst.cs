@@ -15,9 +15,9 @@ namespace Rennetix.Services
 
         public CTestInputConst(string str_const)
         {
-            // Convert.ToSingle uses the current culture; null gives 0, and text that is not a
+            // Convert.ToSingle uses the invariant culture; null gives 0, and text that is not a
             // number throws.
-            this.m_const = Convert.ToSingle(str_const);
+            this.m_const = Convert.ToSingle(str_const, CultureInfo.InvariantCulture);
         }
 
         public CTestInputConst(float s_const)
