@@ -15,7 +15,7 @@ namespace Rennetix.Services.Metrology
 
         public CTimeCounter(string H)
         {
-            m_ts = TimeSpan.FromHours(Convert.ToDouble(H));
+            m_ts = TimeSpan.FromHours(Convert.ToDouble(H, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>
