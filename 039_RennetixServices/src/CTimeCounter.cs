@@ -15,11 +15,11 @@ namespace Rennetix.Services
         { }
 
         /// <summary>
-        /// The text is in hours and parsed with the current culture, e.g. "1.5" gives 01:30:00.
+        /// The text is in hours and parsed with the invariant culture, e.g. "1.5" gives 01:30:00.
         /// </summary>
         public CTimeCounter(string H)
         {
-            this.m_ts = TimeSpan.FromHours(Convert.ToDouble(H));
+            this.m_ts = TimeSpan.FromHours(Convert.ToDouble(H, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         /// <summary>
