@@ -31,17 +31,16 @@ namespace Rennetix.Services
         /// Get 'Value' of a Dictionary Key, when this key is provided.
         /// The 'value' parameter receives the Value of the last item whose key matches,
         /// or the default Value if no item matches.
-        /// 'false' bool value is returned only if the lookup fails with an exception,
-        /// otherwise 'true' is returned
+        /// 'true' bool value is returned only if an item matches,
+        /// otherwise 'false' is returned
         /// </summary>
         /// <param name="key"></param>
         /// <param name="value"></param>
         /// <returns></returns>
         public bool TryGetValue(TKey key, out TValue value)
         {
-            // Starts true so that a missing key still reports success; only an exception turns it
-            // false.
-            bool bRetValue = true;
+            // Starts false; only a matching key turns it true.
+            bool bRetValue = false;
             TValue foundValue = default(TValue);
 
             try
@@ -50,7 +49,7 @@ namespace Rennetix.Services
                 // compared by their ToString text, so 1 (int) and "1" (string) match, and a null
                 // key or item key throws and yields false.
                 customerDictList.ForEach(
-                    x => foundValue = (x.Key.ToString() == key.ToString()) ? x.Value : foundValue);
+                    x => { if (x.Key.ToString() == key.ToString()) { foundValue = x.Value; bRetValue = true; } });
             }
             catch (System.Exception )
             {
