@@ -27,8 +27,7 @@ namespace Rennetix.Services
 
         public CInterHarmonicsTension()
         {
-            // Starts empty so Value returns an empty string; DefaultUnit, however, throws on an
-            // empty array.
+            // Starts empty so Value and DefaultUnit return an empty string.
             this.m_interHarmoValues = new CU[0];
         }
 
@@ -67,8 +66,8 @@ namespace Rennetix.Services
         {
             get
             {
-                // Takes the unit from the first element, so it needs at least one non-null entry.
-                return this.m_interHarmoValues[0].DefaultUnit;
+                // Takes the unit from the first element; an empty array gives an empty string.
+                return this.m_interHarmoValues.Length > 0 ? this.m_interHarmoValues[0].DefaultUnit : string.Empty;
             }
         }
     }
