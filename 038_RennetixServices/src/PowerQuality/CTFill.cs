@@ -301,8 +301,8 @@ namespace Rennetix.Services.PowerQuality
         }
 
         /// <summary>
-        /// Compares items by index over this object's length, so a longer LogValue on obj is
-        /// ignored and a shorter one throws IndexOutOfRangeException.
+        /// Compares items by index over this object's length; logs whose LogValue lengths differ
+        /// are not equal.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -310,8 +310,8 @@ namespace Rennetix.Services.PowerQuality
             if (obj is CEN50160Log)
             {
                 var helper = obj as CEN50160Log;
-                ret = true;
-                for (int i = 0; i < LogValue.Length; i++)
+                ret = LogValue.Length == helper.LogValue.Length;
+                for (int i = 0; ret && i < LogValue.Length; i++)
                 {
                     ret &= LogValue[i].Equals(helper.LogValue[i]);
                 }
