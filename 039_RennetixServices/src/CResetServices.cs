@@ -35,14 +35,14 @@ namespace Rennetix.Services
         #region IValue Members
 
         /// <summary>
-        /// This returns List.ToString() of the available services, which gives the type name, not
-        /// the list's contents. It throws if AvailableValues has been set to null.
+        /// This returns the available services, each service's parameters joined by "+" and the
+        /// services joined by commas. It throws if AvailableValues has been set to null.
         /// </summary>
         public override string Value
         {
             get
             {
-                return m_AvailableServices.ToString();
+                return string.Join(", ", m_AvailableServices.ConvertAll(s => string.Join("+", s.ResetParameters)));
             }
         }
 
