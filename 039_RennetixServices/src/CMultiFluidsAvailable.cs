@@ -21,8 +21,8 @@ namespace Rennetix.Services
 		{
 			get
 			{
-				// This is List.ToString, which yields the type name and not the entries.
-				return MultiFluidsAvailable.ToString() ;
+				// The entries' values, joined by commas.
+				return string.Join(", ", MultiFluidsAvailable.ConvertAll(f => f.Value));
 			}
 		}
 
