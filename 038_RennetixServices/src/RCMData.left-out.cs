@@ -720,7 +720,7 @@ namespace Rennetix.Services
         /// </summary>
         public override string Value
         {
-            get { return TariffList.ToString(); }
+            get { return string.Join(", ", TariffList.ConvertAll(t => t.Value)); }
         }
 
         /// <summary>
