@@ -113,12 +113,13 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Copies only TotalValue and Enable, so Name and Unit come out null, not the empty strings
-        /// the default constructor sets.
+        /// Copies TotalValue, Name, Unit and Enable.
         /// </summary>
         public CImpulseCounter(CImpulseCounter cIC)
         {
             this.TotalValue = cIC.TotalValue;
+            this.Name = cIC.Name;
+            this.Unit = cIC.Unit;
             this.Enable = cIC.Enable;
         }
         private Int64 m_TotalValue;
