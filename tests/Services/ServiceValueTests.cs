@@ -16,6 +16,16 @@ namespace Rennetix.Tests.Services
         }
 
         [Fact]
+        public void LogsOfDifferentLengthsAreNotEqual()
+        {
+            var first = new CP(1);
+            var shortLog = new CEN50160Log { LogValue = new CValue[] { first } };
+            var longLog = new CEN50160Log { LogValue = new CValue[] { first, new CP(2) } };
+            Assert.False(shortLog.Equals(longLog));
+            Assert.False(longLog.Equals(shortLog));
+        }
+
+        [Fact]
         public void SmtpSectionRequiresAValidSenderAndLetsOptionalRecipientsStayEmpty()
         {
             var section = new CSectionContentSMTPClientG50
