@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using Rennetix.Services;
 using Xunit;
@@ -23,6 +24,18 @@ namespace Rennetix.Tests.Services
             var longLog = new CEN50160Log { LogValue = new CValue[] { first, new CP(2) } };
             Assert.False(shortLog.Equals(longLog));
             Assert.False(longLog.Equals(shortLog));
+        }
+
+        [Fact]
+        public void ResetServicesValueNamesTheOfferedResets()
+        {
+            var energy = new CResetService();
+            energy.ResetParameters.Add("IEaPInst");
+            var peaks = new CResetService();
+            peaks.ResetParameters.Add("II1AvgMaxInst");
+            peaks.ResetParameters.Add("II2AvgMaxInst");
+            var services = new CResetServices(new List<IResetService> { energy, peaks }, new List<IResetService>());
+            Assert.Equal("IEaPInst, II1AvgMaxInst+II2AvgMaxInst", services.Value);
         }
 
         [Fact]
