@@ -64,5 +64,14 @@ namespace Rennetix.Tests.Services
             Assert.NotNull(threshold.ValidationManager.GetError("OverVoltageThreshold"));
             Assert.Null(threshold.ValidationManager.GetError("UnderVoltageThreshold"));
         }
+
+        [Fact]
+        public void TariffNameRuleHoldsWhenValidationStartsFromTheBaseType()
+        {
+            CCfgSectionContentChildBase tariff = new CCfgTariff { Name = "" };
+            tariff.InitializeValidation();
+            tariff.ValidationManager.ValidateAllRules();
+            Assert.NotNull(tariff.ValidationManager.GetError("Name"));
+        }
     }
 }
