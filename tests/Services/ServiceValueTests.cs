@@ -73,5 +73,14 @@ namespace Rennetix.Tests.Services
             tariff.ValidationManager.ValidateAllRules();
             Assert.NotNull(tariff.ValidationManager.GetError("Name"));
         }
+
+        [Fact]
+        public void A17InputAlarmTimeStopsAtTheShownLimit()
+        {
+            var input = new CfgInputA17IN { AlarmSpecifiedTime = 150 };
+            input.InitializeValidation();
+            input.ValidationManager.ValidateAllRules();
+            Assert.NotNull(input.ValidationManager.GetError("AlarmSpecifiedTime"));
+        }
     }
 }
