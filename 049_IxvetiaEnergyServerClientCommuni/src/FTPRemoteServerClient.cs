@@ -91,7 +91,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
 
             if(!remoteFile.IsNullOrEmpty())
             {                                    
-                using(ClientFTP ftp = new ClientFTP(this._server, this._port, this._remoteDirectory, this._userName, this._password, this._secure, this._usePassive, this._remoteActorRef))
+                using(ClientFTP ftp = new ClientFTP(this._server, this._port, this._configuredRemoteDirectory, this._userName, this._password, this._secure, this._usePassive, this._remoteActorRef))
                 {                    
                     if(ftp.Login())
                     {                        
