@@ -49,6 +49,28 @@ namespace Rennetix.Tests.Discovery
             }
         }
 
+        [Fact]
+        public void SearchKeepsADeviceWithItsOwnAddressUnderTheGatewayThatReportsIt()
+        {
+            AppDomain domain = AppDomain.CreateDomain("discovery", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = _config });
+            try
+            {
+                var search = (Search)domain.CreateInstanceAndUnwrap(typeof(Search).Assembly.FullName, typeof(Search).FullName);
+                string description = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "device.xml"))
+                    .Replace("<ixvetia:IPaddress>0.0.0.0</ixvetia:IPaddress>", "<ixvetia:IPaddress>10.0.0.7</ixvetia:IPaddress>");
+
+                Assert.Equal(new[]
+                {
+                    "0b6f3c2e-5a41-4e0c-9d2f-000000000001 GW-0001 Gateway stand-in 1 Gateway 127.0.0.1 255",
+                    "0b6f3c2e-5a41-4e0c-9d2f-000000000005 PM-0005 Meter stand-in 2 PowerMeter 10.0.0.7 5",
+                }, search.Run(description));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
         public class Search : MarshalByRefObject
         {
             public string[] Run(string description)
