@@ -244,6 +244,31 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
+        public void PublishedCsvFilesReachTheFtpFolderOfAServerThatWasDownWhenConfigured()
+        {
+            int port = DCS.DeviceCommunicationProcess.FreePort();
+            using (var root = new TempFolder())
+            using (var logger = new DataLoggerProcess())
+            {
+                AddMeterAndVoltage(logger);
+                Assert.True(logger.Ask(Topics.LocalServerUpdate, JObject.FromObject(new { name = "gw-1", siteName = "site-1" })).Result.Success);
+                Assert.True(logger.Ask(Topics.RemoteFileServerAdd, Server(new Dl.RemoteServer { ServerType = RemoteServerType.FTP, IsActive = true, EndPoint = new IPEndPoint { Address = "127.0.0.1", Port = port }, Folder = "site1", Credentials = new NetworkCredential { UserName = FtpServer.User, Password = Ixvetia.EnergyServer.Framework.AESCrypto.AESEncrypt("secret") } })).Result.Success);
+                Assert.True(logger.Ask(Topics.DataPublicationAdd, Schedule(new Dl.DataPublicationJob { DataPublication = Dl.DataPublicationType.Measure, DataAggregation = Dl.DataAggregationType.OneFile })).Result.Success);
+                // The first login fails: the server is not up yet.
+                Assert.True(DCS.DeviceCommunicationProcess.WaitFor(() => logger.Output.Any(line => line.Contains("Unable to connect to the FTP server")), TimeSpan.FromSeconds(30)));
+
+                using (new FtpServer(port, root.Path, "secret"))
+                {
+                    Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(logger.Folder, "Data", "DataLogger"), "Measure.header", "point-1", TimeSpan.FromSeconds(30)));
+                    var value = new ScheduleDataPointValue("point-1", DateTime.UtcNow) { DeviceId = "device-1", Value = "231.5" };
+                    Assert.True(logger.Ask(Topics.ScheduleDataPublish + "ixvetia-data-logger", new DataPointValuePayload { DataPoints = { value } }).Result.Success);
+
+                    Assert.NotNull(DataLoggerProcess.WaitForFile(Path.Combine(root.Path, "site1", "DATA"), "site-1_gw-1_Measure_*.csv", "231.5", TriggerWait));
+                }
+            }
+        }
+
+        [Fact]
         public void LogFilesRotatedByTheLogServiceAreUploadedToTheRemoteFileServer()
         {
             int port = DCS.DeviceCommunicationProcess.FreePort();
