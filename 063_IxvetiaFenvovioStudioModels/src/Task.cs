@@ -15,6 +15,7 @@ namespace Ixvetia.FenvovioStudio.Models
 
         // Copy Constructor 
         public Task(Task model)
+            : base(model)
         {            
         }
         #endregion
