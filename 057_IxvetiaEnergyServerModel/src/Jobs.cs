@@ -21,6 +21,7 @@ namespace Ixvetia.EnergyServer.Model
     }
 
     public Jobs(Jobs model)
+      : base(model)
     {
       // A new list that refers to the same Job objects, so the children themselves are shared with
       // the source.
