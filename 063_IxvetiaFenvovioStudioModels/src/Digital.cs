@@ -36,7 +36,7 @@ namespace Ixvetia.FenvovioStudio.Models {
             Asynchronous = false;
             ActiveLabel = string.Empty;
             InactiveLabel = string.Empty;
-            // EventTrigger defaults to All, the same value that OnDeserialized later forces.
+            // EventTrigger defaults to All, the same value that OnDeserializing sets before reading.
             EventTrigger = EventTriggerType.All;
         }
 
@@ -66,15 +66,21 @@ namespace Ixvetia.FenvovioStudio.Models {
         }
 
         /// <summary>
+        ///  OnDeserializing
+        /// </summary>
+        [OnDeserializing]
+        private void OnDeserializingDigital(StreamingContext context) {
+            // Data without EventTrigger still triggers on all events; a value read replaces it.
+            EventTrigger = EventTriggerType.All;
+        }
+
+        /// <summary>
         ///  OnDeserialized
         /// </summary>
         [OnDeserialized]
         internal void OnDeserialized(StreamingContext context) {
-            // Calls the base handler explicitly, so base processing runs before EventTrigger is
-            // overwritten.
+            // Calls the base handler explicitly.
             base.OnDeserialized(context);
-            // Whatever EventTrigger value was serialized, it is always All after deserialization.
-            EventTrigger = EventTriggerType.All;
         }
     }
 }
