@@ -15,6 +15,16 @@ namespace Rennetix.DirisDevice
     /// </summary>
     public abstract class DirisValueReset : DeviceValue
     {               
+        /// <summary>
+        /// Keeps the first failure of a write sequence: the one already kept, else this result if it failed.
+        /// </summary>
+        protected static ICmdResult FirstFailure(ICmdResult failure, ICmdResult result)
+        {
+            if (failure != null)
+                return failure;
+            return (result != null && !result.Success) ? result : null;
+        }
+
         protected virtual ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             ushort[] combinationRegister = new ushort[1];

@@ -111,13 +111,6 @@ namespace Rennetix.DirisDevice
                 m_IsReset_Power_History = true;
         }
 
-        private static ICmdResult FirstFailure(ICmdResult failure, ICmdResult result)
-        {
-            if (failure != null)
-                return failure;
-            return (result != null && !result.Success) ? result : null;
-        }
-
         /// <summary>
         /// WriteService
         /// </summary>

@@ -162,17 +162,17 @@ namespace Rennetix.DirisDevice
                             // returned; otherwise the outcome of the last write.
                             ICmdResult failure = null;
                             ret_code = proto.Write(s_dev_name, cfg, REGISTER_57355_INTEGRATION_PERIOD, integrationPeriodBuffer);
-                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
+                            failure = FirstFailure(failure, ret_code);
 
                             ushort[] timeChange = new ushort[1];
                             timeChange[0] = 0x00A1;
                             ret_code = proto.Write(s_dev_name, cfg, 0xE200, timeChange);
-                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
+                            failure = FirstFailure(failure, ret_code);
 
                             //retour à la période d'origine
                             integrationPeriodBuffer[0] =currentIntegrationPeriod;
                             ret_code = proto.Write(s_dev_name, cfg, REGISTER_57355_INTEGRATION_PERIOD, integrationPeriodBuffer);
-                            if (failure == null && ret_code != null && !ret_code.Success) failure = ret_code;
+                            failure = FirstFailure(failure, ret_code);
                             ret_code = proto.Write(s_dev_name, cfg, 0xE200, timeChange);
                             if (failure != null) ret_code = failure;
                         }
