@@ -37,6 +37,22 @@ namespace Rennetix.Tests.Schedule
             return action;
         }
 
+        /// <summary>
+        /// Acknowledges every data publication of the client "tests" on the broker, as a receiver
+        /// does; the task completes with the first one.
+        /// </summary>
+        internal static TaskCompletionSource<ResponseMessageMQTT> AnswerPublications(MQTTClient receiver)
+        {
+            var published = new TaskCompletionSource<ResponseMessageMQTT>();
+            receiver.OnMessage.Where(m => m.Topic.StartsWith("ras/schedule/data/publish/tests/") && !m.Topic.Contains("/reply")).Subscribe(m =>
+            {
+                published.TrySetResult(m.MessageAs<ResponseMessageMQTT>());
+                receiver.Publish(Topic.InsertReply(m.Topic), new ResponseMessageMQTT(receiver.ClientId));
+            });
+            receiver.Subscribe("ras/schedule/data/publish/tests/+", QoSLevel.AtLeastOnce);
+            return published;
+        }
+
         [Fact]
         public void ATaskAddedWithACyclicTriggerIsListed()
         {
@@ -227,13 +243,7 @@ namespace Rennetix.Tests.Schedule
             Assert.True(receiver.Connect("test-schedule-receiver-" + Guid.NewGuid()));
             try
             {
-                var published = new TaskCompletionSource<ResponseMessageMQTT>();
-                receiver.OnMessage.Where(m => m.Topic.StartsWith("ras/schedule/data/publish/tests/") && !m.Topic.Contains("/reply")).Subscribe(m =>
-                {
-                    published.TrySetResult(m.MessageAs<ResponseMessageMQTT>());
-                    receiver.Publish(Topic.InsertReply(m.Topic), new ResponseMessageMQTT(receiver.ClientId));
-                });
-                receiver.Subscribe("ras/schedule/data/publish/tests/+", QoSLevel.AtLeastOnce);
+                var published = AnswerPublications(receiver);
 
                 var action = new ActionConfigServerItArrayVar { DeviceId = "Meter20", ClientId = "tests", DcsIpAddress = "127.0.0.1", ServerItAddress = "mqtt" };
                 var element = action.CreateServerItConfElt();

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Reactive.Linq;
-using System.Threading.Tasks;
 using Ixvetia.Framework.MQTT;
 using Ixvetia.Scheduler.MQTT.Message;
 using Rennetix.ScheduleWCFSidesItf;
@@ -39,13 +37,7 @@ namespace Rennetix.Tests.Schedule
             Assert.True(receiver.Connect("test-schedule-receiver-" + Guid.NewGuid()));
             try
             {
-                var published = new TaskCompletionSource<ResponseMessageMQTT>();
-                receiver.OnMessage.Where(m => m.Topic.StartsWith("ras/schedule/data/publish/tests/") && !m.Topic.Contains("/reply")).Subscribe(m =>
-                {
-                    published.TrySetResult(m.MessageAs<ResponseMessageMQTT>());
-                    receiver.Publish(Topic.InsertReply(m.Topic), new ResponseMessageMQTT(receiver.ClientId));
-                });
-                receiver.Subscribe("ras/schedule/data/publish/tests/+", QoSLevel.AtLeastOnce);
+                var published = ScheduleServiceTests.AnswerPublications(receiver);
 
                 using (var client = _service.Client())
                 {
