@@ -26,12 +26,13 @@ namespace Ixvetia.RemoteReading.Service
                 SessionId = sessionId
             };
 
-            // Reads are not locked while writers lock the table, so a read running alongside a
-            // write may see it inconsistent.
-            if (_mappingTable.ContainsKey(w_item))
-                return _mappingTable[w_item];
-            else
-                return false;
+            lock (_mappingTable)
+            {
+                if (_mappingTable.ContainsKey(w_item))
+                    return _mappingTable[w_item];
+                else
+                    return false;
+            }
         }
 
         public static void SetConnectedRAS(string IP, string sessionId, string clientId)
@@ -74,7 +75,10 @@ namespace Ixvetia.RemoteReading.Service
         {
             // Returns every address this session and client has logged in to; an empty list when
             // none.
-            return _mappingTable.Keys.Where(c => c.ClientId == clientId && c.SessionId == sessionId).Select(c => c.IP).ToList();
+            lock (_mappingTable)
+            {
+                return _mappingTable.Keys.Where(c => c.ClientId == clientId && c.SessionId == sessionId).Select(c => c.IP).ToList();
+            }
         }
     }
 
