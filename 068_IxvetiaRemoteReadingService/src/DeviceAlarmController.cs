@@ -77,10 +77,17 @@ namespace Ixvetia.RemoteReading.Service
         {
             var nextLaunchUpdate = false;
 
-            if (IsDeviceAlarmEnable())
-                nextLaunchUpdate = ActiveAlarmDevices();
-            else
-                nextLaunchUpdate = DeactiveAlarmDevices();
+            try
+            {
+                if (IsDeviceAlarmEnable())
+                    nextLaunchUpdate = ActiveAlarmDevices();
+                else
+                    nextLaunchUpdate = DeactiveAlarmDevices();
+            }
+            catch (Exception ex)
+            {
+                _logger.Error("Unable to update the device alarms", ex);
+            }
 
             if (!nextLaunchUpdate)
             {
