@@ -197,11 +197,14 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             {
                 request.ServicesName = payload.DataPoints;
                 // The incoming Index is zero-based and the load number is one-based: Index 0 gives
-                // LoadNumber 1. Index.Value throws when Index is null.
-                var param = new CLoadNumberParam { LoadNumber = payload.Index.Value + 1 };
-                // Every requested data point shares the same CLoadNumberParam instance.
-                // ToDictionary throws on duplicate data point names in the request.
-                request.ServicesParameters = payload.DataPoints.ToDictionary(item => item, item => (object)param);
+                // LoadNumber 1. Without an Index no load-number parameters are sent.
+                if (payload.Index.HasValue)
+                {
+                    var param = new CLoadNumberParam { LoadNumber = payload.Index.Value + 1 };
+                    // Every requested data point shares the same CLoadNumberParam instance.
+                    // ToDictionary throws on duplicate data point names in the request.
+                    request.ServicesParameters = payload.DataPoints.ToDictionary(item => item, item => (object)param);
+                }
             }
 
             return request;

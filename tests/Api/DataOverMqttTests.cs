@@ -26,7 +26,7 @@ namespace Rennetix.Tests.Api
         // Two UPS, each on its own Modbus stand-in, are added on ras/device/add (the requests go
         // with the API's MQTT side's session), one is renamed on ras/device/update, then their
         // battery capacity (IAh, index 0: a load number parameter goes with the read) is read on
-        // ras/data/read; each request is answered at once.
+        // ras/data/read, and once more without an index; each request is answered at once.
         [Fact]
         public void DevicesAreAddedUpdatedAndReadOverMqtt()
         {
@@ -57,6 +57,8 @@ namespace Rennetix.Tests.Api
                     var values = ids.Select(id => ((DataPointValue)Assert.Single(((PayloadDataPointsValue)Request(mqtt, "ras/data/read",
                         new PayloadDataPointsIdentifier(id) { DataPoints = new List<string> { "IAh" }, Index = 0 }).Payload).DataPoints)).Value);
                     Assert.Equal(new[] { "65.5", "123.4" }, values);
+                    var unindexed = (PayloadDataPointsValue)Request(mqtt, "ras/data/read", new PayloadDataPointsIdentifier(ids[0]) { DataPoints = new List<string> { "IAh" } }).Payload;
+                    Assert.Equal("65.5", ((DataPointValue)Assert.Single(unindexed.DataPoints)).Value);
                 }
                 finally
                 {
