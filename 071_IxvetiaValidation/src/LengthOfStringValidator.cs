@@ -58,9 +58,10 @@ namespace Ixvetia.Validation
         /// <returns>True si la chaine est de la bonne longueur sinon false</returns>
         public override bool Validate(string value)
         {
-            // Both bounds are inclusive: with 2 and 5, "ab" and "abcde" pass. A null value throws,
-            // and white space counts toward the length.
-            return value.Length >= MinLength && value.Length <= MaxLength;
+            // Both bounds are inclusive: with 2 and 5, "ab" and "abcde" pass. A null value counts
+            // as empty, and white space counts toward the length.
+            int length = value == null ? 0 : value.Length;
+            return length >= MinLength && length <= MaxLength;
         }
 
         #endregion

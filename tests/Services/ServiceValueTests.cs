@@ -75,6 +75,15 @@ namespace Rennetix.Tests.Services
         }
 
         [Fact]
+        public void EciInputWithoutANameFailsItsNameRule()
+        {
+            var input = new CSectionContentInputECI();
+            input.InitializeValidation();
+            input.ValidationManager.ValidateAllRules();
+            Assert.NotNull(input.ValidationManager.GetError("Name"));
+        }
+
+        [Fact]
         public void A17InputAlarmTimeStopsAtTheShownLimit()
         {
             var input = new CfgInputA17IN { AlarmSpecifiedTime = 150 };
