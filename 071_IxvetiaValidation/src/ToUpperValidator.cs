@@ -28,9 +28,9 @@ namespace Ixvetia.Validation
         /// <returns>True if string is upper case otherwise false</returns>
         public override bool Validate(string value)
         {
-            // The value must not be null, because ToUpper is called on it. The comparison uses the
-            // current culture, so strings with no letters always pass.
-            if (value != value.ToUpper())
+            // A null value passes, because ToUpper is only called on a non-null value. The
+            // comparison uses the current culture, so strings with no letters always pass.
+            if (value != null && value != value.ToUpper())
                 return false;
             return true;
         }
