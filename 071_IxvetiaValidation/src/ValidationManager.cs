@@ -56,7 +56,7 @@ namespace Ixvetia.Validation
         protected void ClearErrors<T>(Expression<Func<T>> property)
         {
             string name = ExtractPropertyName(property);
-            SetErrors(name, new List<string>());
+            SetErrors(name, new List<string>(), new List<ErrorMessage>());
         }
 
         /// <summary>
