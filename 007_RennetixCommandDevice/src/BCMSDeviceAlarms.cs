@@ -67,9 +67,8 @@ namespace Rennetix.CommandDevice
                 s_cmd = string.Format("{0}{1} {2} {3}","m","1", "417", "451");
                 ret = protocolCommand.Write(s_dev_name, servicCfg,s_cmd);
                 System.Threading.Thread.Sleep(200);
-                bool firstReadOk = ret != null && ret.Success;
 
-                if (firstReadOk)
+                if (ret != null && ret.Success)
                 {
                     commandResponse = protocolCommand.ReadOperation();
                     rawValue.PB1Alarm = InterpretData(commandResponse);
@@ -92,13 +91,13 @@ namespace Rennetix.CommandDevice
                     // see null.
                     if (rawValue.PBCount == 1)
                         rawValue.PB2Alarm = new CBCMSAlarm();
-                }
-                // The result reports success only when the first write succeeds; otherwise the
-                // failed result is returned.
-                if (firstReadOk)
+
+                    // The result reports success only when the first write succeeds; otherwise the
+                    // failed result is returned.
                     ret = new Protocol.CmdResultOK(s_dev_name,
                          servicCfg.ServiceName,
                          m_serviceValue);
+                }
                 else if (ret == null)
                     ret = new Protocol.CmdResult(s_dev_name,
                             servicCfg.ServiceName,

@@ -109,10 +109,8 @@ namespace Rennetix.CommandDevice
                         }
 
                     }
-                }
-
-                if (retResult != null && retResult.Success)
                     retResult = new CmdResultOK(s_dev_name, commandCfg.ServiceName, m_serviceValue);
+                }
                 else if (retResult == null)
                     retResult = new CmdResult(s_dev_name, commandCfg.ServiceName, -2);
             }

@@ -86,11 +86,10 @@ namespace Rennetix.CommandDevice
 
                     UpdateBranchCircuitsInPB(rawValue.PBCount, pb1List, pb2List);
 
-                }
-                if (ret != null && ret.Success)
                     ret = new Protocol.CmdResultOK(s_dev_name,
                      servicCfg.ServiceName,
                      m_serviceValue);
+                }
             }
             else
             {

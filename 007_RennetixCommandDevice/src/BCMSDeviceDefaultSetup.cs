@@ -61,11 +61,10 @@ namespace Rennetix.CommandDevice
                 {
                     commandResponse = protocolCommand.ReadOperation();
                     var response = commandResponse.Split('\n');
-                }
-                if (ret != null && ret.Success)
                     ret = new Protocol.CmdResultOK(s_dev_name,
                      servicCfg.ServiceName,
                      m_serviceValue);
+                }
             }
             else
             {
