@@ -168,14 +168,11 @@ namespace Rennetix.DirisDevice
 
                         // The acknowledgement is written for every page read; the loop goes on
                         // only while it succeeds and the page was full.
-                        if (!readAck)   
-                        {   
-                            // acknowledge it
-                            writeVals[0] = NEXT_DATA_VALUE;
-                            writeResult = protocolModbus.Write(s_dev_name, serviceConfig, m_R1Area, writeVals);
+                        // acknowledge it
+                        writeVals[0] = NEXT_DATA_VALUE;
+                        writeResult = protocolModbus.Write(s_dev_name, serviceConfig, m_R1Area, writeVals);
 
-                            readAck = (writeResult != null && writeResult.Success);
-                        }
+                        readAck = (writeResult != null && writeResult.Success);
 
                     }
 

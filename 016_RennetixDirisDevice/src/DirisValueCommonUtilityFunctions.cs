@@ -170,6 +170,19 @@ namespace Rennetix.DirisDevice
 
 
         /// <summary>
+        /// Parses a register address written in decimal, else in hex (optionally 0x-prefixed);
+        /// false when it is neither.
+        /// </summary>
+        public static bool TryParseAddress(string text, out ushort address)
+        {
+            if (ushort.TryParse(text, out address))
+                return true;
+            string hexValue = text.Trim();
+            if (hexValue.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) hexValue = hexValue.Substring(2);
+            return ushort.TryParse(hexValue, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out address);
+        }
+
+        /// <summary>
         /// Gets the hexadecimal string from two words value.
         /// </summary>
         public static string GetStringFromHexValue(ushort[] data)

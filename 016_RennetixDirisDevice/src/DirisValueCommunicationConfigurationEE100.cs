@@ -136,8 +136,6 @@ namespace Rennetix.DirisDevice
             // settings.
             val.CommunicationMode = CommunicationType.SERIAL_PORT;
             data = proto.ReadOperation(m_Address, m_Length);
-            if (data == null)
-                return new CmdResult(s_dev_name, Cfg.ServiceName, (int)CmdResultGenericError.FAILED);
             if (data != null)
             {
 
@@ -157,6 +155,8 @@ namespace Rennetix.DirisDevice
                 }
               
             }
+            else
+                return new CmdResult(s_dev_name, Cfg.ServiceName, (int)CmdResultGenericError.FAILED);
 
             res = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
           

@@ -104,11 +104,8 @@ namespace Rennetix.DirisDevice
                 if (modbusvalues == null)
                     return new CmdResult(s_dev_name, Cfg.ServiceName, -2);
 
-                if (modbusvalues != null)
-                {
-                    aEvent.CurrentThreshold = modbusvalues[0];
-                    aEvent.CurrentHystersis = modbusvalues[1];
-                }
+                aEvent.CurrentThreshold = modbusvalues[0];
+                aEvent.CurrentHystersis = modbusvalues[1];
 
                 eventList.Add(aEvent);
 

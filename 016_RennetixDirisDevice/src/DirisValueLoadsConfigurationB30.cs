@@ -201,17 +201,16 @@ namespace Rennetix.DirisDevice
                                 {
                                     string Name32Byte = DirisValueCommonUtilityFunctions.GetStringFromWordsReverseValue(result);
                                     l32ByteName.Add(Name32Byte);
-                                    // Name blocks are 16 registers apart, so load 3 starts at
-                                    // m_Address32Byte + 32. If a read fails, an empty name is kept
-                                    // and the loop moves on to the next block.
-                                    address = (ushort)(address + 16);
                                 }
                                 else
                                 {
                                     ret_val = new CmdResult(s_dev_name, Cfg.ServiceName, ServiceCommandError.eREADCMD, string.Format("Unable to read the data"));
                                     l32ByteName.Add(String.Empty);
-                                    address = (ushort)(address + 16);
                                 }
+                                // Name blocks are 16 registers apart, so load 3 starts at
+                                // m_Address32Byte + 32. If a read fails, an empty name is kept
+                                // and the loop moves on to the next block.
+                                address = (ushort)(address + 16);
                             }
                         }
                         else

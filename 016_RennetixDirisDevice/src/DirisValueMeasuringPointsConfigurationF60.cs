@@ -129,12 +129,7 @@ namespace Rennetix.DirisDevice
             {
                 // Definitions of the other mode are left out of a working list, so the list indices
                 // match the point indices for this mode.
-                var loadDefinitionsToRemove = measuringPoints.LoadValues.Cast<CFeederIsomDefinition>().Where(item => item.FLMode != loadMode).ToList();
-                var modeDefinitions = measuringPoints.LoadValues.Cast<CFeederIsomDefinition>().ToList();
-                foreach (var load in loadDefinitionsToRemove)
-                {
-                    modeDefinitions.Remove(load);
-                }
+                var modeDefinitions = measuringPoints.LoadValues.Cast<CFeederIsomDefinition>().Where(item => item.FLMode == loadMode).ToList();
                 // Points whose Index is beyond the number of definitions read are skipped without
                 // notice.
                 foreach (var loadToUpdt in measuringPointsToUpdate.Points.Where(item => item.Index < modeDefinitions.Count))

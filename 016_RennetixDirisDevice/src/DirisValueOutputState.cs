@@ -89,14 +89,10 @@ namespace Rennetix.DirisDevice
                 XAttribute att = xml_node_param.Attribute(XML_ATTR_ADDRESSR2AREA);
                 if (att != null)
                 {
-                    // The value is parsed as decimal, then as hex (optionally 0x-prefixed). On failure
-                    // m_R2Area stays 0 and an error is logged.
-                    if (!UInt16.TryParse(att.Value, out m_R2Area))
+                    // On failure m_R2Area stays 0 and an error is logged.
+                    if (!DirisValueCommonUtilityFunctions.TryParseAddress(att.Value, out m_R2Area))
                     {
-                        string hexValue = att.Value.Trim();
-                        if (hexValue.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) hexValue = hexValue.Substring(2);
-                        if (!UInt16.TryParse(hexValue, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out m_R2Area))
-                            m_Log.Error(String.Format("Error in parameter {0} for service Threshold Alarm", XML_ATTR_ADDRESSR2AREA));
+                        m_Log.Error(String.Format("Error in parameter {0} for service Threshold Alarm", XML_ATTR_ADDRESSR2AREA));
                     }
                 }
                 else
@@ -241,17 +237,14 @@ namespace Rennetix.DirisDevice
             UInt16[] writeValue = new UInt16[1];
             // Only outputs flagged IsReset are written, but every output still advances
             // indexToArray, so offsets stay aligned with list positions.
-            if (returnCmd.Success)
+            foreach (COutputState outState in outputStates.States)
             {
-                foreach (COutputState outState in outputStates.States)
+                UInt16 address = (UInt16)(this.m_R2Area + outputAddressPerOutputSettings[indexToArray++]);
+                if (outState.IsReset)
                 {
-                    UInt16 address = (UInt16)(this.m_R2Area + outputAddressPerOutputSettings[indexToArray++]);
-                    if (outState.IsReset)
-                    {
-                        writeValue[0] = Convert.ToUInt16(outState.CurrentState);
-                        returnCmd = modBusProtocol.Write(s_dev_name, serviceModBusCfg, address, writeValue);
-                        if (returnCmd == null || !returnCmd.Success) return returnCmd;
-                    }
+                    writeValue[0] = Convert.ToUInt16(outState.CurrentState);
+                    returnCmd = modBusProtocol.Write(s_dev_name, serviceModBusCfg, address, writeValue);
+                    if (returnCmd == null || !returnCmd.Success) return returnCmd;
                 }
             }
 

@@ -110,7 +110,9 @@ namespace Rennetix.DirisDevice
                     }
                     break;
 
+                // The 3B type exposes the same set as Three.
                 case (ushort)PowerSystemType.Three:
+                case (ushort)PowerSystemType._3B:
                     if ((serviceType == typeof(IHarmonicRanksI1Inst)) || (serviceType == typeof(IHarmonicRanksI2Inst)) ||
                         (serviceType == typeof(IHarmonicRanksI3Inst)) || (serviceType == typeof(IHarmonicRanksU12Inst)) ||
                         (serviceType == typeof(IHarmonicRanksU23Inst)) || (serviceType == typeof(IHarmonicRanksU31Inst)))
@@ -125,16 +127,6 @@ namespace Rennetix.DirisDevice
                         (serviceType == typeof(IHarmonicRanksU12Inst)) || (serviceType == typeof(IHarmonicRanksU23Inst)) ||
                         (serviceType == typeof(IHarmonicRanksU31Inst)) || (serviceType == typeof(IHarmonicRanksV1Inst)) ||
                         (serviceType == typeof(IHarmonicRanksV2Inst)))
-                    {
-                        isAvalable = true;
-                    }
-                    break;
-
-                // The 3B type exposes the same set as Three.
-                case (ushort)PowerSystemType._3B:
-                    if ((serviceType == typeof(IHarmonicRanksI1Inst)) || (serviceType == typeof(IHarmonicRanksI2Inst)) ||
-                        (serviceType == typeof(IHarmonicRanksI3Inst)) || (serviceType == typeof(IHarmonicRanksU12Inst)) ||
-                        (serviceType == typeof(IHarmonicRanksU23Inst)) || (serviceType == typeof(IHarmonicRanksU31Inst)))
                     {
                         isAvalable = true;
                     }

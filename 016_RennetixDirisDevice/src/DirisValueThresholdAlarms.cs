@@ -49,14 +49,10 @@ namespace Rennetix.DirisDevice
 
                 if (attr != null)
                 {
-                    // The value is parsed as decimal, then as hex (optionally 0x-prefixed). On failure
-                    // m_R2Area stays 0 and an error is logged.
-                    if (!ushort.TryParse(attr.Value, out m_R2Area))// unsigned short (0xHHLL)
+                    // On failure m_R2Area stays 0 and an error is logged.
+                    if (!DirisValueCommonUtilityFunctions.TryParseAddress(attr.Value, out m_R2Area))// unsigned short (0xHHLL)
                     {
-                        string hexValue = attr.Value.Trim();
-                        if (hexValue.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) hexValue = hexValue.Substring(2);
-                        if (!ushort.TryParse(hexValue, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out m_R2Area))
-                            m_Log.Error(String.Format("Error in parameter {0} for service Threshold Alarm", XML_ATTR_ADDRESSR2AREA));
+                        m_Log.Error(String.Format("Error in parameter {0} for service Threshold Alarm", XML_ATTR_ADDRESSR2AREA));
                     }
                 }                
                    
