@@ -622,8 +622,8 @@ namespace Rennetix.Concentrator.SingDevices
                 }
                 else
                 {
-                     // The name already exists, so the call becomes an update. It returns true
-                     // even when the update fails.
+                     // The name already exists, so the call becomes an update, which returns
+                     // true even when the update fails.
                      m_Log.InfoFormat(CultureInfo.InvariantCulture,
                         "Device {0} already in topology. Update the configuration.", device_config.Name);
 

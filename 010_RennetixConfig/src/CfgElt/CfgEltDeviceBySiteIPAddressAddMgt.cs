@@ -97,18 +97,16 @@ namespace Rennetix.Config.CfgElt
                             ProtoCfgSerialized = protoCfgBytes,
                             GroupName = DeviceCfg.GroupName
                         };
-                    // Set before SaveChanges. If the save throws, the caught path returns null.
-                    deviceToAdd = dev;
                     //ajout dans Db
                     DbContext.Instance.Db.AddToDevice(dev);
                     DbContext.Instance.Db.SaveChanges();
+                    deviceToAdd = dev;
                 }
             }
             catch (Exception exc)
             {
                 m_log.ErrorFormat("Unexpected error when trying to add device to the site : {0}, Exception: {1}",
                     DeviceCfg.SiteIPAddress, exc.Message);
-                deviceToAdd = null;
             }
             return deviceToAdd;
         }

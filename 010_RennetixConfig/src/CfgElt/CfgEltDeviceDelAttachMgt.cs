@@ -100,11 +100,9 @@ namespace Rennetix.Config.CfgElt
                     {
                         result &= RemoveAttachedDevice(DeviceCfg.DeviceID, true);
                     }
-                    else if (!string.IsNullOrEmpty(DeviceCfg.SiteId))
+                    else if (isSiteIdSpecified)
                     {
-                        // A non-numeric, non-empty site id has already been rejected above,
-                        // before any device removal ran.
-                        result &= RemoveAttachedDevices(long.Parse(DeviceCfg.SiteId));
+                        result &= RemoveAttachedDevices(siteId);
                     }
                 }
             }
