@@ -39,14 +39,7 @@ namespace Rennetix.Protocol
 
 				// Each service value is fetched again for every check; zero and negative values
 				// count as off.
-				if (serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0))
-				{
-					(valueToUpdate as CBool).TypedValue = true;
-				}
-				else
-				{
-					(valueToUpdate as CBool).TypedValue = false;
-				}
+				(valueToUpdate as CBool).TypedValue = serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0);
 				// Date and unit always come from the first service, whichever service set the
 				// flag.
 				if (valueListToUpdate != null)

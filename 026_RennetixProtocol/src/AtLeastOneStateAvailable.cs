@@ -25,15 +25,9 @@ namespace Rennetix.Protocol
             if (valueToUpdate is CBool && serviceList != null && serviceList.Count() > 0)
             {
                 // The count check throws if any Value does not parse as an int.
-                if (serviceList.Any(s => s.GetServiceValue(param) is IStatesAvailable && (s.GetServiceValue(param) as IStatesAvailable).StatesAvailable.Any(sa => sa.IsAvailable)) ||
-                    serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0))
-                {
-                    (valueToUpdate as CBool).TypedValue = true;
-                }
-                else
-                {
-                    (valueToUpdate as CBool).TypedValue = false;
-                }
+                (valueToUpdate as CBool).TypedValue =
+                    serviceList.Any(s => s.GetServiceValue(param) is IStatesAvailable && (s.GetServiceValue(param) as IStatesAvailable).StatesAvailable.Any(sa => sa.IsAvailable)) ||
+                    serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0);
                 // Time and unit always come from the first service, and this runs even when no
                 // service matched.
                 CValue val = serviceList[0].GetServiceValue(param);

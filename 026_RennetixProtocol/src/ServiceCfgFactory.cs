@@ -53,20 +53,18 @@ namespace Rennetix.Protocol
             IServiceCfg servicecfg = null;
 
             System.Reflection.Assembly assembly = null;
-            // Defaults apply only when both Assembly and Class are missing; a node with just one
-            // of them uses it as given, a Class without Assembly from the default assembly.
+            // A missing Assembly is the default assembly for the kind of node; the default Class
+            // applies only when the Class is missing too.
             if (assemblyAttribute == null && classAttribute == null)
             {
                 // it could be a complex service
                 if (elt.Attribute(@"Complex") != null)
                 {
                     // A Complex attribute of any value selects the composite configuration.
-                    assemblyAttribute = new XAttribute(@"Assembly", COMPLEX_SERVICE_CFG_AG_ASSEMBLY);
                     classAttribute = new XAttribute(@"Class", COMPLEX_SERVICE_CFG_AG_CLASS);
                 }
                 else
                 {
-                    assemblyAttribute = new XAttribute(@"Assembly", SINGLE_SERVICE_CFG_AG_ASSEMBLY);
                     classAttribute = new XAttribute(@"Class", SINGLE_SERVICE_CFG_AG_CLASS);
                 }
             }

@@ -58,14 +58,7 @@ namespace Rennetix.ScheduleDataAccessLayer
                 // Definitions load at most once, so a later load leaves the stored set unchanged.
                 if (m_AlarmsDefinitions == null)
                 {
-                    try
-                    {
-                        m_AlarmsDefinitions = this.Deserialize(fs);
-                    }
-                    catch (Exception)
-                    {
-                        throw;
-                    }
+                    m_AlarmsDefinitions = this.Deserialize(fs);
                 }
             }
         }

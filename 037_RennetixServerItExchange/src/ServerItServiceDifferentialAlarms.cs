@@ -77,13 +77,13 @@ namespace Rennetix.ServerItExchange
                     s_logger.WarnFormat("No new alarms info to send To ServerIT for Device id: {0}. ActionType: {1}", action.DeviceId, action.ActionType);
                 }
                 // end of observation period
-                bool hasBeenSentSuccessfuly = dataToSend.Count == 0 || action.HasBeenSentSuccessfuly;
+                if (dataToSend.Count == 0)
+                    action.HasBeenSentSuccessfuly = true;
                 foreach (ServerItConfEltSoftDifferentialAlarms serverItConfElt in action.ConfEltList)
                 {
                     s_logger.InfoFormat("End of observation period for ServerIT reference: {0}", serverItConfElt.ServerITReference);
                     RestartPeriod(serverItConfElt);
                 }
-                action.HasBeenSentSuccessfuly = hasBeenSentSuccessfuly;
             }
         }
 
@@ -151,8 +151,6 @@ namespace Rennetix.ServerItExchange
             double? currentVal = item.CurrentValue;
             item.Reinitialize();
             StartNewPeriod(item, currentVal);
-            // InjectData then puts back the result of the send just made.
-            Config.HasBeenSentSuccessfuly = true;
         }
 
         private void StartNewPeriod(ServerItConfEltSoftDifferentialAlarms item, double? initialValue)

@@ -24,7 +24,7 @@ namespace Rennetix.ServerItExchange
         {
             // Holds the newest timestamp per element, applied only once the send has succeeded.
             Dictionary<ServerItConfEltBasic, DateTime> lastSampleTime = new Dictionary<ServerItConfEltBasic, DateTime>();
-            bool updateLastSampleTime = false;
+            bool updateLastSampleTime = true;
 
 
             ActionConfigServerItHistoricalVar serverItConf = Config as ActionConfigServerItHistoricalVar;
@@ -82,7 +82,7 @@ namespace Rennetix.ServerItExchange
                     List<DataRecordByRef> dataRecord = records.GetRange(startIndex, remainigRecord);
 
                     // Timestamps are advanced only if every block is sent successfully.
-                    updateLastSampleTime = SendDataToServerIt(dataRecord, serverItConf) && (startIndex == 0 || updateLastSampleTime);
+                    updateLastSampleTime &= SendDataToServerIt(dataRecord, serverItConf);
                     startIndex = startIndex + remainigRecord;
 
                 } while (gobackLoop);

@@ -71,20 +71,10 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
                     {
                         Watch(ref duration, () => {
 
-                            var reply = _mqttClient.OnMessage
-                            .Where(receivedMessage => receivedMessage.Topic == Topic.InsertReply(sendTopic))
-                            .Timeout(TimeSpan.FromSeconds(30))
-                            .Replay();
-
-                            using (reply.Connect())
-                            {
-                                this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
-
-                                // Blocks the calling thread for up to 30 seconds waiting for the
-                                // matching reply; a timeout surfaces as an exception and is handled by
-                                // the catch below.
-                                var ev = reply.FirstOrDefault();
-                            }
+                            // Blocks the calling thread for up to 30 seconds waiting for the
+                            // matching reply; a timeout surfaces as an exception and is handled by
+                            // the catch below.
+                            PublishAndWaitReply(sendTopic, response);
 
                             // Success here only means a reply arrived in time; the reply content
                             // is not inspected.
@@ -135,21 +125,9 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
                 {
                     result = Watch<bool?>(ref duration, () => {
 
-                        var reply = _mqttClient.OnMessage
-                        .Where(receivedMessage => receivedMessage.Topic == Topic.InsertReply(sendTopic))
-                        .Timeout(TimeSpan.FromSeconds(30))
-                        .Replay();
-
-                        using (reply.Connect())
-                        {
-                            this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
-
-                            var ev = reply.FirstOrDefault();
-
-                            // A missing reply or a reply without a Success value yields null, which
-                            // the final return turns into false.
-                            return ev?.MessageAs<ResponseDto>()?.Success;
-                        }
+                        // A missing reply or a reply without a Success value yields null, which
+                        // the final return turns into false.
+                        return PublishAndWaitReply(sendTopic, response)?.MessageAs<ResponseDto>()?.Success;
 
                     });
                     
@@ -168,6 +146,21 @@ namespace Rennetix.ServerItExchange.Scheduler.Service.Strategies.Publish
         }
 
 
+
+        private PublishEventArgs PublishAndWaitReply(string sendTopic, ResponseMessageMQTT response)
+        {
+            // The reply is listened for before the publication, so a quick reply is not missed.
+            var reply = _mqttClient.OnMessage
+            .Where(receivedMessage => receivedMessage.Topic == Topic.InsertReply(sendTopic))
+            .Timeout(TimeSpan.FromSeconds(30))
+            .Replay();
+
+            using (reply.Connect())
+            {
+                this._mqttClient.Publish<ResponseMessageMQTT>(sendTopic, response);
+                return reply.FirstOrDefault();
+            }
+        }
 
         private ResponseMessageMQTT CreateMessageReadDataResponse(List<DataRecordByRef> records, ActionConfigServiceServerItBase actionConfig)
         {
