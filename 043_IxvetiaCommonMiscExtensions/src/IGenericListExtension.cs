@@ -14,24 +14,17 @@ namespace Ixvetia.Common.Misc.Extensions {
         /// </summary>
         public static bool Remove<T>( this IList<T> source, Func<T, bool> predicate )
         {
-            bool bool_ok = false;
-            int index = -1;
+            // The position of the first match is used, so a first match equal to default(T) is
+            // still removed.
             for( int i = 0; i < source.Count; i++ )
             {
                 if( predicate(source[i]) )
                 {
-                    index = i;
-                    break;
+                    source.RemoveAt(i);
+                    return true;
                 }
             }
-            // The position of the first match is used, so a first match equal to default(T) is
-            // still removed.
-            if( index >= 0 )
-            {
-                source.RemoveAt(index);
-                bool_ok = true;
-            }
-            return bool_ok;
+            return false;
         }
     }
 }

@@ -56,7 +56,8 @@ namespace Ixvetia.EnergyServer.Alarm
             }
             catch (Exception ex)
             {
-                // _dataCollectorActor is never assigned here, so the error is logged when it is null.
+                // The error is logged; _dataCollectorActor is never assigned here, so no failure is
+                // told to it.
                 _logger.Error("Failed to forward energy data collection to the collector actor", ex);
                 if (_dataCollectorActor != null)
                     _dataCollectorActor.Tell(new Failure { Exception = ex }, _dataCollectorActor);

@@ -8,10 +8,8 @@ namespace Ixvetia.EnergyServer.CEP.Core
         protected TypedEvent(EventKind eventKind)
         {
             this.EventKind = eventKind;
-            base.EventKind = eventKind;
         }
 
-        public EventKind EventKind { get; protected set; }
         public TPAYLOAD Payload { get; set; }
     }
 }

@@ -538,9 +538,6 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                     // Send the answer in the file
                     fileStream.Write(buffer, 0, byteRead);
                 }
-
-                // Close the filestream
-                fileStream.Close();
             }
         }
 

@@ -142,6 +142,18 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             }
         }
         /// <summary>
+        /// Creates the remote directory once, on the first login after it was configured.
+        /// </summary>
+        private void CreateRemoteDirectory(ClientFTP ftp, string remoteDirectory)
+        {
+            if(this._remoteDirectory != remoteDirectory)
+            {
+                this._remoteDirectory = remoteDirectory;
+                ftp.CreateDirectory(remoteDirectory);
+            }
+        }
+
+        /// <summary>
         /// The remote directory is only remembered when login succeeds; if login fails, the next
         /// Initialize with the same directory tries again.
         /// </summary>
@@ -154,11 +166,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
             {                       
                 if(ftp.Login())
                 {
-                    if(this._remoteDirectory != remoteDirectory)
-                    {
-                        this._remoteDirectory = remoteDirectory;
-                        ftp.CreateDirectory(remoteDirectory);
-                    }
+                    CreateRemoteDirectory(ftp, remoteDirectory);
                 }
             }
             
@@ -186,11 +194,7 @@ namespace Ixvetia.EnergyServer.ClientCommunication
                 {
                     if(ftp.Login())                                       
                     {
-                        if(this._remoteDirectory != this._configuredRemoteDirectory)
-                        {
-                            this._remoteDirectory = this._configuredRemoteDirectory;
-                            ftp.CreateDirectory(this._configuredRemoteDirectory);
-                        }
+                        CreateRemoteDirectory(ftp, this._configuredRemoteDirectory);
                         IEnumerable<IGrouping<string, string>> filesByDir = files.GroupBy(file => Path.GetDirectoryName(file).Split('\\', '/').LastOrDefault());
 
                         foreach(IGrouping<string, string> folderFiles in filesByDir)

@@ -25,7 +25,7 @@ namespace Ixvetia.EnergyServer.Model
     public Trigger(bool isActive)
       : base()
     {
-      // Only this constructor sets IsActive; the parameterless one leaves it false.
+      // The parameterless constructor leaves IsActive false.
       IsActive = isActive;
     }
 

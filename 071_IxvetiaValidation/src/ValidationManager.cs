@@ -55,8 +55,7 @@ namespace Ixvetia.Validation
         /// </summary>
         protected void ClearErrors<T>(Expression<Func<T>> property)
         {
-            string name = ExtractPropertyName(property);
-            SetErrors(name, new List<string>(), new List<ErrorMessage>());
+            ClearErrors(ExtractPropertyName(property));
         }
 
         /// <summary>

@@ -25,10 +25,12 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers.Mapping
 
         public void Map(EndPointDto source, EndPoint target)
         {
-            // Both arguments are dynamic, so the concrete overload below is chosen at runtime; a
-            // mismatched pair such as an IP DTO with a serial target throws.
-            if ((source is EndPointIPDto && target is IPEndPoint) || (source is EndPointSerialDto && target is SerialEndPoint))
-                this.Map((dynamic)source, (dynamic)target);
+            // The concrete overload below is chosen from the runtime types; a mismatched pair such
+            // as an IP DTO with a serial target throws.
+            if (source is EndPointIPDto ipSource && target is IPEndPoint ipTarget)
+                this.Map(ipSource, ipTarget);
+            else if (source is EndPointSerialDto serialSource && target is SerialEndPoint serialTarget)
+                this.Map(serialSource, serialTarget);
             else
                 throw new ArgumentException("Endpoint DTO type does not match the endpoint type.", nameof(source));
         }
