@@ -30,13 +30,13 @@ namespace Rennetix.Tests.Api
         public ApiServices()
         {
             var ports = new[] { ":8301/", ":38301/", ":8302/", ":38302/", ":8303/", ":38303/", ":8304/", ":38304/", ":8311/", ":38311/", ":8312/", ":38312/", ":8313/", ":38313/", ":8314/", ":38314/" };
-            string dcs = Copy("042_RennetixConcentratorWCFSvc", "Rennetix.ConcentratorWCFSvc.exe.config", ports);
+            string dcs = Copy("Rennetix.ConcentratorWCFSvc", "Rennetix.ConcentratorWCFSvc.exe.config", ports);
             File.WriteAllText(Path.Combine(dcs, "Network.xml"), "<?xml version=\"1.0\" encoding=\"utf-8\"?><ConcDeviceNetwork xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\"><Topology><DevCfgList /><DevicesParameters /></Topology></ConcDeviceNetwork>");
             Start(dcs, "Rennetix.ConcentratorWCFSvc.exe", 38301);
-            Start(Copy("011_RennetixConfigHostAsExe", "Rennetix.ConfigHostAsExe.exe.config", ports), "Rennetix.ConfigHostAsExe.exe", 38302);
-            string schedule = Copy("005_RennetixScheduleHostAsExe", "Rennetix.ScheduleHostAsExe.exe.config", ports);
+            Start(Copy("Rennetix.ConfigHostAsExe", "Rennetix.ConfigHostAsExe.exe.config", ports), "Rennetix.ConfigHostAsExe.exe", 38302);
+            string schedule = Copy("Rennetix.ScheduleHostAsExe", "Rennetix.ScheduleHostAsExe.exe.config", ports);
             Start(schedule, "Rennetix.ScheduleHostAsExe.exe", 38304);
-            ApiConfig = Path.Combine(Copy("068_IxvetiaRemoteReadingService", "Ixvetia.RemoteReading.Service.exe.config", ports), "Ixvetia.RemoteReading.Service.exe.config");
+            ApiConfig = Path.Combine(Copy("Ixvetia.RemoteReading.Service", "Ixvetia.RemoteReading.Service.exe.config", ports), "Ixvetia.RemoteReading.Service.exe.config");
             Start(Path.GetDirectoryName(ApiConfig), "Ixvetia.RemoteReading.Service.exe", 38314);
             Client = Connect("test-api");
         }

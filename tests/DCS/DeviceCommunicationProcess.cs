@@ -55,7 +55,7 @@ namespace Rennetix.Tests.DCS
         internal DeviceCommunicationProcess(string preload)
         {
             Slave.HoldingRegisters[40] = 655;
-            string bin = Path.Combine(RepositoryFolder(), "042_RennetixConcentratorWCFSvc", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            string bin = Path.Combine(RepositoryFolder(), "Rennetix.ConcentratorWCFSvc", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));

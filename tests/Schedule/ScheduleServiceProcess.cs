@@ -27,7 +27,7 @@ namespace Rennetix.Tests.Schedule
 
         internal ScheduleServiceProcess(int dcsPort, int inputFacadePort = 8090)
         {
-            string bin = Path.Combine(DCS.DeviceCommunicationProcess.RepositoryFolder(), "005_RennetixScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
+            string bin = Path.Combine(DCS.DeviceCommunicationProcess.RepositoryFolder(), "Rennetix.ScheduleHostAsExe", "bin", new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Name);
             Directory.CreateDirectory(Folder);
             foreach (string file in Directory.GetFiles(bin))
                 File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
