@@ -15,7 +15,7 @@ namespace Rennetix.Services
     {
         #region Local Variable
         private ValidationManager m_VM;
-        private string m_string;
+        private string m_Name;
         #endregion
 
         #region Ctors
@@ -43,8 +43,8 @@ namespace Rennetix.Services
         [DataMember]
         public string Name
         {
-            get { return m_string; }
-            set { m_string = value; }
+            get { return m_Name; }
+            set { m_Name = value; }
         }
 
         /// <summary>

@@ -13,10 +13,7 @@ namespace Rennetix.Services
     [DataContract]
     public class CSystemMACAddressNotSetSpecificData : CSpecificDataLogBase
     {
-        /// <summary>
-        /// Backing field for IsMACAddressNotSet, despite its different name.
-        /// </summary>
-        private bool isMACAddressNotSri;
+        private bool isMACAddressNotSet;
 
         private bool isNetIdNotSet;
 
@@ -39,8 +36,8 @@ namespace Rennetix.Services
         [DataMember]
         public bool IsMACAddressNotSet
         {
-            get { return this.isMACAddressNotSri; }
-            set { this.isMACAddressNotSri = value; }
+            get { return this.isMACAddressNotSet; }
+            set { this.isMACAddressNotSet = value; }
         }
 
         [DataMember]
