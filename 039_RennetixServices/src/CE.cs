@@ -25,7 +25,7 @@ namespace Rennetix.Services
         {
             // Parses with the invariant culture, so the decimal separator in the text must be a point,
             // whatever the local settings.
-            m_energy = (float)Convert.ToSingle(energy, CultureInfo.InvariantCulture);
+            m_energy = Convert.ToSingle(energy, CultureInfo.InvariantCulture);
         }
 
         public CE(float energy)

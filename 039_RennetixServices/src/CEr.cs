@@ -30,12 +30,12 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Integer kvarh string scaled to varh, e.g. "3" gives 3000 varh; the cast is a no-op since
-        /// the product is already ulong. Decimal input throws, and very large values wrap silently.
+        /// Integer kvarh string scaled to varh, e.g. "3" gives 3000 varh. Decimal input throws, and
+        /// very large values wrap silently.
         /// </summary>
         public CEr(string kvarh)
         {
-            m_varh = (ulong)(Convert.ToUInt64(kvarh) * 1000);
+            m_varh = Convert.ToUInt64(kvarh) * 1000;
         }
 
         public CEr(ulong varh)

@@ -32,7 +32,7 @@ namespace Rennetix.Services
         /// </summary>
         public CEs(string vah)
         {
-            m_vah = (ulong)Convert.ToUInt64(vah);
+            m_vah = Convert.ToUInt64(vah);
         }
 
         public CEs(ulong vah)
