@@ -69,7 +69,7 @@ namespace Rennetix.Services
 
             // The address is limited to 1 through 126, and this reuses the module item's message
             // key with its own bounds.
-            ValidationManager.SetRuleFor<int>(() => Address, new RangeValidator<int>(1, 126), "AddressVarValidation", new List<string>() { ((int)1).ToString(), ((int)126).ToString() });
+            ValidationManager.SetRuleFor<int>(() => Address, new RangeValidator<int>(1, 126), "AddressVarValidation", new List<string>() { 1.ToString(), 126.ToString() });
         }
 
         /// <summary>

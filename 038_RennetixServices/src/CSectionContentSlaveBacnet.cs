@@ -66,10 +66,10 @@ namespace Rennetix.Services
             base.InitializeValidation();
 
             // The virtual network id is limited to 0 through 65534.
-            ValidationManager.SetRuleFor<int>(() => VirtualNetworkId, new RangeValidator<int>(0, 65534), "VirtualNetworkIdValidation", new List<string>() { ((int)0).ToString(), ((int)65534).ToString() });
+            ValidationManager.SetRuleFor<int>(() => VirtualNetworkId, new RangeValidator<int>(0, 65534), "VirtualNetworkIdValidation", new List<string>() { 0.ToString(), 65534.ToString() });
             // The main instance id is accepted from 0 up to 4194056, and those bounds fill the
             // error message.
-            ValidationManager.SetRuleFor<int>(() => MainInstanceId, new RangeValidator<int>(0, 4194056), "MainInstanceIdValidation", new List<string>() { ((int)0).ToString(), ((int)4194056).ToString() });
+            ValidationManager.SetRuleFor<int>(() => MainInstanceId, new RangeValidator<int>(0, 4194056), "MainInstanceIdValidation", new List<string>() { 0.ToString(), 4194056.ToString() });
         }
 
         #endregion

@@ -50,9 +50,9 @@ namespace Rennetix.Services
 
             // The address range ends at 65534, and its bounds "0" and "65534" are passed as
             // message parameters.
-            ValidationManager.SetRuleFor<int>(() => AddressVar, new Ixvetia.Validation.RangeValidator<int>(0, 65534), "AddressVarValidation", new System.Collections.Generic.List<string>() { ((int)0).ToString(), ((int)65534).ToString() });
+            ValidationManager.SetRuleFor<int>(() => AddressVar, new Ixvetia.Validation.RangeValidator<int>(0, 65534), "AddressVarValidation", new System.Collections.Generic.List<string>() { 0.ToString(), 65534.ToString() });
             // Size is limited to 0 through 4.
-            ValidationManager.SetRuleFor<int>(() => SizeVar, new Ixvetia.Validation.RangeValidator<int>(0, 4), "SizeVarValidation", new System.Collections.Generic.List<string>() { ((int)0).ToString(), ((int)4).ToString() });
+            ValidationManager.SetRuleFor<int>(() => SizeVar, new Ixvetia.Validation.RangeValidator<int>(0, 4), "SizeVarValidation", new System.Collections.Generic.List<string>() { 0.ToString(), 4.ToString() });
         }
 
         #endregion <Methods>
