@@ -45,8 +45,7 @@ namespace Rennetix.Services.Thread
             {
                 // List ToString gives the type name, not the counters. It throws when the list is
                 // null, which is the state after the parameterless constructor.
-                string str = m_BillingCountersList.ToString();
-                return str;
+                return m_BillingCountersList.ToString();
             }
         }
 
@@ -105,8 +104,7 @@ namespace Rennetix.Services.Thread
         {
             get
             {
-                string str = m_ImpulseCounters.ToString();
-                return str;
+                return m_ImpulseCounters.ToString();
             }
         }
     }

@@ -143,8 +143,7 @@ namespace Rennetix.Protocol
 
 	    public override string ToString()
 		{
-			string strCmdResult = String.Format("Device={0}::Service={1}::Succes={2}::Value={3}::ErrorCode={4}::ErrorInfo={5}", DeviceName, ServiceName, Success, Value, ErrorCode, ErrorInfo);
-			return strCmdResult;
+			return String.Format("Device={0}::Service={1}::Succes={2}::Value={3}::ErrorCode={4}::ErrorInfo={5}", DeviceName, ServiceName, Success, Value, ErrorCode, ErrorInfo);
 		}
 
 		/// <summary>
