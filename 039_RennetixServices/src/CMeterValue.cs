@@ -67,8 +67,7 @@ namespace Rennetix.Services
             get
             {
                 // Parses UnitType back to the enum, with UNIT_TYPE.none passed as the fallback.
-                UNIT_TYPE meterType = UnitType.ToEnum<UNIT_TYPE>(UNIT_TYPE.none);
-                return meterType;
+                return UnitType.ToEnum<UNIT_TYPE>(UNIT_TYPE.none);
             }
 
         }
