@@ -151,7 +151,7 @@ namespace Rennetix.Protocol
 		/// ErrorCode.
 		/// </summary>
 		public virtual bool Success {
-			get { return m_iErrorCode == 0; }
+			get { return m_iErrorCode == OK; }
 		}
 		
 		[DataMember]
