@@ -161,7 +161,7 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
 
                 // The device line, when present, takes priority over the service index as the
                 // event point index.
-                int serviceIndex = (int?)properties.ConvertToInt(EventProperties.DeviceLine)  ?? serviceResult.Index;
+                int serviceIndex = properties.ConvertToInt(EventProperties.DeviceLine)  ?? serviceResult.Index;
                 SetCommontEventProperties(result, s, serviceIndex, config);
 
                 result.StartAt = properties.ConvertToLong(EventProperties.StartDate);

@@ -257,7 +257,7 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
                                 i++;
                             }
 
-                            errors = filter.Select(item => (int)item.Key).ToArray();
+                            errors = filter.Select(item => item.Key).ToArray();
 
                             var isomSystemErrorFlags = string.Join(",", errors);
                             details.Add(new EventPointDetail("isomSystemErrorFlags", isomSystemErrorFlags));

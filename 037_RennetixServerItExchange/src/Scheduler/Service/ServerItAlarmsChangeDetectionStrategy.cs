@@ -73,7 +73,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
             var alarmConfElt = (ServerItConfEltAlarms) serverItConfElt;
             var alarmIdentifierType = alarmConfElt.Param as string;
             var alarms = value as IBasicAlarms;
-            var foundAlarm = alarms?.Alarms?.FirstOrDefault(alarm => (alarm as IBasicAlarm).AlarmID == alarmIdentifierType);
+            var foundAlarm = alarms?.Alarms?.FirstOrDefault(alarm => alarm.AlarmID == alarmIdentifierType);
             var timeStamp = foundAlarm != null && foundAlarm.LastUpdateDate != DateTime.MinValue
                           ? foundAlarm.LastUpdateDate
                             // Il n'y a rien a faire, on rend la derniere heure connu du changement d'etat de cette alarme.
