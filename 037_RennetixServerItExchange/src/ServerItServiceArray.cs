@@ -58,8 +58,7 @@ namespace Rennetix.ServerItExchange
         private List<Fenvovio.ServerIT.Services.InputFacade.DataRecordByRef> GetData(IConcWCFService dcsService, string deviceID, IServerItConfElt item)
         {
             var result = ReadService(dcsService, deviceID, item.ServiceType);
-            var reccords = ExtractIndexes(result, item);
-            return reccords;
+            return ExtractIndexes(result, item);
         }
 
         private List<Fenvovio.ServerIT.Services.InputFacade.DataRecordByRef> ExtractIndexes(ICmdResult result, IServerItConfElt item)

@@ -63,8 +63,7 @@ namespace Rennetix.ServerItExchange
 
         protected bool SendDataToServerIt(List<Fenvovio.ServerIT.Services.InputFacade.DataRecordByRef> records, ActionConfigServiceServerItBase actionConfig)
         {
-            bool result = this.DataPublication.Publish(records, actionConfig);
-            return result;
+            return this.DataPublication.Publish(records, actionConfig);
         }
 
         /// <summary>
@@ -115,10 +114,7 @@ namespace Rennetix.ServerItExchange
 
         protected ICmdResult ReadDeviceWithParam(IConcWCFService dcsService, string deviceId, Type serviceType, object param)
         {
-            ICmdResult result = null;
-            result = this.ReadService(dcsService, deviceId, serviceType.ToString(), dcs => dcs.ReadServiceForced(deviceId, serviceType.ToString(), param));
-
-            return result;
+            return this.ReadService(dcsService, deviceId, serviceType.ToString(), dcs => dcs.ReadServiceForced(deviceId, serviceType.ToString(), param));
         }
 
         /// <summary>
@@ -251,9 +247,8 @@ namespace Rennetix.ServerItExchange
             }
             else
             {
-                var myRead = new Rennetix.Services.CLoadNumberParam();
-                myRead.LoadNumber = loadNumber.Value;
-                Rennetix.Services.CLoadNumberParam param = myRead;
+                var param = new Rennetix.Services.CLoadNumberParam();
+                param.LoadNumber = loadNumber.Value;
                 result = ReadService(dcsService, deviceId, serviceName, dcs => dcs.ReadService(deviceId, serviceName, param), label);
             }
             return result;

@@ -185,8 +185,7 @@ namespace Rennetix.ServerItExchange
         /// <param name="localDateTime">Operation local date time</param>
         private DataRecordByRef BuildDataRecordByRef(ServerItConfEltBasic item, CMeter val, bool succes, DateTime localDateTime)
         {
-            var serverItEltRecord = new DataRecordByRef();
-            return serverItEltRecord;
+            return new DataRecordByRef();
         }
     }
 }

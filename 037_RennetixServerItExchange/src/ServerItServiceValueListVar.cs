@@ -162,8 +162,7 @@ namespace Rennetix.ServerItExchange
         /// <returns></returns>
         private DataRecordByRef BuildDataRecordByRef(ServerItConfEltBasic item, CMeter val, bool succes, DateTime localDateTime)
         {
-            var serverItEltRecord = new DataRecordByRef();
-            return serverItEltRecord;
+            return new DataRecordByRef();
         }
     }
 }

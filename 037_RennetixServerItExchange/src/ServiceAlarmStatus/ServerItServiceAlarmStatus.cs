@@ -166,15 +166,13 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
         private Dictionary<string, ICmdResult> ReadLogAlarmsAndEvents(ActionConfigServiceServerItBase config, IConcWCFService dcsService, MaintenanceStatusFlags newStates, AlarmStatusFlags oldStates)
         {
             var services = CompareAlarmEventLogs(newStates, oldStates);
-            var alarmResult = ReadCompareAlarmEventLogs(dcsService, config.DeviceId, services);
-            return alarmResult;
+            return ReadCompareAlarmEventLogs(dcsService, config.DeviceId, services);
         }
 
         private List<ServiceResult> ReadCurrentAlarmsAndEvent(ActionConfigServiceServerItBase config, IConcWCFService dcsService, MaintenanceStatusFlags newStates, AlarmStatusFlags oldStates)
         {
             var status = CompareAlarmEventInProgress(newStates, oldStates);
-            var alarmResult = ReadAlarmEventInProgress(dcsService, config.DeviceId, status);
-            return alarmResult;
+            return ReadAlarmEventInProgress(dcsService, config.DeviceId, status);
         }
         #endregion
 

@@ -39,9 +39,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
         /// <param name="actionConfig">Action config</param>
         public bool Publish(List<EventPointValue> eventsToPublish, ActionConfigServiceServerItBase actionConfig)
         {
-            var returnValue = PublishToMqttBroker.Instance.Publish(eventsToPublish, actionConfig);
-
-            return returnValue;
+            return PublishToMqttBroker.Instance.Publish(eventsToPublish, actionConfig);
         }
     }
 }
