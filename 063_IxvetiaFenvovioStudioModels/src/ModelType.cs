@@ -24,8 +24,7 @@ namespace Ixvetia.FenvovioStudio.Models
         /// </summary>
         public static string FindPropertyName(string propertyValue)
         {
-            var result = typeof(ModelType).GetFields().FirstOrDefault(field=> field.GetValue(null).Equals(propertyValue)).Maybe(field=>field.Name);
-            return result;
+            return typeof(ModelType).GetFields().FirstOrDefault(field=> field.GetValue(null).Equals(propertyValue)).Maybe(field=>field.Name);
         }
 
         /// <summary>
