@@ -58,8 +58,7 @@ namespace Rennetix.ScheduleWCFSidesItf
 		public virtual bool CanRunParallel(IList<ActionConfig> actionInProgress, IList<ActionConfig> actionToExecute) {
 			// True only when nothing is in progress and this instance is the first one queued.
 			// Because == is a reference comparison here, an equal-Id copy does not count.
-			var execute = !actionInProgress.Any() && actionToExecute.FirstOrDefault() == this;
-			return execute;
+			return !actionInProgress.Any() && actionToExecute.FirstOrDefault() == this;
 		}
 
 		public virtual IList<string> GetListOfSubActions()

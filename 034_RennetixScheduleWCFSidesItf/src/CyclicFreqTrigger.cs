@@ -130,8 +130,7 @@ namespace Rennetix.ScheduleWCFSidesItf
 		{
 			// Tasks whose triggers the CyclicFreqTriggerEqualityComparer treats as equal share one
 			// group, and the group holds their actions.
-			var grouping = tasksConfig.GroupBy(task => task.Trigger, task => task.Action, new CyclicFreqTriggerEqualityComparer());
-			return grouping;
+			return tasksConfig.GroupBy(task => task.Trigger, task => task.Action, new CyclicFreqTriggerEqualityComparer());
 		}
 
 		public override string ToString()

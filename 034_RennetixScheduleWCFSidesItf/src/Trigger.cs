@@ -82,8 +82,7 @@ namespace Rennetix.ScheduleWCFSidesItf
 		{
 			// Groups by Trigger equality, which is reference equality unless a subclass overrides
 			// it.
-			var grouping = tasks.ToLookup(task => task.Trigger, task => task.Action);
-			return grouping;
+			return tasks.ToLookup(task => task.Trigger, task => task.Action);
 		}
 
 		public override string ToString()
