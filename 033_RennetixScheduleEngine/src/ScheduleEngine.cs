@@ -779,11 +779,7 @@ namespace Rennetix.ScheduleEngine
 
         private TaskBase GetTask(ulong id)
         {
-            TaskBase res = null;
-
-            res = ScheduleTasks.GetTask(id);
-
-            return res;
+            return ScheduleTasks.GetTask(id);
         }
 
         public void Save(bool force)
