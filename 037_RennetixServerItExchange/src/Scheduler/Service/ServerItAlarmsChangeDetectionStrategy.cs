@@ -19,7 +19,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
         /// </summary>
         public override bool HasChanged(IServerItConfElt serverItConfElt, CValue value)
         {
-            var isTheSame = false;
+            var changed = false;
             var alarmConfElt = (ServerItConfEltAlarms) serverItConfElt;
             var Config = this.Config as ActionConfigServerItAlarmsVar;
             var basicAlarms = value as IBasicAlarms;
@@ -33,18 +33,18 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
                 // The stored state is updated here, so a second call with the same value returns
                 // false unless quality was bad.
                 alarmConfElt.IsAlarmActive = detectedAlarmState;
-                isTheSame = true;
+                changed = true;
                 Logger.DebugFormat(" Device alarm state changed: {0}:{1}",
                                         alarmConfElt.ServiceTypeName,
                                         alarmIdentifierType);
             }
-            if (isTheSame)
+            if (changed)
                 Logger.InfoFormat("Alarm CHANGED to {0} for {1}. ActionType: {2}",
                                     alarmConfElt.IsAlarmActive,
                                     serverItConfElt.ServerITReference,
                                     this.Config.ActionType);
 
-            return isTheSame;
+            return changed;
         }
 
         /// <summary>
