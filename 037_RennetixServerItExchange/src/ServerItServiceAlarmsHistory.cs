@@ -208,7 +208,7 @@ namespace Rennetix.ServerItExchange
             dataRecord.BoolValue = serverItConfEltAlarm.IsAlarmActive;
             // 0xC0 is the good-quality value and 0x00 the bad-quality one, as used throughout
             // these services.
-            dataRecord.Quality = (byte)0xC0;
+            dataRecord.Quality = (byte)DataRecordQuality.Good;
             dataRecord.Reason = Toolbox.BuildDataRecordReason(result);
 
             s_logger.InfoFormat("Create of Good quality data for the ServerIT reference: {0}", dataRecord.Reference);
@@ -227,7 +227,7 @@ namespace Rennetix.ServerItExchange
             // moment of creation.
             dataRecord.LocalDateTime = System.DateTime.Now;
             dataRecord.BoolValue = serverItConfEltAlarm.IsAlarmActive;
-            dataRecord.Quality = (byte)0x00;
+            dataRecord.Quality = (byte)DataRecordQuality.Bad;
             dataRecord.Reason = Toolbox.BuildDataRecordReason(result);
 
             s_logger.InfoFormat("Create of Badquality data for the ServerIT reference: {0} with value: {1}", dataRecord.Reference, dataRecord.BoolValue);

@@ -114,7 +114,7 @@ namespace Rennetix.ServerItExchange
             dataRecord.LocalDateTime = localDateTime;
             dataRecord.AnalogValue = 0.0;
             // Quality is good only when a meter was found and the read succeeded.
-            dataRecord.Quality = (byte)(val != null && succes ? 0xC0 : 0x00);
+            dataRecord.Quality = (byte)(val != null && succes ? DataRecordQuality.Good : DataRecordQuality.Bad);
             dataRecord.Reason = Toolbox.BuildDataRecordReason(result);
             if (val != null)
             {
@@ -125,7 +125,7 @@ namespace Rennetix.ServerItExchange
                 else
                 {
                     s_logger.ErrorFormat("Unable to parse the value::Variable={0}::Service={1}::Value={2}", item.ServerITReference, item.ServiceTypeName, val.AbsoluteValue);
-                    dataRecord.Quality = 0;
+                    dataRecord.Quality = (byte)DataRecordQuality.Bad;
                 }
             }
             

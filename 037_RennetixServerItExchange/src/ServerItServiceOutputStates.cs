@@ -89,13 +89,13 @@ namespace Rennetix.ServerItExchange
                 {                    
                     IOutputState outputState = outputStatesService.States[item.Index - 1];
                     record.LocalDateTime = outputStatesService.LastUpdateDate; // use the time given by the device
-                    record.Quality = (byte)0xC0;
+                    record.Quality = (byte)DataRecordQuality.Good;
                     record.BoolValue = outputState.CurrentState;
                     s_logger.WarnFormat("State {0} for device {1} is at {2}", item.Index.ToString(), deviceID, (record.BoolValue).ToString());
                 }
                 else
                 {
-                    record.Quality = (byte)0x00;
+                    record.Quality = (byte)DataRecordQuality.Bad;
                     s_logger.ErrorFormat("This StateID {0} doesn't manage by this device. Service={1}, DeviceID={2}", item.Index.ToString(), item.ServiceTypeName, deviceID);
                 }
             }

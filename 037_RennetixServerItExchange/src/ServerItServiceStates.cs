@@ -124,7 +124,7 @@ namespace Rennetix.ServerItExchange
                         //Extract device last update date
                         record.LocalDateTime = dcsResult.LastUpdateDate;
                         //Set quality
-                        record.Quality = 192;
+                        record.Quality = (byte)DataRecordQuality.Good;
                         // Extract value
                         // 0 -> off
                         // 1 -> on
@@ -150,7 +150,7 @@ namespace Rennetix.ServerItExchange
                         //Extract device last update date
                         record.LocalDateTime = service.LastUpdateDate;
                         //Set quality
-                        record.Quality = 192;
+                        record.Quality = (byte)DataRecordQuality.Good;
                         // Extract value
                         // 0 -> off
                         // 1 -> on
@@ -158,7 +158,7 @@ namespace Rennetix.ServerItExchange
                     }
                     else
                     {
-                        record.Quality = (byte)(0);
+                        record.Quality = (byte)DataRecordQuality.Bad;
                         s_logger.ErrorFormat("This State {0} doesn't manage by this device. Service={1}, DeviceID={2}", inputServiceName, item.ServiceTypeName, deviceID);
                     }
                 }
