@@ -127,9 +127,8 @@ namespace Rennetix.Device
         }
 
         /// <summary>
-        /// DefectIssue - 205355
-        /// So inside deviceValue need to implement the method which will filter the service
-        /// value data using "fromThisDateUntilNow" as the filter.
+        /// Returns the service value data filtered with "fromThisDateUntilNow"; device values
+        /// override it to apply the filter.
         /// </summary>
         /// <param name="fromThisDateUntilNow">Date from when we want to get data</param>
         /// <returns>the service value filtered by date</returns>
