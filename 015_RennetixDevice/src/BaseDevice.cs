@@ -81,8 +81,7 @@ namespace Rennetix.Device
             get 
             {
                 Rennetix.Protocol.Protocol currentProtocol = this.m_Protocols.FirstOrDefault();
-                string val = currentProtocol != null ? currentProtocol.DisplayName : string.Empty;
-                return val;
+                return currentProtocol != null ? currentProtocol.DisplayName : string.Empty;
             }
             set
             {

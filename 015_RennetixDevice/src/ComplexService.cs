@@ -196,8 +196,7 @@ namespace Rennetix.Device
 
         public override ICmdResult WriteServiceForced(string s_dev_name, CValue value, object param)
         {
-            ICmdResult resultWrite = null;
-            return resultWrite;
+            return null;
         }
 
         /// <summary>

@@ -98,8 +98,7 @@ namespace Rennetix.Device
         public virtual ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             // Reads with this instance's own Cfg and passes no value object to the protocol.
-            ICmdResult cmdResult = Protocol.ReadServiceForced(s_dev_name, Cfg, null, param);
-            return cmdResult;
+            return Protocol.ReadServiceForced(s_dev_name, Cfg, null, param);
         }
 
         public virtual ICmdResult WriteServiceForced(string s_dev_name, Protocol.ServiceCfg service, CValue value, Protocol.Protocol protocol)
