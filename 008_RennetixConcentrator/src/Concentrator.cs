@@ -955,50 +955,42 @@ namespace Rennetix.Concentrator
 
         public bool RegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, true);
-            return result;
+            return Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, true);
         }
 
         public bool RegisterForServiceFreq(string device_name, Type service_type, object client_information, TimeSpan frequency)
         {
-            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, frequency, true);
-            return result;
+            return Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, frequency, true);
         }
 
         public bool UnRegisterForServiceFreq(string device_name, Type service_type, object client_information)
         {
-            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
-            return result;
+            return Register(typeof(Notifier.FreqNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
         }
 
         public bool UnRegisterForServiceSync(string device_name, Type service_type, object client_information)
         {
-            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
-            return result;
+            return Register(typeof(Notifier.SyncNotifier), device_name, service_type.Name, client_information, TimeSpan.Zero, false);
         }
 
         public bool UnRegisterForServiceSyncByName(string device_name, string serviceName, object client_information)
         {
-            bool result = Register(typeof(Notifier.SyncNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
-            return result;
+            return Register(typeof(Notifier.SyncNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
         }
 
         public bool UnRegisterForServiceFreqByName(string device_name, string serviceName, object client_information)
         {
-            bool result = Register(typeof(Notifier.FreqNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
-            return result;
+            return Register(typeof(Notifier.FreqNotifier), device_name, serviceName, client_information, TimeSpan.Zero, false);
         }
 
         public bool RegisterForServiceSyncByName(string device_name, string service_name, object client_information)
         {
-            bool result = Register(typeof(Notifier.SyncNotifier), device_name, service_name, client_information, TimeSpan.Zero, true);
-            return result;
+            return Register(typeof(Notifier.SyncNotifier), device_name, service_name, client_information, TimeSpan.Zero, true);
         }
 
         public bool RegisterForServiceFreqByName(string device_name, string service_name, object client_information, TimeSpan frequency)
         {
-            bool result = Register(typeof(Notifier.FreqNotifier), device_name, service_name, client_information, frequency, true);
-            return result;
+            return Register(typeof(Notifier.FreqNotifier), device_name, service_name, client_information, frequency, true);
         }
 
         public bool RegisterForDiagnostic(Type diag_type, object client, DiagnosticEvent callback)

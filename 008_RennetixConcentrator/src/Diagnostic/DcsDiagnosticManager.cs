@@ -79,8 +79,7 @@ namespace Rennetix.Concentrator.Diagnostic
                 .ToList()
                 .ToList<IDiagnosticDriver>();
 
-            var diagnosticDcs = dcsDiagnostic;
-            return diagnosticDcs;
+            return dcsDiagnostic;
         }
 
         public override string ToString() => GetType().Name;

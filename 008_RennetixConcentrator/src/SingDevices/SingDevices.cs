@@ -251,8 +251,7 @@ namespace Rennetix.Concentrator.SingDevices
         {
             var device = GetDeviceByName(device_name);
 
-            var result = GetService(device,  serviceName, param);
-            return result;
+            return GetService(device,  serviceName, param);
         }
 
  
