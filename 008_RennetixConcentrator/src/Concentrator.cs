@@ -1178,7 +1178,7 @@ namespace Rennetix.Concentrator
 
             // Formats to lower-case "vid_0483&pid_5740". Both sides are upper-cased before
             // matching, so case does not matter.
-            string sCmpPID = string.Format("vid_{0:x4}&pid_{1:x4}", 0x483, 0x5740);
+            string sCmpPID = string.Format("vid_{0:x4}&pid_{1:x4}", Win32Wrapper.PMD_VID, Win32Wrapper.PMD_PID);
             string sRennetixTypePID = "VID_0403+PID_6001+PDI_1";
 
             Guid gHid = Win32Wrapper.HIDGuid;
