@@ -254,22 +254,22 @@ namespace Rennetix.Concentrator
                 threadName = string.Format("{0}-{1}", ModuleName, DriverGroupByKey);
             }
 
-            Thread move = this.m_ThreadList.FirstOrDefault(d => d.Name == threadName);
+            Thread thread = this.m_ThreadList.FirstOrDefault(d => d.Name == threadName);
 
             ManualResetEvent stop = m_StopList.FirstOrDefault(dico => string.Compare(dico.Key, DriverGroupByKey) == 0).Value;
 
-            if (move != null && stop != null)
+            if (thread != null && stop != null)
             {
                 // Signals the thread to end cooperatively, then waits up to MAX_WAIT_STOP and
                 // aborts it if it has not ended.
                 stop.Set();
-                if (!move.Join(MAX_WAIT_STOP))
+                if (!thread.Join(MAX_WAIT_STOP))
                 {
-                    move.Abort();
+                    thread.Abort();
                 }
                 // Both entries are removed together so a later Launch for the same key can create
                 // a fresh thread and event.
-                this.m_ThreadList.Remove(move);
+                this.m_ThreadList.Remove(thread);
                 this.m_StopList.Remove(DriverGroupByKey);
             }
         }

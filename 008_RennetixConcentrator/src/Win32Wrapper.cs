@@ -217,9 +217,9 @@ namespace Rennetix.Concentrator
             {
                 get
                 {
-                    System.Guid rrt;
-                    HidD_GetHidGuid(out rrt);
-                    return rrt;    
+                    System.Guid hidGuid;
+                    HidD_GetHidGuid(out hidGuid);
+                    return hidGuid;    
                 }
             }
             #endregion

@@ -178,13 +178,13 @@ namespace Rennetix.Concentrator.SingDevices
 
         public DevicesDefinitions GetServiceDefinitions(string s_device_type, string s_protocol_type)
         {            
-            var server = DeviceServices.GetInstance().GetServiceDefinitions(s_device_type, s_protocol_type);
-            if (server == null)
+            var serviceDefinitions = DeviceServices.GetInstance().GetServiceDefinitions(s_device_type, s_protocol_type);
+            if (serviceDefinitions == null)
             {
                 m_Log.ErrorFormat("Unable to find the device type {0} and protocol type {1}", s_device_type, s_protocol_type);
             }
 
-            return server;
+            return serviceDefinitions;
         }
 
         public ServiceDefinitions GetCommonServicesDefinitions()
@@ -718,10 +718,10 @@ namespace Rennetix.Concentrator.SingDevices
         protected bool RemoveDeviceWithoutBackup(string s_device_name, bool permanent)
         {
             bool return_value = false;
-            var devicesToRemove = m_DeviceList.FirstOrDefault(dev => dev.Name == s_device_name);
-            if (devicesToRemove != null)
+            var deviceToRemove = m_DeviceList.FirstOrDefault(dev => dev.Name == s_device_name);
+            if (deviceToRemove != null)
             {
-                return_value = RemoveDeviceWithoutBackup(devicesToRemove, permanent);
+                return_value = RemoveDeviceWithoutBackup(deviceToRemove, permanent);
             }
             else
             {
@@ -936,10 +936,10 @@ namespace Rennetix.Concentrator.SingDevices
                             var devDef = m_ConcDevCfg.DevDefs.DeviceTypes.SelectMany(d => d.DeviceDefinitions).FirstOrDefault(d => d.DevType == s_device_type);
                             if (devDef != null)
                             {
-                                var uriDll = AssemblyManager.Instance.GetAssembly(devDef.DevAssemblyPath);
-                                if (uriDll != null)
+                                var devAssembly = AssemblyManager.Instance.GetAssembly(devDef.DevAssemblyPath);
+                                if (devAssembly != null)
                                 {
-                                    var devDeviceType = uriDll.GetType(devDef.DevClass);
+                                    var devDeviceType = devAssembly.GetType(devDef.DevClass);
 
                                     // A missing static method raises MissingMethodException, which
                                     // the outer catch logs.
