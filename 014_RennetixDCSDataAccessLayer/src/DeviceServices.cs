@@ -139,9 +139,7 @@ namespace Rennetix.DCSDataAccessLayer
             }
 
             // Read outside the lock; entries are only ever added, never removed.
-            List<ServiceDefinition> ret = m_servicesPerDeviceFile[s_def_file_name];
-
-            return ret;
+            return m_servicesPerDeviceFile[s_def_file_name];
         }
 
         public DevicesDefinitions GetServiceDefinitions(string deviceType, string protocolType)
