@@ -174,14 +174,14 @@ namespace Rennetix.Config.BrowseElt
                     if (d.DriverCfgSerialized != null)
                     {
                         driverCfg =
-                                ((byte[]) d.DriverCfgSerialized).Deserialize() as
+                                d.DriverCfgSerialized.Deserialize() as
                                                                              DriverCfg;
                     }
 
                     if (d.ProtoCfgSerialized != null)
                     {
                         protoCfg =
-                            ((byte[])d.ProtoCfgSerialized).Deserialize() as ProtoCfg;
+                            d.ProtoCfgSerialized.Deserialize() as ProtoCfg;
                     }
 
                     modelBase.GroupName = d.GroupName;
@@ -223,7 +223,7 @@ namespace Rennetix.Config.BrowseElt
             bool result = false;
 
             var resultDriverCfg =
-                ((byte[]) currentDevice.DriverCfgSerialized).Deserialize() as DriverCfg;
+                currentDevice.DriverCfgSerialized.Deserialize() as DriverCfg;
 
             var currentCfg = resultDriverCfg as DriverEtherCfg;
             if (currentCfg != null)
@@ -241,7 +241,7 @@ namespace Rennetix.Config.BrowseElt
 
             if (result) {
                 var resultProtoCfg =
-                    ((byte[]) currentDevice.ProtoCfgSerialized).Deserialize() as ProtocolModBus.ProtocolModBusCfg;
+                    currentDevice.ProtoCfgSerialized.Deserialize() as ProtocolModBus.ProtocolModBusCfg;
                 if (resultProtoCfg != null)
                 {
                     var newCfg = newDevice.ProtoConfig as ProtocolModBusCfg;
