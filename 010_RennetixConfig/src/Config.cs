@@ -39,7 +39,7 @@ namespace Rennetix.Config
 
             m_log.DebugFormat("Call of AddCfgElt");
 
-            CfgEltBaseMgt eltMgt = CfgEltMgtFactory.GetCfgEltForHisto(elt);
+            CfgEltBaseMgt eltMgt = CfgEltMgtFactory.GetCfgElt(elt);
             if (eltMgt != null)
             {
                 // Only runs when the factory recognised the element type; otherwise the request is

@@ -55,10 +55,9 @@ namespace Rennetix.Config.CfgElt
             }
             try
             {
-                // Although it is named device, this holds the Site found for the IP address.
-                var device = DbContext.Instance.GetSiteByIPAddress(DeviceCfg.SiteIPAddress);
+                var deviceSite = DbContext.Instance.GetSiteByIPAddress(DeviceCfg.SiteIPAddress);
                 //if the site does not exist (ip to be given by the graphical tool (but make sure that this IP refers to communication to another concentrator in site network)
-                if (device == null)
+                if (deviceSite == null)
                 {
                     try
                     {
@@ -66,21 +65,21 @@ namespace Rennetix.Config.CfgElt
                         var site = new Site();
                         site.Name = DeviceCfg.SiteIPAddress;
                         site.IpAddress = DeviceCfg.SiteIPAddress;
-                        device = site;
-                        DbContext.Instance.Db.AddToSite(device);
+                        deviceSite = site;
+                        DbContext.Instance.Db.AddToSite(deviceSite);
                         DbContext.Instance.Db.SaveChanges();
                     }
                     catch (Exception e)
                     {
                         // When the site cannot be created, no device is added and the method
                         // returns null.
-                        device = null;
+                        deviceSite = null;
                         m_log.ErrorFormat("Impossible to create and add this new site: {0}, Exception: {1}",
                                           DeviceCfg.SiteIPAddress, e.Message);
 
                     }
                 }
-                if (device != null)
+                if (deviceSite != null)
                 {
                     //set device serialized
                     byte[] driverCfgBytes = DeviceCfg.DCSConfig.DriverConfig.Serialize();
@@ -90,8 +89,8 @@ namespace Rennetix.Config.CfgElt
                         {
                             DeviceId = DeviceCfg.DeviceId,
                             Name = DeviceCfg.DeviceName,
-                            SiteId = device.SiteId,
-                            Site = device,
+                            SiteId = deviceSite.SiteId,
+                            Site = deviceSite,
                             DeviceType = DeviceCfg.DCSConfig.TypeName,
                             DriverCfgSerialized = driverCfgBytes,
                             ProtoCfgSerialized = protoCfgBytes,

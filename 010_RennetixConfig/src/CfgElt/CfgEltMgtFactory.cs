@@ -10,7 +10,7 @@ namespace Rennetix.Config.CfgElt
         /// <summary>
         /// Static method to create a new Config
         /// </summary>
-        public static CfgEltBaseMgt GetCfgEltForHisto(CfgEltBase cfg)
+        public static CfgEltBaseMgt GetCfgElt(CfgEltBase cfg)
         {
             // Maps each configuration element type to its handler. Returns null for any type not
             // listed, so callers must check the result before calling DoTheJob.
