@@ -45,15 +45,13 @@ namespace Rennetix.Manager
             // Nothing is cleared first, so each call appends four more entries, and any entry may
             // be null when creation failed.
             m_cache = MyCreateInstance("Rennetix.Concentrator.dll", "Rennetix.Concentrator.Cache.DfltCache", null) as Rennetix.Modules.Cache.ICache;
-            // A hard cast, unlike the "as" casts below: a null cache is added as null, but a cache
-            // object that does not implement IModule throws InvalidCastException.
-            m_ModulesList.Add((IModule)m_cache);
+            m_ModulesList.Add(m_cache);
             m_DeviceVersionMgr = MyCreateInstance("Rennetix.Concentrator.dll", "Rennetix.Concentrator.Diagnostic.DeviceVersionManager", null) as Rennetix.Modules.IModule;
-            m_ModulesList.Add(m_DeviceVersionMgr as IModule);
+            m_ModulesList.Add(m_DeviceVersionMgr);
             m_Polling = MyCreateInstance("Rennetix.Concentrator.dll", "Rennetix.Concentrator.Diagnostic.Polling", null) as Rennetix.Modules.IModule;
-            m_ModulesList.Add(m_Polling as IModule);
+            m_ModulesList.Add(m_Polling);
             m_DcsDiagnosticMgr = MyCreateInstance("Rennetix.Concentrator.dll", "Rennetix.Concentrator.Diagnostic.DcsDiagnosticManager", null) as Rennetix.Modules.IModule;
-            m_ModulesList.Add(m_DcsDiagnosticMgr as IModule);
+            m_ModulesList.Add(m_DcsDiagnosticMgr);
         }
 
         /// <summary>

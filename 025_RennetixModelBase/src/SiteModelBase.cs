@@ -50,7 +50,7 @@ namespace Rennetix.Model.Base
             // is null, not EventArgs.Empty.
             if (this.SiteChanged != null)
             {
-                ((EventHandler)SiteChanged)(this, null);
+                SiteChanged(this, null);
             }
         }
 
