@@ -61,17 +61,17 @@ namespace Rennetix.Manager
         /// </summary>
         private object MyCreateInstance(string assembly_name, string class_name, object[] class_params)
         {
-            object _metho = null;
+            object instance = null;
             try
             {
                 var assembly = AssemblyManager.Instance.GetAssembly(assembly_name);
                 if (assembly != null)
-                    _metho = assembly.CreateInstance(class_name, true, BindingFlags.Default, null, class_params, System.Globalization.CultureInfo.InvariantCulture, null);
+                    instance = assembly.CreateInstance(class_name, true, BindingFlags.Default, null, class_params, System.Globalization.CultureInfo.InvariantCulture, null);
             }
             catch (Exception)
             {
             }
-            return _metho;
+            return instance;
         }
 
 
