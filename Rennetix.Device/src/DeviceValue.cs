@@ -98,8 +98,7 @@ namespace Rennetix.Device
         public virtual ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             // Reads with this instance's own Cfg and passes no value object to the protocol.
-            ICmdResult cmdResult = Protocol.ReadServiceForced(s_dev_name, Cfg, null, param);
-            return cmdResult;
+            return Protocol.ReadServiceForced(s_dev_name, Cfg, null, param);
         }
 
         public virtual ICmdResult WriteServiceForced(string s_dev_name, Protocol.ServiceCfg service, CValue value, Protocol.Protocol protocol)
@@ -127,9 +126,8 @@ namespace Rennetix.Device
         }
 
         /// <summary>
-        /// DefectIssue - 205355
-        /// So inside deviceValue need to implement the method which will filter the service
-        /// value data using "fromThisDateUntilNow" as the filter.
+        /// Returns the service value data filtered with "fromThisDateUntilNow"; device values
+        /// override it to apply the filter.
         /// </summary>
         /// <param name="fromThisDateUntilNow">Date from when we want to get data</param>
         /// <returns>the service value filtered by date</returns>
