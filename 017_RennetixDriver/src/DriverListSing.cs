@@ -79,9 +79,7 @@ namespace Rennetix.Driver
                     if (this.m_DriverList.Any(d => d.Key.ToString() == driver.ToString()))
                     {
                         var pair = this.m_DriverList.First(d => d.Key == driver);
-						var driverList = this.m_DriverList;
-						var key = pair.Key;
-						nbDevice = --driverList[key];
+						nbDevice = --this.m_DriverList[pair.Key];
 
                         // Déconnexion du driver si plus de périf
 						if (nbDevice == 0)
