@@ -53,7 +53,7 @@ namespace Rennetix.DriverEther
 
                     // Stores the parsed address in its canonical text form, so GetDriverId and
                     // ToString use the same spelling for equal addresses.
-                    m_ipAddress = ((IPEndPoint)IpEndPoint).Address.ToString();
+                    m_ipAddress = IpEndPoint.Address.ToString();
                 }
             }
         }

@@ -223,9 +223,9 @@ namespace Rennetix.DriverEther
 
             BitConverter.GetBytes((uint)(on ? 1 : 0)).CopyTo(inOptionValues, 0);
 
-            BitConverter.GetBytes((uint)time).CopyTo(inOptionValues, Marshal.SizeOf(dummy));
+            BitConverter.GetBytes(time).CopyTo(inOptionValues, Marshal.SizeOf(dummy));
 
-            BitConverter.GetBytes((uint)interval).CopyTo(inOptionValues, Marshal.SizeOf(dummy) * 2);
+            BitConverter.GetBytes(interval).CopyTo(inOptionValues, Marshal.SizeOf(dummy) * 2);
 
 
 
