@@ -80,7 +80,7 @@ namespace Rennetix.DriverEther
                 m_Log.DebugFormat("Wait Driver {0}", this);
                 // Waits at most 10 seconds; on timeout the caller gets false and must not call
                 // ReleaseMutex.
-                success = m_mutex.WaitOne(10000, false);
+                success = m_mutex.WaitOne(MAX_WAIT_MUTEX, false);
                 if (!success)
                     m_Log.WarnFormat("Driver timeout occur on: {0}", this);
                 else
