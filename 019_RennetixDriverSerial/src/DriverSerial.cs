@@ -110,7 +110,7 @@ public class DriverSerial : Driver.Driver, IDisposable
             bool result = false;
             if (m_mutex != null)
             {
-                result = m_mutex.WaitOne(10000, false);//avoid deadlock				
+                result = m_mutex.WaitOne(MAX_WAIT_MUTEX, false);//avoid deadlock				
             }
             return result;
         }
