@@ -132,7 +132,7 @@ namespace Rennetix.ProtocolSNMP
             if (_mutex != null)
             {
                 _log.DebugFormat("Wait Driver {0}", (Config as DriverEtherCfg).IpEndPoint.ToString());
-                waitresult = _mutex.WaitOne(10000, false);
+                waitresult = _mutex.WaitOne(MAX_WAIT_MUTEX, false);
                 if (waitresult == false)
                 {
                     _log.WarnFormat("Driver timeout occur on: {0}", (Config as DriverEtherCfg).IpEndPoint.ToString());
