@@ -26,7 +26,7 @@ namespace Rennetix.SNMPDevice
             DeviceConfig dConfig = new DeviceConfig();
             dConfig.ProtoConfig = new ProtocolSNMPCfg();
             dConfig.DriverConfig = new DriverEtherSNMPCfg();
-            (dConfig.DriverConfig as DriverEtherCfg).Port = 161;
+            (dConfig.DriverConfig as DriverEtherCfg).Port = ProtocolSNMPCfg.NATIVE_PORT;
 
             return dConfig;
         }
@@ -47,7 +47,7 @@ namespace Rennetix.SNMPDevice
             // This type starts from a plain DriverEtherCfg, where the other device types use
             // DriverEtherSNMPCfg.
             dConfig.DriverConfig = new DriverEtherCfg();
-            (dConfig.DriverConfig as DriverEtherCfg).Port = 161;
+            (dConfig.DriverConfig as DriverEtherCfg).Port = ProtocolSNMPCfg.NATIVE_PORT;
 
             return dConfig;
         }
@@ -65,7 +65,7 @@ namespace Rennetix.SNMPDevice
             DeviceConfig dConfig = new DeviceConfig();
             dConfig.ProtoConfig = new ProtocolSNMPCfg();
             dConfig.DriverConfig = new DriverEtherSNMPCfg();
-            (dConfig.DriverConfig as DriverEtherCfg).Port = 161;
+            (dConfig.DriverConfig as DriverEtherCfg).Port = ProtocolSNMPCfg.NATIVE_PORT;
 
             return dConfig;
         }
