@@ -54,8 +54,7 @@ namespace Rennetix.SNMPDevice
 
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
-            CmdResult result = new CmdResultOK(s_dev_name, Cfg.ServiceName, m_serviceValue);
-            return result;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, m_serviceValue);
         }
 
         public override void UpdateTrapValue(MessageBase receivedMessage)
