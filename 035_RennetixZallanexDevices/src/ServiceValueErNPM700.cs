@@ -12,7 +12,7 @@ namespace Rennetix.ZallanexDevices
     public class ServiceValueErNPM700 : ServiceValueEPM700
     {
         /// <summary>
-        /// This constant is not used; the constructor assigns the literal 0 instead.
+        /// A limit of zero is passed on as is for this meter's rollover.
         /// </summary>
         private const UInt64 MAXIMUM_VARH_VALUE = 0;
         /// <summary>
@@ -45,7 +45,7 @@ namespace Rennetix.ZallanexDevices
             // The limit is set once here and not reassigned on update.
             m_protoValue = new ModBusValue();
             m_serviceValue = new CEr();
-            ((CEr)m_serviceValue).MaxVarhValue = 0;
+            ((CEr)m_serviceValue).MaxVarhValue = MAXIMUM_VARH_VALUE;
         }
     }
 }
