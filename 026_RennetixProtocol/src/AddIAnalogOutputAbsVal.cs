@@ -65,12 +65,10 @@ namespace Rennetix.Protocol
 
 		private static IValue ReadOutputValue(List<IService> serviceList, CValueList valueList)
 		{
-			IValue GetRMousRatio = null;
-			// Variable names are swapped: varIndex holds the service name and DynamicServiceIndex
-			// holds the numeric index.
-			var varIndex = valueList.ValueList.Where(item => item != null).FirstOrDefault(item => item.ServiceName == "IAnalogOutputServiceName")?.Value;
-			var DynamicServiceIndex = valueList.ValueList.Where(item => item != null).FirstOrDefault(item => item.ServiceName == "IAnalogOutputVarIndex")?.Value;
-			if (!StringExtension.IsNullOrEmpty(varIndex) && !StringExtension.IsNullOrEmpty(DynamicServiceIndex))
+			IValue outputValue = null;
+			var outputServiceName = valueList.ValueList.Where(item => item != null).FirstOrDefault(item => item.ServiceName == "IAnalogOutputServiceName")?.Value;
+			var outputVarIndex = valueList.ValueList.Where(item => item != null).FirstOrDefault(item => item.ServiceName == "IAnalogOutputVarIndex")?.Value;
+			if (!StringExtension.IsNullOrEmpty(outputServiceName) && !StringExtension.IsNullOrEmpty(outputVarIndex))
 			{
 				var DynamicService = serviceList.FirstOrDefault(item => item.FinalServiceName == "IDynamicService") as IComplexService;
 				ICmdResult result;
@@ -78,16 +76,16 @@ namespace Rennetix.Protocol
                 // against other callers of the same dynamic service.
                 lock(DynamicService)
                 {
-					DynamicService.AddSubService(varIndex);
+					DynamicService.AddSubService(outputServiceName);
 					try
 					{
 						// Index must parse as Int32, for example "3" gives 3; other text throws and is
 						// logged by SetValue.
-						result = DynamicService.ReadServiceForced(DynamicService.DeviceName, new CLoadNumberParam(Convert.ToInt32(DynamicServiceIndex)), false);
+						result = DynamicService.ReadServiceForced(DynamicService.DeviceName, new CLoadNumberParam(Convert.ToInt32(outputVarIndex)), false);
 					}
 					finally
 					{
-						DynamicService.RemoveSubService(varIndex);
+						DynamicService.RemoveSubService(outputServiceName);
 					}
 				}
 				// On failure or null result no output value is added.
@@ -99,10 +97,10 @@ namespace Rennetix.Protocol
 					{
 						DefaultUnit = value.DefaultUnit
 					};
-					GetRMousRatio = csat;
+					outputValue = csat;
 				}
 			}
-			return GetRMousRatio;
+			return outputValue;
 
 		}
 	}
