@@ -35,17 +35,17 @@ namespace Rennetix.Protocol
 			// present.
 			if (serviceList != null && valueToUpdate is CBool && serviceList.Count() > 0)
 			{
-				var valueListToUpdate = serviceList[0].GetServiceValue(param);
+				var firstServiceValue = serviceList[0].GetServiceValue(param);
 
 				// Each service value is fetched again for every check; zero and negative values
 				// count as off.
 				(valueToUpdate as CBool).TypedValue = serviceList.Any(s => s.GetServiceValue(param) != null && (int)_converter.ConvertFromString(s.GetServiceValue(param).Value) > 0);
 				// Date and unit always come from the first service, whichever service set the
 				// flag.
-				if (valueListToUpdate != null)
+				if (firstServiceValue != null)
 				{
-					valueToUpdate.LastUpdateDate = valueListToUpdate.LastUpdateDate;
-					valueToUpdate.DefaultUnit = valueListToUpdate.DefaultUnit;
+					valueToUpdate.LastUpdateDate = firstServiceValue.LastUpdateDate;
+					valueToUpdate.DefaultUnit = firstServiceValue.DefaultUnit;
 				}
 			}
 		}
