@@ -59,7 +59,7 @@ namespace Rennetix.Protocol
         /// </summary>
         public ComplexServiceCfg(string frameName, string serviceName) : base(frameName, serviceName)
         {
-            Access = 1;
+            Access = ACCESS_R;
             ValueStrategy = new GroupedServices();
         }
 

@@ -51,7 +51,7 @@ namespace Rennetix.Protocol
 					value.States.Add(new CState()
 					{
 						Available = Available,
-						CurrentState = ((inputActivity == InputType.NO && outputActivity == IOStateActivity.ACTIVATED) || (inputActivity == InputType.NC && outputActivity == IOStateActivity.INACTIVATED)) ? 0 : 1,
+						CurrentState = ((inputActivity == InputType.NO && outputActivity == IOStateActivity.ACTIVATED) || (inputActivity == InputType.NC && outputActivity == IOStateActivity.INACTIVATED)) ? (int)StateValues.State0 : (int)StateValues.State1,
 						InitialState = (int)(outputActivity),
 						Source = int.Parse(sourceName?.Value),
 						Name = FailSafeMode?.Value.ToString(),
