@@ -29,8 +29,7 @@ namespace Rennetix.ProtocolCommand
         /// </summary>
         public override IServiceCfg LoadServiceCfg(XElement elt)
         {
-            var cfg = base.LoadServiceCfg(elt);
-            return cfg;
+            return base.LoadServiceCfg(elt);
         }
 
         /// <summary>

@@ -487,8 +487,7 @@ namespace Rennetix.ProtocolCommand
         {
             // With MAX_CONX_RETRY = 3 this accepts counts 0, 1 and 2, so Receive is attempted at
             // most three times.
-            bool result = retryCount == 0 || retryCount < MAX_CONX_RETRY;
-            return result;
+            return retryCount == 0 || retryCount < MAX_CONX_RETRY;
         }
 
         #endregion
