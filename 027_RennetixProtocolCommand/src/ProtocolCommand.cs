@@ -165,7 +165,7 @@ namespace Rennetix.ProtocolCommand
             {
                 // This branch is also taken when Driver is null, not only for a wrong service
                 // config type.
-                result = new CmdResult(s_dev_name, configService.ServiceName, -1, "service.Cfg is not ServiceCommandCfg");
+                result = new CmdResult(s_dev_name, configService.ServiceName, CmdResult.ERROR_CONFIG, "service.Cfg is not ServiceCommandCfg");
             }
 
             log.Debug(string.Format("Command ReadServiceForced {0} freq={1} - fin", configService.ServiceName, configService.Frequency));
