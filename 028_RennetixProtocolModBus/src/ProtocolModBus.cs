@@ -808,19 +808,19 @@ namespace Rennetix.ProtocolModBus
 
 			switch (cfgServModbus.FunctionCode)
 			{
-				case 3:
+				case FUNCTION_CODE_READHOLDINGREGISTERS:
 					code = ((ushort startAddress, ushort length) => m_ModBusDriver.Master.ReadHoldingRegisters(
 						m_ModBusCfg.SlaveAddr,
 						startAddress,
 						length));
 					break;
-				case 4:
+				case FUNCTION_CODE_READINPUTREGISTERS:
 					code = ((ushort startAddress, ushort length) => m_ModBusDriver.Master.ReadInputRegisters(
 						m_ModBusCfg.SlaveAddr,
 						startAddress,
 						length));
 					break;
-				case 1:
+				case FUNCTION_CODE_READCOILS:
 					code = ((ushort startAddress, ushort length) => Array.ConvertAll(
 								m_ModBusDriver.Master.ReadCoils(
 									m_ModBusCfg.SlaveAddr,
@@ -828,7 +828,7 @@ namespace Rennetix.ProtocolModBus
 									length),
 								value => Convert.ToUInt16(value)));
 					break;
-				case 2:
+				case FUNCTION_CODE_READDISCRETEINPUTS:
 					code = ((ushort startAddress, ushort length) => Array.ConvertAll(
 								m_ModBusDriver.Master.ReadInputs(
 									m_ModBusCfg.SlaveAddr,
