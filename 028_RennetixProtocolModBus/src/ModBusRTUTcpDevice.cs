@@ -21,7 +21,7 @@ namespace Rennetix.ProtocolModBus
             devCfg.ProtoConfig = new ProtocolModBusCfg();
 
             devCfg.DriverConfig = new DriverEtherCfg();
-            (devCfg.DriverConfig as DriverEtherCfg).Port = 503;
+            (devCfg.DriverConfig as DriverEtherCfg).Port = ProtocolModBus.IP_PORT_RTU;
 
             return devCfg;
         }

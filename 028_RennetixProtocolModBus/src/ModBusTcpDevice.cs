@@ -20,7 +20,7 @@ namespace Rennetix.ProtocolModBus
             (devCfg.ProtoConfig as ProtocolModBusCfg).SlaveAddr = 255;
 
             devCfg.DriverConfig = new DriverEtherCfg();
-            (devCfg.DriverConfig as DriverEtherCfg).Port = 502;
+            (devCfg.DriverConfig as DriverEtherCfg).Port = ProtocolModBus.IP_PORT_NATIVE;
 
             return devCfg;
         }
