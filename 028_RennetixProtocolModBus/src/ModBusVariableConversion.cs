@@ -407,7 +407,7 @@ namespace Rennetix.ProtocolModBus
                                 case ValType.INT_DATE:
                                 case ValType.INT_DATE_HM_S:
                                 case ValType.ELEC_FLOAT:
-                                    if (((data0 << 16) + data1) == (int)-1)
+                                    if (((data0 << 16) + data1) == -1)
                                         return Reserved;
                                     break;
                                 default:
