@@ -50,9 +50,7 @@ namespace Rennetix.ProtocolModBus
         {
             serviceName = Services.CreateIndexedServiceName( serviceName , ++serviceIndex );
 
-            bool isRemoved = _customServices.RemoveService( this , serviceName );
-            
-            return isRemoved;
+            return _customServices.RemoveService( this , serviceName );
         }
 
         public override void UnloadServices( bool permanently )

@@ -46,9 +46,7 @@ namespace Rennetix.ProtocolModBus
 
                 // This reinterprets the 32 bits as an IEEE single; it does not convert an integer.
                 // Registers 0x3F80, 0x0000 give 1.0f.
-                float val = BitConverter.ToSingle(bytes, 0);
-
-                return val;
+                return BitConverter.ToSingle(bytes, 0);
             }
         }
 
