@@ -42,13 +42,13 @@ namespace Rennetix.ProtocolModBus
         public bool UpdateWith(Object new_info) // return true if data has changed
         {
             bool hasChanged = false;
-			List<ushort[]>  m_NextPNewInfo = new_info as List<ushort[]>;
-			if (m_NextPNewInfo == null)
+			List<ushort[]>  newValues = new_info as List<ushort[]>;
+			if (newValues == null)
 				return false;
 			//Compare old and new value
-            if (ValueAsRegisters.Equals(m_NextPNewInfo) == false)
+            if (ValueAsRegisters.Equals(newValues) == false)
             {
-				ValueAsRegisters = m_NextPNewInfo;
+				ValueAsRegisters = newValues;
                 hasChanged = true;
             }
             return hasChanged;
