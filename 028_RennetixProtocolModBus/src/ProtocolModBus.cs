@@ -543,7 +543,7 @@ namespace Rennetix.ProtocolModBus
 			} //if (Driver != null && configService is ServiceModBusCfg)
 			else
 			{
-				cmdResult = new CmdResult(s_dev_name, configService.ServiceName, -1, "service.Cfg is not ServiceModBusCfg");
+				cmdResult = new CmdResult(s_dev_name, configService.ServiceName, CmdResult.ERROR_CONFIG, "service.Cfg is not ServiceModBusCfg");
 			}
 
 			log.Debug($"ModBus ReadServiceForced {configService.ServiceName} freq={configService.Frequency} - fin");
