@@ -287,10 +287,10 @@ namespace Rennetix.GenericModbus
                                 // success. A failed chunk therefore ends the loop even when bits
                                 // remain.
                                 needOneMoreReadingOperation = false;
-                                if (localLen >= 2000)
+                                if (localLen >= MAX_NUMBER_OF_BITS_CONTIGUOUS_TO_READ)
                                 {
-                                    calculatedLen = 2000;
-                                    localLen -= 2000;
+                                    calculatedLen = MAX_NUMBER_OF_BITS_CONTIGUOUS_TO_READ;
+                                    localLen -= MAX_NUMBER_OF_BITS_CONTIGUOUS_TO_READ;
                                 }
                                 else
                                 {
@@ -478,10 +478,10 @@ namespace Rennetix.GenericModbus
                             while ((localLen > 0) & needOneMoreReadingOperation)
                             {
                                 needOneMoreReadingOperation = false;
-                                if (localLen >= 125)
+                                if (localLen >= MAX_NUMBER_OF_WORDS_TO_READ)
                                 {
-                                    calculatedLen = 125;
-                                    localLen -= 125;
+                                    calculatedLen = MAX_NUMBER_OF_WORDS_TO_READ;
+                                    localLen -= MAX_NUMBER_OF_WORDS_TO_READ;
                                 }
                                 else
                                 {
