@@ -80,7 +80,7 @@ namespace Rennetix.CommandDevice
             {
                 ret = new Protocol.CmdResult(s_dev_name,
                         Cfg.FinalServiceName,
-                        -4,
+                        CmdResult.ERROR_COMMUNICATION,
                         string.Format("Unable to read the data"));
             }
 
