@@ -80,7 +80,7 @@ namespace Rennetix.DriverEther
                 m_Log.DebugFormat("Wait Driver {0}", this);
                 // Waits at most 10 seconds; on timeout the caller gets false and must not call
                 // ReleaseMutex.
-                success = m_mutex.WaitOne(10000, false);
+                success = m_mutex.WaitOne(MAX_WAIT_MUTEX, false);
                 if (!success)
                     m_Log.WarnFormat("Driver timeout occur on: {0}", this);
                 else
@@ -223,9 +223,9 @@ namespace Rennetix.DriverEther
 
             BitConverter.GetBytes((uint)(on ? 1 : 0)).CopyTo(inOptionValues, 0);
 
-            BitConverter.GetBytes((uint)time).CopyTo(inOptionValues, Marshal.SizeOf(dummy));
+            BitConverter.GetBytes(time).CopyTo(inOptionValues, Marshal.SizeOf(dummy));
 
-            BitConverter.GetBytes((uint)interval).CopyTo(inOptionValues, Marshal.SizeOf(dummy) * 2);
+            BitConverter.GetBytes(interval).CopyTo(inOptionValues, Marshal.SizeOf(dummy) * 2);
 
 
 

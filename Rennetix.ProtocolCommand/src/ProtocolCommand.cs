@@ -165,7 +165,7 @@ namespace Rennetix.ProtocolCommand
             {
                 // This branch is also taken when Driver is null, not only for a wrong service
                 // config type.
-                result = new CmdResult(s_dev_name, configService.ServiceName, -1, "service.Cfg is not ServiceCommandCfg");
+                result = new CmdResult(s_dev_name, configService.ServiceName, CmdResult.ERROR_CONFIG, "service.Cfg is not ServiceCommandCfg");
             }
 
             log.Debug(string.Format("Command ReadServiceForced {0} freq={1} - fin", configService.ServiceName, configService.Frequency));
@@ -487,8 +487,7 @@ namespace Rennetix.ProtocolCommand
         {
             // With MAX_CONX_RETRY = 3 this accepts counts 0, 1 and 2, so Receive is attempted at
             // most three times.
-            bool result = retryCount == 0 || retryCount < MAX_CONX_RETRY;
-            return result;
+            return retryCount == 0 || retryCount < MAX_CONX_RETRY;
         }
 
         #endregion
