@@ -107,8 +107,8 @@ namespace Ixvetia.EnergyServer.Alarm
                     // backup settings.
                     _emailCleanUpMessage = new EmailCleanUpMessage()
                     {
-                        BackupTime = (((Scheduler)reportCleanUpScheduler).Job as JobAlarmReportCleanUp).BackupTime,
-                        MinBackupReports = ((((Scheduler)reportCleanUpScheduler).Job) as JobAlarmReportCleanUp).MinBackupReports
+                        BackupTime = (reportCleanUpScheduler.Job as JobAlarmReportCleanUp).BackupTime,
+                        MinBackupReports = (reportCleanUpScheduler.Job as JobAlarmReportCleanUp).MinBackupReports
                     };
 
                     StartTrigger(reportCleanUpScheduler.Trigger, ref _reportCleanUpTrigger, SendCommandCleanUpReport);
