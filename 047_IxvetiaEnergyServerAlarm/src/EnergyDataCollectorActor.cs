@@ -81,7 +81,7 @@ namespace Ixvetia.EnergyServer.Alarm
 
             // Any quality other than 192 counts as bad; only exactly 192 ends this key's open
             // quality issues.
-            if (energyData.Quality != 192)
+            if (energyData.Quality != (byte)EnergyDataQuality.QualityGood)
             {
                 EventReason badQualityReason = energyData.RetrieveErrorCode().ConvertToEventReason();
                 // A start event is sent only for a reason not yet open on this key; repeated bad
