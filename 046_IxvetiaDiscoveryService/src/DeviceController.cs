@@ -28,10 +28,9 @@ namespace Ixvetia.DiscoveryService
             {
                 _logger.Info("Start DeviceController");
 
-                const string rightTopic = DeviceDiscoveryTopic;
                 // Subscribes one level below the discovery topic, so each request arrives on its
                 // own subtopic.
-                _mqttClient.Subscribe(Topic.AddSingleLevel(rightTopic), QoSLevel.AtMostOnce);
+                _mqttClient.Subscribe(Topic.AddSingleLevel(DeviceDiscoveryTopic), QoSLevel.AtMostOnce);
 
                 // The prefix filter keeps messages from other topics on the shared client away
                 // from this controller.
