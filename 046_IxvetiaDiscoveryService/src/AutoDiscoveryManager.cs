@@ -127,7 +127,7 @@ namespace Ixvetia.DiscoveryService
 
                 // The property is replaced in one assignment, so readers see either the old list
                 // or the complete new one.
-                AutoDiscoveryDevices = CreateListOfValidAutoDiscoveryDevicesy(autoDiscoveryDevices);
+                AutoDiscoveryDevices = CreateListOfValidAutoDiscoveryDevices(autoDiscoveryDevices);
             }
             catch (Exception e)
             {
@@ -135,7 +135,7 @@ namespace Ixvetia.DiscoveryService
             }
         }
 
-        private List<DiscoveredDevice> CreateListOfValidAutoDiscoveryDevicesy(List<DiscoveredDevice> autoDiscoveryDevices)
+        private List<DiscoveredDevice> CreateListOfValidAutoDiscoveryDevices(List<DiscoveredDevice> autoDiscoveryDevices)
         {
             _logger.Info($"Manage cached gateways::Cache time={Settings.DiscoverCacheTime.TotalMinutes}mn");
 
@@ -174,7 +174,7 @@ namespace Ixvetia.DiscoveryService
         private void StoreInMemory(List<DiscoveredDevice> autoDiscoveryDevices, DiscoveredSsdpDevice discoveredDevice)
         {
             DiscoveredDevice gatewayModel = null;
-            var devicesWithoutGateway = new List<SsdpDevice>();
+            var devicesWithOwnIp = new List<SsdpDevice>();
 
             var ssdpDeviceResult = GetDeviceInfo(discoveredDevice);
             if (ssdpDeviceResult != null)
@@ -187,15 +187,15 @@ namespace Ixvetia.DiscoveryService
 
                     if (ssdpDeviceResult.Devices.Any())
                     {
-                        // Despite the name, this collects the sub-devices that carry their own IP;
+                        // Collects the sub-devices that carry their own IP;
                         // those with the empty IP sit behind this gateway and become its direct
                         // children below.
-                        devicesWithoutGateway = ssdpDeviceResult.Devices.Where(device => GetSSDPCustomProperty(device, IP_ADDRESS) != EmptyIpAddress).ToList();
+                        devicesWithOwnIp = ssdpDeviceResult.Devices.Where(device => GetSSDPCustomProperty(device, IP_ADDRESS) != EmptyIpAddress).ToList();
                         Log(ssdpDeviceResult);
 
                         _logger.Info($"\tAdd devices to gateway::{_logDevice(gatewayModel)}");
 
-                        foreach (var ssdpDevice in ssdpDeviceResult.Devices.Except(devicesWithoutGateway))
+                        foreach (var ssdpDevice in ssdpDeviceResult.Devices.Except(devicesWithOwnIp))
                         {
                             DiscoveredDevice deviceModel = CreateModel(ssdpDevice, ssdpDeviceResult);
                             if (deviceModel != null)
@@ -225,7 +225,7 @@ namespace Ixvetia.DiscoveryService
 
                     _logger.Info($"\tAdd supervised gateway by gateway::{_logDevice(gatewayModel)}");
 
-                    devicesWithoutGateway.Where(child => GetIsGatewayDeviceType(child.DeviceType)).ForEach(child =>
+                    devicesWithOwnIp.Where(child => GetIsGatewayDeviceType(child.DeviceType)).ForEach(child =>
                     {
                         DiscoveredDevice supervisedGateway = CreateModel(child, ssdpDeviceResult);
 
@@ -237,7 +237,7 @@ namespace Ixvetia.DiscoveryService
 
                     _logger.Info($"\tAdd supervised device by gateway::{_logDevice(gatewayModel)}");
 
-                    foreach (var ssdpDevice in devicesWithoutGateway.Where(child => !GetIsGatewayDeviceType(child.DeviceType)))
+                    foreach (var ssdpDevice in devicesWithOwnIp.Where(child => !GetIsGatewayDeviceType(child.DeviceType)))
                     {
                         DiscoveredDevice device = CreateModel(ssdpDevice, ssdpDeviceResult);
 
