@@ -22,7 +22,7 @@ namespace Ixvetia.Framework.Communities
         private readonly ISubject<ICommunityEvent> _communityEventSubject = new Subject<ICommunityEvent>();
         private readonly ISubject<ICommunityException> _communityExceptionSubject = new Subject<ICommunityException>();
 
-        private bool _heartbeartsPauser;
+        private bool _heartbeatsRunning;
         private IObservable<Int64> _heartbeartsTimer;
 
         #endregion Private_Fields
@@ -378,8 +378,8 @@ namespace Ixvetia.Framework.Communities
 
         private void InitHeartbeats()
         {
-            _heartbeartsPauser = false;
-            _heartbeartsTimer = Observable.Timer(TimeSpan.Zero, TIMING_HEARTBEAT_DELAY).Where(x => _heartbeartsPauser);
+            _heartbeatsRunning = false;
+            _heartbeartsTimer = Observable.Timer(TimeSpan.Zero, TIMING_HEARTBEAT_DELAY).Where(x => _heartbeatsRunning);
 
             _heartbeartsTimer.Subscribe(onNext: (v) =>
             {
@@ -390,12 +390,12 @@ namespace Ixvetia.Framework.Communities
 
         private void StartPeriodicHeartbeats()
         {
-            _heartbeartsPauser = true;
+            _heartbeatsRunning = true;
         }
 
         private void StopPeriodicHeartbeats()
         {
-            _heartbeartsPauser = false;
+            _heartbeatsRunning = false;
         }
 
         private void CheckWhatchedHeartbeatsHealth()
