@@ -189,12 +189,12 @@ namespace Ixvetia.Framework.MQTT
             _connectionTimer.Stop();
             try
             {
-                var user_id = _mqttClient.Connect(ClientId, BrokerConfiguration.Login, BrokerConfiguration.Password);
+                var returnCode = _mqttClient.Connect(ClientId, BrokerConfiguration.Login, BrokerConfiguration.Password);
                 _logger.InfoFormat("Connection to MQTT broker::Server='{0}'::Result={1}",
                                         BrokerConfiguration.HostName,
-                                        user_id);
+                                        returnCode);
 
-                result = user_id == 0;
+                result = returnCode == 0;
                 if (result)
                 {
                     _topics.ToList().ForEach(topicQoSLevel => Subscribe(topicQoSLevel.Key, topicQoSLevel.Value));
