@@ -25,9 +25,9 @@ namespace Ixvetia.Framework.MQTT
             return $"{topic}/reply/+";
         }
 
-        public static String AddCorrelationId(String scheduleDataPublish)
+        public static String AddCorrelationId(String topic)
         {
-            return $"{scheduleDataPublish}/{Guid.NewGuid()}";
+            return $"{topic}/{Guid.NewGuid()}";
         }
     }
 }
