@@ -44,8 +44,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
         /// </summary>
         public void Debug(string subject, string message, ILog logger = null)
         {
-            var server = GetSubjectLogger(subject);
-            server.Debug(message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.Debug(message);
 
             if (logger != null)
             {
@@ -55,8 +55,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Info(string subject, string message, ILog logger = null)
         {
-            var server = GetSubjectLogger(subject);
-            server.Info(message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.Info(message);
 
             if (logger != null)
             {
@@ -66,8 +66,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Warn(string subject, string message, ILog logger = null)
         {
-            var server = GetSubjectLogger(subject);
-            server.Warn(message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.Warn(message);
 
             if (logger != null)
             {
@@ -77,8 +77,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Error(string subject, string message, ILog logger = null)
         {
-            var server = GetSubjectLogger(subject);
-            server.Error(message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.Error(message);
 
             if (logger != null)
             {
@@ -92,8 +92,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
         /// </summary>
         public void Error(string subject, Exception e, ILog logger)
         {
-            var server = GetSubjectLogger(subject);
-            server.ErrorFormat("{0}.", e.Message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.ErrorFormat("{0}.", e.Message);
 
             if (logger != null)
             {
@@ -103,8 +103,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Error(string subject, string message, Exception e, ILog logger)
         {
-            var server = GetSubjectLogger(subject);
-            server.ErrorFormat("{0}. {1}", message, e.Message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.ErrorFormat("{0}. {1}", message, e.Message);
 
             if (logger != null)
             {
@@ -114,8 +114,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Fatal(string subject, string message, ILog logger)
         {
-            var server = GetSubjectLogger(subject);
-            server.Fatal(message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.Fatal(message);
 
             if (logger != null)
             {
@@ -125,8 +125,8 @@ namespace Ixvetia.EnergyServer.Infrastructure
 
         public void Fatal(string subject, string message, Exception e, ILog logger)
         {
-            var server = GetSubjectLogger(subject);
-            server.FatalFormat("{0}. {1}.", message, e.Message);
+            var subjectLogger = GetSubjectLogger(subject);
+            subjectLogger.FatalFormat("{0}. {1}.", message, e.Message);
 
             if (logger != null)
             {
