@@ -258,7 +258,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
       // kept.
       if (dataPoint.Disconnected)
       {
-        var requestPayload = ConvertToPayloadScheduleDataPointIdo(dataPoint);
+        var requestPayload = ConvertToPayloadScheduleDataPointId(dataPoint);
         success = await this._rasClient.DeleteDataPoint(requestPayload);
 
         DataLoggerRepository.Instance.Variables.TryRemove(dataPoint.DataPointId, out var removedVariable);
@@ -341,7 +341,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Controllers
     /// <summary>
     /// Method which convert from <see cref="DataPointConfiguration"/> to <see cref="PayloadScheduleDataPointId"/>
     /// </summary>
-    private static PayloadScheduleDataPointId ConvertToPayloadScheduleDataPointIdo(DataPointConfiguration dataPoint)
+    private static PayloadScheduleDataPointId ConvertToPayloadScheduleDataPointId(DataPointConfiguration dataPoint)
     {
       var payload = new PayloadScheduleDataPointId
       {
