@@ -36,8 +36,7 @@ namespace Ixvetia.DataLogger.ServiceMQTT.Mapping
         {
             // A publication job's id combines the target type name and the publication kind,
             // giving one id per kind; every alarm report job shares the same id.
-            string jobId = (job is DataPublicationJob) ? string.Format("{0}_{1}", typeof(Model.JobRemoteServerPublicationDataType).Name, (job as DataPublicationJob).DataPublication) : typeof(Model.JobAlarmReport).Name;
-            return jobId; 
+            return (job is DataPublicationJob) ? string.Format("{0}_{1}", typeof(Model.JobRemoteServerPublicationDataType).Name, (job as DataPublicationJob).DataPublication) : typeof(Model.JobAlarmReport).Name;
         }
 
         /// <summary>
