@@ -90,8 +90,7 @@ namespace Ixvetia.EnergyServer.Infrastructure.Trigger
                 CronSchedules = schedules,
                 LastTrigger = lastTrigger
             };
-            CronObject cronObject = new CronObject(cronContext);
-            return cronObject;
+            return new CronObject(cronContext);
         }
 
         private void SubscribeToEvents(CronObject cron)

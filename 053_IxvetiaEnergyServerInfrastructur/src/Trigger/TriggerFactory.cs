@@ -29,8 +29,7 @@ namespace Ixvetia.EnergyServer.Infrastructure.Trigger
 
         private static ITrigger CreateTriggerDynamicaly(TriggerCron triggerModel)
         {
-            ITrigger result = new CronTrigger(triggerModel);
-            return result;
+            return new CronTrigger(triggerModel);
         }
     }
 }
