@@ -75,21 +75,21 @@ namespace Ixvetia.RemoteReading.Service
         }
         private void LaunchUpdate(Action doneCallback)
         {
-            var nextLaunchUpdate = false;
+            var updateDone = false;
 
             try
             {
                 if (IsDeviceAlarmEnable())
-                    nextLaunchUpdate = ActiveAlarmDevices();
+                    updateDone = ActiveAlarmDevices();
                 else
-                    nextLaunchUpdate = DeactiveAlarmDevices();
+                    updateDone = DeactiveAlarmDevices();
             }
             catch (Exception ex)
             {
                 _logger.Error("Unable to update the device alarms", ex);
             }
 
-            if (!nextLaunchUpdate)
+            if (!updateDone)
             {
                 _logger.Info(string.Format("Retry device alarm update in {0} mn", _updateTimerRetryTimeSpan.TotalMinutes));
                 // Starting an already running timer has no effect, so repeated failures keep the
