@@ -401,11 +401,11 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         /// <returns></returns>
         internal static ResponseMessageMQTT CreateAddModbusServiceResponse(ResultAddService addServiceResult, RequestMessageMQTT requestMessage)
         {
-            var addTaskServiceResponse = new ResponseMessageMQTT();
-            addTaskServiceResponse.Sender = ClientId;
-            addTaskServiceResponse.Result = CreateResult(addServiceResult.Result);
+            var addServiceResponse = new ResponseMessageMQTT();
+            addServiceResponse.Sender = ClientId;
+            addServiceResponse.Result = CreateResult(addServiceResult.Result);
 
-            return addTaskServiceResponse;
+            return addServiceResponse;
         }
 
         /// <summary>
@@ -443,11 +443,11 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
         /// <returns></returns>
         internal static ResponseMessageMQTT CreateMessageRemoveModbusServiceResponse(ResultRemoveService removeServiceResult, RequestMessageMQTT requestMessage)
         {
-            var addTaskServiceResponse = new ResponseMessageMQTT();
-            addTaskServiceResponse.Sender = ClientId;
-            addTaskServiceResponse.Result = CreateResult(removeServiceResult.Result);
+            var removeServiceResponse = new ResponseMessageMQTT();
+            removeServiceResponse.Sender = ClientId;
+            removeServiceResponse.Result = CreateResult(removeServiceResult.Result);
 
-            return addTaskServiceResponse;
+            return removeServiceResponse;
         }
 
         /// <summary>
