@@ -16,11 +16,11 @@ namespace Ixvetia.WebView.Backup
             XmlConfigurator.Configure();
             if (args != null && args.Length >= 1)
             {
-                string restoreFolder = CheckBackupFolder(args);
+                string backupFolder = CheckBackupFolder(args);
                 // Main blocks on the backup task so the process stays alive until the backup
                 // finishes; a folder not found (already logged) is not backed up into.
-                if (Directory.Exists(restoreFolder))
-                    Task.Run(async () => await BackupRestoreManager.Instance.Backup(restoreFolder)).GetAwaiter().GetResult();
+                if (Directory.Exists(backupFolder))
+                    Task.Run(async () => await BackupRestoreManager.Instance.Backup(backupFolder)).GetAwaiter().GetResult();
             }
         }
 
