@@ -313,10 +313,10 @@ namespace Ixvetia.Validation
             {
                 // Flattens all texts of all properties into one new list, e.g. {A:["x","y"],
                 // B:["z"]} gives ["x","y","z"].
-                IEnumerable<List<string>> tt = _errors.Select(keyvalue => keyvalue.Value.ToList());
+                IEnumerable<List<string>> errorLists = _errors.Select(keyvalue => keyvalue.Value.ToList());
 
                 List<string> result = new List<string>();
-                tt.ToList().ForEach(item => result.AddRange(item));
+                errorLists.ToList().ForEach(item => result.AddRange(item));
 
                 return result;
             }
