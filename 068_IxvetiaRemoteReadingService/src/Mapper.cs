@@ -316,8 +316,7 @@ namespace Ixvetia.RemoteReading.Service
         private static ProtocolCommandDto Map(ProtocolCommandCfg source)
         {
             // The command protocol carries no fields, so only the type is mapped.
-            ProtocolCommandDto destination = new ProtocolCommandDto();
-            return destination;
+            return new ProtocolCommandDto();
         }
 
         /// <summary>
@@ -378,8 +377,7 @@ namespace Ixvetia.RemoteReading.Service
         /// <returns>ProtocolCommandCfg</returns>
         private static ProtocolCommandCfg Map(ProtocolCommandDto source)
         {
-            ProtocolCommandCfg destination = new ProtocolCommandCfg();
-            return destination;
+            return new ProtocolCommandCfg();
         }
 
         /// <summary>

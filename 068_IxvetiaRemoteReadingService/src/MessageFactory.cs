@@ -13,8 +13,7 @@ namespace Ixvetia.RemoteReading.Service
 
         internal static RequestBrowseDevice CreateBrowseDeviceRequest()
         {
-            RequestBrowseDevice requestBrowseDevice = new RequestBrowseDevice();
-            return requestBrowseDevice;
+            return new RequestBrowseDevice();
         }
 
         internal static RequestAddTasks CreateAddTasksRequest(IEnumerable<String> idDevices, TimeSpan pollingTime, String dataPointId)
