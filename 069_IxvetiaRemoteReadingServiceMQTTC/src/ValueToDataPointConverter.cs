@@ -2,6 +2,7 @@ using log4net;
 using Ixvetia.Framework.Extension;
 using Ixvetia.Framework.MQTT;
 using Ixvetia.RemoteReading.Dto;
+using Ixvetia.RemoteReading.MQTT.Message;
 using Ixvetia.RemoteReading.ServiceMQTT.Model;
 using Rennetix.Services;
 using System;
@@ -62,11 +63,11 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             switch (errorCode)
             {
                 case (int)OemResult.ER_NOK_COM:
-                    value.Quality = 24;
+                    value.Quality = (int)OPC_QUALITY.BadCommunicationFailure;
                     _logger.WarnFormat("Impossbile to read service: {0} => communication error", dataPointId);
                     break;
                 case (int)OemResult.ER_NOK_ERROR:
-                    value.Quality = 4;
+                    value.Quality = (int)OPC_QUALITY.BadConfigurationError;
                     _logger.WarnFormat("Impossbile to read service: {0} => configuration error", dataPointId);
                     break;
                 case (int)OemResult.ER_NOK_NO_DATA_ACTIVE:
@@ -76,7 +77,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 // Unknown error codes still produce a record, with quality 0, so the data point is
                 // published rather than dropped.
                 default:
-                    value.Quality = 0;
+                    value.Quality = (int)OPC_QUALITY.BadNonSpecific;
                     _logger.WarnFormat("Impossbile to read service: {0} => error code: {1}", dataPointId, errorCode);
                     break;
 
@@ -145,7 +146,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                         Id = item.Key.ToString(),
                         Value = item.Value.ToString(),
                         Unit = "%",
-                        Quality = 192,
+                        Quality = (int)OPC_QUALITY.Good,
                         Scale = 1,
                         At = value.LastUpdateDate.ToUnixTimestamp()
                     };
@@ -169,7 +170,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                 value = new DataPointValue(dataPointId, data.DateTimeValue.Value, data.DefaultUnit)
                 {
                     Value = data.DateTimeValue.Value.ToUnixTimestamp().ToString(),
-                    Quality = 192
+                    Quality = (int)OPC_QUALITY.Good
                 };
             }
             else
@@ -200,14 +201,14 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                         }
                     );
                 }
-                value.Quality = 192;
+                value.Quality = (int)OPC_QUALITY.Good;
             }
             else
             {
                 _logger.Warn($"TariffList is null");
                 // Replaces the record so a missing list gives quality 0 without the update date or
                 // unit.
-                value = new DataPointValues(dataPointId) { Quality = 0 };
+                value = new DataPointValues(dataPointId) { Quality = (int)OPC_QUALITY.BadNonSpecific };
             }
 
             return value;
@@ -220,12 +221,12 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             if (data is object)
             {
                 value.Value = data.CurrentTariffNumber.ToString();
-                value.Quality = 192;
+                value.Quality = (int)OPC_QUALITY.Good;
             }
             else
             {
                 _logger.Warn($"Tariff in progess is null!");
-                value.Quality = 0;
+                value.Quality = (int)OPC_QUALITY.BadNonSpecific;
             }
 
             return value;
@@ -267,7 +268,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                         Id = item.ServiceName,
                         Value = item.Value,
                         Unit = item.DefaultUnit,
-                        Quality = 192,
+                        Quality = (int)OPC_QUALITY.Good,
                         Scale = 1,
                         At = item.LastUpdateDate.ToUnixTimestamp()
                     };
@@ -279,7 +280,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
             {
                 // A missing list is flagged with quality 24, the same code used for a
                 // communication error, while the record keeps its date and unit.
-                dataPointValue.Quality = 24;
+                dataPointValue.Quality = (int)OPC_QUALITY.BadCommunicationFailure;
             }
 
             return dataPointValue;
@@ -327,13 +328,13 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                         }
                     );
                 }
-                value.Quality = 192;
+                value.Quality = (int)OPC_QUALITY.Good;
             }
             else
             {
                 _logger.Warn($"Impulse meter is null");
                 // As for tariffs, a missing list replaces the record with a bare one of quality 0.
-                value = new DataPointValues(dataPointId) { Quality = 0 };
+                value = new DataPointValues(dataPointId) { Quality = (int)OPC_QUALITY.BadNonSpecific };
             }
             return value;
         }
@@ -359,12 +360,12 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Controllers
                         }
                     );
                 }
-                value.Quality = 192;
+                value.Quality = (int)OPC_QUALITY.Good;
             }
             else
             {
                 _logger.Warn($"Analog input is null");
-                value = new DataPointValues(dataPointId) { Quality = 0 };
+                value = new DataPointValues(dataPointId) { Quality = (int)OPC_QUALITY.BadNonSpecific };
             }
             return value;
         }

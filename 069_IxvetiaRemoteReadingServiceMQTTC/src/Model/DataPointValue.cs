@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Ixvetia.Framework.Extension;
+using Ixvetia.RemoteReading.MQTT.Message;
 
 namespace Ixvetia.RemoteReading.ServiceMQTT.Model
 {
@@ -25,7 +26,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Model
         {
             At = at.ToUnixTimestamp();
             Unit = string.IsNullOrEmpty(unit) ? null : unit;
-            Quality = 192;
+            Quality = (int)OPC_QUALITY.Good;
         }
 
         [DataMember(IsRequired = false, EmitDefaultValue = false)]

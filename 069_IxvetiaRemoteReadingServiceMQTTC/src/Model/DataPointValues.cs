@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Ixvetia.Framework.Extension;
+using Ixvetia.RemoteReading.MQTT.Message;
 
 namespace Ixvetia.RemoteReading.ServiceMQTT.Model
 {
@@ -21,7 +22,7 @@ namespace Ixvetia.RemoteReading.ServiceMQTT.Model
         {
             At = at.ToUnixTimestamp();
             Unit = string.IsNullOrEmpty(unit) ? null : unit;
-            Quality = 192;
+            Quality = (int)OPC_QUALITY.Good;
         }
 
         [DataMember(IsRequired = false, EmitDefaultValue = false)]
