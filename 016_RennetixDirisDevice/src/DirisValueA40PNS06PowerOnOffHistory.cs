@@ -65,11 +65,11 @@ namespace Rennetix.DirisDevice
             try
             {
                 day = (byte) (((byte)(firstWord >> 8)) - ((byte)((byte)(firstWord >> 8) & powerTypeData)));
-                minute = (byte) ((byte)(firstWord & 0xff));
-                hour = (byte) ((byte)(secondWord >> 8));
-                second = (byte) ((byte)(secondWord & 0xff));
-                milliSecond = (byte)((byte)(thirdWord >> 8));
-                month = (byte)((byte)(thirdWord & 0xff));
+                minute = (byte)(firstWord & 0xff);
+                hour = (byte)(secondWord >> 8);
+                second = (byte)(secondWord & 0xff);
+                milliSecond = (byte)(thirdWord >> 8);
+                month = (byte)(thirdWord & 0xff);
                 // An invalid component makes the constructor throw; the exception is caught and
                 // DateTime.MinValue is returned, and callers test for that value.
                 date = new DateTime(month + 0x7d0, day, minute, hour, second, milliSecond);

@@ -151,8 +151,8 @@ namespace Rennetix.DirisDevice
                 generalSettingsConfig.SensorConfiguration = (RCMSensorConfiguration)values[4];
                 // Both alarm start delays are stored in milliseconds and exposed in seconds, so a
                 // register value of 1500 reads as 1.5.
-                generalSettingsConfig.DelayOnIdnAlarmStart = (double)(values[5]/1000.0);
-                generalSettingsConfig.DelayOnIpeAlarmStart = (double)(values[6]/1000.0);
+                generalSettingsConfig.DelayOnIdnAlarmStart = values[5]/1000.0;
+                generalSettingsConfig.DelayOnIpeAlarmStart = values[6]/1000.0;
                 generalSettingsConfig.IpeMeasureActivation = (RCMIpeMeasureActivation)values[7];
                 result = new CmdResultOK(s_dev_name, base.Cfg.ServiceName, this.ServiceValue);
             }

@@ -74,7 +74,7 @@ namespace Rennetix.DirisDevice
                     write_values[0] = cSectionContentAutoAddressing.StartAddress;
 
                     // Address 40008 - End Address Range
-                    write_values[1] = (byte)cSectionContentAutoAddressing.EndAddress;
+                    write_values[1] = cSectionContentAutoAddressing.EndAddress;
 
                     result = protocolModBus.Write(s_dev_name, modBusServiceConfig, m_Address, write_values);
                     if (result != null && result.Success)

@@ -320,8 +320,8 @@ namespace Rennetix.DirisDevice
                         data[0] = (ushort)((alarm.Status == YesNoStatus.YES) ? 0 : 1);
                         data[1] = SetCriticality(alarm.Criticality);
                         data[2] = SetAcknowledgementMethod(alarm.AcknowledgementMethod);
-                        data[3] = SetInputForAcknowlegement((alarm as CAnalogAlarmB30).InputAcknowledgement);
-                        data[4] = SetOutputForReport((alarm as CAnalogAlarmB30).OutputReport);
+                        data[3] = SetInputForAcknowlegement(alarm.InputAcknowledgement);
+                        data[4] = SetOutputForReport(alarm.OutputReport);
 
                         if (!string.IsNullOrEmpty(alarm.ServiceID))
                         {

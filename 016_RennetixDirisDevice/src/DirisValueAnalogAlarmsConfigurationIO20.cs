@@ -246,7 +246,7 @@ namespace Rennetix.DirisDevice
                             {
                                 OptionModuleServiceItem optionItem = optionModuleDictionary[analogAlarm.ServiceID];
                                 serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(optionItem.ServiceName);
-                                dataToWrite[7] = (ushort)optionItem.InstanceIndex;
+                                dataToWrite[7] = optionItem.InstanceIndex;
                             }
                             else
                             {

@@ -149,11 +149,11 @@ namespace Rennetix.DirisDevice
 
             if (!breakOut)
             {
-                result = new CmdResultOK((string)s_dev_name, Cfg.ServiceName, ServiceValue);
+                result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
             }
             else
             {
-                result = new CmdResult((string)s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.UNABLE_READ_DEVICE, string.Format("Unable to read the data"));
+                result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.UNABLE_READ_DEVICE, string.Format("Unable to read the data"));
             }
             return result;
 
@@ -246,7 +246,7 @@ namespace Rennetix.DirisDevice
                                 OptionModuleServiceItem optionModule = optionModuleDictionary[analogAlarm.ServiceID];
 
                                 // Fetching the service Id again service to be written on serial device also
-                                serviceId = (int)(ServiceIdDictionary.GetInstance().GetIdFromName(optionModule.ServiceName));
+                                serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(optionModule.ServiceName);
 
                                 //assigning actual module index to the selected optional module service
                                 valuesToWrite[7] = optionModule.InstanceIndex;
@@ -254,7 +254,7 @@ namespace Rennetix.DirisDevice
                             else
                             {
                                 // Fetching the service Id again service to be written on serial device also
-                                serviceId = (int)(ServiceIdDictionary.GetInstance().GetIdFromName(analogAlarm.ServiceID));
+                                serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(analogAlarm.ServiceID);
                                 
                                 //taking default instance for the alarms
                                 valuesToWrite[7] = (UInt16)analogAlarm.InstanceIndex;
@@ -326,7 +326,7 @@ namespace Rennetix.DirisDevice
             }
             else
             {
-                result = new CmdResult((string)s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
+                result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
             }
 
             return result;

@@ -238,7 +238,7 @@ namespace Rennetix.DirisDevice
                             // Output blocks extend the input layout: words 13 and 14 hold the
                             // driving service id and word 15 its zero-based instance.
                             int id = new TwoWordsModBusValue(modbusData[13], modbusData[14]).IntValue;
-                            string serviceName = ServiceIdDictionary.GetInstance().GetNameFromId((int)id);
+                            string serviceName = ServiceIdDictionary.GetInstance().GetNameFromId(id);
 
                             if (optionModuleServices.Contains(serviceName))
                                 output.ServiceID = string.Format("{0}{1}", serviceName, modbusData[15] + 1);
@@ -322,8 +322,8 @@ namespace Rennetix.DirisDevice
 
             // The enum name is appended to the prefix to form the string id used to look up
             // display text.
-            content.AvailableOutputType.Add(new EnumValue { Value = (ushort)AnalogicalMode.InstantValue, EnumStringId = OutputTypeStr + ((AnalogicalMode)AnalogicalMode.InstantValue).ToString() });
-            content.AvailableOutputType.Add(new EnumValue { Value = (ushort)AnalogicalMode.ContAvg, EnumStringId = OutputTypeStr + ((AnalogicalMode)AnalogicalMode.ContAvg).ToString() });
+            content.AvailableOutputType.Add(new EnumValue { Value = (ushort)AnalogicalMode.InstantValue, EnumStringId = OutputTypeStr + AnalogicalMode.InstantValue.ToString() });
+            content.AvailableOutputType.Add(new EnumValue { Value = (ushort)AnalogicalMode.ContAvg, EnumStringId = OutputTypeStr + AnalogicalMode.ContAvg.ToString() });
             return content.AvailableOutputType;
         }
 
@@ -392,8 +392,8 @@ namespace Rennetix.DirisDevice
                                         }
                                     }
 
-                                    modbusData[5] = (ushort)SetAnalogType(item.AnalogType);
-                                    modbusData[6] = (ushort)SetAnalogUnit(item.AnalogInputUnit);
+                                    modbusData[5] = SetAnalogType(item.AnalogType);
+                                    modbusData[6] = SetAnalogUnit(item.AnalogInputUnit);
                                     modbusData[7] = (ushort)item.XOneValue;
                                     ushort[] value2 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(item.YOneValue);
                                     modbusData[8] = value2[0];
@@ -447,8 +447,8 @@ namespace Rennetix.DirisDevice
                                         }
                                     }
 
-                                    modbusData[5] = (ushort)SetAnalogType(item.AnalogType);
-                                    modbusData[6] = (ushort)SetAnalogUnit(item.AnalogInputUnit);
+                                    modbusData[5] = SetAnalogType(item.AnalogType);
+                                    modbusData[6] = SetAnalogUnit(item.AnalogInputUnit);
                                     modbusData[7] = (ushort)item.XOneValue;
                                     ushort[] value2 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(item.YOneValue);
                                     modbusData[8] = value2[0];

@@ -87,8 +87,8 @@ namespace Rennetix.DirisDevice
                             // integers.
                             case OutputAllocationType.Power:
                             case OutputAllocationType.Energy:
-                                channelData.ValueAt0To20mA = (double)(readValues[2 + startOffset] / 1000.0d);
-                                channelData.ValueAt4To20mA = (double)(readValues[4 + startOffset] / 1000.0d);
+                                channelData.ValueAt0To20mA = readValues[2 + startOffset] / 1000.0d;
+                                channelData.ValueAt4To20mA = readValues[4 + startOffset] / 1000.0d;
                                 break;
                             default:
                                 channelData.ValueAt0To20mA = (double)(readValues[2 + startOffset]);

@@ -51,7 +51,7 @@ namespace Rennetix.DirisDevice
                         // Splits the year into century and remainder, for example 2024 becomes 20
                         // and 24.
                         reT.ValueAsRegisters[2] = (ushort)(reQValue.DateTimeValue.Value.Year / 100);
-                        reT.ValueAsRegisters[3] = (ushort)(reQValue.DateTimeValue.Value.Year - (((int)(reQValue.DateTimeValue.Value.Year / 100)) * 100));
+                        reT.ValueAsRegisters[3] = (ushort)(reQValue.DateTimeValue.Value.Year - ((reQValue.DateTimeValue.Value.Year / 100) * 100));
                         reT.ValueAsRegisters[4] = (ushort)reQValue.DateTimeValue.Value.Hour;
                         reT.ValueAsRegisters[5] = (ushort)reQValue.DateTimeValue.Value.Minute;    
                     }

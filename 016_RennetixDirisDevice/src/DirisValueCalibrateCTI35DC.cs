@@ -158,12 +158,12 @@ namespace Rennetix.DirisDevice
 
                     // Writing 0 and then 1 gives the register a rising edge that starts
                     // calibration. The second write only happens if the first one succeeded.
-                    cmdResult = protocolDevice.Write(s_dev_name, serviceCfgDevice as ServiceModBusCfg, m_ctCalibrate_Address, regsValue);
+                    cmdResult = protocolDevice.Write(s_dev_name, serviceCfgDevice, m_ctCalibrate_Address, regsValue);
                     if (cmdResult != null && cmdResult.Success)
                     {
                         regsValue = new ushort[1];
                         regsValue[0] = 1;
-                        cmdResult = protocolDevice.Write(s_dev_name, serviceCfgDevice as ServiceModBusCfg, m_ctCalibrate_Address, regsValue);
+                        cmdResult = protocolDevice.Write(s_dev_name, serviceCfgDevice, m_ctCalibrate_Address, regsValue);
 
                     }
                     // The date is read back after the calibration writes whether or not the second

@@ -39,10 +39,10 @@ namespace Rennetix.DirisDevice
                 paramValue.Init(Convert.ToUInt16(protoValue.ValueAsRegisters[0]), Convert.ToUInt16(protoValue.ValueAsRegisters[1]));
                 // The count is capped at 10 meters, so at most 20 value registers are read
                 // whatever the device reports.
-                if ((int)paramValue.IntValue > NB_MAX_REGISTERS)
+                if (paramValue.IntValue > NB_MAX_REGISTERS)
                     numberOfCounters = NB_MAX_REGISTERS * SIZE_OF_AN_IMPULSE_VALUE;
                 else
-                    numberOfCounters = (int)paramValue.IntValue * SIZE_OF_AN_IMPULSE_VALUE;
+                    numberOfCounters = paramValue.IntValue * SIZE_OF_AN_IMPULSE_VALUE;
 
                 // Meter values begin after the two registers of the count.
                 paramsCount = SIZE_OF_IMPULSE_COUNT_REGISTER;
@@ -147,7 +147,7 @@ namespace Rennetix.DirisDevice
             if (regValue != null && regValue.Length == SIZE_NB_OF_IMPULSE_METERS_REG_ADD)
             {
                 var modbusReg = new TwoWordsModBusValue(regValue[0], regValue[1]);
-                int NbOfImpulseMeters = (int)modbusReg.IntValue;
+                int NbOfImpulseMeters = modbusReg.IntValue;
                 if (NbOfImpulseMeters > 0)
                     result = true;
             }

@@ -163,10 +163,10 @@ namespace Rennetix.DirisDevice
                     write_value[0] = this.SetBaudRate(cSectionContentCommunicationD30.CommunicationBaudRate);
 
                     // Address 40003 : Stop Bit
-                    write_value[1] = (ushort)CommonConfigEnum.GetSuitableStopBitValueforEnum(cSectionContentCommunicationD30.CommunicationStopBit);
+                    write_value[1] = CommonConfigEnum.GetSuitableStopBitValueforEnum(cSectionContentCommunicationD30.CommunicationStopBit);
 
                     // Address 40004 : Parity
-                    write_value[2] = (ushort)CommonConfigEnum.GetSuitableParityValueforEnum(cSectionContentCommunicationD30.CommunicationParity);
+                    write_value[2] = CommonConfigEnum.GetSuitableParityValueforEnum(cSectionContentCommunicationD30.CommunicationParity);
 
                     // Address 40005 : Timeout
                     write_value[3] = (ushort)cSectionContentCommunicationD30.Timeout;

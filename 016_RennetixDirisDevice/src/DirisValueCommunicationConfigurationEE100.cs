@@ -201,9 +201,9 @@ namespace Rennetix.DirisDevice
                         data=new ushort[3];
                         // The enum values are converted back to the raw register codes the device
                         // expects.
-                        data[0] = (ushort)CommonConfigEnum.GetSuitableBaudRateValueforEnum(val.CommunicationBaudRate);
-                        data[1] = (ushort)CommonConfigEnum.GetSuitableStopBitValueforEnum(val.CommunicationStopBit);
-                        data[2] = (ushort)CommonConfigEnum.GetSuitableParityValueforEnum(val.CommunicationParity);
+                        data[0] = CommonConfigEnum.GetSuitableBaudRateValueforEnum(val.CommunicationBaudRate);
+                        data[1] = CommonConfigEnum.GetSuitableStopBitValueforEnum(val.CommunicationStopBit);
+                        data[2] = CommonConfigEnum.GetSuitableParityValueforEnum(val.CommunicationParity);
                         res = prot.Write(s_dev_name, serv, m_Address, data);
                         }
                        if (res != null && res.Success)

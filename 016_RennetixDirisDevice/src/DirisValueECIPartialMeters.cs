@@ -51,7 +51,7 @@ namespace Rennetix.DirisDevice
                     var workValue = DirisValueECIMeters.GetWeightOfInput(new TwoWordsModBusValue(protoValue.ValueAsRegisters[i + 2], protoValue.ValueAsRegisters[i + 3]).DoubleValue);
                     // The four words are combined high first, for example 0,0,1,0 gives 65536, and
                     // then multiplied by the weight. Above 2^53 a double loses precision.
-                    impulsecMeter.MeterValue = (UInt64)(((UInt64)H1 << 48) + ((UInt64)H2 << 32) + ((UInt64)L1 << 16) + ((UInt64)L2)) * workValue;
+                    impulsecMeter.MeterValue = (((UInt64)H1 << 48) + ((UInt64)H2 << 32) + ((UInt64)L1 << 16) + ((UInt64)L2)) * workValue;
 
                     (m_serviceValue as CImpulseMeters).Meters.Add(impulsecMeter);
                 }

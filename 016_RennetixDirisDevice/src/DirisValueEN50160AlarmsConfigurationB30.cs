@@ -131,7 +131,7 @@ namespace Rennetix.DirisDevice
                         enAlarm.AcknowledgementMethod = GetAcknowledgementMethod(modbusvalues[2]);
                         // The cast does nothing, because ReadOperation already returns ushort
                         // values.
-                        enAlarm.InputAcknowledgement = GetInputForAcknowlegement((ushort)modbusvalues[3]);
+                        enAlarm.InputAcknowledgement = GetInputForAcknowlegement(modbusvalues[3]);
                         enAlarm.OutputReport = GetOutputForReport(modbusvalues[4]);
 
                         enAlarm.EventType = GetEventAlarmType(modbusvalues[5]);

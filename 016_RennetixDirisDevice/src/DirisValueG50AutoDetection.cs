@@ -202,7 +202,7 @@ namespace Rennetix.DirisDevice
             } while (!isReadingCompleted);
 
             sectionContent.IsDoAutoDetection = false;
-            regsRecords = protocolModBus.ReadOperation(this.m_ConflictDevice, (ushort)CONFLICTED_DEVICE_DATA_LEN); //96
+            regsRecords = protocolModBus.ReadOperation(this.m_ConflictDevice, CONFLICTED_DEVICE_DATA_LEN); //96
             if (result != null && result.Success && regsRecords != null)
             {
                 GetConflictedDeviceList(regsRecords, sectionContent);

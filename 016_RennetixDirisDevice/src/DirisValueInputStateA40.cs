@@ -79,7 +79,7 @@ namespace Rennetix.DirisDevice
 
             ProtocolModBus.ProtocolModBus proto = protocol as ProtocolModBus.ProtocolModBus;
 
-            nbInput = proto.ReadOperation(INPUT_COUNT, SIZE_INPUT_COUNT) as ushort[];
+            nbInput = proto.ReadOperation(INPUT_COUNT, SIZE_INPUT_COUNT);
 
             if (nbInput != null && nbInput.Length == SIZE_INPUT_COUNT)
             {

@@ -188,7 +188,7 @@ namespace Rennetix.DirisDevice
                 //Read Log size values.
                 regs = protocol.ReadOperation(m_AddressLogSize, m_LengthLogSize);
                 if (regs != null)
-                    contentLoadCurve.LogSize = (int)(new TwoWordsModBusValue((ushort)regs[0], (ushort)regs[1])).DoubleValue;
+                    contentLoadCurve.LogSize = (int)(new TwoWordsModBusValue(regs[0], regs[1])).DoubleValue;
 
                 serviceCmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
             }

@@ -540,10 +540,10 @@ namespace Rennetix.DirisDevice
             // Mirrors the layout in GetLoadsValue; registers 6 to 14 keep whatever the reused
             // buffer already held.
             writeValuesRegs[0] = (ushort)((load.IsEnabled) ? 1 : 0);
-            writeValuesRegs[1] = (UInt16)SetLoadType(load.LoadType);
-            writeValuesRegs[2] = (UInt16)SetCTUsed(load.CT1);
-            writeValuesRegs[3] = (UInt16)SetCTUsed(load.CT2);
-            writeValuesRegs[4] = (UInt16)SetCTUsed(load.CT3);
+            writeValuesRegs[1] = SetLoadType(load.LoadType);
+            writeValuesRegs[2] = SetCTUsed(load.CT1);
+            writeValuesRegs[3] = SetCTUsed(load.CT2);
+            writeValuesRegs[4] = SetCTUsed(load.CT3);
             writeValuesRegs[5] = (UInt16)load.NominalCurrent;
             writeValuesRegs[15] = (UInt16)load.Nature;
             writeValuesRegs[16] = (UInt16)load.Usage;

@@ -38,7 +38,7 @@ namespace Rennetix.DirisDevice
 
             for (int i = 0; i < m_NumberofAlarms; i++)
             {
-                register_value = pModBus.ReadOperation(register_address, (ushort)m_Length);
+                register_value = pModBus.ReadOperation(register_address, m_Length);
                 if (register_value != null)
                 {
                     CLogicalAlarmB30 varObj = new CLogicalAlarmB30();

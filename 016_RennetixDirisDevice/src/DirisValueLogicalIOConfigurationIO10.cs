@@ -221,7 +221,7 @@ namespace Rennetix.DirisDevice
             {
                 sectioncontent.HFIntegrationPeriod = measurementwordsHourAndTarif[0];
                 sectioncontent.HFSource = (HourFractionSource)measurementwordsHourAndTarif[1];
-                sectioncontent.HFInput = (Inputs)(UInt16)measurementwordsHourAndTarif[2];
+                sectioncontent.HFInput = (Inputs)measurementwordsHourAndTarif[2];
             }
             else
             {
@@ -252,8 +252,8 @@ namespace Rennetix.DirisDevice
             measurementwordsHourAndTarif = protocol.ReadOperation(m_TariffsAddress, m_TariffsLength);
             if (measurementwordsHourAndTarif != null)
             {
-                sectioncontent.TSNumber = (UInt16)measurementwordsHourAndTarif[0];
-                sectioncontent.TSSource = (UInt16)measurementwordsHourAndTarif[1];
+                sectioncontent.TSNumber = measurementwordsHourAndTarif[0];
+                sectioncontent.TSSource = measurementwordsHourAndTarif[1];
             }
             else
             {
@@ -303,7 +303,7 @@ namespace Rennetix.DirisDevice
                     logicalInput.MFStatus = (measurementwordsMultifluid[0] == 0) ? (YesNoStatus)1 : (YesNoStatus)0;
                     // Two words combine into one value in hundredths, so a combined value of 1234
                     // gives a weight of 12.34.
-                    logicalInput.PulseMeterWeight = (double)(new TwoWordsModBusValue(measurementwordsMultifluid[1], measurementwordsMultifluid[2])).DoubleValue / 100;
+                    logicalInput.PulseMeterWeight = (new TwoWordsModBusValue(measurementwordsMultifluid[1], measurementwordsMultifluid[2])).DoubleValue / 100;
 
 
                     logicalInput.PulseMeterUnit = GetPulseMeterUnit(measurementwordsMultifluid[3], pulseUnit, m_ExtendedUnitJBusVersion, logicalInput.AvailablePulseUnit);
@@ -593,7 +593,7 @@ namespace Rennetix.DirisDevice
 
                         // The register address comes from SequenceNumber rather than list
                         // position, using the same address formula as the read.
-                        ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_Address + ((((CfgLogicalIO10Input)input).SequenceNumber - 1) * m_InputOffset)), data);
+                        ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_Address + ((input.SequenceNumber - 1) * m_InputOffset)), data);
                         #endregion Offset 0
 
                         #region Multifludi
@@ -602,41 +602,41 @@ namespace Rennetix.DirisDevice
                             multifluidset = new UInt16[m_LenghtMultiFluid];
 
                             // Inverts the read mapping: Yes is written as 0.
-                            multifluidset[0] = (((CfgLogicalIO10Input)input).MFStatus == YesNoStatus.Yes) ? (UInt16)0 : (UInt16)1;
+                            multifluidset[0] = (input.MFStatus == YesNoStatus.Yes) ? (UInt16)0 : (UInt16)1;
                             // Example: a weight of 12.34 is sent as 1234 split across two words.
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(((CfgLogicalIO10Input)input).PulseMeterWeight * 100));
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(input.PulseMeterWeight * 100));
                             multifluidset[1] = lt16[0];
                             multifluidset[2] = lt16[1];
-                            multifluidset[3] = SetPulseMeterUnit(((CfgLogicalIO10Input)input).PulseMeterUnit);
-                            multifluidset[4] = (UInt16)((CfgLogicalIO10Input)input).Nature;
-                            multifluidset[5] = (UInt16)((CfgLogicalIO10Input)input).Usage;
+                            multifluidset[3] = SetPulseMeterUnit(input.PulseMeterUnit);
+                            multifluidset[4] = (UInt16)input.Nature;
+                            multifluidset[5] = (UInt16)input.Usage;
 
                             offset = 6;
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(((CfgLogicalIO10Input)input).CustomUnit, 16);
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(input.CustomUnit, 16);
                             for (int lin16 = 0; lin16 < lt16.Length; lin16++)
                             {
                                 multifluidset[offset++] = lt16[lin16];
                             }
 
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(((CfgLogicalIO10Input)input).CustomUsage, 16);
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(input.CustomUsage, 16);
                             for (int lin16 = 0; lin16 < lt16.Length; lin16++)
                             {
                                 multifluidset[offset++] = lt16[lin16];
                             }
 
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(((CfgLogicalIO10Input)input).CustomNature, 16);
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(input.CustomNature, 16);
                             for (int lin16 = 0; lin16 < lt16.Length; lin16++)
                             {
                                 multifluidset[offset++] = lt16[lin16];
                             }
 
-                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(((CfgLogicalIO10Input)input).MultiFluidName, 16);
+                            lt16 = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(input.MultiFluidName, 16);
                             for (int lin16 = 0; lin16 < lt16.Length; lin16++)
                             {
                                 multifluidset[offset++] = lt16[lin16];
                             }
 
-                            ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_AddressMultiFluid + ((((CfgLogicalIO10Input)input).SequenceNumber - 1) * m_OccuranceOffsetMultiFluid)), multifluidset);
+                            ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_AddressMultiFluid + ((input.SequenceNumber - 1) * m_OccuranceOffsetMultiFluid)), multifluidset);
                         }
                         #endregion Multifludi
 
@@ -647,7 +647,7 @@ namespace Rennetix.DirisDevice
                     }
                     // Once SequenceNumber reaches m_NumberofInputs, the remaining list entries are
                     // not written.
-                    if (((CfgLogicalIO10Input)input).SequenceNumber >= m_NumberofInputs)   //COunt for the inputs registers
+                    if (input.SequenceNumber >= m_NumberofInputs)   //COunt for the inputs registers
                     {
                         break;
                     }
@@ -677,7 +677,7 @@ namespace Rennetix.DirisDevice
                             data[offset++] = lt16[lin16];
                         }
 
-                        ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_AddressOutputs + ((((CfgLogicalIO10Output)output).SequenceNumber - 1) * m_OutputsOffset)), data);
+                        ret = prot.Write(s_dev_name, modBusService, (UInt16)(m_AddressOutputs + ((output.SequenceNumber - 1) * m_OutputsOffset)), data);
 
                         if (ret != null && ret.Success)
                         {
@@ -687,7 +687,7 @@ namespace Rennetix.DirisDevice
 
                     // As with inputs, once SequenceNumber reaches the limit the remaining entries
                     // are skipped.
-                    if (((CfgLogicalIO10Output)output).SequenceNumber >= m_NumberofOutputs)  //Count for the outputs registers
+                    if (output.SequenceNumber >= m_NumberofOutputs)  //Count for the outputs registers
                     {
                         break;
                     }

@@ -131,7 +131,7 @@ namespace Rennetix.DirisDevice
                 addressUse = (ushort)(m_Address + i * m_InputOffset);
                 addressMultiFluid = (ushort)(m_AddressMultiFluid + i * m_OccuranceOffsetMultiFluid);
 
-                arrWReadAll = protocolMB.ReadOperation((ushort)(addressUse), m_Length, null);
+                arrWReadAll = protocolMB.ReadOperation(addressUse, m_Length, null);
                 arrWMFReadAll = protocolMB.ReadOperation(addressMultiFluid, m_LenghtMultiFluid, null);
 
                 // Reading stops at the first failed input. Inputs read before it stay in the list
@@ -222,7 +222,7 @@ namespace Rennetix.DirisDevice
                 // Each output has its own block, m_OutputsOffset apart.
                 addressOutput = (ushort)(m_AddressOutputs + i * m_OutputsOffset);
 
-                arrWInput = protocolMB.ReadOperation((ushort)(addressOutput), OutputsWordLength, null);
+                arrWInput = protocolMB.ReadOperation(addressOutput, OutputsWordLength, null);
 
                 if (arrWInput != null  && arrWReadAll != null && arrWReadAllEnergyPulse != null && arrWReadAllTopSynchro != null)
                 {
@@ -349,12 +349,12 @@ namespace Rennetix.DirisDevice
                     break;
                 case (ushort)LogicalIOFunction.HourFraction:
                     {
-                        nLogicalInput = (LogicalIOFunction)LogicalIOFunction.HourFraction;
+                        nLogicalInput = LogicalIOFunction.HourFraction;
                     }
                     break;
                 case (ushort)LogicalIOFunction.TariffSynchro:
                     {
-                        nLogicalInput = (LogicalIOFunction)LogicalIOFunction.TariffSynchro;
+                        nLogicalInput = LogicalIOFunction.TariffSynchro;
                     }
                     break;
                 // For a not-reported code, the mode is inferred from the other settings. The first
@@ -378,7 +378,7 @@ namespace Rennetix.DirisDevice
                         }
                         else if ((sectioncontent.TripBreakerStatus == YesNoStatus.No) && ((int)sectioncontent.BreakerInput == logicalInput.Index - 1 || (int)sectioncontent.TripInput == logicalInput.Index - 1 || (int)sectioncontent.DrawerInput == logicalInput.Index - 1))
                         {
-                            nLogicalInput = (LogicalIOFunction)LogicalIOFunction.BreakerStatus;
+                            nLogicalInput = LogicalIOFunction.BreakerStatus;
                         }
                     }
                     break;
@@ -415,8 +415,8 @@ namespace Rennetix.DirisDevice
             if (tempInput != null)
             {
 
-                IList<CfgInputOutputBase> InputIO = tempInput.InputsList as IList<CfgInputOutputBase>;
-                IList<CfgInputOutputBase> OutputIO = tempInput.OutputsList as IList<CfgInputOutputBase>;
+                IList<CfgInputOutputBase> InputIO = tempInput.InputsList;
+                IList<CfgInputOutputBase> OutputIO = tempInput.OutputsList;
                 double jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
 
                 cmdResult = this.UnlockRegister(s_dev_name, service, value, protocol);
@@ -453,7 +453,7 @@ namespace Rennetix.DirisDevice
                             arrWLabelName = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue((int)Math.Round(input.PulseMeterWeight * 100));
                             mfArray[1] = arrWLabelName[0];
                             mfArray[2] = arrWLabelName[1];
-                            mfArray[3] = (ushort)SetPulseMeterUnit(input.PulseMeterUnit);
+                            mfArray[3] = SetPulseMeterUnit(input.PulseMeterUnit);
                             mfArray[4] = (ushort)input.Nature;
                             mfArray[5] = (ushort)input.Usage;
                             // The string order here matches the read layout: name at 6, then

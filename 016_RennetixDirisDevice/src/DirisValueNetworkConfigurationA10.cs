@@ -195,7 +195,7 @@ namespace Rennetix.DirisDevice
                 if (null != result && result.Success)
                 {
                     intValues = new ushort[2];
-                    intValues[0] = GetSuitableValueforEnum((HourAllocation)servValue.HoursMeterAllocation);
+                    intValues[0] = GetSuitableValueforEnum(servValue.HoursMeterAllocation);
                     // The cast keeps only the low 16 bits; for example 70000 is written as 4464.
                     intValues[1] = (ushort)(servValue.HourMeterTriggerThreshold);
 

@@ -274,7 +274,7 @@ namespace Rennetix.DirisDevice
                 {
                     //Write Hours Meter properties
                     intValues = new ushort[2];
-                    intValues[0] = GetSuitableValueforEnum((HourAllocation)servValue.HoursMeterAllocation);
+                    intValues[0] = GetSuitableValueforEnum(servValue.HoursMeterAllocation);
                     // The cast keeps only the low 16 bits of the threshold.
                     intValues[1] = (ushort)(servValue.HourMeterTriggerThreshold);
 

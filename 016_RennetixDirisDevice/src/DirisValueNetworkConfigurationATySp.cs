@@ -41,8 +41,8 @@ namespace Rennetix.DirisDevice
             CSectionContentNetworkATyS regView = m_serviceValue as CSectionContentNetworkATyS;
 
             ushort[] values = m.ReadOperation(
-                (ushort)m_Address,
-                (ushort)m_Length, null);
+                m_Address,
+                m_Length, null);
 
             // A null array means the read failed. The previous contents of the service value are
             // then left as they were, and only the error result reports the failure.

@@ -37,7 +37,7 @@ namespace Rennetix.DirisDevice
 
             // One register only; if it cannot be read, IsNewFirmware keeps whatever value it
             // already had.
-            read_values = protocolModBus.ReadOperation((ushort)SOFTWARE_VERSION_REGISTER_ADDRESS, 1);
+            read_values = protocolModBus.ReadOperation(SOFTWARE_VERSION_REGISTER_ADDRESS, 1);
             if (read_values != null)
             {
                 // Versions 256 to 299 inclusive count as old firmware; for example 270 gives

@@ -36,8 +36,8 @@ namespace Rennetix.DirisDevice
             CSwitchOperatingMode regView = m_serviceValue as CSwitchOperatingMode;
 
             ushort[] values = m.ReadOperation(
-                (ushort)m_Address,
-                (ushort)m_Length, null);
+                m_Address,
+                m_Length, null);
 
             if (null != values)
             {

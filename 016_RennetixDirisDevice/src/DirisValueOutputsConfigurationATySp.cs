@@ -58,8 +58,8 @@ namespace Rennetix.DirisDevice
                 regView.Outputs.Clear();
 
                 ushort[] values = m.ReadOperation(
-                    (ushort)m_Address,
-                    (ushort)m_Length, null);
+                    m_Address,
+                    m_Length, null);
 
                 if (null != values)
                 {

@@ -474,7 +474,7 @@ namespace Rennetix.DirisDevice
         private CAnalogAlarmSpecificData InitAnalogAlarmLogData(ushort[] regsData, int recordIndex)
         {
             int variableId = new TwoWordsModBusValue(regsData[recordIndex + 6], regsData[recordIndex + 7]).IntValue;
-            string variableTitle = ((ServiceIdDictionary)ServiceIdDictionary.GetInstance()).GetNameFromId(variableId);
+            string variableTitle = ServiceIdDictionary.GetInstance().GetNameFromId(variableId);
             // Registers +13 to +16 and +17 to +20 each hold a signed four-word value, so the
             // record needs 21 registers.
             long variableValueNominal = DirisValueCommonUtilityFunctions.GetSignedValueFromFourWords(regsData
@@ -486,8 +486,8 @@ namespace Rennetix.DirisDevice
 
             return new CAnalogAlarmSpecificData(variableTitle
                 , variableId
-                , (ushort)regsData[recordIndex + 8]
-                , (ushort)regsData[recordIndex + 9], regsData[recordIndex + 10]
+                , regsData[recordIndex + 8]
+                , regsData[recordIndex + 9], regsData[recordIndex + 10]
                 , regsData[recordIndex + 11]
                 , (double)regsData[recordIndex + 12] / 10
                 , variableValueNominal
@@ -499,11 +499,11 @@ namespace Rennetix.DirisDevice
         private CProtectionAlarmSpecificData InitProtectionAlarmLogData(ushort[] regsData, int recordIndex)
         {
             int variableId = new TwoWordsModBusValue(regsData[recordIndex + 6], regsData[recordIndex + 7]).IntValue;
-            string variableTitle = ((ServiceIdDictionary)ServiceIdDictionary.GetInstance()).GetNameFromId(variableId);
+            string variableTitle = ServiceIdDictionary.GetInstance().GetNameFromId(variableId);
 
             return new CProtectionAlarmSpecificData(variableTitle
             , variableId
-            , (ushort)regsData[recordIndex + 8]
+            , regsData[recordIndex + 8]
             , regsData[recordIndex + 9], regsData[recordIndex + 10]);
         }
 
@@ -581,7 +581,7 @@ namespace Rennetix.DirisDevice
                 new TwoWordsModBusValue(regsData[recordIndex + 6], regsData[recordIndex + 7]).IntValue
                 , regsData[recordIndex + 11],
                 (double)nowU12Value,
-                (double)nowRISRValue,
+                nowRISRValue,
                 Convert.ToByte(regsData[recordIndex] >> 8));
 
         }

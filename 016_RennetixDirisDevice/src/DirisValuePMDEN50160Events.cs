@@ -116,7 +116,7 @@ namespace Rennetix.DirisDevice
                                     // and every field is decoded relative to the record start.
                                     for (int recordIndex = 0; recordIndex < regsData.Length && isEnd == false; recordIndex += sizeDataInFirstFrame)
                                     {
-                                        var item = _serviceList.Select(innerItem => ConvertToValueAG(regsData.Skip(recordIndex).ToArray(), (ServiceModBusFrameCfgAG)innerItem)).ToList<IValue>();
+                                        var item = _serviceList.Select(innerItem => ConvertToValueAG(regsData.Skip(recordIndex).ToArray(), innerItem)).ToList<IValue>();
                                         var value = new CValueList(item.ToList(), CreateKey(item));
                                         // Stops at the record whose key matches the caller's key,
                                         // so only records newer than that key are returned; a null

@@ -91,7 +91,7 @@ namespace Rennetix.DirisDevice
                 // and its item is at 10.
                 int offset = m_Offset * i;
                 ModBusValue modValue = (ModBusValue)ProtoValue;
-                int id_hex = new TwoWordsModBusValue((UInt16)modValue.ValueAsRegisters[offset], (UInt16)modValue.ValueAsRegisters[offset + 1]).IntValue;
+                int id_hex = new TwoWordsModBusValue(modValue.ValueAsRegisters[offset], modValue.ValueAsRegisters[offset + 1]).IntValue;
                 // An id the dictionary does not know becomes an empty ServiceId rather than null,
                 // so the entry is still kept.
                 string id = ServiceIdDictionary.GetInstance().GetNameFromId(id_hex);
@@ -124,7 +124,7 @@ namespace Rennetix.DirisDevice
                 for (int i = 0; i < m_OccurenceCount; i++)
                 {
                     int offset = m_Offset * i;
-                    int id_hex = new TwoWordsModBusValue((UInt16)buf[offset], (UInt16)buf[offset + 1]).IntValue;
+                    int id_hex = new TwoWordsModBusValue(buf[offset], buf[offset + 1]).IntValue;
                     string id = ServiceIdDictionary.GetInstance().GetNameFromId(id_hex);
                     id = (id != null) ? id : string.Empty;
 

@@ -34,8 +34,8 @@ namespace Rennetix.DirisDevice
             CSwitchProductAvailability regView = m_serviceValue as CSwitchProductAvailability;
 
             ushort[] values = m.ReadOperation(
-                (ushort)m_Address,
-                (ushort)m_Length, null);
+                m_Address,
+                m_Length, null);
 
             if (null != values)
             {

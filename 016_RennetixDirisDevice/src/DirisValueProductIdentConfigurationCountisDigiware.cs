@@ -51,14 +51,14 @@ namespace Rennetix.DirisDevice
                 UInt16[] devName = new UInt16[8];
                 // The device name is 8 registers starting at offset 50, so m_Length must exceed 57
                 // or Array.Copy throws.
-                Array.Copy(registers, 50, devName, 0, (int)8);
+                Array.Copy(registers, 50, devName, 0, 8);
                 //Device Name
                 serviceValue.Name = DirisValueCommonUtilityFunctions.GetStringFromWordsReverseValue(devName);
 
                 //Extra registeres
                 UInt16[] authorisation = new UInt16[2];
                 // Offsets 67 and 68 are shown as hex text; this needs m_Length of at least 69.
-                Array.Copy(registers, 67, authorisation, 0, (int)2);
+                Array.Copy(registers, 67, authorisation, 0, 2);
                 serviceValue.Identification = DirisValueCommonUtilityFunctions.GetStringFromHexValue(authorisation);
 
                 //Model Name               

@@ -91,16 +91,16 @@ namespace Rennetix.DirisDevice
                     pulseOutputAlarmCfg.RelayState = CommonConfigEnum.GetRelayStateFromValue(wordArray[10]);
                     sectionCotentPulse.PulseOutputs.Add(pulseOutputAlarmCfg);
 
-                    result = new CmdResultOK((string)s_dev_name, Cfg.ServiceName, ServiceValue);
+                    result = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
                 }
                 else
                 {
-                    result = new CmdResult((string)s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.UNABLE_READ_DEVICE, string.Format("Unable to read the data"));
+                    result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.UNABLE_READ_DEVICE, string.Format("Unable to read the data"));
                 }
             }
             else
             {
-                result = new CmdResult((string)s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.EXCEPTION, string.Format("pulse module not available"));
+                result = new CmdResult(s_dev_name, Cfg.ServiceName, CmdResult.ECmdError.EXCEPTION, string.Format("pulse module not available"));
             }          
 
             return result;
@@ -176,17 +176,17 @@ namespace Rennetix.DirisDevice
                     }
                     else
                     {
-                        result = new CmdResult((string)s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
+                        result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
                     }
 	            }
                 else
                 {
-                    result = new CmdResult((string)s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
+                    result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
                 }
             }
             else
             {
-                result = new CmdResult((string)s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
+                result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.ECmdError.INVALID_PARAMETER);
             }
 
             return result;

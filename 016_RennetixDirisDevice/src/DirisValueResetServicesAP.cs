@@ -126,7 +126,7 @@ namespace Rennetix.DirisDevice
         protected override ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             ushort[] combination = new ushort[2];
-            foreach (IResetService resetService in (writeValue as CResetServices).SelectedValues)
+            foreach (IResetService resetService in writeValue.SelectedValues)
             {
                 foreach (string resetparamTypestr in resetService.ResetParameters)
                 {

@@ -94,7 +94,7 @@ namespace Rennetix.DirisDevice
                     {
                         if (writeParameter != null)
                         {
-                            auxValues[(loadParam.LoadNumber - 1)] = (ushort)writeParameter.Values[0];
+                            auxValues[(loadParam.LoadNumber - 1)] = writeParameter.Values[0];
                             // The device is unlocked again before each register write, then the
                             // reset is stored after it.
                             result = UnlockDevice(s_dev_name, service, value, protocol);

@@ -85,7 +85,7 @@ namespace Rennetix.DirisDevice
         {
             ushort[] combination = new ushort[1];
             m_IsReset_Power_History = false;
-            foreach (IResetService resetService in (writeValue as CResetServices).SelectedValues)
+            foreach (IResetService resetService in writeValue.SelectedValues)
             {
                 foreach (string resetparamTypestr in resetService.ResetParameters)
                 {
@@ -157,7 +157,7 @@ namespace Rennetix.DirisDevice
                                 defaultIntegrationTime = 60;
 
                             //ecriture d'une autre période d'intégration
-                            integrationPeriodBuffer[0] = (ushort)defaultIntegrationTime;                        
+                            integrationPeriodBuffer[0] = defaultIntegrationTime;                        
                             // Every write of this sequence runs, and the first failed one is
                             // returned; otherwise the outcome of the last write.
                             ICmdResult failure = null;

@@ -836,7 +836,7 @@ namespace Rennetix.DirisDevice
             // two-register write starting at UNLOCK_REGISTER_ADDRESS.
             UInt16[] toWrite = new UInt16[2]
                     {
-                        (UInt16)UNLOCK_REGISTER_VAL,
+                        UNLOCK_REGISTER_VAL,
                         0x0
                     };
 

@@ -114,7 +114,7 @@ namespace Rennetix.DirisDevice
                             regsTimeSynchros[1] = arrTemp[1];
                         }
                         regsTimeSynchros[2] = GetSuitableEnableOrDisbaleValueforEnum(section_content.DayLightSavingTime);
-                        regsTimeSynchros[3] = (ushort)SetGMTTimeZoneValue(section_content.GatewayGMTTimeZone);
+                        regsTimeSynchros[3] = SetGMTTimeZoneValue(section_content.GatewayGMTTimeZone);
 
                         result = objprotoval.Write(s_dev_name, sModBuscfg, m_TimeZoneAddress, regsTimeSynchros);
                         if (result != null && result.Success)

@@ -44,7 +44,7 @@ namespace Rennetix.DirisDevice
                 // produces on write.
                 TwoWordsModBusValue value = new TwoWordsModBusValue(regs[1], regs[2]);
                 sectioncontent.MainInstanceId = value.IntValue;
-                sectioncontent.VirtualNetworkId = (ushort)regs[3];
+                sectioncontent.VirtualNetworkId = regs[3];
                 cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
             }
             else

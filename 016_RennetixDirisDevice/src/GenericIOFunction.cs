@@ -241,7 +241,7 @@ namespace Rennetix.DirisDevice
             ushort len = modbusCfg.Len;
 
             // The load number is 1-based; a parameter of another type gives a null reference here.
-            var index = (int)(readParam as CLoadNumberParam).LoadNumber;
+            var index = (readParam as CLoadNumberParam).LoadNumber;
 
             var serviceValue = GetOrCreateServiceValue(readParam, typeof(CString));
 
