@@ -22,9 +22,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         protected override CAnalogAlarmB30 GetAnalogAlarmInstance()
         {
-            CAnalogAlarmB30 alarm = new CAnalogAlarmB30();
-
-            return alarm;
+            return new CAnalogAlarmB30();
         }
 
         #endregion overriden methods

@@ -34,9 +34,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
             (m_serviceValue as CTotalValueCount).TotalInputCount = m_TotalValueCount;
-            ICmdResult ret = new Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
-
-             return ret;
+            return new Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
         }
 
         protected override void UpdateServiceValue(Object cacheParam = null)

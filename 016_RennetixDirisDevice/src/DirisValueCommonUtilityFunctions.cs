@@ -315,9 +315,7 @@ namespace Rennetix.DirisDevice
         public static string GetIPAddresStringFromTwoWords(ushort value1, ushort value2)
         {
             // The high byte of each word is printed first, matching GetTwoWordsFromIPAddresString.
-            string tStrOut = (value1 >> 8) + "." + (byte)value1 + "." + (value2 >> 8) + "." + (byte)value2;
-
-            return tStrOut;
+            return (value1 >> 8) + "." + (byte)value1 + "." + (value2 >> 8) + "." + (byte)value2;
         }
         #endregion
         #region CommonIO

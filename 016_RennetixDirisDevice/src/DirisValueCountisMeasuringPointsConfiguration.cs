@@ -82,8 +82,7 @@ namespace Rennetix.DirisDevice
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg serviceCfg, CValue value, Protocol.Protocol protocol)
         {
             // Writing sends nothing to the meter; it only returns the current value as a success.
-            ICmdResult command_res = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
-            return command_res;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
         }
     }
 }

@@ -39,8 +39,7 @@ namespace Rennetix.DirisDevice
         /// <returns></returns>
         public override ICmdResult ReadServiceForced(string s_dev_name, object param)
         {
-            ICmdResult mCmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
-            return mCmdResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, this.ServiceValue);
         }
 
     }

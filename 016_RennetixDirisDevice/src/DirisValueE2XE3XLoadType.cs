@@ -35,8 +35,7 @@ namespace Rennetix.DirisDevice
         {
             var serviceValue = GetServiceValue();
             serviceValue.ServiceName = this.Cfg.FinalServiceName;
-            ICmdResult result = new CmdResultOK(s_dev_name, this.Cfg.FinalServiceName, serviceValue);
-            return result;
+            return new CmdResultOK(s_dev_name, this.Cfg.FinalServiceName, serviceValue);
         }
     }
 }

@@ -144,8 +144,7 @@ namespace Rennetix.DirisDevice
                 (m_serviceValue as CSectionContentInputsECI).Inputs = inputs;
             }
 
-            ICmdResult closedReadResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, m_serviceValue);
-            return closedReadResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, m_serviceValue);
         }
 
         /// <summary>

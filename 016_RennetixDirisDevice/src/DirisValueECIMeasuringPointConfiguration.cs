@@ -73,8 +73,7 @@ namespace Rennetix.DirisDevice
             // The service value is replaced even when the read failed, so the cached points always
             // reflect the latest attempt.
             ServiceValue = cfgMeasuringPoints;
-            ICmdResult cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(param));
-            return cmdResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(param));
         }
 
         /// <summary>

@@ -30,8 +30,7 @@ namespace Rennetix.DirisDevice
             network.CTPrimary = 2;
             network.CTSecondary = CTSecondary.Value_5_A;
 
-            ICmdResult cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
-            return cmdResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
         }
 
         /// <summary>
@@ -45,9 +44,7 @@ namespace Rennetix.DirisDevice
         {
             // Nothing is sent to the device. Any written network configuration is acknowledged as
             // OK and discarded.
-            ICmdResult cmdResult = new CmdResultOK(s_dev_name, service.ServiceName);
-
-            return cmdResult;
+            return new CmdResultOK(s_dev_name, service.ServiceName);
         }
 
         protected override void UpdateServiceValue(object cacheParam = null)

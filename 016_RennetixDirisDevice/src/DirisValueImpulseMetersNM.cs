@@ -221,8 +221,7 @@ namespace Rennetix.DirisDevice
         /// <returns>An array of OptionModuleType</returns>
         protected virtual OptionModuleType[] ReadOptionModule(ProtocolModBus protocolModBus)
         {
-            OptionModuleType[] optionsModuleArray = DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(this.Cfg, protocolModBus);
-            return optionsModuleArray;
+            return DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(this.Cfg, protocolModBus);
         }
 
         /// <summary>

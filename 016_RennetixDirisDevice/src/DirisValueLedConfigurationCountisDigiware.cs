@@ -162,8 +162,7 @@ namespace Rennetix.DirisDevice
                 return new Rennetix.Protocol.CmdResult(s_dev_name, Cfg.ServiceName, (int)ErrorCode.PROTOCOL_READ_VALUE_ERROR);
             }
 
-            var commandResult = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
-            return commandResult;
+            return new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
         }
 
 

@@ -287,8 +287,7 @@ namespace Rennetix.DirisDevice
 
         protected virtual OptionModuleType[] ReadOptionModule(ProtocolModBus.ProtocolModBus protocolModBus)
         {
-            OptionModuleType[] types = DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(Cfg, protocolModBus);
-            return types;
+            return DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(Cfg, protocolModBus);
         }
 
         /// <summary>
@@ -297,8 +296,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         protected virtual int GetOutputOptionModuleNumber(int outputNumber)
         {
-            int moduleNumber = (outputNumber % 2 == 0) ? ((outputNumber / 2)) : ((outputNumber / 2) + 1);
-            return moduleNumber;
+            return (outputNumber % 2 == 0) ? ((outputNumber / 2)) : ((outputNumber / 2) + 1);
         }
 
         /// <summary>

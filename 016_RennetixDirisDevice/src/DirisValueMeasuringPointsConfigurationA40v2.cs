@@ -51,8 +51,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg serviceCfg, CValue value, Protocol.Protocol protocol)
         {
-            ICmdResult result = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
-            return result;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
         }
     }
 }

@@ -135,8 +135,7 @@ namespace Rennetix.DirisDevice
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg serviceCfg, CValue value, Protocol.Protocol protocol)
         {
-            ICmdResult cmdResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue());
-            return cmdResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue());
         }
     }
 }

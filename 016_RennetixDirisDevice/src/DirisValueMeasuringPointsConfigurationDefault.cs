@@ -101,8 +101,7 @@ namespace Rennetix.DirisDevice
         {
             // Nothing is sent to the device; the write returns the current cached value as an OK
             // result so callers treat it as accepted.
-            ICmdResult polling_service_result = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
-            return polling_service_result;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(null));
         }
     }
 }

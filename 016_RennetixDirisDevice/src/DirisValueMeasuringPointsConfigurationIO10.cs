@@ -87,8 +87,7 @@ namespace Rennetix.DirisDevice
             SetServiceValue(result, param);           
             
             // The result is always reported as OK, whatever happened in the reads above.
-            ICmdResult commandResult = new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(param));
-            return commandResult;
+            return new CmdResultOK(s_dev_name, Cfg.ServiceName, GetServiceValue(param));
         }
 
         /// <summary>

@@ -27,9 +27,7 @@ namespace Rennetix.DirisDevice
 
         protected virtual ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
-            ushort[] combinationRegister = new ushort[1];
-
-            return combinationRegister;
+            return new ushort[1];
         }
 
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)

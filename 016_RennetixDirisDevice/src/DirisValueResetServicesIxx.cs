@@ -514,9 +514,7 @@ namespace Rennetix.DirisDevice
         {
             List<WriteParameter> parameters = GetWriteParameters(s_dev_name, service, value, param);
 
-            ICmdResult cmdRes = InternalWriteServiceForced(s_dev_name, service, value, protocol, parameters);
-
-            return cmdRes;
+            return InternalWriteServiceForced(s_dev_name, service, value, protocol, parameters);
         }
 
         /// <summary>

@@ -75,8 +75,7 @@ namespace Rennetix.DirisDevice
         {
             // The register holds the tariff zero-based and the service shows it one-based, e.g. a
             // raw 0 is tariff 1.
-            int res = currentTariffValue + 1;
-            return res;
+            return currentTariffValue + 1;
         }
         /// <summary>
         /// This will overriding the WriteServiceForced method of Base class

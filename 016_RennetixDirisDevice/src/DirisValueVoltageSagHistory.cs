@@ -18,8 +18,7 @@ namespace Rennetix.DirisDevice
         }
         protected override CVoltageSagSwellEvent CreateVoltageSagSwellEvent()
         {
-            CVoltageSagSwellEvent sagEvent = new CVoltageSagEvent();
-            return sagEvent;
+            return new CVoltageSagEvent();
 
         }
     }

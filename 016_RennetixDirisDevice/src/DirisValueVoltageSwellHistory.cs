@@ -18,8 +18,7 @@ namespace Rennetix.DirisDevice
         }
         protected override CVoltageSagSwellEvent CreateVoltageSagSwellEvent()
         {
-            CVoltageSagSwellEvent swellEvent = new CVoltageSwellEvent();
-            return swellEvent;
+            return new CVoltageSwellEvent();
 
         }
     }

@@ -276,8 +276,7 @@ namespace Rennetix.DirisDevice
 
         protected virtual OptionModuleType[] ReadOptionModule(ProtocolModBus.ProtocolModBus protocolModBus)
         {
-            OptionModuleType[] optionModules = DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(Cfg, protocolModBus); 
-            return optionModules;
+            return DirisValueCommonUtilityFunctions.GetOptionModulesConnectedOnNM(Cfg, protocolModBus);
         }
        
         double GetMeterValue(ushort[] regs, double weight)
