@@ -51,18 +51,18 @@ namespace Rennetix.DirisDevice
             ushort[] regs;
 
             var objprotoval = (Protocol as ProtocolModBus.ProtocolModBus);
-            var srandom = (m_serviceValue as CSectionContentSNTPTopSynchrosG50);
+            var sectionContent = (m_serviceValue as CSectionContentSNTPTopSynchrosG50);
 
             // regs[0] and regs[1] are read below, so m_Length must be at least 2.
             regs = objprotoval.ReadOperation(m_Address, m_Length);
             if (regs != null)
             {
                 // The source list is rebuilt on every read and always holds exactly three entries.
-                srandom.AvailableSources = AssignAvailableSynchroSources();
+                sectionContent.AvailableSources = AssignAvailableSynchroSources();
                 // Register 0 holds the source code and register 1 the period, which is passed
                 // through unchanged.
-                srandom.ProductHistoLogger = GetSynchroSourceValue(regs[0]);
-                srandom.ProductHistoLoggerPeriod = regs[1];
+                sectionContent.ProductHistoLogger = GetSynchroSourceValue(regs[0]);
+                sectionContent.ProductHistoLoggerPeriod = regs[1];
                 result = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
             }
             else

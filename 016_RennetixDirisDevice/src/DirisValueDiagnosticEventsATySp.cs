@@ -203,15 +203,15 @@ namespace Rennetix.DirisDevice
                                 cDiagEvent.EventSeverity = (DiagnosticEventSeverity)nbrOfEvent[cnt + 2];
                                 cDiagEvent.EventStatus = (DiagnosticEventStatus)nbrOfEvent[cnt + 3];
 
-                                var uinttest = Convert.ToUInt16(nbrOfEvent[cnt + 4]);
-                                var uinttest1 = Convert.ToUInt16(nbrOfEvent[cnt + 5]);
-                                var uinttest2 = Convert.ToUInt16(nbrOfEvent[cnt + 6]);
-                                var uinttest3 = Convert.ToUInt16(nbrOfEvent[cnt + 7]);
+                                var dateWord1 = Convert.ToUInt16(nbrOfEvent[cnt + 4]);
+                                var dateWord2 = Convert.ToUInt16(nbrOfEvent[cnt + 5]);
+                                var dateWord3 = Convert.ToUInt16(nbrOfEvent[cnt + 6]);
+                                var dateWord4 = Convert.ToUInt16(nbrOfEvent[cnt + 7]);
 
                                 // The four words form a 64-bit millisecond count, most significant
                                 // word first. For example, words 0, 0, 0, 1000 give 1 second after
                                 // the start of 2000.
-                                currdate = ((ulong)uinttest << 48) + ((ulong)uinttest1 << 32) + ((ulong)uinttest2 << 16) + uinttest3;
+                                currdate = ((ulong)dateWord1 << 48) + ((ulong)dateWord2 << 32) + ((ulong)dateWord3 << 16) + dateWord4;
                                 cDiagEvent.HistoryDateTime = DateTimeFromMiliSecondsSince2000(currdate);
                                 cDiagEvent.Duration = TimeSpan.FromMilliseconds(new TwoWordsModBusValue(nbrOfEvent[cnt + 8], nbrOfEvent[cnt + 9]).DoubleValue);
                                 cDiagEvent.Cause = (int)nbrOfEvent[cnt + 10];
@@ -293,12 +293,12 @@ namespace Rennetix.DirisDevice
                                     cDiagEvent.EventSeverity = (DiagnosticEventSeverity)nbrOfEvent[cnt + 2];
                                     cDiagEvent.EventStatus = (DiagnosticEventStatus)nbrOfEvent[cnt + 3];
 
-                                    var uinttest = Convert.ToUInt16(nbrOfEvent[cnt + 4]);
-                                    var uinttest1 = Convert.ToUInt16(nbrOfEvent[cnt + 5]);
-                                    var uinttest2 = Convert.ToUInt16(nbrOfEvent[cnt + 6]);
-                                    var uinttest3 = Convert.ToUInt16(nbrOfEvent[cnt + 7]);
+                                    var dateWord1 = Convert.ToUInt16(nbrOfEvent[cnt + 4]);
+                                    var dateWord2 = Convert.ToUInt16(nbrOfEvent[cnt + 5]);
+                                    var dateWord3 = Convert.ToUInt16(nbrOfEvent[cnt + 6]);
+                                    var dateWord4 = Convert.ToUInt16(nbrOfEvent[cnt + 7]);
 
-                                    currdate = ((ulong)uinttest << 48) + ((ulong)uinttest1 << 32) + ((ulong)uinttest2 << 16) + uinttest3;
+                                    currdate = ((ulong)dateWord1 << 48) + ((ulong)dateWord2 << 32) + ((ulong)dateWord3 << 16) + dateWord4;
                                     cDiagEvent.HistoryDateTime = DateTimeFromMiliSecondsSince2000(currdate);
                                     cDiagEvent.Duration = TimeSpan.FromMilliseconds(new TwoWordsModBusValue(nbrOfEvent[cnt + 8], nbrOfEvent[cnt + 9]).DoubleValue);
                                     cDiagEvent.Cause = (int)nbrOfEvent[cnt + 10];

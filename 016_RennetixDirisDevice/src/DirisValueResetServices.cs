@@ -34,26 +34,26 @@ namespace Rennetix.DirisDevice
             (this.m_serviceValue as CResetServices).AvailableValues = new List<IResetService>();
             // This group holds the four current peaks, matching the single bit 0x1 in
             // GetCombination.
-            IResetService toto = new CResetService();
-            toto.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(toto);
-            IResetService titi = new CResetService();
-            titi.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
-            titi.ResetParameters.Add(typeof(IQAvgMaxPositiv).FullName.ToString());
-            titi.ResetParameters.Add(typeof(ISSumAvgMaxInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(titi);
-            IResetService tata = new CResetService();
-            tata.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tata);
-            IResetService tutu = new CResetService();
-            tutu.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tutu);
-            IResetService titutu = new CResetService();
-            titutu.ResetParameters.Add(typeof(ITimeCounter).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(titutu);
+            IResetService currentPeaks = new CResetService();
+            currentPeaks.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(currentPeaks);
+            IResetService powerPeaks = new CResetService();
+            powerPeaks.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
+            powerPeaks.ResetParameters.Add(typeof(IQAvgMaxPositiv).FullName.ToString());
+            powerPeaks.ResetParameters.Add(typeof(ISSumAvgMaxInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(powerPeaks);
+            IResetService activeEnergy = new CResetService();
+            activeEnergy.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(activeEnergy);
+            IResetService reactiveEnergy = new CResetService();
+            reactiveEnergy.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(reactiveEnergy);
+            IResetService timeCounter = new CResetService();
+            timeCounter.ResetParameters.Add(typeof(ITimeCounter).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(timeCounter);
         }
 
         public override void SetServiceValue(CValue newValue, object param =null)
@@ -95,13 +95,13 @@ namespace Rennetix.DirisDevice
         protected override ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             int writevalueint = 0; ;
-            ushort[] resulttoto = new ushort[1];
+            ushort[] combinationRegister = new ushort[1];
             // Bits are combined with OR, so the order of selection does not matter. Selecting the
             // same reset twice, or several members of one group, sets the bit only once. For
             // example, I1 and I2 both give 0x1.
-            foreach (var toto in writeValue.SelectedValues)
+            foreach (var selectedReset in writeValue.SelectedValues)
             {
-                foreach (var item in toto.ResetParameters)
+                foreach (var item in selectedReset.ResetParameters)
                 {
                     // Each entry is a full type name stored by UpdateServiceValue. It is turned
                     // back into a Type so it can be compared against the typeof checks in
@@ -113,8 +113,8 @@ namespace Rennetix.DirisDevice
             // Convert.ToUInt16 throws OverflowException above 65535. The highest mask this class
             // can build is 0x1|0x2|0x40|0x80|0x100 = 0x1C3 (451), so the conversion always
             // succeeds while the bit set stays in the low 16 bits.
-            resulttoto[0] = Convert.ToUInt16(writevalueint);
-            return resulttoto;
+            combinationRegister[0] = Convert.ToUInt16(writevalueint);
+            return combinationRegister;
         }
 
         /// <summary>
@@ -170,21 +170,21 @@ namespace Rennetix.DirisDevice
         protected override void UpdateServiceValue(object cacheParam = null)
         {
             (this.m_serviceValue as CResetServices).AvailableValues = new List<IResetService>();
-            IResetService toto = new CResetService();
-            toto.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(toto);
-            IResetService titi = new CResetService();
-            titi.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(titi);
-            IResetService tata = new CResetService();
-            tata.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tata);
-            IResetService tutu = new CResetService();
-            tutu.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tutu);
+            IResetService currentPeaks = new CResetService();
+            currentPeaks.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(currentPeaks);
+            IResetService activePowerPeak = new CResetService();
+            activePowerPeak.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(activePowerPeak);
+            IResetService activeEnergy = new CResetService();
+            activeEnergy.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(activeEnergy);
+            IResetService reactiveEnergy = new CResetService();
+            reactiveEnergy.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(reactiveEnergy);
         }
 
         public override void SetServiceValue(CValue newValue, object param = null)
@@ -220,10 +220,10 @@ namespace Rennetix.DirisDevice
         protected override ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             int writevalueint = 0;
-            ushort[] resulttoto = new ushort[1];
-            foreach (var toto in writeValue.SelectedValues)
+            ushort[] combinationRegister = new ushort[1];
+            foreach (var selectedReset in writeValue.SelectedValues)
             {
-                foreach (var item in toto.ResetParameters)
+                foreach (var item in selectedReset.ResetParameters)
                 {
                     Type t = CreateDeviceServiceType(item);
                     writevalueint = GetCombination(writevalueint,t);
@@ -231,8 +231,8 @@ namespace Rennetix.DirisDevice
             }
             // The largest mask here is 0x1|0x2|0x80|0x100 = 0x183 (387), well inside the ushort
             // range, so Convert.ToUInt16 cannot overflow.
-            resulttoto[0] = Convert.ToUInt16(writevalueint);
-            return resulttoto;
+            combinationRegister[0] = Convert.ToUInt16(writevalueint);
+            return combinationRegister;
         }
 
         int GetCombination(int writevalueint,Type t)
@@ -268,23 +268,23 @@ namespace Rennetix.DirisDevice
         protected override void UpdateServiceValue(object cacheParam = null)
         {
             (this.m_serviceValue as CResetServices).AvailableValues = new List<IResetService>();
-            IResetService toto = new CResetService();
-            toto.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
-            toto.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(toto);
-            IResetService titi = new CResetService();
-            titi.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
-            titi.ResetParameters.Add(typeof(IQAvgMaxPositiv).FullName.ToString());
-            titi.ResetParameters.Add(typeof(ISSumAvgMaxInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(titi);
-            IResetService tata = new CResetService();
-            tata.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tata);
-            IResetService tutu = new CResetService();
-            tutu.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
-            (this.m_serviceValue as CResetServices).AvailableValues.Add(tutu);
+            IResetService currentPeaks = new CResetService();
+            currentPeaks.ResetParameters.Add(typeof(II1AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II2AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(II3AvgMaxInst).FullName.ToString());
+            currentPeaks.ResetParameters.Add(typeof(IInAvgMaxInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(currentPeaks);
+            IResetService powerPeaks = new CResetService();
+            powerPeaks.ResetParameters.Add(typeof(IPAvgMaxPositivInst).FullName.ToString());
+            powerPeaks.ResetParameters.Add(typeof(IQAvgMaxPositiv).FullName.ToString());
+            powerPeaks.ResetParameters.Add(typeof(ISSumAvgMaxInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(powerPeaks);
+            IResetService activeEnergy = new CResetService();
+            activeEnergy.ResetParameters.Add(typeof(IEaPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(activeEnergy);
+            IResetService reactiveEnergy = new CResetService();
+            reactiveEnergy.ResetParameters.Add(typeof(IErPInst).FullName.ToString());
+            (this.m_serviceValue as CResetServices).AvailableValues.Add(reactiveEnergy);
         }
 
         public override void SetServiceValue(CValue newValue, object param = null)
@@ -317,10 +317,10 @@ namespace Rennetix.DirisDevice
         protected override ushort[] GetCombinationRegisterValue(CResetServices writeValue)
         {
             int writevalueint = 0;
-            ushort[] resulttoto = new ushort[1];
-            foreach (var toto in writeValue.SelectedValues)
+            ushort[] combinationRegister = new ushort[1];
+            foreach (var selectedReset in writeValue.SelectedValues)
             {
-                foreach (var item in toto.ResetParameters)
+                foreach (var item in selectedReset.ResetParameters)
                 {
                     Type t = CreateDeviceServiceType(item);
                     writevalueint = GetCombination(writevalueint,t);
@@ -328,8 +328,8 @@ namespace Rennetix.DirisDevice
             }
             // The largest mask here is 0x1|0x2|0x80|0x100 = 0x183 (387), so the conversion to
             // ushort never overflows.
-            resulttoto[0] = Convert.ToUInt16(writevalueint);
-            return resulttoto;
+            combinationRegister[0] = Convert.ToUInt16(writevalueint);
+            return combinationRegister;
         }
 
         int GetCombination(int writevalueint,Type t)
@@ -487,16 +487,16 @@ namespace Rennetix.DirisDevice
         {
             // All three registers start at zero and are only ever ORed into. An empty selection
             // therefore writes 0, 0, 0. regs[1] stays zero because nothing sets a bit in it.
-            ushort[] resulttoto = new ushort[3];
-            foreach (var toto in writeValue.SelectedValues)
+            ushort[] combinationRegisters = new ushort[3];
+            foreach (var selectedReset in writeValue.SelectedValues)
             {
-                foreach (var item in toto.ResetParameters)
+                foreach (var item in selectedReset.ResetParameters)
                 {
                     Type t = CreateDeviceServiceType(item);
-                    GetCombination(resulttoto, t);
+                    GetCombination(combinationRegisters, t);
                 }
             }
-            return resulttoto;
+            return combinationRegisters;
         }
 
         /// <summary>
