@@ -131,7 +131,7 @@ namespace Rennetix.DirisDevice
             var serviceCfgX = service as Rennetix.ProtocolModBus.ServiceModBusCfg;
             // Two registers are written: the unlock code followed by a zero.
             ushort[] writeValue = new UInt16[2];
-            writeValue[0] = 0x1AA9;
+            writeValue[0] = UNLOCK_REGISTER_VAL;
             writeValue[1] = 0;
 
             commandResult = modbus_protocol.Write(s_dev_name, serviceCfgX, UNLOCK_REGISTER_ADDRESS, writeValue);
