@@ -131,7 +131,7 @@ namespace Rennetix.DirisDevice
             var serviceCfgX = service as Rennetix.ProtocolModBus.ServiceModBusCfg;
             // Two registers are written: the unlock code followed by a zero.
             ushort[] writeValue = new UInt16[2];
-            writeValue[0] = 0x1AA9;
+            writeValue[0] = UNLOCK_REGISTER_VAL;
             writeValue[1] = 0;
 
             commandResult = modbus_protocol.Write(s_dev_name, serviceCfgX, UNLOCK_REGISTER_ADDRESS, writeValue);
@@ -162,8 +162,7 @@ namespace Rennetix.DirisDevice
                 return new Rennetix.Protocol.CmdResult(s_dev_name, Cfg.ServiceName, (int)ErrorCode.PROTOCOL_READ_VALUE_ERROR);
             }
 
-            var commandResult = new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
-            return commandResult;
+            return new Rennetix.Protocol.CmdResultOK(s_dev_name, Cfg.ServiceName, ServiceValue);
         }
 
 
