@@ -1,82 +1,92 @@
-using log4net;
-using log4net.Core;
 using Rennetix.ConcentratorWCFSvc;
-using Rennetix.ScheduleWCFSidesItf;
+using Rennetix.Protocol;
 using Rennetix.Services;
-using Rennetix.Services.Alarm;
-using Rennetix.Services.Input;
+using Rennetix.ServerItExchange.Scheduler.Service;
 using System;
 using System.Collections.Generic;
-using System.ServiceModel;
+using System.Net.NetworkInformation;
 using Fenvovio.ServerIT.Services.InputFacade;
 
 namespace Rennetix.ServerItExchange
 {
-    /// <summary>
-    /// Shared alarm flow for services whose GetData returns a single record per configuration
-    /// element.
-    /// </summary>
-    public abstract class ServerItServiceAlarms : ServerItServiceBase
+    //===============================================================================================================
+    //                          ServerItServiceAlarms
+    //===============================================================================================================
+    public class ServerItServiceAlarms : ServerItServiceReadAndSend
     {
+        private static log4net.ILog s_logger = log4net.LogManager.GetLogger(typeof(ServerItServiceAlarms));
+
+        //===============================================================================================================
+        //                          InjectData
+        //===============================================================================================================
+        /// <summary>
+        /// Communicate with the DCS and request device alarms. 
+        /// Data are formatted as DataRecordByRef and then sended to serverit.
+        /// </summary>
+        /// <returns></returns>
         public override void InjectData()
         {
-            ActionConfigServiceServerItBase action = Config as ActionConfigServiceServerItBase;
-            IConcWCFService concentratorDCSItf = null;
-
-            if (action != null)
+            ActionConfigServiceServerItBase cfg = Config as ActionConfigServiceServerItBase;
+            if (cfg != null)
             {
-                List<DataRecordByRef> dataToSend = new List<DataRecordByRef>();
+                IConcWCFService dcsService = null;
+                var listAlarms = new List<DataRecordByRef>();
                 try
                 {
-                    concentratorDCSItf = GetDCSItf(action.DcsIpAddress);
-
-                    // retrieve all data to send in treatBehavior field
-                    foreach (IServerItConfElt serverItConfElt in action.ConfEltList)
+                    //Recuperation de l'interface pour acceder au concentrateur
+                    dcsService = GetDCSItf(cfg.DcsIpAddress);
+                    //recuperation des alarm to be sent to serverit
+                    foreach (IServerItConfElt item in cfg.ConfEltList)
                     {
-                        // The previous send result is passed in so the concrete GetData can use
-                        // it, as in the channel and SNMP alarm services.
-                        var datas = GetData(concentratorDCSItf, action.DeviceId, serverItConfElt, action.HasBeenSentSuccessfuly);
-                        if (datas != null)
-                            dataToSend.Add(datas);
+                        // The previous send outcome is passed in so that the strategy can resend
+                        // alarms that were not delivered.
+                        DataRecordByRef alarms = GetData(dcsService, cfg.DeviceId, item, cfg.HasBeenSentSuccessfuly);
+
+
+                        // Null means the strategy found nothing to send for this item.
+                        if (alarms != null)
+                        {
+                            listAlarms.Add(alarms);
+                        }
                         else
                         {
-                            if (serverItConfElt.Param != null)
+                            if (item.Param != null)
                             {
-                                s_logger.WarnFormat("No changes for the device alarms on item: {0} for device id: {1}", serverItConfElt.Param.ToString(), action.DeviceId);
+                                s_logger.WarnFormat("No changes for the device alarms on item: {0} for device id: {1}", item.Param.ToString(), cfg.DeviceId);
                             }
                             else
                             {
-                                s_logger.WarnFormat("No changes for the device alarms for device id: {0}", action.DeviceId);
+                                s_logger.WarnFormat("No changes for the device alarms for device id: {0}", cfg.DeviceId);
                             }
                         }
                     }
                 }
                 finally
                 {
-                    ReleaseDCSItf(concentratorDCSItf);
+                    //Deconnexion de l'interface du concentrateur
+                    ReleaseDCSItf(dcsService);
                 }
-
-                // send datarecord to server it
-                if (dataToSend.Count != 0)
+                if (listAlarms.Count != 0)
                 {
                     try
                     {
-                        s_logger.InfoFormat("Try to send alarm value to ServerIT for {0}. ActionType: {1}", dataToSend.ToString(),action.ActionType);
-                        // The flag is updated only when something was sent; an empty run leaves it
-                        // as it was.
-                        action.HasBeenSentSuccessfuly = SendDataToServerIt(dataToSend, action);
+                        s_logger.InfoFormat("Try to send alarm value to ServerIT for {0}. ActionType: {1}", listAlarms.ToString(), cfg.ActionType);
+                        // The outcome is stored in the config so that the next scheduled run knows
+                        // whether to resend.
+                        cfg.HasBeenSentSuccessfuly = SendDataToServerIt(listAlarms, cfg);
                     }
-                    catch (System.Exception ex)
+                    catch (Exception e)
                     {
-                        // The exception is logged and not rethrown, so the scheduler sees a normal
-                        // end of run.
-                        action.HasBeenSentSuccessfuly = false;
-                        s_logger.ErrorFormat("Exception in the SendDataToServerIt for device: {0}. Exception: {1}", action.DeviceId, ex.Message);
+                        // An exception counts as a failed send, so the retry happens on the next
+                        // run.
+                        cfg.HasBeenSentSuccessfuly = false;
+                        s_logger.ErrorFormat("Exception in the SendDataToServerIt for device: {0}. Exception: {1}", cfg.DeviceId, e.Message);
                     }
                 }
                 else
                 {
-                    s_logger.WarnFormat("No new alarms info to send To ServerIT for Device id: {0}. ActionType: {1}", action.DeviceId, action.ActionType);
+                    // HasBeenSentSuccessfuly is left unchanged when there is nothing to send.
+                    s_logger.WarnFormat("No new alarms info to send To ServerIT for Device id: {0}. ActionType: {1}", cfg.DeviceId, cfg.ActionType);
                 }
             }
         }

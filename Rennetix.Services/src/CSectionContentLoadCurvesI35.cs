@@ -1,45 +1,33 @@
+using Rennetix.Services.Setup;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
 namespace Rennetix.Services
 {
-    using System.Collections.Generic;
-    using System.Runtime.Serialization;
-
     /// <summary>
-    /// One load's curve settings, sent as a data contract.
+    /// This adds SpecificSettings to the base load-curve section. It re-declares
+    /// ICfgSectionContentLoadCurve, which it already gets from its base class.
     /// </summary>
     [DataContract]
-    public class CLoadCurveDC
+    public class CSectionContentLoadCurvesI35 : CSectionContentLoadCurves, Rennetix.Services.Setup.ICfgSectionContentLoadCurve
     {
-        public CLoadCurveDC()
-        {
+        #region Construction
 
-        }
-        [DataMember]
-        public string LoadName { get; set; }
-        [DataMember]
-        public bool IsLoadUsed { get; set; }
-        [DataMember]
-        public bool IsKWPositive { get; set; }
-        [DataMember]
-        public bool IsKWNegative { get; set; }
-        [DataMember]
-        public int LoadNumber { get; set; }
-    }
-
-    [DataContract]
-    public class CSectionContentLoadCurvesI35DC : CSectionContentLoadCurves, Setup.ICfgSectionContentLoadCurve
-    {
         /// <summary>
-        /// Starts with an empty list rather than null.
+        /// Initializes a new instance of the CSectionContentLoadCurvesI35 class.
         /// </summary>
-        public CSectionContentLoadCurvesI35DC()
-        {
-            LoadCurves = new List<CLoadCurveDC>();
-        }
+        public CSectionContentLoadCurvesI35() { }
 
+        #endregion
 
+        #region Properties
+
+        /// <summary>
+        /// Gets oder sets List off specific measurement settings.
+        /// </summary>
         [DataMember]
         public SpecificSettingsTI SpecificSettings { get; set; }
-        [DataMember]
-        public IList<CLoadCurveDC> LoadCurves { get; set; }
+
+        #endregion
     }
 }
