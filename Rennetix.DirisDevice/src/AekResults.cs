@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class AekResults
+    public enum AekResults
     {
-        public const int R_ERROR_MISC = CmdResult.ERROR_COMMUNICATION;
-        public const int R_ERROR_PARAMETERSNB = CmdResult.ERROR_CONFIG;
+        R_ERROR_MISC = CmdResult.ERROR_COMMUNICATION,
+        R_ERROR_PARAMETERSNB = CmdResult.ERROR_CONFIG
     }
 }

@@ -5,8 +5,8 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class BackResultParam
+    public enum BackResultParam
     {
-        public const int E_VALUE_FORMAT = CmdResult.ERROR_CONFIG;
+        E_VALUE_FORMAT = CmdResult.ERROR_CONFIG
     }
 }

@@ -5,8 +5,8 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class CMD_ERROR
+    public enum CMD_ERROR
     {
-        public const int pas_de_traitement = CmdResult.ERROR_COMMUNICATION;
+        pas_de_traitement = CmdResult.ERROR_COMMUNICATION
     }
 }

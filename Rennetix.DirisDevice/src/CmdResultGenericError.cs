@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class CmdResultGenericError
+    public enum CmdResultGenericError
     {
-        public const int CONCRETE_DATA_TYPE_ERROR = CmdResult.ERROR_CONFIG;
-        public const int FAILED = CmdResult.ERROR_COMMUNICATION;
+        CONCRETE_DATA_TYPE_ERROR = CmdResult.ERROR_CONFIG,
+        FAILED = CmdResult.ERROR_COMMUNICATION
     }
 }

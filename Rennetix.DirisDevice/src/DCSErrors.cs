@@ -5,8 +5,8 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class DCSErrors
+    public enum DCSErrors
     {
-        public const int TM_ERR_DEV_VALUE = CmdResult.ERROR_CONFIG;
+        TM_ERR_DEV_VALUE = CmdResult.ERROR_CONFIG
     }
 }

@@ -5,8 +5,8 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class DataHandlingError
+    public enum DataHandlingError
     {
-        public const int DATA_CANNOT_BE_READ = CmdResult.ERROR_COMMUNICATION;
+        DATA_CANNOT_BE_READ = CmdResult.ERROR_COMMUNICATION
     }
 }

@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class DeviceRetCode
+    public enum DeviceRetCode
     {
-        public const int ModbusWriteError = CmdResult.ERROR_COMMUNICATION;
-        public const int ModbusWrongNumberWordsReadFromDevice = CmdResult.ERROR_COMMUNICATION;
+        ModbusWriteError = CmdResult.ERROR_COMMUNICATION,
+        ModbusWrongNumberWordsReadFromDevice = CmdResult.ERROR_COMMUNICATION
     }
 }

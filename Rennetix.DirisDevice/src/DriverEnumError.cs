@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class DriverEnumError
+    public enum DriverEnumError
     {
-        public const int BAD_PARAMS = CmdResult.ERROR_CONFIG;
-        public const int DATA_RECEIVED_CORRUPTED = CmdResult.ERROR_COMMUNICATION;
+        BAD_PARAMS = CmdResult.ERROR_CONFIG,
+        DATA_RECEIVED_CORRUPTED = CmdResult.ERROR_COMMUNICATION
     }
 }

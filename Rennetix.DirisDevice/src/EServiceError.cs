@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class EServiceError
+    public enum EServiceError
     {
-        public const int eErrorInvalidParam = CmdResult.ERROR_CONFIG;
-        public const int eErrorLinkSpecific = CmdResult.ERROR_COMMUNICATION;
+        eErrorInvalidParam = CmdResult.ERROR_CONFIG,
+        eErrorLinkSpecific = CmdResult.ERROR_COMMUNICATION
     }
 }

@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class EnumGenMessageCode
+    public enum EnumGenMessageCode
     {
-        public const int ERROR_INTERNAL = CmdResult.ERROR_EXCEPTION;
-        public const int ERROR_METHODPARAM = CmdResult.ERROR_CONFIG;
+        ERROR_INTERNAL = CmdResult.ERROR_EXCEPTION,
+        ERROR_METHODPARAM = CmdResult.ERROR_CONFIG
     }
 }

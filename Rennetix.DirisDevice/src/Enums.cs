@@ -7,10 +7,10 @@ namespace Rennetix.DirisDevice
     /// </summary>
     public static class Enums
     {
-        public static class CmdResultKo
+        public enum CmdResultKo
         {
-            public const int ErrorReadProtocol = CmdResult.ERROR_COMMUNICATION;
-            public const int ErrorWriteProtocol = CmdResult.ERROR_COMMUNICATION;
+            ErrorReadProtocol = CmdResult.ERROR_COMMUNICATION,
+            ErrorWriteProtocol = CmdResult.ERROR_COMMUNICATION
         }
     }
 }

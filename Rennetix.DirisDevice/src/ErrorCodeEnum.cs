@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class ErrorCodeEnum
+    public enum ErrorCodeEnum
     {
-        public const int INVALID_VALUE = CmdResult.ERROR_CONFIG;
-        public const int READ_INVALID_DATA = CmdResult.ERROR_COMMUNICATION;
+        INVALID_VALUE = CmdResult.ERROR_CONFIG,
+        READ_INVALID_DATA = CmdResult.ERROR_COMMUNICATION
     }
 }

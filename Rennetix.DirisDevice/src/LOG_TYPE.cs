@@ -5,10 +5,10 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class LOG_TYPE
+    public enum LOG_TYPE
     {
-        public const int RS_CMD_INVALID = CmdResult.ERROR_CONFIG;
-        public const int RS_SEND_INVALID_COMMAND = CmdResult.ERROR_CONFIG;
-        public const int RS_UNKNOWN_EXCEPTION = CmdResult.ERROR_EXCEPTION;
+        RS_CMD_INVALID = CmdResult.ERROR_CONFIG,
+        RS_SEND_INVALID_COMMAND = CmdResult.ERROR_CONFIG,
+        RS_UNKNOWN_EXCEPTION = CmdResult.ERROR_EXCEPTION
     }
 }

@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class RennetixErrors
+    public enum RennetixErrors
     {
-        public const int INTERNAL_ERROR = CmdResult.ERROR_EXCEPTION;
-        public const int READ_FAILED = CmdResult.ERROR_COMMUNICATION;
+        INTERNAL_ERROR = CmdResult.ERROR_EXCEPTION,
+        READ_FAILED = CmdResult.ERROR_COMMUNICATION
     }
 }

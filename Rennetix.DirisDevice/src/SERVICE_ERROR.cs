@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class SERVICE_ERROR
+    public enum SERVICE_ERROR
     {
-        public const int FONCTIONNEMENT_KO = CmdResult.ERROR_COMMUNICATION;
-        public const int PARAMETRES_INCORRECTES = CmdResult.ERROR_CONFIG;
+        FONCTIONNEMENT_KO = CmdResult.ERROR_COMMUNICATION,
+        PARAMETRES_INCORRECTES = CmdResult.ERROR_CONFIG
     }
 }

@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class ServiceReturnCode
+    public enum ServiceReturnCode
     {
-        public const int Failed = CmdResult.ERROR_COMMUNICATION;
-        public const int ReadError = CmdResult.ERROR_COMMUNICATION;
+        Failed = CmdResult.ERROR_COMMUNICATION,
+        ReadError = CmdResult.ERROR_COMMUNICATION
     }
 }

@@ -5,9 +5,9 @@ namespace Rennetix.DirisDevice
     /// <summary>
     /// Error codes of the device services, as CmdResult codes.
     /// </summary>
-    public static class eCmdRetCode
+    public enum eCmdRetCode
     {
-        public const int READ_KO = CmdResult.ERROR_COMMUNICATION;
-        public const int WRITE_OTHER_NOK = CmdResult.ERROR_COMMUNICATION;
+        READ_KO = CmdResult.ERROR_COMMUNICATION,
+        WRITE_OTHER_NOK = CmdResult.ERROR_COMMUNICATION
     }
 }
