@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Rennetix.Tests.Api
 {
-    /// <summary>Connecting to and disconnecting from the API, from another process (064's client).</summary>
+    /// <summary>Connecting to and disconnecting from the API, from another process (Ixvetia.RemoteReading.Client's client).</summary>
     [Collection("Api")]
     public class AuthentificationTests
     {

@@ -117,7 +117,7 @@ namespace Rennetix.Tests.Backup
                 Assert.Equal(file, File.ReadAllText(Path.Combine(Programs, file)));
         }
 
-        /// <summary>One session of the Backup/Restore window (075): it subscribes once, then runs each command as its buttons do.</summary>
+        /// <summary>One session of the Backup/Restore window (BackupRestore): it subscribes once, then runs each command as its buttons do.</summary>
         private static void WindowSession()
         {
             AppDomain session = AppDomain.CurrentDomain;

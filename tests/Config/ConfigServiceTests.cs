@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Rennetix.Tests.Config
 {
-    /// <summary>The Config service exe (011) started beside the tests with no database, until it answers.</summary>
+    /// <summary>The Config service exe (Rennetix.ConfigHostAsExe) started beside the tests with no database, until it answers.</summary>
     public sealed class ConfigServiceProcess : IDisposable
     {
         public readonly string Folder = Path.GetDirectoryName(typeof(Rennetix.ConfigHostAsExe.Application).Assembly.Location);
@@ -67,7 +67,7 @@ namespace Rennetix.Tests.Config
     }
 
     /// <summary>
-    /// Jobs of the Config service, from this process through 003's client. No Device Communication
+    /// Jobs of the Config service, from this process through Rennetix.ConfigClient's client. No Device Communication
     /// service runs here: where 010 pushes a change to it, the call fails and the database change
     /// stays, as the managers do.
     /// </summary>

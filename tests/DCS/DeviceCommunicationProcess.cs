@@ -36,7 +36,7 @@ namespace Rennetix.Tests.DCS
     }
 
     /// <summary>
-    /// The Device Communication exe (042+009) started as a user starts it, from a copy of its output
+    /// The Device Communication exe (Rennetix.ConcentratorWCFSvc) started as a user starts it, from a copy of its output
     /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in (the whole address
     /// range: a meter's reset and save registers sit high), listening on a free port.
     /// </summary>

@@ -14,7 +14,7 @@ using Xunit;
 namespace Rennetix.Tests.DCS
 {
     /// <summary>
-    /// Jobs of the Device Communication service, each from this process through 013's client on
+    /// Jobs of the Device Communication service, each from this process through Rennetix.DCSClient's client on
     /// the started exe, against the Modbus slave stand-in (a UPS battery capacity in holding
     /// register 40, tenths of Ah).
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Rennetix.Tests.Logger
 {
-    /// <summary>The log service exe (054) started beside the tests, fresh Logs folder, until it announces its level.</summary>
+    /// <summary>The log service exe (Ixvetia.EnergyServer.Logger) started beside the tests, fresh Logs folder, until it announces its level.</summary>
     public sealed class LoggerServiceProcess : IDisposable
     {
         public readonly string Folder = Path.GetDirectoryName(typeof(Ixvetia.EnergyServer.Logger.LoggerApplication).Assembly.Location);

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Rennetix.Tests.Schedule
 {
-    /// <summary>Jobs of the Schedule service, from another process through 004's client.</summary>
+    /// <summary>Jobs of the Schedule service, from another process through Rennetix.ScheduleClient's client.</summary>
     public class ScheduleServiceTests : IClassFixture<ScheduleServiceProcess>
     {
         private readonly ScheduleServiceProcess _service;
