@@ -206,8 +206,6 @@ namespace Rennetix.ServerItExchange
                 dataRecord.LocalDateTime = history.HistoryDateTime.Value;
             }
             dataRecord.BoolValue = serverItConfEltAlarm.IsAlarmActive;
-            // 0xC0 is the good-quality value and 0x00 the bad-quality one, as used throughout
-            // these services.
             dataRecord.Quality = (byte)DataRecordQuality.Good;
             dataRecord.Reason = Toolbox.BuildDataRecordReason(result);
 

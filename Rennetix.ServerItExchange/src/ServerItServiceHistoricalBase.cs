@@ -124,7 +124,7 @@ namespace Rennetix.ServerItExchange
                     DataRecordByRef missingRecord = new DataRecordByRef()
                     {
                         LocalDateTime = item.LastSampleTimeStamp.Value.Add(deltaTime),
-                        Quality = 0,
+                        Quality = (byte)DataRecordQuality.Bad,
                         AnalogValue = 0,
                         Reference = item.ServerITReference,
                     };
@@ -140,7 +140,7 @@ namespace Rennetix.ServerItExchange
                         DataRecordByRef secondMissingRecord = new DataRecordByRef()
                         {
                             LocalDateTime = firstRec.LocalDateTime.Add(-deltaTime),
-                            Quality = 0,
+                            Quality = (byte)DataRecordQuality.Bad,
                             AnalogValue = 0,
                             Reference = item.ServerITReference,
                         };
@@ -225,11 +225,11 @@ namespace Rennetix.ServerItExchange
         /// <returns></returns>
         private DataRecordByRef BuildDataRecordByRef(ServerItConfEltBasic item, IHistoryItem val, ICmdResult result)
         {
-            // Defaults to the current time and quality 0 when there is no history item.
+            // Defaults to the current time and bad quality when there is no history item.
             DataRecordByRef dataRecord = new DataRecordByRef()
             {
                 LocalDateTime = DateTime.Now,
-                Quality = 0,
+                Quality = (byte)DataRecordQuality.Bad,
             };
 
             //Variable Destination (NA for Historical anyway ...)
@@ -258,8 +258,8 @@ namespace Rennetix.ServerItExchange
                 else
                 {
                     dataRecord.AnalogValue = 0;
-                    // An unparsable value is sent as 0 with quality 0.
-                    dataRecord.Quality = 0;
+                    // An unparsable value is sent as 0 with bad quality.
+                    dataRecord.Quality = (byte)DataRecordQuality.Bad;
                 }
             }
 

@@ -176,9 +176,8 @@ namespace Rennetix.ServerItExchange
                 else
                 {
                     s_logger.ErrorFormat("Unable to parse the value::Variable={0}::Service={1}::Value={2}", item.ServerITReference, item.ServiceTypeName, val.DegreeCentiGrade);
-                    // A quality of 0 marks a value that could not be parsed; AnalogValue stays at
-                    // 0.
-                    record.Quality = (byte)(0);
+                    // Bad quality marks a value that could not be parsed; AnalogValue stays at 0.
+                    record.Quality = (byte)DataRecordQuality.Bad;
                 }
             }
 

@@ -132,13 +132,13 @@ namespace Rennetix.ServerItExchange
                         else
                         {
                             s_logger.ErrorFormat("Unable to parse the value::Variable={0}::Service={1}::Value={2}", item.ServerITReference, item.ServiceTypeName, val.Value);
-                            record.Quality = (byte)(0);
+                            record.Quality = (byte)DataRecordQuality.Bad;
                         }
                     }
                 }
                 else // Index to extract is not managed by the service
                 {
-                    record.Quality = (byte)(0);
+                    record.Quality = (byte)DataRecordQuality.Bad;
                     s_logger.ErrorFormat("This StateID {0} doesn't manage by this device. Service={1}, DeviceID={2}", item.Index.ToString(), item.ServiceTypeName, deviceID);
                 }
             }

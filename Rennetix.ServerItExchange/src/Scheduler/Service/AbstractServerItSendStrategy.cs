@@ -1,4 +1,5 @@
 using log4net;
+using Rennetix.ConcentratorWCFSvc;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.Services;
 using System;
@@ -112,8 +113,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
             data.Reference = item.ServerITReference;
             data.LocalDateTime = ChangeDetection.ChangeTimeStamp(item, result.Value);
             data.BoolValue = alarmsItem.IsAlarmActive;
-            // Quality 192 marks the record as good; CreateBadQualityData uses 0.
-            data.Quality = (byte)192;
+            data.Quality = (byte)DataRecordQuality.Good;
             data.Reason = Toolbox.BuildDataRecordReason(result);
 
             Logger.InfoFormat("Create of Good quality data for the ServerIT reference: {0}", data.Reference);
@@ -132,7 +132,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
             lprTagRec.Reference = serverItConfElt.ServerITReference;
             lprTagRec.LocalDateTime = DateTime.Now;
             lprTagRec.BoolValue = alarmsItem.IsAlarmActive;
-            lprTagRec.Quality = (byte)0;
+            lprTagRec.Quality = (byte)DataRecordQuality.Bad;
             lprTagRec.Reason = Toolbox.BuildDataRecordReason(result);
 
             Logger.InfoFormat("Create of Badquality data for the ServerIT reference: {0} with value: {1}",
