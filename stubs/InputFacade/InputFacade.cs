@@ -1,8 +1,8 @@
 // Server stand-in: the outside data server's InputFacade web service that the Schedule service
-// publishes its readings to. Hosts Fenvovio.ServerIT.Services.InputFacade's IDataRecord contract over basicHttpBinding at
-// http://127.0.0.1:<port>/InputFacade/DataRecord, keeps each received record as one line
-// "<service name>|<reference>|<value>|<quality>|<local time>" on stdout (and appended to the file
-// given, if any) and answers the number of records inserted.
+// publishes its readings to. Hosts Fenvovio.ServerIT.Services.InputFacade's IDataRecord contract
+// over basicHttpBinding at http://127.0.0.1:<port>/InputFacade/DataRecord, keeps each received
+// record as one line "<service name>|<reference>|<value>|<quality>|<local time>" on stdout (and
+// appended to the file given, if any) and answers the number of records inserted.
 // Run: mono InputFacade.exe <port> [records file]
 using System;
 using System.Collections.Generic;

@@ -13,11 +13,11 @@ using Xunit;
 namespace Rennetix.Tests.Api
 {
     /// <summary>
-    /// The remote-reading API exe (Ixvetia.RemoteReading.Service) started as a user starts it,
-    /// with the Device Communication (Rennetix.ConcentratorWCFSvc), Config (Rennetix.ConfigHostAsExe)
+    /// The remote-reading API exe (Ixvetia.RemoteReading.Service) started as a user starts it, with
+    /// the Device Communication (Rennetix.ConcentratorWCFSvc), Config (Rennetix.ConfigHostAsExe)
     /// and Schedule (Rennetix.ScheduleHostAsExe) services it calls, each from a copy of its output
-    /// folder with its ports moved to 383xx and no device in its network; a Modbus slave stand-in holds the
-    /// devices the tests add.
+    /// folder with its ports moved to 383xx and no device in its network; a Modbus slave stand-in
+    /// holds the devices the tests add.
     /// </summary>
     public sealed class ApiServices : IDisposable
     {
@@ -82,10 +82,11 @@ namespace Rennetix.Tests.Api
         }
 
         /// <summary>
-        /// Runs a call through Ixvetia.RemoteReading.Client's clients on a thread of its own, which ends with it: their
-        /// NetTcpBinding under Mono leaves a TransactionScope on the thread that opens a channel,
-        /// completed when the channel closes, and Transaction.Current then throws on that thread
-        /// (the later tests' database work on the shared test thread failed on it).
+        /// Runs a call through Ixvetia.RemoteReading.Client's clients on a thread of its own, which
+        /// ends with it: their NetTcpBinding under Mono leaves a TransactionScope on the thread
+        /// that opens a channel, completed when the channel closes, and Transaction.Current then
+        /// throws on that thread (the later tests' database work on the shared test thread failed
+        /// on it).
         /// </summary>
         private static T OnOwnThread<T>(Func<T> call)
         {

@@ -21,9 +21,9 @@ namespace Rennetix.Tests.Api
             _api = api;
         }
 
-        // The data logger (Ixvetia.DataLogger.ServiceMQTT's RasClient) asks on ras/schedule/data/add for a data point to be
-        // read every quarter hour; the API answers and the task stands in the Schedule service,
-        // publishing to the data logger's client.
+        // The data logger (Ixvetia.DataLogger.ServiceMQTT's RasClient) asks on
+        // ras/schedule/data/add for a data point to be read every quarter hour; the API answers and
+        // the task stands in the Schedule service, publishing to the data logger's client.
         [Fact]
         public void ADataPointScheduleRequestIsAnsweredAndScheduled()
         {

@@ -67,9 +67,9 @@ namespace Rennetix.Tests.Config
     }
 
     /// <summary>
-    /// Jobs of the Config service, from this process through Rennetix.ConfigClient's client. No Device Communication
-    /// service runs here: where 010 pushes a change to it, the call fails and the database change
-    /// stays, as the managers do.
+    /// Jobs of the Config service, from this process through Rennetix.ConfigClient's client. No
+    /// Device Communication service runs here: where Rennetix.Config pushes a change to it, the
+    /// call fails and the database change stays, as the managers do.
     /// </summary>
     public class ConfigServiceTests : IClassFixture<ConfigServiceProcess>
     {

@@ -36,9 +36,10 @@ namespace Rennetix.Tests.DCS
     }
 
     /// <summary>
-    /// The Device Communication exe (Rennetix.ConcentratorWCFSvc) started as a user starts it, from a copy of its output
-    /// folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in (the whole address
-    /// range: a meter's reset and save registers sit high), listening on a free port.
+    /// The Device Communication exe (Rennetix.ConcentratorWCFSvc) started as a user starts it, from
+    /// a copy of its output folder, with its devices (Ups1, Generic1) on a Modbus slave stand-in
+    /// (the whole address range: a meter's reset and save registers sit high), listening on a free
+    /// port.
     /// </summary>
     public sealed class DeviceCommunicationProcess : IDisposable
     {

@@ -14,9 +14,9 @@ using Xunit;
 namespace Rennetix.Tests.DCS
 {
     /// <summary>
-    /// Jobs of the Device Communication service, each from this process through Rennetix.DCSClient's client on
-    /// the started exe, against the Modbus slave stand-in (a UPS battery capacity in holding
-    /// register 40, tenths of Ah).
+    /// Jobs of the Device Communication service, each from this process through
+    /// Rennetix.DCSClient's client on the started exe, against the Modbus slave stand-in (a UPS
+    /// battery capacity in holding register 40, tenths of Ah).
     /// </summary>
     public class DeviceCommunicationTests : IClassFixture<DeviceCommunicationProcess>, IDisposable
     {

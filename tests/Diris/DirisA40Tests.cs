@@ -11,8 +11,9 @@ using Xunit;
 namespace Rennetix.Tests.Diris
 {
     /// <summary>
-    /// Jobs of a DirisA40_ModBusTCP meter as its shipped services file defines them, through Rennetix.DCSClient's
-    /// client on the started Device Communication service, the meter on the fixture's Modbus stand-in.
+    /// Jobs of a DirisA40_ModBusTCP meter as its shipped services file defines them, through
+    /// Rennetix.DCSClient's client on the started Device Communication service, the meter on the
+    /// fixture's Modbus stand-in.
     /// </summary>
     public class DirisA40Tests : IClassFixture<DeviceCommunicationProcess>, IDisposable
     {

@@ -13,9 +13,10 @@ using Xunit;
 namespace Rennetix.Tests.EnergyServer
 {
     /// <summary>
-    /// The data logger exe (Ixvetia.EnergyServer.ConsoleApplication) started in a fresh working folder (its mapping tables and an empty
-    /// or given configuration), until its start is complete; requests reach it over the broker on
-    /// 127.0.0.1:1883 as the energy server's other parts send them.
+    /// The data logger exe (Ixvetia.EnergyServer.ConsoleApplication) started in a fresh working
+    /// folder (its mapping tables and an empty or given configuration), until its start is
+    /// complete; requests reach it over the broker on 127.0.0.1:1883 as the energy server's other
+    /// parts send them.
     /// </summary>
     public sealed class DataLoggerProcess : IDisposable
     {

@@ -17,8 +17,9 @@ namespace Rennetix.Tests.EnergyServer
     using Device = Ixvetia.EnergyServer.Model.Device;
 
     /// <summary>
-    /// Jobs of the data logger (Ixvetia.EnergyServer.ConsoleApplication), each against the started exe over the broker on 127.0.0.1:1883,
-    /// with the RAS, the remote file server and the SMTP server stood in for by the test.
+    /// Jobs of the data logger (Ixvetia.EnergyServer.ConsoleApplication), each against the started
+    /// exe over the broker on 127.0.0.1:1883, with the RAS, the remote file server and the SMTP
+    /// server stood in for by the test.
     /// </summary>
     public class DataLoggerTests
     {

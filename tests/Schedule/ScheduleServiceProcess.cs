@@ -8,10 +8,10 @@ using Xunit;
 namespace Rennetix.Tests.Schedule
 {
     /// <summary>
-    /// The Schedule service exe (Rennetix.ScheduleHostAsExe) started as a user starts it, from a copy of its output folder
-    /// with no saved task, its two endpoints and its Device Communication client moved to free ports
-    /// (by default no Device Communication service listens there); clients come from 004 through a
-    /// client configuration written next to it.
+    /// The Schedule service exe (Rennetix.ScheduleHostAsExe) started as a user starts it, from a
+    /// copy of its output folder with no saved task, its two endpoints and its Device Communication
+    /// client moved to free ports (by default no Device Communication service listens there);
+    /// clients come from Rennetix.ScheduleClient through a client configuration written next to it.
     /// </summary>
     public sealed class ScheduleServiceProcess : IDisposable
     {
