@@ -118,9 +118,9 @@ namespace Rennetix.DirisDevice
                 dataToWrite[1] = (UInt16)rcmSettings.Outputs[0].OutputState;
                 cmdResult = protoModBus.Write(s_dev_name, mbService, m_Address, dataToWrite);
 
-                // If the second write runs, its result replaces the first, so a failure of the
-                // first write is not reported when the second one succeeds.
-                if (GetRCMModuleType(Cfg, protocol) == 0x68 && rcmSettings.Outputs.Count > 1)
+                // The second write runs only if the first one succeeded, so a failure of the first
+                // write is the result returned.
+                if (cmdResult != null && cmdResult.Success && GetRCMModuleType(Cfg, protocol) == 0x68 && rcmSettings.Outputs.Count > 1)
                 {
                     dataToWrite[0] = (UInt16)rcmSettings.Outputs[1].OutputType;
                     dataToWrite[1] = (UInt16)rcmSettings.Outputs[1].OutputState;

@@ -22,10 +22,11 @@ namespace Rennetix.DirisDevice
         /// </summary>
         public DirisValueEsByTariffNewMeasure()
         {
-            // The parameterless constructor never creates the mapper, so UpdateServiceValue needs
-            // the XML constructor to have run first.
+            // Without an XML node the mapper has no item size, so UpdateServiceValue maps no
+            // tariff and logs an error.
             this.SetServiceValue(new CEnergyByTariff(), null);
             m_protoValue = new ModBusValue();
+            m_energyByTarifMapper = new EnergyByTariffMapper(null);
         }
 
         /// <summary>

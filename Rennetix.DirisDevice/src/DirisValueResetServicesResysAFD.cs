@@ -46,7 +46,7 @@ namespace Rennetix.DirisDevice
 
             if (value is CResetServices)
             {
-                ushort[] cyclesCounterRegValue = new ushort[] { 0 }; 
+                ushort[] cyclesCounterRegValue = new ushort[] { 0xFFFF }; 
 
                 CResetServices resetSvcValue = value as CResetServices;
                 // Each parameter overwrites the word, so only the last parameter of the last
@@ -63,9 +63,9 @@ namespace Rennetix.DirisDevice
                 const ushort registerAddress = 528;
                 if (cmdResult != null && cmdResult.Success)
                 {
-                    // A zero word skips the register write, but the save step still runs if the
-                    // unlock succeeded.
-                    if(cyclesCounterRegValue[0] != 0x0000)
+                    // 0xFFFF leaves the counters and skips the register write, 0x0000 resets them;
+                    // the save step still runs if the unlock succeeded.
+                    if(cyclesCounterRegValue[0] != 0xFFFF)
                         cmdResult = protoModBus.Write(s_dev_name, serviceModBus, registerAddress, cyclesCounterRegValue);
                 }
 
@@ -83,10 +83,10 @@ namespace Rennetix.DirisDevice
 
         private ushort[] GetCyclesCounterRegisterValue(string serviceTypeFullName)
         {
-            ushort[]  regVal = new ushort[] { 0 };
+            ushort[]  regVal = new ushort[] { 0xFFFF };
 
             if (serviceTypeFullName == typeof(IPartialOperatingHoursCounter).FullName)
-                regVal[0] = Convert.ToUInt16((regVal[0] | 0x0000));
+                regVal[0] = 0x0000;
             
             return regVal;
         }

@@ -45,6 +45,52 @@ namespace Rennetix.Tests.Diris
                    $"<TypeList><Type ServiceName='{serviceType}'/></TypeList></Config></Service>";
         }
 
+        // A Resys A, F or D clears its partial operating hours with 0 in the counter word (528;
+        // 0xFFFF leaves it), between the unlock and the save (161 to 57856).
+        [Fact]
+        public void AResysOperatingHoursResetWritesTheCounterWord()
+        {
+            _slave.HoldingRegisters[528] = 0xFFFF;
+            var meter = AddMeter(Service("Reset", "DirisValueResetServicesResysAFD", "StartAddress='528' Len='1'", "IResetServices"));
+
+            ICmdResult written = Reset(meter.FindService("IResetServices"), typeof(Rennetix.Services.Counters.IPartialOperatingHoursCounter));
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0, _slave.HoldingRegisters[528]);
+            Assert.Equal(161, _slave.HoldingRegisters[57856]);
+        }
+
+        // An A80 whose RCM module has two outputs (0x68 in an option slot, 258-261) writes the
+        // second output to the Address1 block; when the first output cannot be written (its block
+        // runs past the meter's registers) the write fails, whatever becomes of the second.
+        [Fact]
+        public void AnA80RcmOutputsWriteFailsWhenTheFirstOutputIsNotWritten()
+        {
+            _slave.HoldingRegisters[259] = 0x68;
+            var meter = AddMeter(Service("Outputs", "DirisValueA80RCMOutputsSettings", "StartAddress='4000' Len='2'", "ICfgSectionContentRCMOutputs",
+                "<Param Address='65535' Length='2' Address1='4010' Length1='2'/>"));
+            var outputs = new CSectionContentRCMOutputsA80();
+            outputs.Outputs.Add(new CSectionContentRCMOutputA80 { OutputType = RCMOutputType.AlarmOnIdn, OutputState = OutputType.NC });
+            outputs.Outputs.Add(new CSectionContentRCMOutputA80 { OutputType = RCMOutputType.AlarmOnIpe, OutputState = OutputType.NC });
+
+            ICmdResult written = meter.FindService("ICfgSectionContentRCMOutputs").WriteServiceForced("Meter", outputs, null);
+
+            Assert.False(written.Success);
+        }
+
+        // Energy by tariff defined without parameters has no item size: its registers are read
+        // but mapped to no tariff, instead of the read breaking.
+        [Fact]
+        public void AnEnergyByTariffWithoutParametersIsReadWithNoTariff()
+        {
+            var meter = AddMeter(Service("Tariffs", "DirisValueEaByTariffNewMeasure", "StartAddress='4000' Len='16'", "IEaPByTariff"));
+
+            ICmdResult read = meter.FindService("IEaPByTariff").ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            Assert.Empty(Assert.IsType<CEnergyByTariff>(read.Value).TariffList);
+        }
+
         // The network type register decides which voltages the meter offers: on a single phase
         // with neutral (0) the simple voltage V1, on a single phase without neutral (1) only U12.
         [Fact]
