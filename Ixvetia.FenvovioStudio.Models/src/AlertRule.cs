@@ -69,9 +69,7 @@ namespace Ixvetia.FenvovioStudio.Models {
         /// Construct a new object <see cref="AlertRule"/>.
         /// </summary>
         /// <param name="model">model</param>
-        public AlertRule(AlertRule model) {
-            // The copy leaves Name untouched, since only the fields listed here are copied from
-            // the model.
+        public AlertRule(AlertRule model) : base(model) {
             Channel = model.Channel;
             WithDescendant = model.WithDescendant;
             Event = model.Event;

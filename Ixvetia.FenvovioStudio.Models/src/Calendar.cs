@@ -17,6 +17,7 @@ namespace Ixvetia.FenvovioStudio.Models
         }
         // Copy Constructor 
         public Calendar(Calendar calendar)
+            : base(calendar)
         {
             IdCalendarPeriods = new List<string>(calendar.IdCalendarPeriods);
         }

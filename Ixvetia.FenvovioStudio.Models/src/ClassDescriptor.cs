@@ -31,8 +31,8 @@ namespace Ixvetia.FenvovioStudio.Models
         /// </summary>
         /// <param name="model">The model to be copied.</param>
         public ClassDescriptor(ClassDescriptor model)
+            : base(model)
         {
-            // This constructor does not chain to the base copy constructor.
             Properties = new List<PropertyDescriptor>();
 
             //deep copy

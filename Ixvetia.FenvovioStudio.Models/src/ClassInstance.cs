@@ -30,6 +30,7 @@ namespace Ixvetia.FenvovioStudio.Models
         /// </summary>
         /// <param name="model">The model to be copied.</param>
         public ClassInstance(ClassInstance model)
+            : base(model)
         {
             // Copy returns object, so OfType casts each result back and drops any result that is
             // not a PropertyInstance.

@@ -1,6 +1,7 @@
 namespace Ixvetia.FenvovioStudio.Models
 {
     using System.Collections.Generic;
+    using System.Linq;
     using System.Runtime.Serialization;
 
     /// <summary>
@@ -77,9 +78,8 @@ namespace Ixvetia.FenvovioStudio.Models
             this.User = model.User;
             this.Password = model.Password;
             this.OPCServerType = model.OPCServerType;
-            // This makes a new list that holds the same DeviceServiceOPC objects, so editing an
-            // item changes it in both connectors.
-            this.IoServices = new List<DeviceServiceOPC>(model.IoServices);
+            // Each service is copied, so editing an item of the copy leaves the model unchanged.
+            this.IoServices = model.IoServices.Select(item => item.Copy() as DeviceServiceOPC).ToList();
             // The base constructor has already copied EndPoint; this copies it again, and the
             // source EndPoint must not be null.
             this.EndPoint = model.EndPoint.Copy() as EndPoint;

@@ -48,9 +48,9 @@ namespace Ixvetia.FenvovioStudio.Models
         /// </summary>
         /// <param name="model">The model to be copied.</param>
         public DeviceService(DeviceService model)
+            : base(model)
         {
-            // This constructor does not chain to the base copy constructor, so only Category, Name
-            // and Nature reach the copy.
+            // Description comes from the base copy constructor; DefaultUnit is not copied.
             Category = model.Category;
             Name = model.Name;
             Nature = model.Nature;

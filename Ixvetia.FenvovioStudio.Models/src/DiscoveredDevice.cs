@@ -40,6 +40,7 @@ namespace Ixvetia.FenvovioStudio.Models
         /// </summary>
         /// <param name="model">The model to be copied.</param>
         public DiscoveredDevice(DiscoveredDevice model)
+            : base(model)
         {
             // NetID is among the values assigned here.
             Uuid = model.Uuid;

@@ -22,6 +22,7 @@ namespace Ixvetia.FenvovioStudio.Models
         }
 
         public SynchronizationContract(SynchronizationContract model)
+            : base(model)
         {
             // Every link and trigger is copied, so the copy's lists can be edited on their own.
             // Both model lists must not be null.

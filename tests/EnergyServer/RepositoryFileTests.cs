@@ -74,6 +74,31 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
+        public void StudioCopiesKeepTheNameAndDescription()
+        {
+            var rule = new Studio.AlertRule { Name = "overload", Description = "mail on overload" };
+            var calendar = new Studio.Calendar { Name = "workdays", Description = "Monday to Friday" };
+
+            var ruleCopy = (Studio.AlertRule)rule.Copy();
+            var calendarCopy = (Studio.Calendar)calendar.Copy();
+
+            Assert.Equal(new[] { "overload", "mail on overload" }, new[] { ruleCopy.Name, ruleCopy.Description });
+            Assert.Equal(new[] { "workdays", "Monday to Friday" }, new[] { calendarCopy.Name, calendarCopy.Description });
+        }
+
+        [Fact]
+        public void StudioOpcConnectorCopyHasItsOwnServices()
+        {
+            var connector = new Studio.ConnectorOPC();
+            connector.IoServices.Add(new Studio.DeviceServiceOPC { Name = "Voltage" });
+
+            var copy = (Studio.ConnectorOPC)connector.Copy();
+            copy.IoServices[0].Name = "Current";
+
+            Assert.Equal("Voltage", Assert.Single(connector.IoServices).Name);
+        }
+
+        [Fact]
         public void LocalTimeZoneOfTheCsvHeaderIsAnIanaName()
         {
             Assert.Equal("Europe/Paris", TimeZoneInfo.FindSystemTimeZoneById("Europe/Paris").ToIana());
