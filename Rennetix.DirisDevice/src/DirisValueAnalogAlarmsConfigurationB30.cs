@@ -302,8 +302,8 @@ namespace Rennetix.DirisDevice
             CSectionContentAlarmsB30 cvalue = value as CSectionContentAlarmsB30;
             if (cvalue != null)
             {
-                // The buffer is reused across alarms. When ServiceID is empty, registers 5-7 keep
-                // the previous alarm's values, or zeros for the first alarm.
+                // The buffer is reused across alarms. When ServiceID is empty, registers 5-7 are
+                // written as zeros.
                 data = new ushort[21];
                 int i = 0;
 
@@ -345,6 +345,10 @@ namespace Rennetix.DirisDevice
                             temp = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(serviceId);
                             data[5] = temp[0];
                             data[6] = temp[1];
+                        }
+                        else
+                        {
+                            data[5] = 0; data[6] = 0; data[7] = 0;
                         }
                         data[8] = (ushort)alarm.InstanceType;
                         data[9] = SetVariableDataAccess(alarm.VariableDataAccess);

@@ -241,7 +241,7 @@ namespace Rennetix.DirisDevice
             if (serviceValue != null)
             {
                 // The buffer is reused across alarms. When an alarm has no ServiceID, words 5 to 7
-                // keep the previous alarm's values, which are zeros for the first alarm.
+                // are written as zeros.
                 UInt16[] uiData = new UInt16[33];
                 int iWriteArrayStep = 0;
                 foreach (CAnalogAlarmB30 alarm in serviceValue.Alarms)
@@ -259,12 +259,29 @@ namespace Rennetix.DirisDevice
                         uiData[4] = SetOutputForReport(alarm.OutputReport);
                         if (!String.IsNullOrEmpty(alarm.ServiceID))
                         {
-                            int serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(alarm.ServiceID);
-                            uiData[7] = (UInt16)alarm.InstanceIndex;
+                            int serviceId;
+                            // Suffixed option-module names are written as their base service id
+                            // and the instance index they stand for; other names keep the alarm's
+                            // own instance index.
+                            if (optionModuleDictionary.Keys.Contains(alarm.ServiceID))
+                            {
+                                OptionModuleServiceItem optionItem = optionModuleDictionary[alarm.ServiceID];
+                                serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(optionItem.ServiceName);
+                                uiData[7] = optionItem.InstanceIndex;
+                            }
+                            else
+                            {
+                                serviceId = ServiceIdDictionary.GetInstance().GetIdFromName(alarm.ServiceID);
+                                uiData[7] = (UInt16)alarm.InstanceIndex;
+                            }
 
                             UInt16[] idWords = DirisValueCommonUtilityFunctions.GetWordsFromTwoWordsValue(serviceId);
                             uiData[5] = idWords[0];
                             uiData[6] = idWords[1];
+                        }
+                        else
+                        {
+                            uiData[5] = 0; uiData[6] = 0; uiData[7] = 0;
                         }
                         uiData[8] = (UInt16)alarm.InstanceType;
                         uiData[9] = SetVariableDataAccess(alarm.VariableDataAccess);

@@ -223,7 +223,7 @@ namespace Rennetix.DirisDevice
             if (null != AlarmConfig)
             {
                 // The buffer is reused across alarms, so when ServiceID is empty the words 5 to 7
-                // keep the previous alarm's values, or zero for the first alarm.
+                // are written as zeros.
                 dataToWrite = new ushort[33];
                 int index = 0;
                 foreach (CAnalogAlarmB30 analogAlarm in AlarmConfig.Alarms)
@@ -257,6 +257,10 @@ namespace Rennetix.DirisDevice
                             dataToWrite[5] = twoWordValue[0];
                             dataToWrite[6] = twoWordValue[1];
 
+                        }
+                        else
+                        {
+                            dataToWrite[5] = 0; dataToWrite[6] = 0; dataToWrite[7] = 0;
                         }
                         dataToWrite[8] = (ushort)(analogAlarm.InstanceType);
                         dataToWrite[9] = SetVariableDataAccess(analogAlarm.VariableDataAccess);

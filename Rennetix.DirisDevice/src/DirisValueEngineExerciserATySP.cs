@@ -124,8 +124,7 @@ namespace Rennetix.DirisDevice
 
         #region Write overrides
         /// <summary>
-        /// Requires at least 4 entries in CustomList. A null entry leaves its 11 words at 0, and
-        /// the following entries shift one schedule slot earlier.
+        /// Requires at least 4 entries in CustomList. A null entry leaves its 11 words at 0.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -161,8 +160,8 @@ namespace Rennetix.DirisDevice
                         modbusValues[i + 8] = temporaryUints[1];
                         modbusValues[i + 9] = temporaryUints[2];
                         modbusValues[i + 10] = GetFourthWordCustomWeekDay(valueCustom.CustomEndWeekDay);
-                        j++;
                     }
+                    j++;
                 }
                 // Only the low 16 bits of MinIdealTimeToRun are written.
                 modbusValues[(4 * 11)] = (UInt16)_value.MinIdealTimeToRun;

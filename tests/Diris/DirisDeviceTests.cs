@@ -449,5 +449,68 @@ namespace Rennetix.Tests.Diris
 
             Assert.False(read.Success);
         }
+
+        #region Analog alarms of an IO10 module and the ATyS p engine exerciser
+
+        private IService AddIO10AnalogAlarms()
+        {
+            return AddMeter(Service("Alarms", "DirisValueAnalogAlarmsConfigurationIO10", "StartAddress='4000' Len='33'", "ICfgSectionAnalogAlarms",
+                "<Param Address='4000' Length='33' OccurencesOffset='40' NumberofAlarms='2'/>")).FindService("ICfgSectionAnalogAlarms");
+        }
+
+        // An IO10 analog alarm block: service id in words 5-6, its zero-based instance in word 7.
+        // A partial meter chosen from the services list by its suffixed name (IPartialMeter3) is
+        // written as instance 2, whatever instance the alarm held before.
+        [Fact]
+        public void AnIO10AlarmOnASuffixedServiceWritesItsInstance()
+        {
+            var alarms = new CSectionContentAlarmsB30 { Alarms = new List<CAlarmB30> { new CAnalogAlarmB30 { ServiceID = "IPartialMeter3", InstanceIndex = 0 } } };
+
+            ICmdResult written = AddIO10AnalogAlarms().WriteServiceForced("Meter", alarms, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(2, _slave.HoldingRegisters[4007]);
+        }
+
+        // An alarm with no service after one on instance 3 writes no service and instance 0 in its
+        // own block (40 words further), not the first alarm's.
+        [Fact]
+        public void AnIO10AlarmWithNoServiceWritesNoneAfterOneWithAService()
+        {
+            var alarms = new CSectionContentAlarmsB30 { Alarms = new List<CAlarmB30>
+            {
+                new CAnalogAlarmB30 { ServiceID = "IVoltage", InstanceIndex = 3 },
+                new CAnalogAlarmB30()
+            } };
+
+            ICmdResult written = AddIO10AnalogAlarms().WriteServiceForced("Meter", alarms, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(3, _slave.HoldingRegisters[4007]);
+            Assert.Equal(0, _slave.HoldingRegisters[4047]);
+        }
+
+        // The engine exerciser of an ATyS p: four schedules of 11 words (the mode first), then the
+        // minimum run time, written as one block. An empty (null) first schedule leaves its words
+        // at zero and the others still reach their own slots.
+        [Fact]
+        public void ExerciserSchedulesAfterAnEmptyOneAreWritten()
+        {
+            var meter = AddMeter(Service("Exerciser", "DirisValueEngineExerciserATySP", "StartAddress='5000' Len='45'", "ICfgSectionContentExerciser",
+                "<Param Address='5000' Length='45'/>"));
+            var exerciser = new CSectionContentEngineExerciser { MinIdealTimeToRun = 30 };
+            exerciser.CustomList.Add(null);
+            exerciser.CustomList.Add(new CfgEngineExerciser { CustomMode = SwitchCustomMode.ForTOL });
+            exerciser.CustomList.Add(new CfgEngineExerciser { CustomMode = SwitchCustomMode.ForTOF });
+            exerciser.CustomList.Add(new CfgEngineExerciser { CustomMode = SwitchCustomMode.ForTOL });
+
+            ICmdResult written = meter.FindService("ICfgSectionContentExerciser").WriteServiceForced("Meter", exerciser, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(new ushort[] { 0, 1, 2, 1 }, new[] { 5000, 5011, 5022, 5033 }.Select(a => _slave.HoldingRegisters[a]));
+            Assert.Equal(30, _slave.HoldingRegisters[5044]);
+        }
+
+        #endregion
     }
 }
