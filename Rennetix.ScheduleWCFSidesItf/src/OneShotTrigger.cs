@@ -29,8 +29,8 @@ namespace Rennetix.ScheduleWCFSidesItf
 		}
 
 		/// <summary>
-		/// Always verified, so each evaluation can fire it. NextSupposedOccurency pushes the next
-		/// run Delay ahead of now.
+		/// Always verified, so each evaluation can fire it. NextSupposedOccurency puts the run Delay
+		/// ahead of now until it has fired, and never after.
 		/// </summary>
 		public override bool IsVerified()
 		{
@@ -39,9 +39,8 @@ namespace Rennetix.ScheduleWCFSidesItf
 
 		public override DateTime NextSupposedOccurency()
 		{
-			// With a zero Delay the next occurrence is now, so the timer is rescheduled
-			// immediately.
-			return DateTime.Now.Add(Delay);
+			// Once fired, MaxValue means never, so the timer is not rescheduled.
+			return LastOccurency == DateTime.MinValue ? DateTime.Now.Add(Delay) : DateTime.MaxValue;
 		}
 
 		public override object Clone()

@@ -13,6 +13,8 @@ namespace Rennetix.ServerItExchange
     {
         //service name to retrieve as action type 
         public const string CustomVariableActionType = "CustomVariable";
+        //action type of a Modbus read of a generic read-protocol service
+        public const string ModbusActionType = "MODBUS";
 
         protected override ActionConfigServerItBase CreateFromServiceType(System.Type serviceType, string serviceName, string actionType)
         {
@@ -66,7 +68,7 @@ namespace Rennetix.ServerItExchange
                     }
                     else if (typeof(Rennetix.Services.Generic.IReadProtocol).IsAssignableFrom(serviceType))
                     {
-                        if (actionType == CustomVariableActionType)
+                        if (actionType == ModbusActionType)
                         {
                             return new ActionConfigServerItGenericMODBUSValue();
                         }

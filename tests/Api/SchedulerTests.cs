@@ -48,6 +48,23 @@ namespace Rennetix.Tests.Api
             Assert.Equal(_api.Client.Identifier, task.Action.ClientId);
         }
 
+        // A task reading a register of a device by Modbus is scheduled as a Modbus read.
+        [Fact]
+        public void AModbusTaskIsAdded()
+        {
+            string id = _api.AddDevice("meter-modbus");
+            var task = new TaskDto
+            {
+                Trigger = new TriggerCyclicDto(TimeSpan.FromMinutes(15)),
+                Action = new ActionGenericMODBUSValueDto { DeviceID = id, DeviceServiceName = "IReadProtocol", VariableReference = "modbus.U", FunctionCode = 3, StartAddress = 40, Len = 1 },
+            };
+
+            var result = _api.Scheduler(api => api.AddTask(new RequestAddTask(_api.Client, task)));
+
+            Assert.True(result.Result.Success, result.ToString());
+            Assert.IsType<ActionConfigServerItGenericMODBUSValue>(Assert.Single(_api.ScheduledTasks(id)).Action);
+        }
+
         // Several tasks are scheduled in one request.
         [Fact]
         public void TasksAreAdded()

@@ -8,6 +8,8 @@ using Ixvetia.Framework.MQTT;
 using Ixvetia.Scheduler.MQTT.Message;
 using Rennetix.ScheduleWCFSidesItf;
 using Rennetix.ServerItExchange;
+using Rennetix.ServerItExchange.Scheduler.Service;
+using Rennetix.Services;
 using Xunit;
 
 namespace Rennetix.Tests.Schedule
@@ -157,6 +159,22 @@ namespace Rennetix.Tests.Schedule
                 Assert.Equal(TimeSpan.FromMinutes(30), Assert.IsType<CyclicFreqTrigger>(updated.Condition).Frequency);
                 Assert.Equal(1000, ((ActionConfigServiceServerItBase)updated.Action).ConfEltList.Single().UnitMultiplier);
             }
+        }
+
+        // A soft threshold alarm keeps its state when the value read is not a number.
+        [Fact]
+        public void AThresholdAlarmIsKeptOnAValueThatIsNotANumber()
+        {
+            var action = new ActionConfigServerItSoftThresholdAlarmsVar();
+            var alarm = (IServerItConfEltSoftThresholdAlarms)action.CreateServerItConfElt();
+            alarm.ThresholdValue = 100;
+            alarm.ActivationMode = ThresholdComparatorMode.UPPER;
+            alarm.IsAlarmActive = true;
+            var detection = new ServerItThresholdAlarmsChangeDetectionStrategy();
+            detection.SetConfig(action);
+
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "----")));
+            Assert.True(alarm.IsAlarmActive);
         }
 
         [Fact]

@@ -55,5 +55,16 @@ namespace Rennetix.Tests.Schedule
             Assert.False(due.IsVerified());
             Assert.Equal(DateTime.MaxValue, due.NextSupposedOccurency());
         }
+
+        // Fires when its task starts, then never again.
+        [Fact]
+        public void AOneShotTriggerFiresOnce()
+        {
+            var trigger = new OneShotTrigger();
+
+            Assert.True(trigger.IsVerified());
+            trigger.TriggerHasBeenActivated();
+            Assert.Equal(DateTime.MaxValue, trigger.NextSupposedOccurency());
+        }
     }
 }

@@ -23,13 +23,15 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
 
             // 1) Conversion de la valeur en double
             double val;
-            // If parsing fails, val is 0 and the comparisons below still run against 0.
+            // A value that cannot be parsed is logged and reported as unchanged; the alarm keeps
+            // its state.
             if (!Double.TryParse(value.Value.ToString(),
                                  NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint,
                                  CultureInfo.InvariantCulture,
                                  out val))
             {
                 Logger.ErrorFormat("Impossible to convert this value: {0} to a double, for ServerIT reference: {1}!", value.ToString(), serverItConfElt.ServerITReference);
+                return changed;
             }
 
             // 2) if actif, changed is true if and become non actived
