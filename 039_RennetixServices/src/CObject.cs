@@ -78,7 +78,7 @@ namespace Rennetix.Services
 		#region Implementation of IValue
 		
 		/// <summary>
-		/// Numbers are joined with no separator, so {1, 23} and {12, 3} both give "123".
+		/// Numbers are joined by single spaces, so {1, 23} gives "1 23" and {12, 3} gives "12 3".
 		/// </summary>
 		public override string Value
 		{ 
@@ -90,13 +90,13 @@ namespace Rennetix.Services
 					strings[i] = this.TypedValue[i].ToString(System.Globalization.CultureInfo.InvariantCulture);
 				}
 
-				return string.Join("", strings);
+				return string.Join(" ", strings);
 			}
 		}
 		public override string DefaultUnit { get { return String.Empty; } }
 		public override string ToFormattedString(string format, IFormatProvider provider)
 		{
-			// The format is ignored; the joined digits are returned unchanged.
+			// The format is ignored; the joined numbers are returned unchanged.
 			return this.Value.ToString(provider);
 		}
 		#endregion
@@ -124,7 +124,7 @@ namespace Rennetix.Services
 		#region Implementation of IValue
 		
 		/// <summary>
-		/// No separator is used, so element boundaries are lost, e.g. {10, 5} gives "105".
+		/// Numbers are joined by single spaces, e.g. {10, 5} gives "10 5".
 		/// </summary>
 		public override string Value
 		{ 
@@ -136,7 +136,7 @@ namespace Rennetix.Services
 					strings[i] = this.TypedValue[i].ToString(System.Globalization.CultureInfo.InvariantCulture);
 				}
 				
-				return string.Join("", strings);
+				return string.Join(" ", strings);
 			}
 		}
 		public override string DefaultUnit { get { return String.Empty; } }
@@ -212,8 +212,8 @@ namespace Rennetix.Services
 		#region Implementation of IValue
 		
 		/// <summary>
-		/// Joined with no separator; negative values keep their minus sign, e.g. {-1, 2} gives
-		/// "-12".
+		/// Joined by single spaces; negative values keep their minus sign, e.g. {-1, 2} gives
+		/// "-1 2".
 		/// </summary>
 		public override string Value
 		{ 
@@ -225,7 +225,7 @@ namespace Rennetix.Services
 					strings[i] = this.TypedValue[i].ToString(System.Globalization.CultureInfo.InvariantCulture);
 				}
 				
-				return string.Join("", strings);
+				return string.Join(" ", strings);
 			}
 		}
 		public override string DefaultUnit { get { return String.Empty; } }

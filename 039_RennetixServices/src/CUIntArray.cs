@@ -17,8 +17,8 @@ namespace Rennetix.Services
         /// </summary>
         public override string Value
         {
-            // Elements are written with the invariant culture and joined with no separator, so {1,
-            // 23} gives "123". An empty array gives an empty string.
+            // Elements are written with the invariant culture and joined by single spaces, so {1,
+            // 23} gives "1 23". An empty array gives an empty string.
             get
             {
                 string[] valueString = new string[TypedValue.Length];
@@ -28,7 +28,7 @@ namespace Rennetix.Services
                     valueString[i] = TypedValue[i].ToString(CultureInfo.InvariantCulture);
                 }
 
-                return String.Join<string>("", valueString);
+                return String.Join<string>(" ", valueString);
             }
         }
         /// <summary>

@@ -16,7 +16,7 @@ namespace Rennetix.Services
         /// </summary>
         public override string Value
         {
-            // Elements are joined with no separator, so {4, 56} gives "456". An empty array gives
+            // Elements are joined by single spaces, so {4, 56} gives "4 56". An empty array gives
             // "".
             get
             {
@@ -26,7 +26,7 @@ namespace Rennetix.Services
                 {
                     valueString[i] = TypedValue[i].ToString(CultureInfo.InvariantCulture);
                 }
-                return String.Join<string>("", valueString);
+                return String.Join<string>(" ", valueString);
             }
         }
 

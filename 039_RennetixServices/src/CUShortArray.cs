@@ -16,7 +16,7 @@ namespace Rennetix.Services
         /// </summary>
         public override string Value
         {
-            // Elements are joined with no separator, so {7, 8} gives "78". An empty array yields
+            // Elements are joined by single spaces, so {7, 8} gives "7 8". An empty array yields
             // "".
             get
             {
@@ -27,7 +27,7 @@ namespace Rennetix.Services
                     valueString[i] = TypedValue[i].ToString(CultureInfo.InvariantCulture);
                 }
 
-                return String.Join<string>("", valueString);
+                return String.Join<string>(" ", valueString);
             }
         }
         /// <summary>

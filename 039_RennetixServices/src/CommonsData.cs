@@ -734,9 +734,8 @@ namespace Rennetix.Services
         }
 
         /// <summary>
-        /// Lists match only when both hold the same channel numbers in the same order. Two empty
-        /// lists never match, because the loop never runs and the result stays false. A null
-        /// ChannelNumberList on either side throws when Count is read.
+        /// Lists match only when both hold the same channel numbers in the same order; two empty
+        /// lists match. A null ChannelNumberList on either side throws when Count is read.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -750,6 +749,7 @@ namespace Rennetix.Services
                     // example [1, 2] against [1, 2, 3].
                     if (list.ChannelNumberList.Count == this.ChannelNumberList.Count)
                     {
+                        b = true;
                         for (int i = 0; i < list.ChannelNumberList.Count; i++)
                         {
                             // Every element is compared, and the first mismatch ends the loop with

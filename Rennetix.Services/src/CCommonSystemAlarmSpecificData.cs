@@ -6,14 +6,13 @@ namespace Rennetix.Services
     public class CCommonSystemAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// Base for several system alarm data types; startupDelay 4 and dropoutDelay 6 are stored
-        /// as 2 and 3.
+        /// Base for several system alarm data types; both delays are stored as given.
         /// </summary>
         public CCommonSystemAlarmSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay)
         {
             this.AlarmType = alarmType;
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
         }
 
         [DataMember]

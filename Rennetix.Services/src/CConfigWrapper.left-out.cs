@@ -150,6 +150,7 @@ namespace Rennetix.Services
                     // accepts derived types.
                     if (value.ChannelNumberList.Count == ChannelNumberList.Count)
                     {
+                        result = true;
                         for (var count = 0; count < value.ChannelNumberList.Count; count++)
                         {
                             if (value.ChannelNumberList[count] == ChannelNumberList[count])

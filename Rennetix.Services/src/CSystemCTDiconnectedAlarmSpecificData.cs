@@ -6,7 +6,7 @@ namespace Rennetix.Services
     public class CSystemCTDiconnectedAlarmSpecificData : CCommonSystemAlarmSpecificData
     {
         /// <summary>
-        /// The base constructor halves the delays first; lineNumber is stored as given.
+        /// The base constructor stores the delays; lineNumber is stored as given.
         /// </summary>
         public CSystemCTDiconnectedAlarmSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay, int lineNumber)
             : base(alarmType, startupDelay, dropoutDelay)

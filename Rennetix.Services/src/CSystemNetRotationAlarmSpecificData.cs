@@ -6,7 +6,7 @@ namespace Rennetix.Services
     public class CSystemNetRotationAlarmSpecificData : CCommonSystemAlarmSpecificData
     {
         /// <summary>
-        /// Adds nothing to the base, which halves the delays.
+        /// Adds nothing to the base, which stores the delays as given.
         /// </summary>
         public CSystemNetRotationAlarmSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay)
             : base(alarmType, startupDelay, dropoutDelay)

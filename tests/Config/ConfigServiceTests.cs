@@ -154,6 +154,22 @@ namespace Rennetix.Tests.Config
         }
 
         [Fact]
+        public void AnUpdateChangesOnlyTheDeviceOfItsOwnSite()
+        {
+            var first = AddSite("127.0.0.51");
+            var second = AddSite("127.0.0.52");
+            foreach (var site in new[] { first, second })
+                Assert.True(_service.Add(new CfgEltDeviceAdd { SiteId = site.SiteId, DeviceId = "twin-" + _id, DeviceName = "Twin", DCSConfig = Meter(site.IpAddress, 1) }));
+
+            var device = Devices(second.SiteId).Single();
+            device.Name = "Twin renamed";
+            device.Site = second;
+            _service.Add(new CfgEltDeviceUpd { Device = device });
+            Assert.Equal("Twin", Devices(first.SiteId).Single().Name);
+            Assert.Equal("Twin renamed", Devices(second.SiteId).Single().Name);
+        }
+
+        [Fact]
         public void ADeviceAddedByTheSiteIPAddressCreatesThatSite()
         {
             Assert.True(_service.Add(new CfgEltDeviceBySiteIPAddressAdd { SiteIPAddress = "127.0.0.21", DeviceId = "ups-" + _id, DeviceName = "UPS", DCSConfig = Meter("127.0.0.21", 1) }));

@@ -321,6 +321,7 @@ namespace Rennetix.Tests.EnergyServer
                 Assert.True(mails.Mails.TryTake(out mail, TriggerWait), "no report mailed");
                 Assert.Contains("operator@site-1.test", mail);
                 Assert.Contains("meter-1", DecodedBody(mail));
+                Assert.Contains("Date de fin de p", DecodedBody(mail));
             }
         }
 

@@ -27,6 +27,21 @@ namespace Rennetix.Tests.Services
         }
 
         [Fact]
+        public void EmptyChannelNumberListsAreEqual()
+        {
+            var first = new CChannelNumberList { ChannelNumberList = new List<int>() };
+            Assert.True(first.Equals(new CChannelNumberList { ChannelNumberList = new List<int>() }));
+        }
+
+        [Fact]
+        public void ArrayValueTextKeepsItsElementsApart()
+        {
+            Assert.Equal("1 23", new CIntArray { TypedValue = new[] { 1, 23 } }.Value);
+            Assert.Equal("-1 2", new CShortArray { TypedValue = new short[] { -1, 2 } }.Value);
+            Assert.Equal("10 5", new CLongArray { TypedValue = new long[] { 10, 5 } }.Value);
+        }
+
+        [Fact]
         public void ResetServicesValueNamesTheOfferedResets()
         {
             var energy = new CResetService();

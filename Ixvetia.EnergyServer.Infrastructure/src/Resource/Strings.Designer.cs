@@ -170,7 +170,7 @@ namespace Ixvetia.EnergyServer.Infrastructure.Resource {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Date début de période.
+        ///   Looks up a localized string similar to Date de fin de période.
         /// </summary>
         public static string EndDateLastDefautTitle {
             get {

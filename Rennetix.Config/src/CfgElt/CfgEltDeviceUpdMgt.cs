@@ -67,7 +67,7 @@ namespace Rennetix.Config.CfgElt
         /// </summary>
         private Rennetix.Config.Device UpdateDeviceToDb()
         {
-            var deviceToUpdate = DbContext.Instance.Db.Device.FirstOrDefault(d => d.DeviceId == DeviceCfg.Device.DeviceId);
+            var deviceToUpdate = DbContext.Instance.Db.Device.FirstOrDefault(d => d.DeviceId == DeviceCfg.Device.DeviceId && d.SiteId == DeviceCfg.Device.Site.SiteId);
             if (deviceToUpdate != null)
             {
                 // Both configurations are stored as serialized byte blobs. The browse side
