@@ -6,8 +6,7 @@ namespace Rennetix.Services
     public class CAnalogAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// Deserialized delays are stored as received, without the halving the other constructor
-        /// applies.
+        /// Deserialized delays are stored as received.
         /// </summary>
         public CAnalogAlarmSpecificData()
         { }
@@ -27,10 +26,8 @@ namespace Rennetix.Services
             ServiceId = serviceId;
             InstanceIndex = instanceIndex;
             InstanceType = instanceType;
-            // Both delays are stored halved, so a startupDelay of 10 gives StartupDelay 5; the
-            // setters do not halve.
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+                        StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
             Hysteresis = hysteresis;
             Threshold = threshold;
             MinMax = minMax;

@@ -6,14 +6,13 @@ namespace Rennetix.Services
     public class CEN50160AlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// The delays are halved, as in the other alarm data types, so a dropoutDelay of 1 stores
-        /// 0.5.
+        /// The delays are kept as given, as in the other alarm data types.
         /// </summary>
         public CEN50160AlarmSpecificData(EventType eventType, double startupDelay, double dropoutDelay)
         {
             this.EventType = eventType;
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
         }
 
         [DataMember]

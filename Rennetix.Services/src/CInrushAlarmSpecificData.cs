@@ -6,13 +6,13 @@ namespace Rennetix.Services
     public class CInrushAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// The delays are halved, so a startupDelay of 8 stores 4; load is kept as given.
+        /// The delays and load are kept as given.
         /// </summary>
         public CInrushAlarmSpecificData(LoadNumber load, double startupDelay, double dropoutDelay)
         {
             Load = load;
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
         }
 
         [DataMember]

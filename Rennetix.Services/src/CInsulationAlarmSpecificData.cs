@@ -6,8 +6,7 @@ namespace Rennetix.Services
     public class CInsulationAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// Only the two delays are halved. The other values, including manualTestFlag passed as a
-        /// double, are stored as given. idsMax lands in IsomAlarmIdsMax.
+        /// All values, including manualTestFlag passed as a double, are stored as given. idsMax lands in IsomAlarmIdsMax.
         /// </summary>
         public CInsulationAlarmSpecificData(
             InsulationAlarmType alarmType
@@ -20,8 +19,8 @@ namespace Rennetix.Services
             , int lineIndex)
         {
             this.AlarmType = alarmType;
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
             AlarmCauseCode = alarmCauseCode;
             ManualTestFlag = manualTestFlag;
             RfMin = rfMin;

@@ -6,12 +6,12 @@ namespace Rennetix.Services
     public class CLogicalAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// The delays are halved, so a startupDelay of 6 stores 3; logicalInput is kept as given.
+        /// The delays and logicalInput are kept as given.
         /// </summary>
         public CLogicalAlarmSpecificData(Inputs logicalInput, double startupDelay, double dropoutDelay)
         {
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
             LogicalInput = logicalInput;
         }
 

@@ -9,16 +9,16 @@ namespace Rennetix.Services
         { }
 
         /// <summary>
-        /// Neither constructor sets Threshold, so it stays 0 unless assigned. The delays are
-        /// halved, so 3 becomes 1.5.
+        /// Neither constructor sets Threshold, so it stays 0 unless assigned. The delays are kept
+        /// as given.
         /// </summary>
         public CProtectionAlarmSpecificData(string serviceName, int serviceId, int instanceIndex, double startupDelay, double dropoutDelay)
         {
             ServiceName = serviceName;
             ServiceId = serviceId;
             InstanceIndex = instanceIndex;
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
         }
 
         [DataMember]

@@ -9,18 +9,18 @@ namespace Rennetix.Services
     public class CRCMAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// Leaves both delays at 0; deserialized delays are stored as received, without halving.
+        /// Leaves both delays at 0; deserialized delays are stored as received.
         /// </summary>
         public CRCMAlarmSpecificData()
         {}
 
         /// <summary>
-        /// A dropoutDelay of 5 stores 2.5.
+        /// Both delays are kept as given.
         /// </summary>
         public CRCMAlarmSpecificData(double startupDelay, double dropoutDelay)
         {
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
         }
 
         [DataMember]

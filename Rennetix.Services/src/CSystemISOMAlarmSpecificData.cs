@@ -6,13 +6,13 @@ namespace Rennetix.Services
     public class CSystemISOMAlarmSpecificData : CSpecificDataLogBase
     {
         /// <summary>
-        /// The delays are halved. A null trigger becomes TriggerValue 0. The errorFlags array is
-        /// stored by reference.
+        /// The delays are kept as given. A null trigger becomes TriggerValue 0. The errorFlags array
+        /// is stored by reference.
         /// </summary>
         public CSystemISOMAlarmSpecificData(SystemAlarmType alarmType, double startupDelay, double dropoutDelay, int[] errorFlags, int? trigger = null)
         {
-            StartupDelay = startupDelay / 2;
-            DropoutDelay = dropoutDelay / 2;
+            StartupDelay = startupDelay;
+            DropoutDelay = dropoutDelay;
             this.ErrorFlags = errorFlags;
             TriggerValue = trigger.GetValueOrDefault();
         }

@@ -42,6 +42,14 @@ namespace Rennetix.Tests.Services
         }
 
         [Fact]
+        public void AlarmLogDataKeepTheDelaysAsRead()
+        {
+            var rcm = new CRCMAlarmSpecificData(4, 6);
+            var rotation = new CSystemNetRotationAlarmSpecificData(SystemAlarmType.NetRotationAlarm, 4, 6);
+            Assert.Equal(new[] { 4.0, 6.0, 4.0, 6.0 }, new[] { rcm.StartupDelay, rcm.DropoutDelay, rotation.StartupDelay, rotation.DropoutDelay });
+        }
+
+        [Fact]
         public void ResetServicesValueNamesTheOfferedResets()
         {
             var energy = new CResetService();
