@@ -49,13 +49,17 @@ namespace Rennetix.Tests.Config
 
         public string DatabasePath => Path.Combine(Folder, "Rennetix.Config.sqlite");
 
+        // Mono's net.tcp listener can miss a connection that comes while it turns to accept the next
+        // one, and then waits for ever; a short pause before each call keeps out of that window.
         public bool Add(CfgEltBase elt)
         {
+            Thread.Sleep(100);
             using (var client = new Client()) return client.Contract.AddCfgElt(elt);
         }
 
         public List<ModelBase> Browse(BrowseEltBase elt)
         {
+            Thread.Sleep(100);
             using (var client = new Client()) return client.Contract.BrowseElt(elt);
         }
 
