@@ -26,7 +26,7 @@ namespace Rennetix.Services
             ServiceId = serviceId;
             InstanceIndex = instanceIndex;
             InstanceType = instanceType;
-                        StartupDelay = startupDelay;
+            StartupDelay = startupDelay;
             DropoutDelay = dropoutDelay;
             Hysteresis = hysteresis;
             Threshold = threshold;
