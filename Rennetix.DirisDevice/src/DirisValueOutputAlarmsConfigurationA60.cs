@@ -415,10 +415,10 @@ namespace Rennetix.DirisDevice
                 if (bModuleExists)
                 {
                     cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address, regValues);
-                    // The second write replaces the first result, so a failure of the first write
-                    // is lost when the second runs. This second write is gated on Address2 and
-                    // Length2 like the read.
-                    if( AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address2, regValues2);
+                    // The second write runs only if the first one succeeded, so a failure of the
+                    // first write is the result returned. It is gated on Address2 and Length2 like
+                    // the read.
+                    if(cmd_result != null && cmd_result.Success && AvailableOutputs > 1 && m_Length2 > 0 && m_Address2 > 0)cmd_result = modbus_protocol.Write(s_dev_name, modbus_service, m_Address2, regValues2);
                 }
                 else
                     cmd_result = new CmdResult(s_dev_name, service.ServiceName, CmdResult.WRITE_FAIL);

@@ -558,5 +558,23 @@ namespace Rennetix.Tests.Diris
         }
 
         #endregion
+
+        // A Diris A60 with two input/output modules (0x20 in two option slots from 0x0102) writes
+        // its first two output alarms to Address and the next two to Address2; when the first
+        // block cannot be written (it runs past the meter's registers) the write fails.
+        [Fact]
+        public void AnA60OutputAlarmsWriteFailsWhenTheFirstBlockIsNotWritten()
+        {
+            _slave.HoldingRegisters[0x0102] = 0x20;
+            _slave.HoldingRegisters[0x0103] = 0x20;
+            var meter = AddMeter(Service("Alarms", "DirisValueOutputAlarmsConfigurationA60", "StartAddress='4000' Len='16'",
+                "ICfgSectionOutputAlarms", "<Param Address='65530' Length='16' Address2='4000' Length2='16'/>"));
+            var alarms = new CSectionContentOutputAlarmsA60 { OutputAlarms = Enumerable.Range(0, 4).Select(i => (CfgOutputAlarm)new CfgOutputAlarmA60()).ToList() };
+
+            ICmdResult written = meter.FindService("ICfgSectionOutputAlarms").WriteServiceForced("Meter", alarms, null);
+
+            Assert.False(written.Success);
+        }
+
     }
 }
