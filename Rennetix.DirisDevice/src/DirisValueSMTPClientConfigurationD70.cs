@@ -157,13 +157,13 @@ namespace Rennetix.DirisDevice
         protected override ICmdResult WritePasswordTable(string deviceName,CSectionContentSMTPClientG50 valueG50, ServiceModBusCfg serviceModbusCfg, ProtocolModBus.ProtocolModBus protocolModBus)
         {
             ICmdResult cmdResult = null;
-            // The buffer is sized from the XML length, but exactly 10 words are copied into it. If
-            // m_PasswordLength is less than 10, Array.Copy throws. If it is more than 10, the
-            // extra words are sent as 0.
+            // The buffer is sized from the XML length, and at most 10 words are copied into it. If
+            // m_PasswordLength is less than 10, the password is cut to that length. If it is more
+            // than 10, the extra words are sent as 0.
             ushort[] tempRegAaray = new ushort[m_PasswordLength];
 
             ushort[] dataRegs = DirisValueCommonUtilityFunctions.GetWordsReverseValueFromString(valueG50.Password, 10);
-            Array.Copy(dataRegs, 0, tempRegAaray, 0, 10);
+            Array.Copy(dataRegs, 0, tempRegAaray, 0, Math.Min(10, tempRegAaray.Length));
 
             cmdResult = protocolModBus.Write(deviceName, serviceModbusCfg, m_PasswordAddress, tempRegAaray);
             return cmdResult;

@@ -576,5 +576,22 @@ namespace Rennetix.Tests.Diris
             Assert.False(written.Success);
         }
 
+        // A D70 whose password table is shorter than ten words (LengthPassword 5) gets the
+        // password cut to that table ("secret": "se" is 0x7365), and the settings are written.
+        [Fact]
+        public void AnSmtpPasswordIsWrittenToAShortPasswordTable()
+        {
+            var meter = AddMeter(Service("Smtp", "DirisValueSMTPClientConfigurationD70", "StartAddress='4000' Len='57'", "ICfgSectionContentSMTPClient",
+                "<Param Address='4000' Length='57' AddressEmail='5000' LengthEmail='103' AddressPassword='6000' LengthPassword='5'/>"));
+            IService section = meter.FindService("ICfgSectionContentSMTPClient");
+            var smtp = Assert.IsType<CSectionContentSMTPClientD70>(section.ReadServiceForced("Meter", null, false).Value);
+
+            smtp.Password = "secret";
+            ICmdResult written = section.WriteServiceForced("Meter", smtp, null);
+
+            Assert.True(written.Success, written.ErrorInfo);
+            Assert.Equal(0x7365, _slave.HoldingRegisters[6000]);
+        }
+
     }
 }
