@@ -98,9 +98,9 @@ namespace Rennetix.DirisDevice
 
             if (cvalue != null)
             {
-                // Any unlock result that is not null counts here, whether or not it succeeded.
+                // The tariff is written only after the unlock succeeded.
                 res = DirisValueCommonUtilityFunctions.UnlockRegister(s_dev_name, service, cvalue, protocol);
-                if (res != null)
+                if (res != null && res.Success)
                 {
                     // Converts back to zero-based; a tariff number of 0 wraps to 65535 in the
                     // ushort.
@@ -122,9 +122,12 @@ namespace Rennetix.DirisDevice
                 {
                     res = new CmdResult(s_dev_name, service.ServiceName, -2);
                 }
-                // This overwrites every earlier result, so the caller always receives OK even if
-                // the unlock, write or save failed.
-                res = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                // OK only when the save succeeded; a failed unlock, write or save is returned as
+                // the failure.
+                if ((res != null) && (res.Success))
+                {
+                    res = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                }
             }
             else
             {

@@ -593,5 +593,18 @@ namespace Rennetix.Tests.Diris
             Assert.Equal(0x7365, _slave.HoldingRegisters[6000]);
         }
 
+        // A tariff in progress written to a meter that does not answer (its slave stopped): the
+        // unlock, the write and the save fail, and so does the write of the tariff.
+        [Fact]
+        public void ATariffWrittenToAMeterThatDoesNotAnswerFails()
+        {
+            var meter = AddMeter(Service("Tariff", "DirisValueTariffInProgressNM", "StartAddress='4000' Len='1'", "ITariffInProgress",
+                "<Param TariffCount='4000' LenTariffCount='1' TariffInProgress='4001' LenTariffInProgress='1' TariffInProgressWrite='4002' LenTariffInProgressWrite='1'/>"));
+            _slave.Dispose();
+
+            ICmdResult written = meter.FindService("ITariffInProgress").WriteServiceForced("Meter", new CTariffInProgress { CurrentTariffNumber = 2 }, null);
+
+            Assert.False(written.Success);
+        }
     }
 }
