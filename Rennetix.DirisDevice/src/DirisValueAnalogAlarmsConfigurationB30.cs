@@ -288,8 +288,7 @@ namespace Rennetix.DirisDevice
         /// <summary>
         /// Writes one alarm block per alarm, at most m_NumberofAlarms. Each block is unlocked,
         /// written, named and saved in that order, and any failed step skips the rest for that
-        /// alarm. The result returned is the last alarm's, so an earlier failure can be hidden by a
-        /// later success.
+        /// alarm. The result returned is the first failed alarm's, else the last alarm's.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -306,6 +305,7 @@ namespace Rennetix.DirisDevice
                 // written as zeros.
                 data = new ushort[21];
                 int i = 0;
+                ICmdResult failed_result = null;
 
                 var alarms = cvalue.Alarms;
                 var jbusVersion = DirisValueCommonUtilityFunctions.GetJBUSVesrionInRawValue(Cfg, Protocol);
@@ -383,6 +383,8 @@ namespace Rennetix.DirisDevice
                                 cmd_result = SaveRegister(s_dev_name, service, value, protocol);
                         }
                     }
+                    if (cmd_result != null && !cmd_result.Success && failed_result == null)
+                        failed_result = cmd_result;
 
                     // i is incremented even when unlocking fails, so each alarm keeps its own
                     // slot.
@@ -391,6 +393,8 @@ namespace Rennetix.DirisDevice
                         break;
                     }
                 }
+                if (failed_result != null)
+                    cmd_result = failed_result;
             }
             else
             {

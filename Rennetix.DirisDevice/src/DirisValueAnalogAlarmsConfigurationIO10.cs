@@ -221,9 +221,8 @@ namespace Rennetix.DirisDevice
 
         /// <summary>
         /// Writes the alarms in list order to consecutive blocks: the first alarm goes to
-        /// m_Address, the next to m_Address plus m_OccurencesOffset, and so on. Only the result of
-        /// the last alarm is returned, so an earlier failure is hidden if a later alarm succeeds.
-        /// An empty Alarms list returns null.
+        /// m_Address, the next to m_Address plus m_OccurencesOffset, and so on. The first failed
+        /// alarm's result is returned, else the last alarm's. An empty Alarms list returns null.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, CValue value, Protocol.Protocol protocol)
         {
@@ -244,6 +243,7 @@ namespace Rennetix.DirisDevice
                 // are written as zeros.
                 UInt16[] uiData = new UInt16[33];
                 int iWriteArrayStep = 0;
+                ICmdResult failedResult = null;
                 foreach (CAnalogAlarmB30 alarm in serviceValue.Alarms)
                 {
                     // Each block has to be unlocked before the write. If the unlock fails, the
@@ -326,6 +326,10 @@ namespace Rennetix.DirisDevice
                         if (iCmdRes != null && iCmdRes.Success)
                             iCmdRes = SaveRegister(s_dev_name, service, value, protocol);
                     }
+                    if (failedResult == null && iCmdRes != null && !iCmdRes.Success)
+                    {
+                        failedResult = iCmdRes;
+                    }
 
                     iWriteArrayStep++;
 
@@ -335,6 +339,10 @@ namespace Rennetix.DirisDevice
                     {
                         break;
                     }
+                }
+                if (failedResult != null)
+                {
+                    iCmdRes = failedResult;
                 }
             }
             else

@@ -210,8 +210,8 @@ namespace Rennetix.DirisDevice
         }
 
         /// <summary>
-        /// Each alarm is unlocked, written into its own block, then saved; the returned result is
-        /// only that of the last alarm attempted, so an earlier failure can be hidden.
+        /// Each alarm is unlocked, written into its own block, then saved; the first failed alarm's
+        /// result is returned, else that of the last alarm attempted.
         /// </summary>
         public override ICmdResult WriteServiceForced(string s_dev_name, ServiceCfg service, Rennetix.Services.CValue value, Protocol.Protocol protocol)
         {
@@ -226,6 +226,7 @@ namespace Rennetix.DirisDevice
                 // are written as zeros.
                 dataToWrite = new ushort[33];
                 int index = 0;
+                ICmdResult failedResult = null;
                 foreach (CAnalogAlarmB30 analogAlarm in AlarmConfig.Alarms)
                 {
                     result = UnlockRegister(s_dev_name, service, value, protocol);
@@ -297,12 +298,20 @@ namespace Rennetix.DirisDevice
                         if (null != result && result.Success)
                             result = SaveRegister(s_dev_name, service, value, protocol);
                     }
+                    if (failedResult == null && result != null && !result.Success)
+                    {
+                        failedResult = result;
+                    }
                     index++;
                     // Alarms beyond m_NumberofAlarms are ignored.
                     if (index == m_NumberofAlarms)
                     {
                         break;
                     }
+                }
+                if (failedResult != null)
+                {
+                    result = failedResult;
                 }
             }
             else

@@ -254,10 +254,10 @@ namespace Rennetix.DirisDevice
                                     // last record of the batch decides whether another batch is
                                     // requested.
                                     stopFlag = (recordDataTimeStamp == DATETIMEOF2000 || recordDataTimeStamp <= StartDateTime) || power == FIRST_DATA_VALUE;
-                                    // The integer division truncates: with power 123, rate 3/2,
-                                    // 369/2 gives 184, not 184.5. A zero rateDenominator throws
+                                    // The division keeps the fraction: with power 123, rate 3/2,
+                                    // 369/2 gives 184.5. A zero rateDenominator throws
                                     // DivideByZeroException.
-                                    history_data = power * rateNumerator / rateDenominator;
+                                    history_data = (double)((decimal)power * rateNumerator / rateDenominator);
                                 }
                                 else
                                 {

@@ -128,6 +128,7 @@ namespace Rennetix.DirisDevice
         {
             ushort index = 0;
             ICmdResult result = null;
+            ICmdResult failedResult = null;
             ProtocolModBus.ProtocolModBus protocolModBus = protocol as ProtocolModBus.ProtocolModBus;
             ServiceModBusCfg serviceModBusCfg = service as ServiceModBusCfg;
             CInitialOutputStates serviceValue = value as CInitialOutputStates;
@@ -140,12 +141,14 @@ namespace Rennetix.DirisDevice
                 {
                     _QValue[0] = Convert.ToUInt16(_val.InitialOutputState);
                     result = protocolModBus.Write(s_dev_name, serviceModBusCfg, modbusAddress, _QValue);
+                    if (failedResult == null && result != null && !result.Success)
+                        failedResult = result;
                 }
             }
-            // The save runs even when an earlier write failed, and its result replaces the write
-            // results.
+            // The save runs even when an earlier write failed; the first failed write is
+            // returned, else the save result.
             result = SaveRegister(s_dev_name, serviceModBusCfg, value, protocol);
-            return result;
+            return failedResult ?? result;
         }
     }
 }

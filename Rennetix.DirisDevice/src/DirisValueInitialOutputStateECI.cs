@@ -52,6 +52,7 @@ namespace Rennetix.DirisDevice
                 {
 
                     ushort[] _QValue = new ushort[1];
+                    ICmdResult failedResult = null;
                     //on envoie que les données dont les reset sont a true
                     foreach (CInitialOutputState _val in serviceValue.InitialOutputStates)
                     {
@@ -63,11 +64,15 @@ namespace Rennetix.DirisDevice
                         {
                             _QValue[0] = Convert.ToUInt16(_val.InitialOutputState);
                             result = protocolModBus.Write(s_dev_name, serviceModBusCfg, modbusAddress, _QValue);
+                            if (failedResult == null && result != null && !result.Success)
+                                failedResult = result;
                         }
                     }
-                    // Runs after the loop whatever each write returned, so the save result is the
-                    // one reported.
+                    // Runs after the loop whatever each write returned; the first failed write is
+                    // reported, else the save result.
                     result = SaveRegister(s_dev_name, serviceModBusCfg, value, protocol);
+                    if (failedResult != null)
+                        result = failedResult;
                 }
             }
             else

@@ -211,23 +211,25 @@ namespace Rennetix.DirisDevice
 
                 // write register 57888
                 var registerValue = new ushort[1];
+                ICmdResult failure = null;
                 // All five mode registers are written even when their word is zero, each as its
                 // own single-register write.
                 for (ushort i = 0; i < modeRegVal.Length; i++)
                 {
                     registerValue[0] = modeRegVal[i];
                     // Register 57888 + i, so i = 4 writes 57892.
-                    protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)(REGISTER_57888 + i), registerValue);
+                    failure = FirstFailure(failure, protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)(REGISTER_57888 + i), registerValue));
                 }
 
                 // write register 40512
-                protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)REGISTER_40512, energyRegVal);
+                failure = FirstFailure(failure, protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)REGISTER_40512, energyRegVal));
 
                 // write register 1024
-                protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)REGISTER_1024, tariffResetRegVal);
+                failure = FirstFailure(failure, protocolModBus.Write(s_dev_name, service as ServiceModBusCfg, (ushort)REGISTER_1024, tariffResetRegVal));
 
-                // Reports success regardless of what the individual register writes returned.
-                result = new CmdResultOK(s_dev_name, service.ServiceName, value);
+                // Every register is written; the first failed write, if any, is returned,
+                // otherwise success.
+                result = failure ?? new CmdResultOK(s_dev_name, service.ServiceName, value);
             }
             else
             {

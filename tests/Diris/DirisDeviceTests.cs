@@ -558,5 +558,96 @@ namespace Rennetix.Tests.Diris
         }
 
         #endregion
+
+        #region Writes refused part way and a power history at a fractional rate
+
+        /// <summary>
+        /// A meter as AddMeter's, on another slave stand-in whose registers end before the given
+        /// address, so that a write there is refused.
+        /// </summary>
+        private static ModBusTcpDevice AddMeterOn(ModbusSlave slave, string servicesXml)
+        {
+            var cfg = new DeviceConfig
+            {
+                Name = "Meter",
+                TypeName = "DIRIS_V1",
+                DriverConfig = new DriverEtherCfg { IpAddress = "127.0.0.1", Port = slave.Port },
+                ProtoConfig = new ProtocolModBusCfg { SlaveAddr = 5 }
+            };
+            return PluginDevices.Add<ModBusTcpDevice>(cfg, servicesXml);
+        }
+
+        // An E53 writes its resets to the mode registers (57888-57892), then 40512 and 1024. A
+        // peak reset on a meter that refuses 57888 fails, though the later registers are written.
+        [Fact]
+        public void AnE53ResetFailsWhenAModeRegisterIsRefused()
+        {
+            using (var slave = new ModbusSlave(0, 57888).Start())
+            {
+                var meter = AddMeterOn(slave, Service("Reset", "DirisValueResetServicesE53", "StartAddress='1024' Len='1'", "IResetServices"));
+
+                ICmdResult written = Reset(meter.FindService("IResetServices"), typeof(Rennetix.Services.Statistic.IPAvgMaxPositivInst));
+
+                Assert.False(written.Success);
+            }
+        }
+
+        // A U16 power history record (4 words) is scaled by the header's rate: power 123 at 3/2
+        // is 184.5 W, not 184.
+        [Fact]
+        public void APowerHistoryKeepsTheFractionOfItsRate()
+        {
+            uint seconds = (uint)(DateTime.Today.AddDays(-1) - new DateTime(2000, 1, 1)).TotalSeconds;
+            ushort[] header = { 0, 1, 4, 0, 0, 900, 3, 2 };
+            Array.Copy(header, 0, _slave.HoldingRegisters, 200, header.Length);
+            ushort[] record = { (ushort)(seconds >> 16), (ushort)seconds, 0, 123 };
+            Array.Copy(record, 0, _slave.HoldingRegisters, 400, record.Length);
+            var meter = AddMeter(Service("PHistory", "DirisValuePHistoryPMD", "StartAddress='200' Len='8'", "IPPositiveHistory",
+                "<Param AddressCommandArea='100' AddressHeaderArea='200' AddressDataArea='400' AddressNetworkCnx='300' NetworkCnxLength='9'/>"));
+
+            ICmdResult read = meter.FindService("IPPositiveHistory").ReadServiceForced("Meter", null, false);
+
+            Assert.True(read.Success, read.ErrorInfo);
+            var item = Assert.IsType<CHistoryPower>(Assert.Single(Assert.IsType<CHistory>(read.Value).History));
+            Assert.Equal(184.5, ((CP)item.Power).Watts, 3);
+        }
+
+        // Two IO10 analog alarms: the first block (65530) runs past the meter's registers, the
+        // second (40 words on, 34 once the address wraps) is written. The write fails.
+        [Fact]
+        public void AnIO10AlarmWriteFailsWhenAnEarlierBlockIsRefused()
+        {
+            var meter = AddMeter(Service("Alarms", "DirisValueAnalogAlarmsConfigurationIO10", "StartAddress='4000' Len='33'", "ICfgSectionAnalogAlarms",
+                "<Param Address='65530' Length='33' OccurencesOffset='40' NumberofAlarms='2'/>"));
+            var alarms = new CSectionContentAlarmsB30 { Alarms = new List<CAlarmB30> { new CAnalogAlarmB30(), new CAnalogAlarmB30() } };
+
+            ICmdResult written = meter.FindService("ICfgSectionAnalogAlarms").WriteServiceForced("Meter", alarms, null);
+
+            Assert.False(written.Success);
+        }
+
+        // An initial output state is written at its frame's address (0xF000) and then saved (0xA1
+        // to 0xE200). On a meter that refuses the output's register the write fails, though the
+        // save is taken.
+        [Fact]
+        public void AnInitialOutputStateWriteFailsWhenTheOutputIsRefused()
+        {
+            using (var slave = new ModbusSlave(0, 0xE201).Start())
+            {
+                var meter = AddMeterOn(slave,
+                    "<Frames><ArrayOfFrame><Frame><Name>Outputs</Name><StartAddr>61440</StartAddr><Length>1</Length></Frame></ArrayOfFrame></Frames>" +
+                    Service("Outputs", "DirisValueInitialOutputState", "Frame='Outputs' StartAddress='0' Len='1'", "IInitialOutputStates",
+                        "<Param AlarmsAddressesPerOutputSetting='0'/>").Replace("ServiceModBusCfg'", "ServiceModBusFrameCfg'"));
+                var states = new CInitialOutputStates();
+                states.InitialOutputStates.Add(new CInitialOutputState(true, true));
+
+                ICmdResult written = meter.FindService("IInitialOutputStates").WriteServiceForced("Meter", states, null);
+
+                Assert.False(written.Success);
+                Assert.Equal(0xA1, slave.HoldingRegisters[0xE200]);
+            }
+        }
+
+        #endregion
     }
 }
