@@ -177,6 +177,25 @@ namespace Rennetix.Tests.Schedule
             Assert.True(alarm.IsAlarmActive);
         }
 
+        // A differential alarm raised at the period end if the threshold is not exceeded stays off
+        // when a value back within the threshold follows an exceed in the same period.
+        [Fact]
+        public void ADifferentialAlarmIsNotRaisedAfterAnExceedEarlierInThePeriod()
+        {
+            var action = new ActionConfigServerItSoftDifferentialAlarmsVar();
+            var alarm = (IServerItConfEltSoftDifferentialAlarms)action.CreateServerItConfElt();
+            alarm.ThresholdValue = 40;
+            alarm.ActivationMode = ActivationMode.ActivateAtPeriodEndIfNoThresholdExceed;
+            alarm.ThresholdExceedType = ThresholdExceedType.PositiveExceed;
+            alarm.InitialValue = 1200;
+            var detection = new ServerItDifferentialAlarmsChangeDetectionStrategy();
+            detection.SetConfig(action);
+
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1250")));
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1210")));
+            Assert.False(alarm.IsAlarmActive);
+        }
+
         [Fact]
         public void ARemovedTaskLeavesTheList()
         {

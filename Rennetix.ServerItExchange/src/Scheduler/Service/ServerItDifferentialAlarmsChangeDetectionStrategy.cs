@@ -120,19 +120,21 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
                             }
                         }
                         break;
-                    // In this mode an exceeded threshold never releases the alarm, and the alarm
-                    // is raised as soon as the delta is within the threshold. Nothing here waits
-                    // for the period end.
+                    // In this mode an exceeded threshold never releases the alarm; the exceed is
+                    // kept until the period restarts, and the alarm is raised on a delta within the
+                    // threshold only when none was exceeded in the period. The caller ends the
+                    // period after each run's sample.
                     case ActivationMode.ActivateAtPeriodEndIfNoThresholdExceed:
 
                         if (exceedComparer.Compare(currentDiffValue, item.ThresholdValue) > 0)
                         {
                             changed = false;
+                            item.HasThresholdBeenExceededDuringPeriod = true;
                             Logger.DebugFormat("Threshold has been reached during the period : (current value : {1} - initial value : {0}) exceed ThresholdValue: {2}, ActivationMode: {3}, ThresholdExceedType {4}, for ServerIT reference: {5}!", initialValue.ToString(), currentValue.ToString(), item.ThresholdValue.ToString(), item.ActivationMode.ToString(), item.ThresholdExceedType.ToString(), serverItConfElt.ServerITReference);
                         }
                         else
                         {
-                            if (!item.IsAlarmActive)
+                            if (!item.IsAlarmActive && !item.HasThresholdBeenExceededDuringPeriod)
                             {
                                 item.IsAlarmActive = true;
                                 changed = true;
