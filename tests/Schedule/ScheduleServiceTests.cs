@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Ixvetia.Framework.MQTT;
@@ -194,6 +195,21 @@ namespace Rennetix.Tests.Schedule
             Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1250")));
             Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1210")));
             Assert.False(alarm.IsAlarmActive);
+        }
+
+        // A system error alarm's flags come in two words, ISystemAlarmSpeData5 and
+        // ISystemAlarmSpeData6, each its own property: the published error list holds the bits of
+        // their sum, as the alarm log does (4 and 1 give the errors 0 and 2).
+        [Fact]
+        public void ASystemErrorAlarmPublishesTheErrorFlagsOfBothWords()
+        {
+            var mapper = Activator.CreateInstance(typeof(ActionConfigServerItSoftDifferentialAlarmsVar).Assembly.GetType("Rennetix.ServerItExchange.ServiceAlarmStatus.SpecificDataLogBaseMapper", true), true);
+            var alarm = new EventPointValue(true) { Cause = "system", SubCause = "IISomSystemError" };
+            var properties = new CValueList { ValueList = new List<IValue> { new CValueAG("AlarmDuration", "0"), new CValueAG("ISystemAlarmSpeData5", "4"), new CValueAG("ISystemAlarmSpeData6", "1") } };
+
+            var details = (List<EventPointDetail>)mapper.GetType().GetMethod("CreateAlarmDetails", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapper, new object[] { alarm, properties });
+
+            Assert.Equal("0,2", details.Single(d => d.Name == "isomSystemErrorFlags").Value);
         }
 
         [Fact]

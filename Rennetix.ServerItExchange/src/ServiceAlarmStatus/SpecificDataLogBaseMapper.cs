@@ -14,6 +14,8 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
     /// </summary>
     internal class SpecificDataLogBaseMapper
     {
+        private int errorFlags;
+
         internal List<EventPointDetail> CreateEventDetails(EventPointValue eventPointValue, CValueList properties)
         {
             // The properties before StartDate are fixed header fields and are not mapped as
@@ -214,10 +216,9 @@ namespace Rennetix.ServerItExchange.ServiceAlarmStatus
                     break;
                 case SystemAlarmType.IISomSystemError:
                 {
-                    // errorFlags is assigned only when the service is ISystemAlarmSpeData5. In the
-                    // ISystemAlarmSpeData6 branch of the same call it is still 0, so err there is
-                    // just the low 16 bits of flags.
-                    int errorFlags=0;
+                    // errorFlags keeps the record's ISystemAlarmSpeData5 word for the later
+                    // ISystemAlarmSpeData6 call, which adds the two words as the alarm log does;
+                    // the callers build one mapper per record.
                     int[] errors = new int[] { 0 };
                     // Which detail a subcause produces depends on the service name of the current
                     // property. A record therefore contributes its fields across several
