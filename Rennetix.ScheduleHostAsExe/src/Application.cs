@@ -27,8 +27,8 @@ namespace Rennetix.ScheduleHostAsExe
         /// </summary>
         public void Start()
         {
-            // Startup runs on a background task so Topshelf's start callback returns at once;
-            // failures inside are logged, not reported to the service manager.
+            // Startup runs on a background task so Topshelf's start callback returns at once; a
+            // failure inside is logged and ends the process with a failed start.
             Task.Run(() =>
             {
                 try
@@ -54,11 +54,12 @@ namespace Rennetix.ScheduleHostAsExe
                 }
                 catch (Exception ex)
                 {
-                    // A failure here leaves the service running with later steps skipped, so
-                    // fields set after the failing step stay null.
+                    // The service does not stay running without its endpoints or engine: the
+                    // process ends, as Program does, with a failed start's exit code.
                     s_logger.Error(string.Format("ERROR at start program!"), ex);
 
                     Console.WriteLine(ex);
+                    Environment.Exit((int)Topshelf.TopshelfExitCode.StartServiceFailed);
                 }
             }
             );

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reflection;
@@ -210,6 +211,25 @@ namespace Rennetix.Tests.Schedule
             var details = (List<EventPointDetail>)mapper.GetType().GetMethod("CreateAlarmDetails", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapper, new object[] { alarm, properties });
 
             Assert.Equal("0,2", details.Single(d => d.Name == "isomSystemErrorFlags").Value);
+        }
+
+        // A second Schedule service started beside the running one finds its endpoints' ports
+        // taken: its start fails and the process ends, rather than running with no endpoint.
+        [Fact]
+        public void AServiceWhoseEndpointPortsAreTakenEndsWithAFailedStart()
+        {
+            var start = new ProcessStartInfo("mono", "Rennetix.ScheduleHostAsExe.exe") { WorkingDirectory = _service.Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var second = Process.Start(start))
+            {
+                second.OutputDataReceived += (s, e) => { };
+                second.BeginOutputReadLine();
+                bool ended = second.WaitForExit(30000);
+                if (!ended) second.Kill();
+
+                Assert.True(ended, "the second Schedule service kept running");
+                Assert.NotEqual(0, second.ExitCode);
+            }
         }
 
         [Fact]
