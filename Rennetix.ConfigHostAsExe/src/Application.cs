@@ -27,8 +27,8 @@ namespace Rennetix.ConfigHostAsExe
             // the Device Communication client is loaded first, so the scan meets it before it.
             var clientContracts = new[] { typeof(Rennetix.ConcentratorWCFSvc.IConcWCFServiceEx1) };
             // Work runs on a pool thread so Start returns at once and the service controller is
-            // not kept waiting; a failure here is only logged, the service still reports as
-            // started.
+            // not kept waiting; a failure here is logged and ends the process with a failed
+            // start.
             Task.Run(() =>
             {
                 try
@@ -60,6 +60,7 @@ namespace Rennetix.ConfigHostAsExe
                 {
                     s_logger.Error(string.Format("ERROR at start program!"), ex);
                     Console.WriteLine(ex);
+                    Environment.Exit((int)Topshelf.TopshelfExitCode.StartServiceFailed);
                 }
             });
         }
@@ -67,7 +68,7 @@ namespace Rennetix.ConfigHostAsExe
         public void Stop()
         {
             // Null checks cover a stop that arrives before the startup task has created these
-            // objects or after it failed.
+            // objects.
             _serviceConfigHost?.Close();
             _diagnosticMember?.Stop();
         }

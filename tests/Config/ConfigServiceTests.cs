@@ -218,5 +218,24 @@ namespace Rennetix.Tests.Config
             Assert.False(_service.Add(new CfgEltDeviceAttach { SiteId = long.MaxValue, DeviceId = "x" + _id, ClientId = "client-" + _id }));
             Assert.False(_service.Add(new CfgEltSiteUpd { Site = new SiteModelBase { SiteId = long.MaxValue, Name = "x", IpAddress = "127.0.0.1" } }));
         }
+
+        // A second Config service started beside the running one finds its endpoint's port taken:
+        // its start fails and the process ends, rather than running with no endpoint.
+        [Fact]
+        public void AServiceWhoseEndpointPortIsTakenEndsWithAFailedStart()
+        {
+            var start = new ProcessStartInfo("mono", "Rennetix.ConfigHostAsExe.exe") { WorkingDirectory = _service.Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var second = Process.Start(start))
+            {
+                second.OutputDataReceived += (s, e) => { };
+                second.BeginOutputReadLine();
+                bool ended = second.WaitForExit(30000);
+                if (!ended) second.Kill();
+
+                Assert.True(ended, "the second Config service kept running");
+                Assert.NotEqual(0, second.ExitCode);
+            }
+        }
     }
 }
