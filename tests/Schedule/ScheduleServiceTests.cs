@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Ixvetia.Framework.MQTT;
@@ -175,6 +177,59 @@ namespace Rennetix.Tests.Schedule
 
             Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "----")));
             Assert.True(alarm.IsAlarmActive);
+        }
+
+        // A differential alarm raised at the period end if the threshold is not exceeded stays off
+        // when a value back within the threshold follows an exceed in the same period.
+        [Fact]
+        public void ADifferentialAlarmIsNotRaisedAfterAnExceedEarlierInThePeriod()
+        {
+            var action = new ActionConfigServerItSoftDifferentialAlarmsVar();
+            var alarm = (IServerItConfEltSoftDifferentialAlarms)action.CreateServerItConfElt();
+            alarm.ThresholdValue = 40;
+            alarm.ActivationMode = ActivationMode.ActivateAtPeriodEndIfNoThresholdExceed;
+            alarm.ThresholdExceedType = ThresholdExceedType.PositiveExceed;
+            alarm.InitialValue = 1200;
+            var detection = new ServerItDifferentialAlarmsChangeDetectionStrategy();
+            detection.SetConfig(action);
+
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1250")));
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "1210")));
+            Assert.False(alarm.IsAlarmActive);
+        }
+
+        // A system error alarm's flags come in two words, ISystemAlarmSpeData5 and
+        // ISystemAlarmSpeData6, each its own property: the published error list holds the bits of
+        // their sum, as the alarm log does (4 and 1 give the errors 0 and 2).
+        [Fact]
+        public void ASystemErrorAlarmPublishesTheErrorFlagsOfBothWords()
+        {
+            var mapper = Activator.CreateInstance(typeof(ActionConfigServerItSoftDifferentialAlarmsVar).Assembly.GetType("Rennetix.ServerItExchange.ServiceAlarmStatus.SpecificDataLogBaseMapper", true), true);
+            var alarm = new EventPointValue(true) { Cause = "system", SubCause = "IISomSystemError" };
+            var properties = new CValueList { ValueList = new List<IValue> { new CValueAG("AlarmDuration", "0"), new CValueAG("ISystemAlarmSpeData5", "4"), new CValueAG("ISystemAlarmSpeData6", "1") } };
+
+            var details = (List<EventPointDetail>)mapper.GetType().GetMethod("CreateAlarmDetails", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(mapper, new object[] { alarm, properties });
+
+            Assert.Equal("0,2", details.Single(d => d.Name == "isomSystemErrorFlags").Value);
+        }
+
+        // A second Schedule service started beside the running one finds its endpoints' ports
+        // taken: its start fails and the process ends, rather than running with no endpoint.
+        [Fact]
+        public void AServiceWhoseEndpointPortsAreTakenEndsWithAFailedStart()
+        {
+            var start = new ProcessStartInfo("mono", "Rennetix.ScheduleHostAsExe.exe") { WorkingDirectory = _service.Folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (var second = Process.Start(start))
+            {
+                second.OutputDataReceived += (s, e) => { };
+                second.BeginOutputReadLine();
+                bool ended = second.WaitForExit(30000);
+                if (!ended) second.Kill();
+
+                Assert.True(ended, "the second Schedule service kept running");
+                Assert.NotEqual(0, second.ExitCode);
+            }
         }
 
         [Fact]
