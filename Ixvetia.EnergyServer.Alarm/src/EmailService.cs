@@ -63,8 +63,9 @@ namespace Ixvetia.EnergyServer.Alarm
     }
 
     /// <summary>
-    /// Returns true if one backup file was sent and deleted, false if it failed and stays on disk,
-    /// and null when no backup remains, which also returns the service to direct sending.
+    /// Returns true if one backup file was sent and deleted, false if it failed and stays on disk
+    /// (or its JSON could not be read and it was deleted), and null when no backup remains, which
+    /// also returns the service to direct sending.
     /// </summary>
     internal bool? SendBackup()
     {
@@ -73,11 +74,11 @@ namespace Ixvetia.EnergyServer.Alarm
       var backupFileName = RetrievesBackupEmails().FirstOrDefault();
       if (!backupFileName.IsNullOrEmpty())
       {
-        // A file that deserializes to null, or JSON null, makes the send fail and the file is
-        // kept.
+        // A file of corrupt or truncated JSON, or JSON null, makes the send fail and the file is
+        // removed, as it can never be sent and would hold back the mail queued behind it.
         var mailContent = DeserializeEmailContentMessage(backupFileName);
         result = mailContent != null ? Send(mailContent, true) : false;
-        if (result == true)
+        if (result == true || mailContent == null)
         {
           DeleteFile(backupFileName);
         }
@@ -180,9 +181,16 @@ namespace Ixvetia.EnergyServer.Alarm
     {
       _logger.DebugFormat("DeserializeEmailContentMessage::backupFileName='{0}'", backupFileName);
       EmailContentMessage mailContent = null;
-      using (var reader = new StreamReader(backupFileName))
+      try
       {
-        mailContent = JsonConvert.DeserializeObject<EmailContentMessage>(reader.ReadToEnd());
+        using (var reader = new StreamReader(backupFileName))
+        {
+          mailContent = JsonConvert.DeserializeObject<EmailContentMessage>(reader.ReadToEnd());
+        }
+      }
+      catch (JsonException ex)
+      {
+        _logger.Error($"Unable to read the email content in file '{backupFileName}'.", ex);
       }
       return mailContent;
     }

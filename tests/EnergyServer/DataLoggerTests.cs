@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Ixvetia.DataLogger.ServiceMQTT;
 using Ixvetia.EnergyServer.Model;
 using Ixvetia.Framework.MQTT;
@@ -322,6 +323,32 @@ namespace Rennetix.Tests.EnergyServer
                 Assert.Contains("operator@site-1.test", mail);
                 Assert.Contains("meter-1", DecodedBody(mail));
                 Assert.Contains("Date de fin de p", DecodedBody(mail));
+            }
+        }
+
+        [Fact]
+        public void ABackupMailOfTruncatedJsonIsDroppedAndNoLongerHoldsBackTheMailQueuedBehindIt()
+        {
+            var reportFolder = typeof(Ixvetia.EnergyServer.Alarm.AlarmManager).GetField("ReportFolder", BindingFlags.Static | BindingFlags.NonPublic);
+            var given = reportFolder.GetValue(null);
+            using (var folder = new TempFolder())
+            {
+                Directory.CreateDirectory(folder.Path);
+                File.WriteAllText(Path.Combine(folder.Path, "EmailContentMessage_20240101000000.json"), "{\"Subject\":\"Activity report\",\"Body\":\"<p>");
+                reportFolder.SetValue(null, folder.Path);
+                try
+                {
+                    var service = Activator.CreateInstance(reportFolder.DeclaringType.Assembly.GetType("Ixvetia.EnergyServer.Alarm.EmailService", true), true);
+                    var sendBackup = service.GetType().GetMethod("SendBackup", BindingFlags.Instance | BindingFlags.NonPublic);
+
+                    Assert.Equal(false, sendBackup.Invoke(service, null));
+                    // No backup is left, so the service sends new mail again.
+                    Assert.Null(sendBackup.Invoke(service, null));
+                }
+                finally
+                {
+                    reportFolder.SetValue(null, given);
+                }
             }
         }
 
