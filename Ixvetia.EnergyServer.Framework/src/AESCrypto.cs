@@ -35,23 +35,26 @@ namespace Ixvetia.EnergyServer.Framework
 
                 // Generate block+key from string
                 Rfc2898DeriveBytes derivedBlock = new Rfc2898DeriveBytes(_secretKey, secretKeyBytes);
-                _aesProvider.BlockSize = _aesProvider.LegalBlockSizes[0].MaxSize;
-                _aesProvider.KeySize = _aesProvider.LegalKeySizes[0].MaxSize;
-                _aesProvider.Key = derivedBlock.GetBytes(_aesProvider.KeySize / 8);
-                _aesProvider.IV = derivedBlock.GetBytes(_aesProvider.BlockSize / 8);
-
-                using (var ict = _aesProvider.CreateEncryptor())
+                lock (_aesProvider)
                 {
-                    using (MemoryStream mStream = new MemoryStream())
-                    {
-                        using (CryptoStream cStream = new CryptoStream(mStream, ict, CryptoStreamMode.Write))
-                        {
-                            cStream.Write(cypherText, 0, cypherText.Length);
-                            cStream.Flush();
-                            cStream.Close();
+                    _aesProvider.BlockSize = _aesProvider.LegalBlockSizes[0].MaxSize;
+                    _aesProvider.KeySize = _aesProvider.LegalKeySizes[0].MaxSize;
+                    _aesProvider.Key = derivedBlock.GetBytes(_aesProvider.KeySize / 8);
+                    _aesProvider.IV = derivedBlock.GetBytes(_aesProvider.BlockSize / 8);
 
-                            var cryptedBytes = mStream.ToArray();
-                            encirpted = System.Convert.ToBase64String(cryptedBytes);
+                    using (var ict = _aesProvider.CreateEncryptor())
+                    {
+                        using (MemoryStream mStream = new MemoryStream())
+                        {
+                            using (CryptoStream cStream = new CryptoStream(mStream, ict, CryptoStreamMode.Write))
+                            {
+                                cStream.Write(cypherText, 0, cypherText.Length);
+                                cStream.Flush();
+                                cStream.Close();
+
+                                var cryptedBytes = mStream.ToArray();
+                                encirpted = System.Convert.ToBase64String(cryptedBytes);
+                            }
                         }
                     }
                 }
@@ -71,23 +74,26 @@ namespace Ixvetia.EnergyServer.Framework
                     byte[] secretKeyBytes = Encoding.UTF8.GetBytes(_secretKey);
 
                     Rfc2898DeriveBytes derivedBlock = new Rfc2898DeriveBytes(_secretKey, secretKeyBytes);
-                    _aesProvider.BlockSize = _aesProvider.LegalBlockSizes[0].MaxSize;
-                    _aesProvider.KeySize = _aesProvider.LegalKeySizes[0].MaxSize;
-                    _aesProvider.Key = derivedBlock.GetBytes(_aesProvider.KeySize / 8);
-                    _aesProvider.IV = derivedBlock.GetBytes(_aesProvider.BlockSize / 8);
-
-                    using (var ict = _aesProvider.CreateDecryptor())
+                    lock (_aesProvider)
                     {
-                        using (MemoryStream mStream = new MemoryStream())
+                        _aesProvider.BlockSize = _aesProvider.LegalBlockSizes[0].MaxSize;
+                        _aesProvider.KeySize = _aesProvider.LegalKeySizes[0].MaxSize;
+                        _aesProvider.Key = derivedBlock.GetBytes(_aesProvider.KeySize / 8);
+                        _aesProvider.IV = derivedBlock.GetBytes(_aesProvider.BlockSize / 8);
+
+                        using (var ict = _aesProvider.CreateDecryptor())
                         {
-                            using (CryptoStream cStream = new CryptoStream(mStream, ict, CryptoStreamMode.Write))
+                            using (MemoryStream mStream = new MemoryStream())
                             {
-                                cStream.Write(cypherText, 0, cypherText.Length);
+                                using (CryptoStream cStream = new CryptoStream(mStream, ict, CryptoStreamMode.Write))
+                                {
+                                    cStream.Write(cypherText, 0, cypherText.Length);
+                                }
+
+                                byte[] arrDecrypted = mStream.ToArray();
+
+                                decrypted = Encoding.UTF8.GetString(arrDecrypted, 0, arrDecrypted.Length);
                             }
-
-                            byte[] arrDecrypted = mStream.ToArray();
-
-                            decrypted = Encoding.UTF8.GetString(arrDecrypted, 0, arrDecrypted.Length);
                         }
                     }
                 }

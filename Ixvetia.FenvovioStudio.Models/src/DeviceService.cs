@@ -50,10 +50,11 @@ namespace Ixvetia.FenvovioStudio.Models
         public DeviceService(DeviceService model)
             : base(model)
         {
-            // Description comes from the base copy constructor; DefaultUnit is not copied.
+            // Description comes from the base copy constructor.
             Category = model.Category;
             Name = model.Name;
             Nature = model.Nature;
+            DefaultUnit = model.DefaultUnit;
         }
 
         #endregion

@@ -45,7 +45,8 @@ namespace Ixvetia.FenvovioStudio.Models
         public DeviceServiceMBus(DeviceServiceMBus deviceServiceMBus)
             : base(deviceServiceMBus)
         {
-            // Name, Nature and Category are set first by the base copy constructor.
+            // Name, Description, Nature, Category and DefaultUnit are set first by the base copy
+            // constructor.
             Media = deviceServiceMBus.Media;
             ItemNumber = deviceServiceMBus.ItemNumber;
         }

@@ -72,7 +72,8 @@ namespace Ixvetia.FenvovioStudio.Models
         public override object Copy()
         {
             // The copy constructor chains to the base and copies the OPC item and node types, so the
-            // copy gets the service's Name, Nature, Category, OPCItemType and OPCNodeType.
+            // copy gets the service's Name, Description, Nature, Category, DefaultUnit, OPCItemType
+            // and OPCNodeType.
             return new DeviceServiceOPC(this);
         }
 

@@ -87,6 +87,25 @@ namespace Rennetix.Tests.EnergyServer
         }
 
         [Fact]
+        public void StudioServiceCopiesKeepTheDefaultUnit()
+        {
+            var service = new Studio.DeviceServiceModbus { Name = "Voltage", DefaultUnit = "V" };
+
+            Assert.Equal("V", ((Studio.DeviceServiceModbus)service.Copy()).DefaultUnit);
+        }
+
+        [Fact]
+        public void StoredPasswordsDecryptedOnSeveralThreadsAtOnceComeBackAsGiven()
+        {
+            var encrypted = AESCrypto.AESEncrypt("secret");
+            var decrypted = new System.Collections.Concurrent.ConcurrentBag<string>();
+
+            System.Threading.Tasks.Parallel.For(0, 200, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = 8 }, i => decrypted.Add(AESCrypto.AESDecrypt(encrypted)));
+
+            Assert.All(decrypted, password => Assert.Equal("secret", password));
+        }
+
+        [Fact]
         public void StudioOpcConnectorCopyHasItsOwnServices()
         {
             var connector = new Studio.ConnectorOPC();
