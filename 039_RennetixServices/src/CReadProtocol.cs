@@ -14,7 +14,6 @@ namespace Rennetix.Services
         /// <summary>
         /// DefaultUnit Value accessor.
         /// </summary>
-        [DataMember]
         public override string DefaultUnit
         {
             // The serialized DefaultUnit simply mirrors Unit. It can therefore be null when Unit
@@ -28,6 +27,7 @@ namespace Rennetix.Services
         /// <summary>
         /// Unit accessor.
         /// </summary>
+        [DataMember]
         public string Unit
         {
             get { return unit; }

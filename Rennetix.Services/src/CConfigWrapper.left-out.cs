@@ -440,7 +440,6 @@ namespace Rennetix.Services
     [DataContract]
     public class CReadProtocol : CGenericValue, IReadProtocol
     {
-        [DataMember]
         override public string DefaultUnit
         {
             get
@@ -450,6 +449,7 @@ namespace Rennetix.Services
             }
         }
 
+        [DataMember]
         public string Unit
         {
             get;

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.Runtime.Serialization;
 using Rennetix.Services;
 using Xunit;
 
@@ -113,6 +115,16 @@ namespace Rennetix.Tests.Services
             input.InitializeValidation();
             input.ValidationManager.ValidateAllRules();
             Assert.NotNull(input.ValidationManager.GetError("AlarmSpecifiedTime"));
+        }
+
+        [Fact]
+        public void AReadProtocolValueKeepsItsUnitThroughTheDataContractSerializer()
+        {
+            var serializer = new DataContractSerializer(typeof(CValue), new[] { typeof(CReadProtocol), typeof(CInt) });
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, new CReadProtocol { Unit = "kW", CObjectValue = new CInt { TypedValue = 5 } });
+            stream.Position = 0;
+            Assert.Equal("kW", ((CReadProtocol)serializer.ReadObject(stream)).DefaultUnit);
         }
     }
 }
