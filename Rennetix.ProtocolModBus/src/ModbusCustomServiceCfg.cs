@@ -606,6 +606,7 @@ namespace Rennetix.ProtocolModBus
                     result = ValType.t27_dbl.ToString();
                     break;
                 case Rennetix.Services.DataType.STR:
+                    result = ValType.STRING.ToString();
                     break;
                 case Rennetix.Services.DataType.BIT:
                     break;
@@ -658,6 +659,9 @@ namespace Rennetix.ProtocolModBus
                     break;
                 case ValType.t27_dbl:
                     result = Rennetix.Services.DataType.DOUBLE;
+                    break;
+                case ValType.STRING:
+                    result = Rennetix.Services.DataType.STR;
                     break;
                 default:
                     break;

@@ -79,5 +79,27 @@ namespace Rennetix.Tests.Protocols
             Assert.Equal((int)CmdResultCode.Error__Timeout, result.ErrorCode);
             Assert.Equal("Unable to read the data for slave 5", result.ErrorInfo);
         }
+
+        // A user-defined string service is added with the length asked for: four registers.
+        [Fact]
+        public void AUserDefinedStringServiceIsAddedWithItsLength()
+        {
+            Connect(false, "StartAddress='200' Len='1'", out _);
+            var device = (Rennetix.ProtocolModBus.ModBusDevice)Rennetix.Concentrator.SingDevices.SingDevices.Instance.GetDeviceByName("Meter");
+
+            try
+            {
+                device.AddService(new ServiceConfigurationModbusDto { DeviceName = "Meter", ServiceName = "IName", FrameName = "User", StartAddress = 10, Length = 4, FunctionCode = 3, DataType = DataType.STR });
+
+                var service = device.FindService("IName_Index1");
+                Assert.NotNull(service);
+                Assert.Equal(4, ((ServiceModBusFrameCfgAG)service.Cfg).Len);
+            }
+            finally
+            {
+                // The user's services are kept in a file beside the program; it goes with them.
+                device.UnloadServices(true);
+            }
+        }
     }
 }
