@@ -97,9 +97,10 @@ namespace Ixvetia.RemoteReading.Service
                 }
                 catch(Exception e)
                 {
-                    // A failed login is only logged; the remote call is skipped and the caller
-                    // gets no error.
+                    // A failed login is logged and reaches the caller, whose result then carries
+                    // the error.
                     s_logger.ErrorFormat("Unable to Add the RAS with IP {0} in the table of connected RAS. Error : {1}", _IP, e.ToString());
+                    throw;
                 }
             }
             else

@@ -115,6 +115,16 @@ namespace Rennetix.Tests.Api
             Assert.NotNull(result.ComPortList);
         }
 
+        // The COM ports of a site whose API cannot be reached give the error of the connection.
+        [Fact]
+        public void TheComPortsOfAnUnreachableSiteGiveTheConnectionError()
+        {
+            var result = _api.DeviceManagement(api => api.GetDCSComPorts(new RequestGetDCSComPorts { Client = _api.Client, SiteIP = "no-such-site.invalid" }));
+
+            Assert.False(result.Result.Success);
+            Assert.Contains("no-such-site.invalid", result.Result.Label);
+        }
+
         // The communication with a device on the slave stand-in is checked.
         [Fact]
         public void TheCommunicationWithADeviceIsChecked()
