@@ -184,6 +184,16 @@ namespace Rennetix.Tests.Config
         }
 
         [Fact]
+        public void ADeviceAddedAgainByTheSiteIPAddressIsRefusedAndLaterChangesAreStillSaved()
+        {
+            var add = new CfgEltDeviceBySiteIPAddressAdd { SiteIPAddress = "127.0.0.61", DeviceId = "twice-" + _id, DeviceName = "UPS", DCSConfig = Meter("127.0.0.61", 1) };
+            Assert.True(_service.Add(add));
+
+            Assert.False(_service.Add(add));
+            Assert.True(_service.Add(new CfgEltSiteAdd { Name = "site-" + _id, IpAddress = "127.0.0.62" }));
+        }
+
+        [Fact]
         public void DevicesAreBrowsedByTheirIds()
         {
             var site = AddSite("127.0.0.31");

@@ -96,16 +96,20 @@ namespace Rennetix.Config.CfgElt
                             ProtoCfgSerialized = protoCfgBytes,
                             GroupName = DeviceCfg.GroupName
                         };
+                    deviceToAdd = dev;
                     //ajout dans Db
                     DbContext.Instance.Db.AddToDevice(dev);
                     DbContext.Instance.Db.SaveChanges();
-                    deviceToAdd = dev;
                 }
             }
             catch (Exception exc)
             {
                 m_log.ErrorFormat("Unexpected error when trying to add device to the site : {0}, Exception: {1}",
                     DeviceCfg.SiteIPAddress, exc.Message);
+                // The unsaved device leaves the shared context, so that later saves do not
+                // insert it again.
+                if (deviceToAdd != null) DbContext.Instance.Db.Detach(deviceToAdd);
+                deviceToAdd = null;
             }
             return deviceToAdd;
         }
