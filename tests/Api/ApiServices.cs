@@ -135,11 +135,7 @@ namespace Rennetix.Tests.Api
 
         private void Start(string folder, string exe, int port)
         {
-            var start = new ProcessStartInfo("mono", exe) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            var process = Process.Start(start);
-            process.OutputDataReceived += (s, e) => { };
-            process.BeginOutputReadLine();
+            var process = DCS.DeviceCommunicationProcess.StartProgram(folder, exe);
             _processes.Add(process);
             var watch = Stopwatch.StartNew();
             while (!DCS.DeviceCommunicationProcess.Listening(port))

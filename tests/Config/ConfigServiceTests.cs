@@ -27,11 +27,7 @@ namespace Rennetix.Tests.Config
         {
             SQLiteConnection.ClearAllPools();
             File.Delete(DatabasePath);
-            var start = new ProcessStartInfo("mono", "Rennetix.ConfigHostAsExe.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            _process = Process.Start(start);
-            _process.OutputDataReceived += (s, e) => { };
-            _process.BeginOutputReadLine();
+            _process = DCS.DeviceCommunicationProcess.StartProgram(Folder, "Rennetix.ConfigHostAsExe.exe");
             var deadline = DateTime.Now.AddSeconds(60);
             while (true)
             {
@@ -234,12 +230,8 @@ namespace Rennetix.Tests.Config
         [Fact]
         public void AServiceWhoseEndpointPortIsTakenEndsWithAFailedStart()
         {
-            var start = new ProcessStartInfo("mono", "Rennetix.ConfigHostAsExe.exe") { WorkingDirectory = _service.Folder, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (var second = Process.Start(start))
+            using (var second = DCS.DeviceCommunicationProcess.StartProgram(_service.Folder, "Rennetix.ConfigHostAsExe.exe"))
             {
-                second.OutputDataReceived += (s, e) => { };
-                second.BeginOutputReadLine();
                 bool ended = second.WaitForExit(30000);
                 if (!ended) second.Kill();
 

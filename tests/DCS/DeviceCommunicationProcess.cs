@@ -74,6 +74,17 @@ namespace Rennetix.Tests.DCS
 
         public string NetworkFile => File.ReadAllText(Path.Combine(Folder, "Network.xml"));
 
+        /// <summary>A program's exe started from its folder as the README does, its output read and dropped.</summary>
+        public static Process StartProgram(string folder, string exe)
+        {
+            var start = new ProcessStartInfo("mono", exe) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardOutput = true };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var process = Process.Start(start);
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            return process;
+        }
+
         /// <summary>A Modbus slave stand-in in its own process, so stopping it drops its connections.</summary>
         public static Process StartSlave(int port, string registers)
         {

@@ -56,11 +56,7 @@ namespace Rennetix.Tests.Schedule
 
         private void Start()
         {
-            var start = new ProcessStartInfo("mono", "Rennetix.ScheduleHostAsExe.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            _process = Process.Start(start);
-            _process.OutputDataReceived += (s, e) => { };
-            _process.BeginOutputReadLine();
+            _process = DCS.DeviceCommunicationProcess.StartProgram(Folder, "Rennetix.ScheduleHostAsExe.exe");
             for (var until = DateTime.Now.AddSeconds(30); !(DCS.DeviceCommunicationProcess.Listening(_port) && DCS.DeviceCommunicationProcess.Listening(_portEx1)); Thread.Sleep(200))
             {
                 Assert.True(DateTime.Now < until && !_process.HasExited, "the Schedule service did not open its endpoints");

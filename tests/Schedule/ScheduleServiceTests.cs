@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Reflection;
@@ -218,12 +217,8 @@ namespace Rennetix.Tests.Schedule
         [Fact]
         public void AServiceWhoseEndpointPortsAreTakenEndsWithAFailedStart()
         {
-            var start = new ProcessStartInfo("mono", "Rennetix.ScheduleHostAsExe.exe") { WorkingDirectory = _service.Folder, UseShellExecute = false, RedirectStandardOutput = true };
-            start.EnvironmentVariables["MONO_IOMAP"] = "all";
-            using (var second = Process.Start(start))
+            using (var second = DCS.DeviceCommunicationProcess.StartProgram(_service.Folder, "Rennetix.ScheduleHostAsExe.exe"))
             {
-                second.OutputDataReceived += (s, e) => { };
-                second.BeginOutputReadLine();
                 bool ended = second.WaitForExit(30000);
                 if (!ended) second.Kill();
 
