@@ -86,10 +86,13 @@ namespace Rennetix.Tests.Api
         /// ends with it: their NetTcpBinding under Mono leaves a TransactionScope on the thread
         /// that opens a channel, completed when the channel closes, and Transaction.Current then
         /// throws on that thread (the later tests' database work on the shared test thread failed
-        /// on it).
+        /// on it). A short pause before each call keeps out of the window where Mono's net.tcp
+        /// listener misses a connection that comes while it turns to accept the next one, and then
+        /// waits for ever.
         /// </summary>
         private static T OnOwnThread<T>(Func<T> call)
         {
+            Thread.Sleep(100);
             T result = default(T);
             ExceptionDispatchInfo error = null;
             var thread = new Thread(() =>
