@@ -178,6 +178,24 @@ namespace Rennetix.Tests.Schedule
             Assert.True(alarm.IsAlarmActive);
         }
 
+        // A threshold alarm with a negative threshold and a hysteresis is raised once by a steady
+        // value just past the threshold, and is not released on the next sample.
+        [Fact]
+        public void ANegativeThresholdAlarmWithHysteresisStaysRaisedOnASteadyValue()
+        {
+            var action = new ActionConfigServerItSoftThresholdAlarmsVar();
+            var alarm = (IServerItConfEltSoftThresholdAlarms)action.CreateServerItConfElt();
+            alarm.ThresholdValue = -100;
+            alarm.Hysteresis = 5;
+            alarm.ActivationMode = ThresholdComparatorMode.UPPER;
+            var detection = new ServerItThresholdAlarmsChangeDetectionStrategy();
+            detection.SetConfig(action);
+
+            Assert.True(detection.HasChanged(alarm, new CValueAG("IU12", "-97")));
+            Assert.False(detection.HasChanged(alarm, new CValueAG("IU12", "-97")));
+            Assert.True(alarm.IsAlarmActive);
+        }
+
         // A differential alarm raised at the period end if the threshold is not exceeded stays off
         // when a value back within the threshold follows an exceed in the same period.
         [Fact]

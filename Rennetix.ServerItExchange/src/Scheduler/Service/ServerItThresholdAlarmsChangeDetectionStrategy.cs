@@ -40,9 +40,9 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
                 if (item.ActivationMode == ThresholdComparatorMode.UPPER)
                 {
                     // Example: threshold 100, hysteresis 5 gives release below 95 in UPPER mode,
-                    // and above 105 in the other mode. Because the band is a percentage of the
-                    // threshold, a negative threshold moves it the other way.
-                    if (val < (item.ThresholdValue - (item.ThresholdValue * item.Hysteresis / 100)))
+                    // and above 105 in the other mode. The band is a percentage of the threshold's
+                    // size, so a negative threshold keeps it on the same side.
+                    if (val < (item.ThresholdValue - (Math.Abs(item.ThresholdValue) * item.Hysteresis / 100)))
                     {
                         item.IsAlarmActive = false;
                         changed = true;
@@ -52,7 +52,7 @@ namespace Rennetix.ServerItExchange.Scheduler.Service
                 }
                 else
                 {
-                    if (val > (item.ThresholdValue + (item.ThresholdValue * item.Hysteresis / 100)))
+                    if (val > (item.ThresholdValue + (Math.Abs(item.ThresholdValue) * item.Hysteresis / 100)))
                     {
                         item.IsAlarmActive = false;
                         changed = true;
