@@ -189,6 +189,25 @@ namespace Rennetix.Tests.Config
             Assert.True(_service.Add(new CfgEltSiteAdd { Name = "site-" + _id, IpAddress = "127.0.0.62" }));
         }
 
+        // The new site's save fails while another process holds the database's write lock (the
+        // service gives up after SQLite's 30 s busy timeout); the same add made again afterwards
+        // is saved, on one site.
+        [Fact]
+        public void ADeviceWhoseNewSiteIsNotSavedIsAddedAgainOnOneSite()
+        {
+            var add = new CfgEltDeviceBySiteIPAddressAdd { SiteIPAddress = "127.0.0.63", DeviceId = "locked-" + _id, DeviceName = "UPS", DCSConfig = Meter("127.0.0.63", 1) };
+            using (var connection = new SQLiteConnection("Data Source=" + _service.DatabasePath))
+            using (var command = new SQLiteCommand("BEGIN IMMEDIATE", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+                Assert.False(_service.Add(add));
+            }
+
+            Assert.True(_service.Add(add));
+            Assert.Single(_service.Browse(new BrowseEltSite()).Cast<SiteModelBase>(), s => s.IpAddress == "127.0.0.63");
+        }
+
         [Fact]
         public void DevicesAreBrowsedByTheirIds()
         {

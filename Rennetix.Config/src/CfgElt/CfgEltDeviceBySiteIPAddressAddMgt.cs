@@ -72,7 +72,9 @@ namespace Rennetix.Config.CfgElt
                     catch (Exception e)
                     {
                         // When the site cannot be created, no device is added and the method
-                        // returns null.
+                        // returns null; the unsaved site leaves the shared context, so that later
+                        // saves do not insert it again.
+                        if (deviceSite != null) DbContext.Instance.Db.Detach(deviceSite);
                         deviceSite = null;
                         m_log.ErrorFormat("Impossible to create and add this new site: {0}, Exception: {1}",
                                           DeviceCfg.SiteIPAddress, e.Message);

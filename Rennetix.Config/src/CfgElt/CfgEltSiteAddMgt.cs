@@ -25,10 +25,10 @@ namespace Rennetix.Config.CfgElt
         public override bool DoTheJob()
         {
             bool result = false;
+            Site site = new Site();
             try
             {
                 ConfigSqliteEntities db = DbContext.Instance.Db;
-                Site site = new Site();
                 site.Name = SiteCfg.Name;
                 site.IpAddress = SiteCfg.IpAddress;
                 db.AddToSite(site);
@@ -38,6 +38,9 @@ namespace Rennetix.Config.CfgElt
             catch (Exception ex)
             {
                 m_log.Error(ex);
+                // The unsaved site leaves the shared context, so that later saves do not insert it
+                // again.
+                if (site.EntityState != System.Data.EntityState.Detached) DbContext.Instance.Db.Detach(site);
             }
             return result;
         }
