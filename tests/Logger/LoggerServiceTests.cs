@@ -26,10 +26,7 @@ namespace Rennetix.Tests.Logger
             client.Connect("test-logger-start-" + Guid.NewGuid());
             client.OnMessage.Where(m => m.Topic == Topics.LogAnnounceLevel).Subscribe(m => announced.Set());
             client.Subscribe(Topics.LogAnnounceLevel, QoSLevel.AtMostOnce);
-            var start = new ProcessStartInfo("mono", "Ixvetia.EnergyServer.Logger.exe") { WorkingDirectory = Folder, UseShellExecute = false, RedirectStandardOutput = true };
-            _process = Process.Start(start);
-            _process.OutputDataReceived += (s, e) => { };
-            _process.BeginOutputReadLine();
+            _process = DCS.DeviceCommunicationProcess.StartProgram(Folder, "Ixvetia.EnergyServer.Logger.exe");
             bool ready = announced.Wait(TimeSpan.FromSeconds(30));
             client.Disconnect();
             Assert.True(ready, "the log service did not announce its level");
